@@ -1,0 +1,593 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
+using System.Windows.Interop;
+using System.Windows.Media;
+using System.Windows.Threading;
+using SoldaNex.Editor;
+using uniffi.quanotro_ffi;
+
+namespace SoldaNex;
+
+public partial class MainWindow : Window
+{
+    private sealed partial class ams
+    {
+        internal void foq()
+        {
+            var previewOn = previewToggle.IsChecked == true;
+            preview.Visibility = previewOn ? Visibility.Visible : Visibility.Collapsed;
+            split.ColumnDefinitions[1].Width = previewOn ? new GridLength(320.0) : new GridLength(0.0);
+            conditions.Visibility = filtersToggle.IsChecked == true ? Visibility.Visible : Visibility.Collapsed;
+            foc();
+        }
+
+        internal void fos(object sender, RoutedEventArgs e)
+        {
+            fob._settings.Set("search_show_preview", JsonValue.Create(previewToggle.IsChecked == true));
+            foq();
+            if (previewToggle.IsChecked == true)
+            {
+                foe(list.SelectedIndex >= 0 && list.SelectedIndex < rows.Count ? rows[list.SelectedIndex] : null);
+            }
+
+            box.Focus();
+        }
+
+        internal void fot(object sender, RoutedEventArgs e)
+        {
+            fob._settings.Set("search_show_filters", JsonValue.Create(filtersToggle.IsChecked == true));
+            foq();
+            box.Focus();
+        }
+
+        internal void fou(object sender, EventArgs e)
+        {
+            refreshTimer.Stop();
+            previewToken++;
+        }
+
+        internal void fov(object sender, RoutedEventArgs e)
+        {
+            box.Focus();
+        }
+    }
+
+    private sealed class PreviewLoad
+    {
+        public int token;
+        public ams search;
+
+        internal DispatcherOperation ShowWhenLoaded(Task<string> t)
+        {
+            return search.fob.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (token != search.previewToken)
+                {
+                    return;
+                }
+
+                JsonNode jsonNode;
+                string json = t.Result;
+                jsonNode = json != null ? JsonNode.Parse(json) : null;
+                search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(search.fob.Strings), 1200);
+            }));
+        }
+    }
+
+    private sealed class FolderMatch
+    {
+        public FolderMeta folder;
+        public PreviewLoad previewLoad;
+
+        internal bool IsInFolder(DocMeta d)
+        {
+            return d.folderId == folder.id;
+        }
+    }
+
+    private sealed class DocumentLoad
+    {
+        public string fid;
+        public QuanotroApp app;
+        public string id;
+        public FolderMatch folderMatch;
+
+        internal bool IsFolder(FolderMeta f)
+        {
+            return f.id == fid;
+        }
+
+        internal string LoadOrNull()
+        {
+            try
+            {
+                return app.LoadDocument(id);
+            }
+            catch
+            {
+                return null;
+            }
+        }
+    }
+
+    private sealed class PreviewApply
+    {
+        public Task<string> t;
+        public PreviewLoad previewLoad;
+
+        internal void Apply()
+        {
+            if (previewLoad.token != previewLoad.search.previewToken)
+            {
+                return;
+            }
+
+            JsonNode jsonNode;
+            string json = t.Result;
+            jsonNode = json != null ? JsonNode.Parse(json) : null;
+            previewLoad.search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(previewLoad.search.fob.Strings), 1200);
+        }
+    }
+
+    private sealed class AccountRemoval
+    {
+        public MainWindow owner;
+        public string email;
+        public QuanotroApp app;
+        public Action releaseHost;
+
+        internal async Task RemoveAsync()
+        {
+            if (owner.AccountsNow.HostEmail == email)
+            {
+                Action action = releaseHost;
+                if (action == null)
+                {
+                    action = releaseHost = ReleaseHost;
+                }
+
+                await Task.Run(action);
+                try
+                {
+                    app.SetHostAccount("");
+                }
+                catch
+                {
+                }
+            }
+
+            try
+            {
+                app.AccountSetBackupEnabled(email, false);
+            }
+            catch
+            {
+            }
+
+            try
+            {
+                app.AccountRemove(email);
+            }
+            catch
+            {
+            }
+
+            owner._settings.Reload();
+        }
+
+        internal void ReleaseHost()
+        {
+            try
+            {
+                app.AccountReleaseHost(email);
+            }
+            catch
+            {
+            }
+        }
+    }
+
+    private sealed class KeyPublishSheet
+    {
+        public PasswordBox pw;
+        public QuanotroApp app;
+        public StackPanel list;
+        public MainWindow owner;
+        public Button sign;
+        public bool busy;
+        public bool automatic;
+        public string vaultId;
+        public Window win;
+        public Button later;
+        public TextBlock error;
+        public TextBlock busyLine;
+        public Func<(RosterReviewFfi[], Dictionary<string, string>)> readRoster;
+
+        internal async void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            Func<(RosterReviewFfi[], Dictionary<string, string>)> func;
+            RosterReviewFfi[] roster;
+            Dictionary<string, string> folderNames;
+            pw.Focus();
+            try
+            {
+                func = readRoster;
+                if (func == null)
+                {
+                    func = readRoster = ReadRoster;
+                }
+
+                (roster, folderNames) = await Task.Run(func);
+            }
+            catch
+            {
+                roster = [];
+                folderNames = new Dictionary<string, string>();
+            }
+
+            list.Children.Clear();
+            foreach (var user in roster)
+            {
+                list.Children.Add(owner.ReviewUserRow(user, folderNames));
+            }
+        }
+
+        internal (RosterReviewFfi[], Dictionary<string, string>) ReadRoster()
+        {
+            Dictionary<string, string> dictionary = new Dictionary<string, string>();
+            try
+            {
+                FolderMeta[] folders = app.ListFolders();
+                foreach (var folderMeta in folders)
+                    dictionary[folderMeta.id] = folderMeta.name;
+            }
+            catch
+            {
+            }
+
+            return (
+                app.VaultRosterForReview(),
+                dictionary
+            );
+        }
+
+        internal void OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            sign.IsEnabled = !busy && pw.Password.Length > 0;
+        }
+
+        internal void OnLater(object sender, RoutedEventArgs e)
+        {
+            if (automatic)
+            {
+                owner.PostponeSecuritySheet(SecuritySheetKind.Review, vaultId);
+            }
+
+            win.Close();
+        }
+
+        internal void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (busy)
+            {
+                e.Cancel = true;
+                return;
+            }
+
+            if (automatic)
+            {
+                var securitySummary = owner.SecurityFor(vaultId);
+                if (securitySummary?.OwnerKeyUnpublished == true)
+                {
+                    owner.PostponeSecuritySheet(SecuritySheetKind.Review, vaultId);
+                }
+            }
+        }
+
+        internal async void OnSign(object sender, RoutedEventArgs e)
+        {
+            if (busy || pw.Password.Length == 0)
+            {
+                return;
+            }
+
+            busy = true;
+            sign.IsEnabled = later.IsEnabled = false;
+            error.Visibility = Visibility.Collapsed;
+            busyLine.Visibility = Visibility.Visible;
+            string typed = pw.Password;
+            try
+            {
+                await owner.SecurityAction(vaultId, a => a.VaultPublishOwnerKey(typed));
+                busy = false;
+                win.Close();
+            }
+            catch (Exception ex)
+            {
+                ShowError(error, owner.ErrorText(ex));
+            }
+            finally
+            {
+                busy = false;
+                busyLine.Visibility = Visibility.Collapsed;
+                later.IsEnabled = true;
+                sign.IsEnabled = pw.Password.Length > 0;
+            }
+        }
+    }
+
+    private sealed class PublishKey
+    {
+        public string typed;
+
+        internal void Publish(QuanotroApp a)
+        {
+            a.VaultPublishOwnerKey(typed);
+        }
+    }
+
+    private sealed class PendingDevicesSheet
+    {
+        public MainWindow owner;
+        public string vaultId;
+        public Window win;
+        public Action refresh;
+        public bool answeredAll;
+
+        internal void CloseIfAnswered()
+        {
+            if ((owner.SecurityFor(vaultId)?.PendingDevices.Length ?? 0) == 0)
+            {
+                win.Close();
+            }
+        }
+
+        internal void OnSecurityChanged(string id)
+        {
+            if (id == vaultId)
+            {
+                refresh();
+            }
+        }
+
+        internal void OnClose(object sender, RoutedEventArgs e)
+        {
+            win.Close();
+        }
+
+        internal void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            answeredAll = (owner.SecurityFor(vaultId)?.PendingDevices.Length ?? 0) == 0;
+            if (!answeredAll)
+            {
+                owner.PostponeSecuritySheet(SecuritySheetKind.PendingDevices, vaultId);
+            }
+        }
+    }
+
+    private sealed class PendingDeviceList
+    {
+        public StackPanel list;
+        public List<Button> confirmButtons;
+        public MainWindow owner;
+        public string vaultId;
+        public ShellStrings s;
+        public string busyId;
+        public PasswordBox pw;
+        public TextBlock error;
+        public Action afterAnswer;
+
+        internal void Rebuild()
+        {
+            list.Children.Clear();
+            confirmButtons.Clear();
+            PendingDeviceFfi[] pendingDevices = owner.SecurityFor(vaultId)?.PendingDevices ?? [];
+            foreach (PendingDeviceFfi pendingDeviceFfi in pendingDevices)
+            {
+                StackPanel stackPanel = new StackPanel
+                {
+                    Margin = new Thickness(0.0, 0.0, 0.0, 12.0)
+                };
+                stackPanel.Children.Add(new TextBlock
+                {
+                    Text = (pendingDeviceFfi.deviceName.Length == 0 ? pendingDeviceFfi.deviceId : pendingDeviceFfi.deviceName),
+                    FontWeight = FontWeights.SemiBold
+                });
+                stackPanel.Children.Add(new TextBlock
+                {
+                    Text = pendingDeviceFfi.email,
+                    FontSize = 11.0,
+                    Foreground = Brushes.Gray
+                });
+                stackPanel.Children.Add(Caption(s["security.pending_unverified_info"], SecurityOrange));
+                stackPanel.Children.Add(Fingerprint(s["security.fingerprint", "지문 {fingerprint}", ("fingerprint", pendingDeviceFfi.fingerprint)]));
+                stackPanel.Children.Add(Caption(s[SecurityRules.PendingNoteKey(pendingDeviceFfi)], pendingDeviceFfi.rekey ? SecurityOrange : null));
+                System.Windows.Controls.StackPanel stackPanel2 = new System.Windows.Controls.StackPanel
+                {
+                    Orientation = Orientation.Horizontal
+                };
+                Button reject = new Button();
+                reject.Content = s["security.pending_reject", "거절"];
+                reject.Padding = new Thickness(12.0, 3.0, 12.0, 3.0);
+                reject.Margin = new Thickness(0.0, 0.0, 8.0, 0.0);
+                reject.IsEnabled = busyId == null;
+                Button rejectButton = reject;
+                Button button = new Button();
+                button.Content = s["security.pending_confirm", "확인"];
+                button.Padding = new Thickness(12.0, 3.0, 12.0, 3.0);
+                button.IsEnabled = busyId == null && pw.Password.Length > 0;
+                Button okButton = button;
+                confirmButtons.Add(okButton);
+                stackPanel2.Children.Add(rejectButton);
+                stackPanel2.Children.Add(okButton);
+                if (busyId == pendingDeviceFfi.deviceId)
+                {
+                    stackPanel2.Children.Add(new TextBlock
+                    {
+                        Text = " " + s["security.signing", "서명하는 중…"],
+                        Foreground = Brushes.Gray,
+                        VerticalAlignment = VerticalAlignment.Center
+                    });
+                }
+
+                stackPanel.Children.Add(stackPanel2);
+                string id = pendingDeviceFfi.deviceId;
+                rejectButton.Click += async (_, _) => await AnswerAsync(id, null);
+                okButton.Click += async (_, _) =>
+                {
+                    if (pw.Password.Length != 0)
+                    {
+                        await AnswerAsync(id, pw.Password);
+                    }
+                };
+                list.Children.Add(stackPanel);
+            }
+
+            if (pendingDevices.Length != 0)
+            {
+                list.Children.Add(Caption(s["security.sign_note"]));
+                list.Children.Add(new TextBlock
+                {
+                    Text = s["security.space_password_field", "스페이스 비밀번호"],
+                    Margin = new Thickness(0.0, 0.0, 0.0, 4.0)
+                });
+                if (pw.Parent is Panel passwordParent)
+                {
+                    passwordParent.Children.Remove(pw);
+                }
+
+                list.Children.Add(pw);
+            }
+
+            if (error.Parent is Panel errorParent)
+            {
+                errorParent.Children.Remove(error);
+            }
+
+            list.Children.Add(error);
+        }
+
+        internal void OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            foreach (Button confirmButton in confirmButtons)
+            {
+                confirmButton.IsEnabled = busyId == null && pw.Password.Length > 0;
+            }
+        }
+
+        internal async Task AnswerAsync(string deviceId, string password)
+        {
+            if (busyId != null)
+            {
+                return;
+            }
+
+            busyId = deviceId;
+            error.Visibility = Visibility.Collapsed;
+            Rebuild();
+            try
+            {
+                if (password == null)
+                {
+                    await owner.SecurityAction(vaultId, a => a.VaultRejectDevice(deviceId));
+                }
+                else
+                {
+                    string typed = password;
+                    await owner.SecurityAction(vaultId, a => a.VaultConfirmDevice(deviceId, typed));
+                }
+            }
+            catch (Exception ex)
+            {
+                ShowError(error, owner.ErrorText(ex));
+            }
+
+            busyId = null;
+            Rebuild();
+            afterAnswer?.Invoke();
+        }
+    }
+
+    private sealed class PendingDeviceButtons
+    {
+        public string id;
+        public PendingDeviceList deviceList;
+
+        internal async void OnReject(object sender, RoutedEventArgs e)
+        {
+            await deviceList.AnswerAsync(id, null);
+        }
+
+        internal async void OnConfirm(object sender, RoutedEventArgs e)
+        {
+            if (deviceList.pw.Password.Length != 0)
+            {
+                await deviceList.AnswerAsync(id, deviceList.pw.Password);
+            }
+        }
+    }
+
+    private sealed class RejectDevice
+    {
+        public string deviceId;
+
+        internal void Reject(QuanotroApp a)
+        {
+            a.VaultRejectDevice(deviceId);
+        }
+    }
+
+    private sealed class ConfirmDevice
+    {
+        public string typed;
+        public RejectDevice device;
+
+        internal void Confirm(QuanotroApp a)
+        {
+            a.VaultConfirmDevice(device.deviceId, typed);
+        }
+    }
+
+    private sealed partial class aob
+    {
+        public PasswordBox pw;
+        public CheckBox compared;
+        public bool busy;
+        public Button go;
+        public QuanotroApp app;
+        public StackPanel prints;
+        public ShellStrings s;
+        public Window win;
+        public Button cancel;
+        public TextBlock error;
+        public TextBlock busyLine;
+        public MainWindow frz;
+        public string vaultId;
+        public Func<(string[], string)> fsa;
+
+        internal void fsb()
+        {
+            bool isChecked = compared.IsChecked == true;
+            pw.IsEnabled = isChecked && !busy;
+            go.IsEnabled = SecurityRules.OverrideReady(isChecked, pw.Password, busy);
+        }
+
+        internal void fsc(object sender, RoutedEventArgs e)
+        {
+            fsb();
+        }
+
+        internal void fsd(object sender, RoutedEventArgs e)
+        {
+            fsb();
+        }
+    }
+}
