@@ -5,6 +5,7 @@
  * reopen the device while the file stays open. Stop rewrites the header with the final byte count.
  * Start must run first.
  */
+using System.IO;
 using NAudio.Wave;
 namespace SoldaNex;
 internal sealed class AudioCapture : IDisposable

@@ -6,11 +6,3 @@ namespace SoldaNex;
 /// <summary>One locally known Quanotro pro account — a row in the
 /// account picker.</summary>
 internal sealed record ProAccount(string Email, string HardwareKey, bool Entitled, string Plan, bool Backup);
-
-/// <summary>Why spaces left an account.</summary>
-public enum SpaceRemovalKind
-{
-    AccountSwitchOut,
-    Unlinked,
-    OrgRemoved,
-}

@@ -9,6 +9,5 @@ using System.Windows.Shell;
 using System.Windows.Threading;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
-using WinFormsDrag = System.Windows.Forms.DragDrop;
 
 namespace SoldaNex;

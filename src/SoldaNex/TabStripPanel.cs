@@ -8,7 +8,7 @@ namespace SoldaNex;
 /// <summary>
 /// 탭 스트립 전용 패널: 자식(탭 1개씩 + "새 탭" 버튼)을 자연 폭으로 가로 배치해, 넘치면 탭만 줄인다.
 /// </summary>
-internal sealed class TabStripPanel : Panel
+internal sealed class TabStripPanel : System.Windows.Controls.Panel
 {
     /// <summary>폭이 줄어들 자격이 있는 자식(탭) 표시. 항상 눈에 보이는 컨트롤("새 탭" 버튼)은 원본 폭 유지.</summary>
     public static readonly DependencyProperty ShrinkableProperty =
