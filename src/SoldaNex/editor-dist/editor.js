@@ -1,0 +1,818 @@
+/*
+ * The panel page: plain DOM, no framework, no network. It speaks the message protocol of
+ * PanelHost (PanelHost.3.cs OnMessage and the handlers it hands on to) and of
+ * SpreadsheetConverter over window.chrome.webview. The route comes from location.hash:
+ * none (the note editor), #graph, #dashboard, #database:<id>, #sheet-convert.
+ *
+ * A note is the JSON the README's "Note content format" names: {"type":"doc","content":[...]}.
+ * A spreadsheet is {"sheets":[{"id":..,"name":..,"rows":[["cell",..],..]}]}, cells as strings.
+ */
+'use strict';
+
+// ── transport ─────────────────────────────────────────────────────────────
+
+const webview = window.chrome && window.chrome.webview;
+const post = msg => { if (webview) webview.postMessage(JSON.stringify(msg)); };
+
+// The page's own requests wait here by requestId for a reply of the named type. Host requests
+// carry their own requestIds, which may repeat these numbers, so a reply matches on both.
+let nextRequest = 1;
+const waiting = new Map();
+function request(msg, replyType, done) {
+  const requestId = nextRequest++;
+  waiting.set(requestId, { replyType, done });
+  post(Object.assign({}, msg, { requestId }));
+}
+
+const handlers = {};
+let strings = {};
+const t = (key, fallback) => (typeof strings[key] === 'string' && strings[key]) || fallback;
+const $ = id => document.getElementById(id);
+
+function el(tag, props, ...kids) {
+  const e = document.createElement(tag);
+  Object.assign(e, props || {});
+  e.append(...kids);
+  return e;
+}
+
+let noticeTimer = 0;
+function notice(text) {
+  const n = $('notice');
+  n.textContent = text;
+  n.hidden = false;
+  clearTimeout(noticeTimer);
+  noticeTimer = setTimeout(() => { n.hidden = true; }, 4000);
+}
+
+handlers.setTheme = m => {
+  let style = $('theme');
+  if (!style) document.head.append(style = el('style', { id: 'theme' }));
+  style.textContent = m.css || '';
+};
+
+handlers.setLocale = m => {
+  strings = m.strings || {};
+  if (m.lang) document.documentElement.lang = m.lang;
+  for (const e of document.querySelectorAll('[data-t]')) {
+    if (e.dataset.fallback === undefined) e.dataset.fallback = e.textContent;
+    e.textContent = t(e.dataset.t, e.dataset.fallback);
+  }
+  for (const e of document.querySelectorAll('[data-tp]')) {
+    if (e.dataset.fallback === undefined) e.dataset.fallback = e.placeholder;
+    e.placeholder = t(e.dataset.tp, e.dataset.fallback);
+  }
+};
+
+if (webview) webview.addEventListener('message', e => {
+  let m = e.data;
+  if (typeof m === 'string') { try { m = JSON.parse(m); } catch { return; } }
+  if (!m || typeof m.type !== 'string') return;
+  const w = waiting.get(m.requestId);
+  if (w && w.replyType === m.type) {
+    waiting.delete(m.requestId);
+    w.done(m);
+    return;
+  }
+  if (handlers[m.type]) handlers[m.type](m);
+});
+
+// A file dropped outside an editable spot would navigate the view away.
+document.addEventListener('dragover', e => e.preventDefault());
+document.addEventListener('drop', e => { if (e.dataTransfer.types.includes('Files')) e.preventDefault(); });
+
+// ── the note editor (no hash) ─────────────────────────────────────────────
+
+const E = { docId: null, rev: 0, editable: true, dirty: false, timer: 0, titleDirty: false, titleTimer: 0, sheet: null };
+const body = $('body'), title = $('title');
+
+const MARK_TAGS = { link: 'a', bold: 'strong', italic: 'em', code: 'code', strike: 's' };
+const TAG_MARKS = { A: 'link', B: 'bold', STRONG: 'bold', I: 'italic', EM: 'italic', CODE: 'code', S: 'strike', STRIKE: 'strike' };
+
+function plainText(n) {
+  return n.type === 'text' ? n.text || '' : (n.content || []).map(plainText).join('');
+}
+
+// A node the page shows but does not edit keeps its JSON, so it is saved back unchanged.
+function atom(node, tag, ...kids) {
+  const e = el(tag, { contentEditable: 'false' }, ...kids);
+  e.classList.add('atom');
+  e.dataset.json = JSON.stringify(node);
+  return e;
+}
+
+function blockToDom(n) {
+  const a = n.attrs || {};
+  let d;
+  switch (n.type) {
+    case 'paragraph': d = el('p'); break;
+    case 'heading': d = el('h' + Math.min(6, Math.max(1, a.level | 0 || 1))); break;
+    case 'taskItem': d = el('p', { className: 'task' }); d.dataset.checked = a.checked ? 'true' : 'false'; break;
+    case 'image': return atom(n, 'div', el('img', { src: a.src || '', alt: a.alt || '' }));
+    case 'vaultFile': {
+      const link = el('a', {}, '📎 ' + (a.name || a.id || ''));
+      link.setAttribute('href', 'quanotro-asset://' + (a.id || ''));
+      const d2 = atom(n, 'div', link);
+      d2.classList.add('file');
+      if (/\.(png|jpe?g|gif|webp|bmp|svg)$/i.test(a.name || '')) d2.append(el('br'), el('img', { src: 'quanotro-asset://' + a.id }));
+      return d2;
+    }
+    default: return atom(n, 'div', el('span', { className: 'raw' }, plainText(n) || n.type));
+  }
+  const rest = Object.assign({}, a);
+  delete rest.level; delete rest.checked;
+  if (Object.keys(rest).length) d.dataset.attrs = JSON.stringify(rest);
+  for (const c of n.content || []) inlineToDom(c, d);
+  if (!d.firstChild) d.append(el('br'));
+  return d;
+}
+
+function inlineToDom(n, parent) {
+  if (n.type === 'text') {
+    let node = document.createTextNode(n.text || '');
+    for (const m of (n.marks || []).slice().reverse()) {
+      const w = el(MARK_TAGS[m.type] || 'span');
+      w.dataset.mark = JSON.stringify(m);
+      if (m.type === 'link') w.setAttribute('href', (m.attrs && m.attrs.href) || '');
+      w.append(node);
+      node = w;
+    }
+    parent.append(node);
+  } else if (n.type === 'hardBreak') {
+    parent.append(el('br'));
+  } else {
+    const s = atom(n, 'span', plainText(n) || n.type);
+    s.classList.add('raw');
+    parent.append(s);
+  }
+}
+
+function renderDoc(doc) {
+  const blocks = (doc && Array.isArray(doc.content) ? doc.content : []).map(blockToDom);
+  body.replaceChildren(...blocks);
+  if (!body.firstChild) body.append(el('p', {}, el('br')));
+}
+
+function markOf(e) {
+  if (e.dataset.mark) {
+    const m = JSON.parse(e.dataset.mark);
+    if (m.type === 'link') m.attrs = Object.assign({}, m.attrs, { href: e.getAttribute('href') || '' });
+    return m;
+  }
+  const type = TAG_MARKS[e.tagName];
+  if (!type) return null;
+  return type === 'link' ? { type, attrs: { href: e.getAttribute('href') || '' } } : { type };
+}
+
+function inlineFromDom(node, marks, out) {
+  if (node.nodeType === Node.TEXT_NODE) {
+    // A line break typed into pre-wrap text arrives as "\n"; it is saved as a hardBreak.
+    node.data.replace(/\u00a0/g, ' ').split('\n').forEach((text, i) => {
+      if (i) out.push({ type: 'hardBreak' });
+      if (!text) return;
+      const last = out[out.length - 1];
+      if (last && last.type === 'text' && JSON.stringify(last.marks || []) === JSON.stringify(marks)) last.text += text;
+      else out.push(marks.length ? { type: 'text', text, marks } : { type: 'text', text });
+    });
+    return;
+  }
+  if (node.nodeType !== Node.ELEMENT_NODE) return;
+  if (node.dataset.json) { out.push(JSON.parse(node.dataset.json)); return; }
+  if (node.tagName === 'BR') { out.push({ type: 'hardBreak' }); return; }
+  const m = markOf(node);
+  const inner = m ? marks.concat([m]) : marks;
+  for (const c of node.childNodes) inlineFromDom(c, inner, out);
+}
+
+const isBlock = n => n.nodeType === Node.ELEMENT_NODE && /^(P|DIV|H[1-6]|UL|OL|LI|BLOCKQUOTE|PRE)$/.test(n.tagName);
+
+function blockFromDom(e) {
+  if (e.dataset.json) return JSON.parse(e.dataset.json);
+  const attrs = e.dataset.attrs ? JSON.parse(e.dataset.attrs) : {};
+  let node;
+  if (/^H[1-6]$/.test(e.tagName)) node = { type: 'heading', attrs: Object.assign(attrs, { level: +e.tagName[1] }) };
+  else if (e.classList.contains('task')) node = { type: 'taskItem', attrs: Object.assign(attrs, { checked: e.dataset.checked === 'true' }) };
+  else node = Object.keys(attrs).length ? { type: 'paragraph', attrs } : { type: 'paragraph' };
+  const content = [];
+  for (const c of e.childNodes) inlineFromDom(c, [], content);
+  // The browser keeps a <br> at the end of a block so it has a line to show.
+  if (content.length && content[content.length - 1].type === 'hardBreak') content.pop();
+  if (content.length) node.content = content;
+  return node;
+}
+
+function domToDoc() {
+  const content = [];
+  let loose = null;
+  for (const c of body.childNodes) {
+    if (isBlock(c)) { loose = null; content.push(blockFromDom(c)); continue; }
+    // Inline nodes straight under the body make one paragraph per run.
+    const bits = [];
+    inlineFromDom(c, [], bits);
+    if (!bits.length) continue;
+    if (!loose) content.push(loose = { type: 'paragraph', content: [] });
+    loose.content.push(...bits);
+  }
+  return { type: 'doc', content };
+}
+
+function sendDoc() {
+  clearTimeout(E.timer);
+  if (!E.dirty || !E.docId) return;
+  E.dirty = false;
+  post({ type: 'docChanged', docId: E.docId, rev: E.rev, content: domToDoc() });
+}
+
+function sendTitle() {
+  clearTimeout(E.titleTimer);
+  if (!E.titleDirty || !E.docId) return;
+  E.titleDirty = false;
+  post({ type: 'titleChanged', docId: E.docId, title: title.value });
+}
+
+function changed() {
+  if (!E.docId || E.sheet) return;
+  E.dirty = true;
+  clearTimeout(E.timer);
+  E.timer = setTimeout(sendDoc, 400);
+}
+
+function flushAll() {
+  sendTitle();
+  sendDoc();
+  if (E.sheet && E.sheet.dirty) saveSheet();
+}
+
+function currentBlock() {
+  const sel = getSelection();
+  if (sel.anchorNode === body) return body.childNodes[sel.anchorOffset - 1] || null;
+  let n = sel.rangeCount ? sel.anchorNode : null;
+  while (n && n.parentNode !== body) n = n.parentNode;
+  return n && n.nodeType === Node.ELEMENT_NODE ? n : null;
+}
+
+function caretAt(node, offset) {
+  const r = document.createRange();
+  r.setStart(node, offset);
+  r.collapse(true);
+  getSelection().removeAllRanges();
+  getSelection().addRange(r);
+}
+
+function setTask(b, on, checked) {
+  b.classList.toggle('task', on);
+  if (on) b.dataset.checked = checked ? 'true' : 'false';
+  else delete b.dataset.checked;
+}
+
+// Structure fixes wait while an IME composes (Korean input does), so they never cut into it.
+function tidyBlock() {
+  const sel = getSelection();
+  // Text typed straight into the body gets its own paragraph.
+  if (sel.anchorNode && sel.anchorNode.parentNode === body && sel.anchorNode.nodeType === Node.TEXT_NODE)
+    document.execCommand('formatBlock', false, 'p');
+  // "[ ] " or "[x] " at the start of a paragraph makes it a task.
+  const b = currentBlock();
+  if (b && b.tagName === 'P' && !b.classList.contains('task')) {
+    const walker = document.createTreeWalker(b, NodeFilter.SHOW_TEXT);
+    const first = walker.nextNode();
+    const m = first && /^\[( |x)\][ \u00a0]/i.exec(first.data);
+    if (m) { first.deleteData(0, 4); setTask(b, true, m[1] !== ' '); }
+  }
+}
+body.addEventListener('input', e => { if (!e.isComposing) tidyBlock(); changed(); });
+body.addEventListener('compositionend', () => { tidyBlock(); changed(); });
+
+body.addEventListener('keydown', e => {
+  if (e.key !== 'Enter' || e.shiftKey || e.isComposing) return;
+  const b = currentBlock();
+  if (!b || !b.classList.contains('task')) return;
+  e.preventDefault();
+  // Enter on an empty task ends the list; otherwise the rest of the line becomes a new task.
+  if (!b.textContent.trim()) { setTask(b, false); changed(); return; }
+  const r = getSelection().getRangeAt(0);
+  r.deleteContents();
+  r.setEndAfter(b.lastChild);
+  const next = el('p', { className: 'task' }, r.extractContents());
+  next.dataset.checked = 'false';
+  if (!next.textContent) next.replaceChildren(el('br'));
+  if (!b.textContent) b.replaceChildren(el('br'));
+  b.after(next);
+  caretAt(next, 0);
+  changed();
+});
+
+body.addEventListener('paste', e => {
+  e.preventDefault();
+  document.execCommand('insertText', false, e.clipboardData.getData('text/plain'));
+});
+
+function follow(href) {
+  const note = /^quanotro:\/\/note\/([^?#]+)/.exec(href);
+  if (note) post({ type: 'openNoteLink', docId: decodeURIComponent(note[1]) });
+  else if (/^(https?:|mailto:|quanotro-asset:)/i.test(href)) post({ type: 'openExternalLink', url: href });
+}
+
+body.addEventListener('click', e => {
+  const task = e.target.closest('.task');
+  if (task && task.parentNode === body && e.clientX - task.getBoundingClientRect().left < parseFloat(getComputedStyle(task).paddingLeft)) {
+    e.preventDefault();
+    if (E.editable) { setTask(task, true, task.dataset.checked !== 'true'); changed(); }
+    return;
+  }
+  const a = e.target.closest('a');
+  if (a) { e.preventDefault(); follow(a.getAttribute('href') || ''); }
+});
+body.addEventListener('auxclick', e => { if (e.target.closest('a')) e.preventDefault(); });
+
+title.addEventListener('input', () => {
+  E.titleDirty = true;
+  clearTimeout(E.titleTimer);
+  E.titleTimer = setTimeout(sendTitle, 400);
+});
+title.addEventListener('keydown', e => {
+  if (e.key === 'Enter') { e.preventDefault(); sendTitle(); body.focus(); }
+});
+
+// Links: a note title is looked up with searchDocuments; a URL is linked as it is.
+function addLink() {
+  const sel = getSelection();
+  if (!sel.rangeCount || !body.contains(sel.anchorNode)) return notice(t('editor.link_place', 'Put the cursor in the note first.'));
+  const range = sel.getRangeAt(0).cloneRange();
+  const query = prompt(t('editor.link_prompt', 'Note title or URL'));
+  if (!query) return;
+  const apply = (href, text) => {
+    body.focus();
+    getSelection().removeAllRanges();
+    getSelection().addRange(range);
+    if (!range.collapsed) document.execCommand('createLink', false, href);
+    else {
+      const a = el('a', {}, text);
+      a.setAttribute('href', href);
+      range.insertNode(a);
+      caretAt(a.parentNode, Array.prototype.indexOf.call(a.parentNode.childNodes, a) + 1);
+    }
+    changed();
+  };
+  if (/^(https?:|mailto:)/i.test(query)) return apply(query, query);
+  request({ type: 'searchDocuments', query }, 'documentsResult', r => {
+    const docs = (r.docs || []).filter(d => d.id !== E.docId);
+    if (!docs.length) return notice(t('editor.no_match', 'No note found.'));
+    const picker = $('picker');
+    picker.replaceChildren(...docs.map(d => el('button', {
+      onclick: () => { picker.hidden = true; apply('quanotro://note/' + d.id, d.title || d.id); },
+    }, d.title || d.id)));
+    picker.hidden = false;
+  });
+}
+document.addEventListener('mousedown', e => { if (!e.target.closest('#picker')) $('picker').hidden = true; });
+
+for (const b of document.querySelectorAll('#toolbar button')) {
+  b.addEventListener('mousedown', e => e.preventDefault());
+  b.addEventListener('click', () => {
+    if (!E.editable || E.sheet) return;
+    const cmd = b.dataset.cmd;
+    if (cmd === 'link') return addLink();
+    if (cmd === 'attach') return post({ type: 'requestAttachmentPick' });
+    if (!body.contains(getSelection().anchorNode)) body.focus();
+    if (cmd === 'task') {
+      let blk = currentBlock();
+      if (blk && blk.tagName !== 'P') { document.execCommand('formatBlock', false, 'p'); blk = currentBlock(); }
+      if (blk && blk.tagName === 'P') setTask(blk, !blk.classList.contains('task'), false);
+    } else {
+      document.execCommand('formatBlock', false, cmd);
+      const blk = currentBlock();
+      if (blk) setTask(blk, false);
+    }
+    changed();
+  });
+}
+
+function showDoc(open) {
+  $('doc').hidden = !open;
+  $('nodoc').hidden = open;
+}
+
+function applyEditable() {
+  const on = E.editable && !!E.docId;
+  body.contentEditable = on ? 'true' : 'false';
+  // A spreadsheet's own session saves it; a title save would write its body the note way.
+  title.readOnly = !on || !!E.sheet;
+  for (const b of document.querySelectorAll('#toolbar button')) b.disabled = !on || !!E.sheet;
+  if (E.sheet) renderSheet();
+}
+
+const editorHandlers = {
+  openDoc(m) {
+    flushAll();
+    releaseSheet();
+    E.docId = m.docId;
+    E.rev = m.rev;
+    E.dirty = E.titleDirty = false;
+    let doc = null;
+    try { doc = JSON.parse(m.content || 'null'); } catch { doc = null; }
+    showDoc(true);
+    body.hidden = isSheet(doc);
+    $('sheet').hidden = !body.hidden;
+    if (body.hidden) openSheet(m.docId, doc);
+    else renderDoc(doc);
+    applyEditable();
+  },
+  setDocProperties(m) {
+    if (m.docId !== E.docId) return;
+    if (!E.titleDirty) title.value = m.title || '';
+    const p = m.properties && typeof m.properties === 'object' ? m.properties : {};
+    $('props').textContent = Object.entries(p)
+      .map(([k, v]) => k + ': ' + (typeof v === 'string' ? v : JSON.stringify(v))).join('  ·  ');
+  },
+  setEditable(m) { E.editable = !!m.editable; applyEditable(); },
+  clearDoc() {
+    flushAll();
+    releaseSheet();
+    E.docId = null;
+    body.replaceChildren();
+    title.value = '';
+    $('props').textContent = '';
+    showDoc(false);
+  },
+  flushEdits(m) {
+    flushAll();
+    post({ type: 'editsFlushed', requestId: m.requestId });
+  },
+  focusTitle() { title.focus(); },
+  pastePlainText(m) {
+    if (!E.editable || E.sheet) return;
+    if (!body.contains(getSelection().anchorNode)) body.focus();
+    document.execCommand('insertText', false, m.text || '');
+  },
+  insertAttachment(m) {
+    if (!E.docId || E.sheet) return;
+    const url = m.assetUrl || '';
+    const id = url.replace(/^quanotro-asset:\/\//, '');
+    const node = /image/i.test(m.kind || '')
+      ? { type: 'image', attrs: { src: url } }
+      : { type: 'vaultFile', attrs: { id, name: m.name || id } };
+    const blk = currentBlock(), d = blockToDom(node);
+    if (blk) blk.after(d); else body.append(d);
+    // The caret goes after it, so the next one lands below.
+    caretAt(body, Array.prototype.indexOf.call(body.childNodes, d) + 1);
+    changed();
+  },
+  revealAttachment(m) {
+    if (m.docId !== E.docId) return;
+    for (const a of body.querySelectorAll('.atom')) {
+      const attrs = JSON.parse(a.dataset.json).attrs || {};
+      if (attrs.id === m.attachmentId || attrs.src === 'quanotro-asset://' + m.attachmentId) {
+        a.scrollIntoView({ block: 'center' });
+        a.classList.add('flash');
+        setTimeout(() => a.classList.remove('flash'), 1500);
+        return;
+      }
+    }
+  },
+  notePending() { notice(t('editor.note_pending', 'That note has not arrived on this device yet.')); },
+  // A spreadsheet document shown here answers the host's sheet requests.
+  spreadsheetActiveSheet(m) {
+    const s = E.sheet && E.sheet.docId === m.docId ? E.sheet : null;
+    const sheet = s && s.content.sheets[s.active];
+    post({ type: 'spreadsheetActiveSheetResult', requestId: m.requestId, docId: m.docId, sheetId: sheet ? sheet.id : null });
+  },
+  applySpreadsheetReplace(m) {
+    const reply = (ok, error) => post({ type: 'spreadsheetReplaceApplied', requestId: m.requestId, docId: m.docId, ok, error });
+    const s = E.sheet;
+    if (!s || s.docId !== m.docId || !s.sessionId) return reply(false, 'target_changed');
+    if (!s.canEdit || !E.editable) return reply(false, 'org.no_permission');
+    const content = parseSheet(m.contentJson);
+    if (!content) return reply(false, 'unreadable');
+    s.content = content;
+    s.active = 0;
+    renderSheet();
+    saveSheet(reply);
+  },
+  spreadsheetInvalidated(m) {
+    const s = E.sheet;
+    if (!s || s.docId !== m.docId || s.sessionId !== m.sessionId) return;
+    post({ type: 'spreadsheetRelease', sessionId: s.sessionId });
+    s.sessionId = null;
+    loadSheet(s);
+  },
+};
+
+// ── a spreadsheet document in the editor ─────────────────────────────────
+// Shown from openDoc's content, then edited through its own session: spreadsheetLoad opens it,
+// spreadsheetSave writes the whole content, spreadsheetRelease ends it. No docChanged is sent.
+
+const isSheet = c => !!c && typeof c === 'object' && Array.isArray(c.sheets);
+
+function parseSheet(json) {
+  let c = null;
+  try { c = typeof json === 'string' ? JSON.parse(json) : json; } catch { return null; }
+  if (!isSheet(c) || !c.sheets.length) return null;
+  for (const s of c.sheets) if (!Array.isArray(s.rows)) s.rows = [];
+  return c;
+}
+
+const cellText = v => v == null ? '' : typeof v === 'object' ? String(v.value ?? v.v ?? JSON.stringify(v)) : String(v);
+const colName = i => (i >= 26 ? colName(Math.floor(i / 26) - 1) : '') + String.fromCharCode(65 + i % 26);
+
+function openSheet(docId, content) {
+  const s = { docId, content: parseSheet(content) || { sheets: [{ id: 'sheet1', name: 'Sheet1', rows: [] }] },
+    sessionId: null, base: '', canEdit: false, active: 0, dirty: false, timer: 0 };
+  E.sheet = s;
+  renderSheet();
+  loadSheet(s);
+}
+
+function loadSheet(s) {
+  request({ type: 'spreadsheetLoad', docId: s.docId }, 'spreadsheetLoadResult', r => {
+    if (E.sheet !== s) {
+      if (r.sessionId) post({ type: 'spreadsheetRelease', sessionId: r.sessionId });
+      return;
+    }
+    if (r.status === 'ok') {
+      s.sessionId = r.sessionId;
+      s.base = r.base || '';
+      s.canEdit = !!r.canEdit;
+      s.content = parseSheet(r.content) || s.content;
+      s.active = Math.min(s.active, s.content.sheets.length - 1);
+    } else {
+      notice(t('spreadsheet.load_' + r.status, 'The spreadsheet is read-only now (' + r.status + ').'));
+    }
+    renderSheet();
+  });
+}
+
+function releaseSheet() {
+  const s = E.sheet;
+  E.sheet = null;
+  if (!s) return;
+  clearTimeout(s.timer);
+  if (s.sessionId) post({ type: 'spreadsheetRelease', sessionId: s.sessionId });
+}
+
+function saveSheet(done) {
+  const s = E.sheet;
+  if (!s || !s.sessionId) { if (done) done(false, 'target_changed'); return; }
+  clearTimeout(s.timer);
+  s.dirty = false;
+  request({ type: 'spreadsheetSave', docId: s.docId, sessionId: s.sessionId, content: s.content, base: s.base },
+    'spreadsheetSaveResult', r => {
+      if (r.ok && r.base) s.base = r.base;
+      if (!r.ok && !done) notice(t('spreadsheet.save_failed', 'The spreadsheet could not be saved.'));
+      if (done) done(!!r.ok, r.ok ? undefined : r.error || 'save_failed');
+    });
+}
+
+function renderSheet() {
+  const s = E.sheet;
+  if (!s) return;
+  const sheet = s.content.sheets[s.active];
+  const editable = s.canEdit && E.editable && !!s.sessionId;
+  const tabs = el('div', { className: 'tabs bar' }, ...s.content.sheets.map((sh, i) => {
+    const b = el('button', { onclick: () => { s.active = i; renderSheet(); } }, sh.name || sh.id);
+    b.setAttribute('aria-pressed', i === s.active);
+    return b;
+  }));
+  const rows = sheet.rows;
+  const width = Math.max(0, ...rows.map(r => (Array.isArray(r) ? r.length : 0))) + 1;
+  const head = el('tr', {}, el('th'), ...Array.from({ length: width }, (_, c) => el('th', {}, colName(c))));
+  const trs = Array.from({ length: rows.length + 1 }, (_, r) => el('tr', {}, el('th', {}, String(r + 1)),
+    ...Array.from({ length: width }, (_, c) => {
+      const td = el('td', { contentEditable: editable ? 'plaintext-only' : 'false' }, cellText((rows[r] || [])[c]));
+      td.addEventListener('input', () => {
+        while (rows.length <= r) rows.push([]);
+        if (!Array.isArray(rows[r])) rows[r] = [];
+        while (rows[r].length < c) rows[r].push('');
+        rows[r][c] = td.textContent;
+        s.dirty = true;
+        clearTimeout(s.timer);
+        s.timer = setTimeout(() => saveSheet(), 600);
+      });
+      return td;
+    })));
+  $('sheet').replaceChildren(tabs, el('table', {}, el('thead', {}, head), el('tbody', {}, ...trs)));
+}
+
+// ── #graph ────────────────────────────────────────────────────────────────
+
+function svg(tag, attrs, ...kids) {
+  const e = document.createElementNS('http://www.w3.org/2000/svg', tag);
+  for (const k in attrs) e.setAttribute(k, attrs[k]);
+  e.append(...kids);
+  return e;
+}
+
+function loadGraph() {
+  request({ type: 'getGraph' }, 'graphResult', r => {
+    const nodes = r.nodes || [], edges = r.edges || [];
+    const view = $('graph-view');
+    if (!nodes.length) return view.replaceChildren(el('p', { className: 'muted' }, t('graph.empty', 'No notes yet.')));
+    // The nodes sit on one circle; every edge is a straight line between two of them.
+    const radius = Math.max(120, nodes.length * 12), size = 2 * radius + 260, mid = size / 2;
+    const at = new Map(nodes.map((n, i) => {
+      const a = 2 * Math.PI * i / nodes.length;
+      return [n.id, [mid + radius * Math.cos(a), mid + radius * Math.sin(a)]];
+    }));
+    const lines = edges.filter(e => at.has(e.src) && at.has(e.dst)).map(e => {
+      const [x1, y1] = at.get(e.src), [x2, y2] = at.get(e.dst);
+      return svg('line', { x1, y1, x2, y2 }, svg('title', {}, e.linkKind || ''));
+    });
+    const dots = nodes.map(n => {
+      const [x, y] = at.get(n.id);
+      const g = svg('g', { class: n.kind || '' }, svg('circle', { cx: x, cy: y, r: 5 }),
+        svg('text', { x: x + 8, y: y + 4 }, n.title || n.id));
+      if (n.kind !== 'tag') g.addEventListener('click', () => post({ type: 'openNoteLink', docId: n.id }));
+      return g;
+    });
+    view.replaceChildren(svg('svg', { viewBox: `0 0 ${size} ${size}` }, ...lines, ...dots));
+  });
+}
+
+// ── #dashboard ────────────────────────────────────────────────────────────
+
+function loadDashboard() {
+  request({ type: 'dashboardGet', spec: '', edges: [], days: [] }, 'dashboardResult', r => {
+    const view = $('dashboard');
+    let data = null;
+    try { data = r.data == null ? null : JSON.parse(r.data); } catch { data = r.data; }
+    if (data == null || data.kind === 'unavailable')
+      return view.replaceChildren(el('p', { className: 'muted' }, t('dashboard.unavailable', 'The dashboard is unavailable.')));
+    const widgets = Array.isArray(data.widgets) ? data.widgets : null;
+    const show = v => el('pre', {}, typeof v === 'string' ? v : JSON.stringify(v, null, 2));
+    view.replaceChildren(...(widgets ? widgets.map(show) : [show(data)]));
+  });
+}
+
+// ── #database:<id> ────────────────────────────────────────────────────────
+// The payload is read as {"schema":{"columns":[{"id","name","type","options"?}]},
+// "rows":[{"id","title","values":{<colId>:<value>}}]}.
+
+let databaseId = '';
+let dbRetry = 0;
+
+function dbCell(row, col) {
+  const v = (row.values || {})[col.id];
+  const key = row.id + '|' + col.id;
+  const set = value => request({ type: 'databaseSetRowValue', rowId: row.id, colId: col.id, value }, 'databaseAck', dbAcked);
+  let input;
+  if (col.type === 'checkbox') {
+    input = el('input', { type: 'checkbox', checked: !!v, onchange: () => set(input.checked) });
+  } else if (Array.isArray(col.options) && !Array.isArray(v)) {
+    input = el('select', { onchange: () => set(input.value || null) }, el('option', { value: '' }, ''),
+      ...col.options.map(o => el('option', { value: o.id }, o.name || o.id)));
+    input.value = v == null ? '' : v;
+  } else if (v !== null && typeof v === 'object') {
+    const names = [].concat(v).map(x => ((col.options || []).find(o => o.id === x) || {}).name || cellText(x));
+    return el('td', {}, names.join(', '));
+  } else {
+    input = el('input', { type: 'text', value: cellText(v), onchange: () => {
+      const n = Number(input.value);
+      set(col.type === 'number' ? (input.value.trim() === '' || isNaN(n) ? null : n) : input.value);
+    } });
+  }
+  input.dataset.key = key;
+  return el('td', {}, input);
+}
+
+function showDatabase(payload) {
+  const view = $('db-view');
+  clearTimeout(dbRetry);
+  if (payload && payload.pending) {
+    dbRetry = setTimeout(loadDatabase, 1500);
+    return view.replaceChildren(el('p', { className: 'muted' }, t('database.pending', 'Waiting for this database to arrive…')));
+  }
+  if (!payload) return view.replaceChildren(el('p', { className: 'muted' }, t('database.missing', 'This database is empty or was removed.')));
+  const cols = (payload.schema && payload.schema.columns) || payload.columns || [];
+  const rows = payload.rows || [];
+  const focused = document.activeElement && document.activeElement.dataset.key;
+  const head = el('tr', {}, el('th', {}, t('database.title', 'Title')), ...cols.map(c => el('th', {}, c.name || c.title || c.id)));
+  const trs = rows.map(row => {
+    const name = el('input', { type: 'text', value: row.title || '', onchange: () =>
+      request({ type: 'renameDocument', docId: row.id, title: name.value }, 'databaseAck', dbAcked) });
+    name.dataset.key = row.id + '|';
+    const open = el('button', { onclick: () => post({ type: 'openNoteLink', docId: row.id }) }, '↗');
+    return el('tr', {}, el('td', {}, el('div', { className: 'row-title' }, name, open)), ...cols.map(c => dbCell(row, c)));
+  });
+  view.replaceChildren(el('table', {}, el('thead', {}, head), el('tbody', {}, ...trs)));
+  const again = focused && [...view.querySelectorAll('[data-key]')].find(e => e.dataset.key === focused);
+  if (again) again.focus();
+}
+
+function dbAcked(r) {
+  if (!r.ok) notice(t('database.write_failed', 'The change could not be saved.'));
+  loadDatabase();
+}
+
+function loadDatabase() {
+  request({ type: 'databaseGet', databaseId }, 'databaseResult', r => showDatabase(r.payload));
+}
+
+// ── #sheet-convert ────────────────────────────────────────────────────────
+// CSV is converted here both ways; an .xlsx file is a zip container this page cannot read.
+
+function base64ToBytes(b64) {
+  const bin = atob(b64 || '');
+  const bytes = new Uint8Array(bin.length);
+  for (let i = 0; i < bin.length; i++) bytes[i] = bin.charCodeAt(i);
+  return bytes;
+}
+
+function bytesToBase64(bytes) {
+  let bin = '';
+  for (let i = 0; i < bytes.length; i += 0x8000) bin += String.fromCharCode.apply(null, bytes.subarray(i, i + 0x8000));
+  return btoa(bin);
+}
+
+// UTF-8 first; a file that is not UTF-8 is read as the legacy Korean code page, which is what a
+// CSV saved by Excel on a Korean Windows is in.
+function decodeText(bytes) {
+  try { return new TextDecoder('utf-8', { fatal: true }).decode(bytes); }
+  catch { return new TextDecoder('euc-kr').decode(bytes); }
+}
+
+function parseCsv(text) {
+  text = text.replace(/^\ufeff/, '');
+  const firstLine = text.split(/\r?\n/, 1)[0];
+  const count = ch => firstLine.split(ch).length;
+  const sep = [';', '\t'].reduce((best, ch) => (count(ch) > count(best) ? ch : best), ',');
+  const rows = [];
+  let row = [], field = '', quoted = false;
+  for (let i = 0; i < text.length; i++) {
+    const ch = text[i];
+    if (quoted) {
+      if (ch === '"' && text[i + 1] === '"') { field += '"'; i++; }
+      else if (ch === '"') quoted = false;
+      else field += ch;
+    } else if (ch === '"') quoted = true;
+    else if (ch === sep) { row.push(field); field = ''; }
+    else if (ch === '\n' || ch === '\r') {
+      if (ch === '\r' && text[i + 1] === '\n') i++;
+      row.push(field); rows.push(row); row = []; field = '';
+    } else field += ch;
+  }
+  if (field || row.length) { row.push(field); rows.push(row); }
+  return rows;
+}
+
+function toCsv(rows) {
+  return rows.map(r => (Array.isArray(r) ? r : []).map(v => {
+    const s = cellText(v);
+    return /[",\r\n]|^\s|\s$/.test(s) ? '"' + s.replace(/"/g, '""') + '"' : s;
+  }).join(',')).join('\r\n') + '\r\n';
+}
+
+const sheetHandlers = {
+  convertSpreadsheetFile(m) {
+    const reply = { type: 'spreadsheetFileConverted', requestId: m.requestId, spaceId: m.spaceId,
+      ok: false, contentJson: null, unsupported: [], notes: [] };
+    if (m.format !== 'csv') return post(Object.assign(reply, { error: 'unsupported_format' }));
+    try {
+      const name = (m.fileName || 'Sheet1').replace(/\.[^.]*$/, '') || 'Sheet1';
+      const content = { sheets: [{ id: 'sheet1', name, rows: parseCsv(decodeText(base64ToBytes(m.base64))) }] };
+      post(Object.assign(reply, { ok: true, contentJson: JSON.stringify(content) }));
+    } catch {
+      post(Object.assign(reply, { error: 'unreadable' }));
+    }
+  },
+  exportSpreadsheet(m) {
+    const reply = { type: 'spreadsheetExported', requestId: m.requestId, spaceId: m.spaceId, docId: m.docId,
+      ok: false, base64: null, suggestedName: '', notes: [] };
+    if (m.format !== 'csv') return post(Object.assign(reply, { error: 'unsupported_format' }));
+    const content = parseSheet(m.contentJson);
+    if (!content) return post(Object.assign(reply, { error: 'unreadable' }));
+    const sheet = content.sheets.find(s => s.id === m.sheetId) || content.sheets[0];
+    // A CSV holds one sheet; the others are named in the notes.
+    const notes = content.sheets.length > 1 ? ['export_dropped:other_sheets'] : [];
+    const bytes = new TextEncoder().encode('\ufeff' + toCsv(sheet.rows));
+    const name = (m.title || sheet.name || 'sheet').replace(/[\\/:*?"<>|]/g, '_') + '.csv';
+    post(Object.assign(reply, { ok: true, base64: bytesToBase64(bytes), suggestedName: name, notes }));
+  },
+};
+
+// ── start ─────────────────────────────────────────────────────────────────
+
+post({ type: 'ready' });
+let route = location.hash.slice(1);
+try { route = decodeURIComponent(route); } catch { /* kept as written */ }
+if (route === 'sheet-convert') {
+  Object.assign(handlers, sheetHandlers);
+} else if (route === 'graph') {
+  $('graph').hidden = false;
+  $('graph-refresh').onclick = loadGraph;
+  loadGraph();
+} else if (route === 'dashboard') {
+  $('dashboard').hidden = false;
+  handlers.dashboardChanged = loadDashboard;
+  loadDashboard();
+} else if (route.startsWith('database:')) {
+  databaseId = route.slice('database:'.length);
+  $('database').hidden = false;
+  $('db-add').onclick = () => request({ type: 'databaseCreateRow', databaseId }, 'databaseAck', dbAcked);
+  handlers.databasesChanged = loadDatabase;
+  loadDatabase();
+} else {
+  $('editor').hidden = false;
+  document.execCommand('defaultParagraphSeparator', false, 'p');
+  Object.assign(handlers, editorHandlers);
+  showDoc(false);
+}
