@@ -723,11 +723,8 @@ function bytesToBase64(bytes) {
   return btoa(bin);
 }
 
-// UTF-8 first; a file that is not UTF-8 is read as the legacy Korean code page, which is what a
-// CSV saved by Excel on a Korean Windows is in.
 function decodeText(bytes) {
-  try { return new TextDecoder('utf-8', { fatal: true }).decode(bytes); }
-  catch { return new TextDecoder('euc-kr').decode(bytes); }
+  return new TextDecoder('utf-8').decode(bytes);
 }
 
 function parseCsv(text) {
