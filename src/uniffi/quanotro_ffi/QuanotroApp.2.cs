@@ -2,8 +2,8 @@
  * Exposes the native app object's operations as ordinary C# methods that block until the native
  * call returns. Every method follows one path: it passes a lambda to CallWithPointer, which
  * supplies the object's native pointer as thisPtr. The lambda lowers each argument through a
- * shared FfiConverter INSTANCE and calls the matching quanotro_ffi_fn_method_memostapp_ function
- * with that pointer and a RustCallStatus passed by reference. A RustBuffer or scalar result is
+ * shared FfiConverter INSTANCE and calls the matching uniffi_quanotro_ffi_fn_method_memostapp_ function
+ * with that pointer and a UniffiRustCallStatus passed by reference. A RustBuffer or scalar result is
  * then lifted back into a C# value. Calls wrapped in RustCallWithError turn a reported native
  * error into a QuanotroException through FfiConverterTypeQuanotroError, while calls wrapped in plain
  * RustCall get no such converter.
@@ -31,11 +31,11 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
     // The status goes in by reference so the native function can record success or failure in it.
     // RustCallWithError inspects it only after this call returns.
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_database_save_view(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@viewJson), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_database_save_view(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@viewJson), ref _status);
 }
 ));
     }
@@ -48,9 +48,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_database_set_row_value(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@colId),FfiConverterString.INSTANCE.Lower(@valueJson), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_database_set_row_value(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@colId),FfiConverterString.INSTANCE.Lower(@valueJson), ref _status);
 }
 ));
     }
@@ -62,9 +62,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_database_set_schema(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@schemaJson), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_database_set_schema(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@schemaJson), ref _status);
 }
 ));
     }
@@ -75,8 +75,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public string DatabaseTemplate(string @dbId) {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_database_template(thisPtr, FfiConverterString.INSTANCE.Lower(@dbId), ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_database_template(thisPtr, FfiConverterString.INSTANCE.Lower(@dbId), ref _status))));
     }
     /// <summary>
     /// Takes only the attachment id. A native failure surfaces as a QuanotroException rather than a
@@ -86,9 +86,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_delete_attachment(thisPtr, FfiConverterString.INSTANCE.Lower(@attachmentId), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_delete_attachment(thisPtr, FfiConverterString.INSTANCE.Lower(@attachmentId), ref _status);
 }
 ));
     }
@@ -100,9 +100,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_delete_document(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_delete_document(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status);
 }
 ));
     }
@@ -112,8 +112,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public uint DeleteDocumentWithAttachments(string @docId) {
         return CallWithPointer<uint>(thisPtr =>
-    FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCall<uint>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_delete_document_with_attachments(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCall<uint>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_delete_document_with_attachments(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// The whole array is lowered into one sequence buffer by FfiConverterSequenceString, so every
@@ -123,9 +123,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_delete_documents(thisPtr, FfiConverterSequenceString.INSTANCE.Lower(@docIds), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_delete_documents(thisPtr, FfiConverterSequenceString.INSTANCE.Lower(@docIds), ref _status);
 }
 ));
     }
@@ -136,9 +136,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_delete_folder(thisPtr, FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_delete_folder(thisPtr, FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
 }
 ));
     }
@@ -149,9 +149,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_delete_folder_file(thisPtr, FfiConverterString.INSTANCE.Lower(@fileId), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_delete_folder_file(thisPtr, FfiConverterString.INSTANCE.Lower(@fileId), ref _status);
 }
 ));
     }
@@ -162,9 +162,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_delete_section(thisPtr, FfiConverterString.INSTANCE.Lower(@sectionId), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_delete_section(thisPtr, FfiConverterString.INSTANCE.Lower(@sectionId), ref _status);
 }
 ));
     }
@@ -174,8 +174,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public bool DeleteUnusedAttachment(string @attachmentId) {
         return CallWithPointer<bool>(thisPtr =>
-    FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall<sbyte>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_delete_unused_attachment(thisPtr, FfiConverterString.INSTANCE.Lower(@attachmentId), ref _status))));
+    FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall<sbyte>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_delete_unused_attachment(thisPtr, FfiConverterString.INSTANCE.Lower(@attachmentId), ref _status))));
     }
     /// <summary>
     /// The lambda returns the native uint directly, and RustCallWithError&lt;uint,
@@ -186,9 +186,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<uint>(thisPtr =>
     FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<uint, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_delete_unused_attachments(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_delete_unused_attachments(thisPtr, ref _status);
 }
 )));
     }
@@ -200,9 +200,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_detach_subnote(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_detach_subnote(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
 }
 ));
     }
@@ -213,9 +213,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     public void DismissAtRestNotice() {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCall(
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_dismiss_at_rest_notice(thisPtr, ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_dismiss_at_rest_notice(thisPtr, ref _status);
 }
 ));
     }
@@ -225,8 +225,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public DocAccessFfi DocAccess(string @docId) {
         return CallWithPointer<DocAccessFfi>(thisPtr =>
-    FfiConverterTypeDocAccessFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_doc_access(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterTypeDocAccessFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_doc_access(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// Returns a bool lifted from the sbyte result. Each call goes to native code, because nothing
@@ -234,8 +234,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public bool DocBodyPending(string @docId) {
         return CallWithPointer<bool>(thisPtr =>
-    FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall<sbyte>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_doc_body_pending(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall<sbyte>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_doc_body_pending(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// The stamp string is returned as the native side produces it. It is not parsed, compared or
@@ -243,8 +243,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public string DocDiskStamp(string @docId) {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_doc_disk_stamp(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_doc_disk_stamp(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// FfiConverterSequenceTypeDocEditorFfi reads the whole array out of one returned buffer, so a
@@ -252,8 +252,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public DocEditorFfi[] DocEditors(string @docId) {
         return CallWithPointer<DocEditorFfi[]>(thisPtr =>
-    FfiConverterSequenceTypeDocEditorFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_doc_editors(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterSequenceTypeDocEditorFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_doc_editors(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// Returns OrphanAttachment records for the given document, lifted as one sequence. This method
@@ -261,8 +261,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public OrphanAttachment[] DocExclusiveAttachments(string @docId) {
         return CallWithPointer<OrphanAttachment[]>(thisPtr =>
-    FfiConverterSequenceTypeOrphanAttachment.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_doc_exclusive_attachments(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterSequenceTypeOrphanAttachment.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_doc_exclusive_attachments(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// The version id is a long lowered by FfiConverterInt64, unlike the string ids used elsewhere
@@ -270,8 +270,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public string DocVersionContent(long @versionId) {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_doc_version_content(thisPtr, FfiConverterInt64.INSTANCE.Lower(@versionId), ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_doc_version_content(thisPtr, FfiConverterInt64.INSTANCE.Lower(@versionId), ref _status))));
     }
     /// <summary>
     /// The tag string is passed as given, with no trimming or case change here. Matching rules
@@ -279,16 +279,16 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public DocMeta[] DocsWithTag(string @tag) {
         return CallWithPointer<DocMeta[]>(thisPtr =>
-    FfiConverterSequenceTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_docs_with_tag(thisPtr, FfiConverterString.INSTANCE.Lower(@tag), ref _status))));
+    FfiConverterSequenceTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_docs_with_tag(thisPtr, FfiConverterString.INSTANCE.Lower(@tag), ref _status))));
     }
     /// <summary>
     /// A single DocMeta is lifted from the result buffer by FfiConverterTypeDocMeta.
     /// </summary>
     public DocMeta DocumentMeta(string @docId) {
         return CallWithPointer<DocMeta>(thisPtr =>
-    FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_document_meta(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_document_meta(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// Returns a DocMeta lifted from the native result. The call is wrapped in plain RustCall
@@ -296,8 +296,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public DocMeta DuplicateDocument(string @docId) {
         return CallWithPointer<DocMeta>(thisPtr =>
-    FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_duplicate_document(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_duplicate_document(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// Returns nothing, and any native error surfaces as a QuanotroException.
@@ -306,9 +306,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_empty_trash(thisPtr, ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_empty_trash(thisPtr, ref _status);
 }
 ));
     }
@@ -320,9 +320,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<uint>(thisPtr =>
     FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<uint, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_empty_trash_and_count_waiting(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_empty_trash_and_count_waiting(thisPtr, ref _status);
 }
 )));
     }
@@ -332,8 +332,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public TrashProgress EmptyTrashProgress() {
         return CallWithPointer<TrashProgress>(thisPtr =>
-    FfiConverterTypeTrashProgress.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_empty_trash_progress(thisPtr, ref _status))));
+    FfiConverterTypeTrashProgress.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_empty_trash_progress(thisPtr, ref _status))));
     }
     /// <summary>
     /// The name is lowered as a string, and the section's FolderMeta is lifted from the result
@@ -341,8 +341,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public FolderMeta EnsureHomeSection(string @name) {
         return CallWithPointer<FolderMeta>(thisPtr =>
-    FfiConverterTypeFolderMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_ensure_home_section(thisPtr, FfiConverterString.INSTANCE.Lower(@name), ref _status))));
+    FfiConverterTypeFolderMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_ensure_home_section(thisPtr, FfiConverterString.INSTANCE.Lower(@name), ref _status))));
     }
     /// <summary>
     /// The previous order crosses as one string sequence in the caller's array order. That order is
@@ -352,9 +352,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_ensure_sidebar_blocks(thisPtr, FfiConverterSequenceString.INSTANCE.Lower(@previousOrder), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_ensure_sidebar_blocks(thisPtr, FfiConverterSequenceString.INSTANCE.Lower(@previousOrder), ref _status);
 }
 ));
     }
@@ -366,9 +366,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_ensure_sort_order(thisPtr, ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_ensure_sort_order(thisPtr, ref _status);
 }
 ));
     }
@@ -380,9 +380,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_export_attachment(thisPtr, FfiConverterString.INSTANCE.Lower(@attachmentId),FfiConverterString.INSTANCE.Lower(@destPath), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_export_attachment(thisPtr, FfiConverterString.INSTANCE.Lower(@attachmentId),FfiConverterString.INSTANCE.Lower(@destPath), ref _status);
 }
 ));
     }
@@ -394,9 +394,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_export_note(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@destPath), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_export_note(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@destPath), ref _status);
 }
 ));
     }
@@ -406,8 +406,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public string FetchBookmarkImage(string @url) {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_fetch_bookmark_image(thisPtr, FfiConverterString.INSTANCE.Lower(@url), ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_fetch_bookmark_image(thisPtr, FfiConverterString.INSTANCE.Lower(@url), ref _status))));
     }
     /// <summary>
     /// Same shape as FetchBookmarkImage: one URL in, one string out. There is no QuanotroError
@@ -415,8 +415,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public string FetchImage(string @url) {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_fetch_image(thisPtr, FfiConverterString.INSTANCE.Lower(@url), ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_fetch_image(thisPtr, FfiConverterString.INSTANCE.Lower(@url), ref _status))));
     }
     /// <summary>
     /// Returns the fetched text as a single string. The caller's thread waits for the whole native
@@ -424,8 +424,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public string FetchUrlText(string @url) {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_fetch_url_text(thisPtr, FfiConverterString.INSTANCE.Lower(@url), ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_fetch_url_text(thisPtr, FfiConverterString.INSTANCE.Lower(@url), ref _status))));
     }
     /// <summary>
     /// Returns one access value as a string. FolderAccessLevels below returns all of them at once
@@ -433,8 +433,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public string FolderAccess(string @folderId) {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_folder_access(thisPtr, FfiConverterString.INSTANCE.Lower(@folderId), ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_folder_access(thisPtr, FfiConverterString.INSTANCE.Lower(@folderId), ref _status))));
     }
     /// <summary>
     /// FfiConverterDictionaryStringString lifts a map whose keys and values are both strings. If
@@ -444,9 +444,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<Dictionary<string, string>>(thisPtr =>
     FfiConverterDictionaryStringString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_folder_access_levels(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_folder_access_levels(thisPtr, ref _status);
 }
 )));
     }
@@ -457,9 +457,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_forget_vault(thisPtr, FfiConverterString.INSTANCE.Lower(@path), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_forget_vault(thisPtr, FfiConverterString.INSTANCE.Lower(@path), ref _status);
 }
 ));
     }
@@ -468,16 +468,16 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public BacklinkRec[] GetBacklinks(string @docId) {
         return CallWithPointer<BacklinkRec[]>(thisPtr =>
-    FfiConverterSequenceTypeBacklinkRec.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_get_backlinks(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterSequenceTypeBacklinkRec.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_get_backlinks(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// The properties come back as a single string, and nothing on this side parses them.
     /// </summary>
     public string GetDocProperties(string @docId) {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_get_doc_properties(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_get_doc_properties(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// Lifts the whole favorites list in one call, so the array reflects a single native read.
@@ -486,9 +486,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<Favorite[]>(thisPtr =>
     FfiConverterSequenceTypeFavorite.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_get_favorites(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_get_favorites(thisPtr, ref _status);
 }
 )));
     }
@@ -499,9 +499,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<GraphRec>(thisPtr =>
     FfiConverterTypeGraphRec.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_get_graph(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_get_graph(thisPtr, ref _status);
 }
 )));
     }
@@ -510,24 +510,24 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public string GetSettingsJson() {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_get_settings_json(thisPtr, ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_get_settings_json(thisPtr, ref _status))));
     }
     /// <summary>
     /// The HeldDeletionsFfi record is lifted from one buffer per call.
     /// </summary>
     public HeldDeletionsFfi HeldDeletions() {
         return CallWithPointer<HeldDeletionsFfi>(thisPtr =>
-    FfiConverterTypeHeldDeletionsFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_held_deletions(thisPtr, ref _status))));
+    FfiConverterTypeHeldDeletionsFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_held_deletions(thisPtr, ref _status))));
     }
     /// <summary>
     /// Returns a status string. There is no QuanotroError converter on this call.
     /// </summary>
     public string HostStatus() {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_host_status(thisPtr, ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_host_status(thisPtr, ref _status))));
     }
     /// <summary>
     /// Uses the error-raising wrapper, so a failure throws instead of returning a string.
@@ -536,9 +536,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<string>(thisPtr =>
     FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_iap_apple_context(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_iap_apple_context(thisPtr, ref _status);
 }
 )));
     }
@@ -548,8 +548,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public string IapAppleSubmit(string[] @transactions) {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_iap_apple_submit(thisPtr, FfiConverterSequenceString.INSTANCE.Lower(@transactions), ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_iap_apple_submit(thisPtr, FfiConverterSequenceString.INSTANCE.Lower(@transactions), ref _status))));
     }
     /// <summary>
     /// The whole byte array is lowered by FfiConverterByteArray in one call, so the full content
@@ -559,10 +559,10 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<string>(thisPtr =>
     FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
     // Argument order is name then bytes. The returned RustBuffer is lifted into the string result.
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_attachment(thisPtr, FfiConverterString.INSTANCE.Lower(@name),FfiConverterByteArray.INSTANCE.Lower(@bytes), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_attachment(thisPtr, FfiConverterString.INSTANCE.Lower(@name),FfiConverterByteArray.INSTANCE.Lower(@bytes), ref _status);
 }
 )));
     }
@@ -573,9 +573,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<string>(thisPtr =>
     FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_attachment_from_path(thisPtr, FfiConverterString.INSTANCE.Lower(@name),FfiConverterString.INSTANCE.Lower(@srcPath), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_attachment_from_path(thisPtr, FfiConverterString.INSTANCE.Lower(@name),FfiConverterString.INSTANCE.Lower(@srcPath), ref _status);
 }
 )));
     }
@@ -587,9 +587,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<string>(thisPtr =>
     FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_attachment_from_path_as(thisPtr, FfiConverterString.INSTANCE.Lower(@id),FfiConverterString.INSTANCE.Lower(@name),FfiConverterString.INSTANCE.Lower(@srcPath), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_attachment_from_path_as(thisPtr, FfiConverterString.INSTANCE.Lower(@id),FfiConverterString.INSTANCE.Lower(@name),FfiConverterString.INSTANCE.Lower(@srcPath), ref _status);
 }
 )));
     }
@@ -600,9 +600,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<DocMeta[]>(thisPtr =>
     FfiConverterSequenceTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_enex(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_enex(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
 }
 )));
     }
@@ -613,9 +613,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<FolderMeta>(thisPtr =>
     FfiConverterTypeFolderMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_epub(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_epub(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
 }
 )));
     }
@@ -627,9 +627,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<DocMeta>(thisPtr =>
     FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_html(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterTypeHtmlChoice.INSTANCE.Lower(@choice), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_html(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterTypeHtmlChoice.INSTANCE.Lower(@choice), ref _status);
 }
 )));
     }
@@ -641,9 +641,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<HtmlUrlImportResult>(thisPtr =>
     FfiConverterTypeHtmlUrlImportResult.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_html_url(thisPtr, FfiConverterString.INSTANCE.Lower(@url),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterTypeHtmlChoice.INSTANCE.Lower(@choice),FfiConverterBoolean.INSTANCE.Lower(@downloadMedia), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_html_url(thisPtr, FfiConverterString.INSTANCE.Lower(@url),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterTypeHtmlChoice.INSTANCE.Lower(@choice),FfiConverterBoolean.INSTANCE.Lower(@downloadMedia), ref _status);
 }
 )));
     }
@@ -654,9 +654,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<FolderMeta>(thisPtr =>
     FfiConverterTypeFolderMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_jwpub(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_jwpub(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
 }
 )));
     }
@@ -667,9 +667,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<DocMeta>(thisPtr =>
     FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_markdown(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_markdown(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
 }
 )));
     }
@@ -680,9 +680,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<DocMeta>(thisPtr =>
     FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_note(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_note(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
 }
 )));
     }
@@ -695,11 +695,11 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<NotionSummary>(thisPtr =>
     FfiConverterTypeNotionSummary.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
     // Each converter runs in argument order just before the native call. A lowering failure would
     // happen before the native import starts.
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_notion(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterBoolean.INSTANCE.Lower(@includeImages),FfiConverterBoolean.INSTANCE.Lower(@includeFiles),FfiConverterBoolean.INSTANCE.Lower(@includeUnlinked),FfiConverterInt32.INSTANCE.Lower(@tzOffsetMinutes), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_notion(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterBoolean.INSTANCE.Lower(@includeImages),FfiConverterBoolean.INSTANCE.Lower(@includeFiles),FfiConverterBoolean.INSTANCE.Lower(@includeUnlinked),FfiConverterInt32.INSTANCE.Lower(@tzOffsetMinutes), ref _status);
 }
 )));
     }
@@ -711,9 +711,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<ImportSummary>(thisPtr =>
     FfiConverterTypeImportSummary.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_path(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterTypeHtmlChoice.INSTANCE.Lower(@htmlChoice), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_path(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterTypeHtmlChoice.INSTANCE.Lower(@htmlChoice), ref _status);
 }
 )));
     }
@@ -725,9 +725,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<ImportPlan>(thisPtr =>
     FfiConverterTypeImportPlan.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_plan(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_plan(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath), ref _status);
 }
 )));
     }
@@ -738,9 +738,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<DocMeta>(thisPtr =>
     FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_pptx(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_pptx(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
 }
 )));
     }
@@ -752,9 +752,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<VaultCopySummary>(thisPtr =>
     FfiConverterTypeVaultCopySummary.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_import_vault(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@password),FfiConverterString.INSTANCE.Lower(@ownerPassword),FfiConverterString.INSTANCE.Lower(@homeSectionName), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_vault(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@password),FfiConverterString.INSTANCE.Lower(@ownerPassword),FfiConverterString.INSTANCE.Lower(@homeSectionName), ref _status);
 }
 )));
     }
@@ -765,9 +765,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<Dictionary<string, string>>(thisPtr =>
     FfiConverterDictionaryStringString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_inline_database_hosts(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_inline_database_hosts(thisPtr, ref _status);
 }
 )));
     }
@@ -776,16 +776,16 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public bool IsOrgVault(string @vaultId) {
         return CallWithPointer<bool>(thisPtr =>
-    FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall<sbyte>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_is_org_vault(thisPtr, FfiConverterString.INSTANCE.Lower(@vaultId), ref _status))));
+    FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall<sbyte>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_is_org_vault(thisPtr, FfiConverterString.INSTANCE.Lower(@vaultId), ref _status))));
     }
     /// <summary>
     /// Takes no arguments, and each call asks native code again.
     /// </summary>
     public bool IsUnlocked() {
         return CallWithPointer<bool>(thisPtr =>
-    FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall<sbyte>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_is_unlocked(thisPtr, ref _status))));
+    FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall<sbyte>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_is_unlocked(thisPtr, ref _status))));
     }
     /// <summary>
     /// A fire-and-forget call using plain RustCall, with no result and no QuanotroError converter.
@@ -793,9 +793,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     public void JoinCancel() {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCall(
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_join_cancel(thisPtr, ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_cancel(thisPtr, ref _status);
 }
 ));
     }
@@ -807,9 +807,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_join_existing_vault(thisPtr, FfiConverterString.INSTANCE.Lower(@path),FfiConverterString.INSTANCE.Lower(@password), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_existing_vault(thisPtr, FfiConverterString.INSTANCE.Lower(@path),FfiConverterString.INSTANCE.Lower(@password), ref _status);
 }
 ));
     }
@@ -820,9 +820,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_join_request_respond(thisPtr, FfiConverterString.INSTANCE.Lower(@reqId),FfiConverterBoolean.INSTANCE.Lower(@approve), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_request_respond(thisPtr, FfiConverterString.INSTANCE.Lower(@reqId),FfiConverterBoolean.INSTANCE.Lower(@approve), ref _status);
 }
 ));
     }
@@ -833,9 +833,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_join_request_respond_signed(thisPtr, FfiConverterString.INSTANCE.Lower(@reqId),FfiConverterBoolean.INSTANCE.Lower(@approve),FfiConverterString.INSTANCE.Lower(@password), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_request_respond_signed(thisPtr, FfiConverterString.INSTANCE.Lower(@reqId),FfiConverterBoolean.INSTANCE.Lower(@approve),FfiConverterString.INSTANCE.Lower(@password), ref _status);
 }
 ));
     }
@@ -844,8 +844,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public JoinRequestFfi[] JoinRequests() {
         return CallWithPointer<JoinRequestFfi[]>(thisPtr =>
-    FfiConverterSequenceTypeJoinRequestFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_join_requests(thisPtr, ref _status))));
+    FfiConverterSequenceTypeJoinRequestFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_requests(thisPtr, ref _status))));
     }
     /// <summary>
     /// Six arguments in fixed order, ending with a DiscoveryProvider lowered by
@@ -856,9 +856,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_join_send(thisPtr, FfiConverterString.INSTANCE.Lower(@phrase),FfiConverterString.INSTANCE.Lower(@ownerPassword),FfiConverterString.INSTANCE.Lower(@email),FfiConverterString.INSTANCE.Lower(@name),FfiConverterString.INSTANCE.Lower(@deviceName),FfiConverterTypeDiscoveryProvider.INSTANCE.Lower(@discovery), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_send(thisPtr, FfiConverterString.INSTANCE.Lower(@phrase),FfiConverterString.INSTANCE.Lower(@ownerPassword),FfiConverterString.INSTANCE.Lower(@email),FfiConverterString.INSTANCE.Lower(@name),FfiConverterString.INSTANCE.Lower(@deviceName),FfiConverterTypeDiscoveryProvider.INSTANCE.Lower(@discovery), ref _status);
 }
 ));
     }
@@ -869,9 +869,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_join_send_from_backup(thisPtr, FfiConverterString.INSTANCE.Lower(@phrase),FfiConverterString.INSTANCE.Lower(@ownerPassword),FfiConverterString.INSTANCE.Lower(@email),FfiConverterString.INSTANCE.Lower(@name),FfiConverterString.INSTANCE.Lower(@deviceName),FfiConverterTypeDiscoveryProvider.INSTANCE.Lower(@discovery), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_send_from_backup(thisPtr, FfiConverterString.INSTANCE.Lower(@phrase),FfiConverterString.INSTANCE.Lower(@ownerPassword),FfiConverterString.INSTANCE.Lower(@email),FfiConverterString.INSTANCE.Lower(@name),FfiConverterString.INSTANCE.Lower(@deviceName),FfiConverterTypeDiscoveryProvider.INSTANCE.Lower(@discovery), ref _status);
 }
 ));
     }
@@ -881,8 +881,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public JoinStatusFfi JoinStatus() {
         return CallWithPointer<JoinStatusFfi>(thisPtr =>
-    FfiConverterTypeJoinStatusFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_join_status(thisPtr, ref _status))));
+    FfiConverterTypeJoinStatusFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_status(thisPtr, ref _status))));
     }
     /// <summary>
     /// Like JoinCancel, this is a plain RustCall with only the pointer passed.
@@ -890,9 +890,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     public void JoinStop() {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCall(
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_join_stop(thisPtr, ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_stop(thisPtr, ref _status);
 }
 ));
     }
@@ -903,9 +903,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<FileMeta[]>(thisPtr =>
     FfiConverterSequenceTypeFileMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_all_folder_files(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_all_folder_files(thisPtr, ref _status);
 }
 )));
     }
@@ -916,9 +916,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<DocMeta[]>(thisPtr =>
     FfiConverterSequenceTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_conflicted_docs(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_conflicted_docs(thisPtr, ref _status);
 }
 )));
     }
@@ -929,9 +929,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<string[]>(thisPtr =>
     FfiConverterSequenceString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_database_ids(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_database_ids(thisPtr, ref _status);
 }
 )));
     }
@@ -941,24 +941,24 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public DocVersionInfo[] ListDocVersions(string @docId) {
         return CallWithPointer<DocVersionInfo[]>(thisPtr =>
-    FfiConverterSequenceTypeDocVersionInfo.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_doc_versions(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterSequenceTypeDocVersionInfo.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_doc_versions(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// Lists documents for the given folder id. No error converter is attached.
     /// </summary>
     public DocMeta[] ListDocuments(string @folderId) {
         return CallWithPointer<DocMeta[]>(thisPtr =>
-    FfiConverterSequenceTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_documents(thisPtr, FfiConverterString.INSTANCE.Lower(@folderId), ref _status))));
+    FfiConverterSequenceTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_documents(thisPtr, FfiConverterString.INSTANCE.Lower(@folderId), ref _status))));
     }
     /// <summary>
     /// The per-folder form of ListAllFolderFiles, also returning FileMeta records.
     /// </summary>
     public FileMeta[] ListFolderFiles(string @folderId) {
         return CallWithPointer<FileMeta[]>(thisPtr =>
-    FfiConverterSequenceTypeFileMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_folder_files(thisPtr, FfiConverterString.INSTANCE.Lower(@folderId), ref _status))));
+    FfiConverterSequenceTypeFileMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_folder_files(thisPtr, FfiConverterString.INSTANCE.Lower(@folderId), ref _status))));
     }
     /// <summary>
     /// Returns FolderMeta records, and a native error becomes a QuanotroException.
@@ -967,9 +967,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<FolderMeta[]>(thisPtr =>
     FfiConverterSequenceTypeFolderMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_folders(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_folders(thisPtr, ref _status);
 }
 )));
     }
@@ -980,9 +980,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<NoteChildFfi[]>(thisPtr =>
     FfiConverterSequenceTypeNoteChildFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_note_children(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_note_children(thisPtr, ref _status);
 }
 )));
     }
@@ -993,9 +993,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<FolderMeta[]>(thisPtr =>
     FfiConverterSequenceTypeFolderMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_sections(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_sections(thisPtr, ref _status);
 }
 )));
     }
@@ -1007,9 +1007,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<FolderMeta[]>(thisPtr =>
     FfiConverterSequenceTypeFolderMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_sidebar_blocks(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_sidebar_blocks(thisPtr, ref _status);
 }
 )));
     }
@@ -1020,9 +1020,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<string[]>(thisPtr =>
     FfiConverterSequenceString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_spreadsheet_ids(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_spreadsheet_ids(thisPtr, ref _status);
 }
 )));
     }
@@ -1033,9 +1033,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<DocMeta[]>(thisPtr =>
     FfiConverterSequenceTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_spreadsheets(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_spreadsheets(thisPtr, ref _status);
 }
 )));
     }
@@ -1046,8 +1046,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public TagRec[] ListTags(string @query, string @sort, uint? @limit) {
         return CallWithPointer<TagRec[]>(thisPtr =>
-    FfiConverterSequenceTypeTagRec.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_tags(thisPtr, FfiConverterString.INSTANCE.Lower(@query),FfiConverterString.INSTANCE.Lower(@sort),FfiConverterOptionalUInt32.INSTANCE.Lower(@limit), ref _status))));
+    FfiConverterSequenceTypeTagRec.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_tags(thisPtr, FfiConverterString.INSTANCE.Lower(@query),FfiConverterString.INSTANCE.Lower(@sort),FfiConverterOptionalUInt32.INSTANCE.Lower(@limit), ref _status))));
     }
     /// <summary>
     /// The includeDone flag is lowered as a boolean. Calling with false and with true makes two
@@ -1057,9 +1057,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<TaskRec[]>(thisPtr =>
     FfiConverterSequenceTypeTaskRec.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_tasks(thisPtr, FfiConverterBoolean.INSTANCE.Lower(@includeDone), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_tasks(thisPtr, FfiConverterBoolean.INSTANCE.Lower(@includeDone), ref _status);
 }
 )));
     }
@@ -1070,9 +1070,9 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
         return CallWithPointer<TrashEntry[]>(thisPtr =>
     FfiConverterSequenceTypeTrashEntry.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
-    (ref RustCallStatus _status) =>
+    (ref UniffiRustCallStatus _status) =>
     {
-    return UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_list_trash(thisPtr, ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_trash(thisPtr, ref _status);
 }
 )));
     }
@@ -1081,8 +1081,8 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public string LoadDocument(string @docId) {
         return CallWithPointer<string>(thisPtr =>
-    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_load_document(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_load_document(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// Returns an EditLoadFfi record instead of a plain string. There is no QuanotroError converter
@@ -1090,16 +1090,16 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// </summary>
     public EditLoadFfi LoadDocumentForEdit(string @docId) {
         return CallWithPointer<EditLoadFfi>(thisPtr =>
-    FfiConverterTypeEditLoadFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_load_document_for_edit(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterTypeEditLoadFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_load_document_for_edit(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
     /// Returns a SheetLoadFfi record for the given document id, lifted from one buffer.
     /// </summary>
     public SheetLoadFfi LoadSpreadsheetForEdit(string @docId) {
         return CallWithPointer<SheetLoadFfi>(thisPtr =>
-    FfiConverterTypeSheetLoadFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref RustCallStatus _status) =>
-    UniffiGeneratedClasses.quanotro_ffi_fn_method_memostapp_load_spreadsheet_for_edit(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
+    FfiConverterTypeSheetLoadFfi.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_load_spreadsheet_for_edit(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
 }
 }

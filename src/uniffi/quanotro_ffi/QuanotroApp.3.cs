@@ -1,7 +1,7 @@
 /*
  * Each public method runs one operation on a native application object and converts data across
  * the boundary both ways. The method borrows the object's raw pointer through CallWithPointer and
- * converts each argument with its FfiConverter's Lower. It then calls the matching UniFFILib entry
+ * converts each argument with its FfiConverter's Lower. It then calls the matching _UniFFILib entry
  * point with a status out-parameter and converts the native result back with Lift. Calls wrapped
  * in RustCall have no typed error converter. Calls wrapped in RustCallWithError receive the
  * QuanotroError converter, so a native failure reaches the caller as that error type. The methods
@@ -24,11 +24,11 @@ namespace uniffi.quanotro_ffi {
       CallWithPointer((thisPtr) => {
       // _status is the out-parameter the native function writes its outcome into. RustCall checks
       // it after the entry point returns and before any result is used.
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_lock(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_lock(
         thisPtr,
-        _status);
+        ref _status);
       });
       });
     }
@@ -38,11 +38,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public string LockDiag()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_lock_diag(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_lock_diag(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -51,11 +51,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public bool ManifestFoldBlocked()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_manifest_fold_blocked(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_manifest_fold_blocked(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -65,11 +65,11 @@ namespace uniffi.quanotro_ffi {
     public void MarkSyncDeletedSeen()
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_mark_sync_deleted_seen(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_mark_sync_deleted_seen(
         thisPtr,
-        _status);
+        ref _status);
       });
       });
     }
@@ -83,11 +83,11 @@ namespace uniffi.quanotro_ffi {
       // The converter passed first is what RustCallWithError uses to lift a failure status into a
       // managed error before it is thrown.
       _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_migrate_attachments_to_plaintext(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_migrate_attachments_to_plaintext(
         thisPtr,
-        _status);
+        ref _status);
       });
       });
     }
@@ -98,13 +98,13 @@ namespace uniffi.quanotro_ffi {
     public void MoveDocument(string docId, string folderId)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_move_document(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_move_document(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(folderId),
-        _status);
+        ref _status);
       });
       });
     }
@@ -116,13 +116,13 @@ namespace uniffi.quanotro_ffi {
     public void MoveDocuments(string[] docIds, string folderId)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_move_documents(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_move_documents(
         thisPtr, 
         FfiConverterSequenceString.INSTANCE.Lower(docIds), 
         FfiConverterString.INSTANCE.Lower(folderId),
-        _status);
+        ref _status);
       });
       });
     }
@@ -133,13 +133,13 @@ namespace uniffi.quanotro_ffi {
     public void MoveFolder(string folderId, string parentId)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_move_folder(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_move_folder(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(folderId), 
         FfiConverterString.INSTANCE.Lower(parentId),
-        _status);
+        ref _status);
       });
       });
     }
@@ -150,13 +150,13 @@ namespace uniffi.quanotro_ffi {
     public void MoveFolderFile(string fileId, string folderId)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_move_folder_file(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_move_folder_file(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(fileId), 
         FfiConverterString.INSTANCE.Lower(folderId),
-        _status);
+        ref _status);
       });
       });
     }
@@ -166,12 +166,12 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public string NoteCards(string[] docIds)
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_note_cards(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_note_cards(
         thisPtr, 
         FfiConverterSequenceString.INSTANCE.Lower(docIds),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -180,11 +180,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public NotionProgress NotionImportProgress()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterTypeNotionProgress.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterTypeNotionProgress.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_notion_import_progress(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_notion_import_progress(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -193,12 +193,12 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public NotionPlan NotionPlan(string srcPath)
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterTypeNotionPlan.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterTypeNotionPlan.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_notion_plan(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_notion_plan(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(srcPath),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -208,11 +208,11 @@ namespace uniffi.quanotro_ffi {
     public string[] OrgEnforce()
     {
       return this.CallWithPointer((thisPtr) => FfiConverterSequenceString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_org_enforce(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_org_enforce(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -222,11 +222,11 @@ namespace uniffi.quanotro_ffi {
     {
       CallWithPointer((thisPtr) => {
       _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_org_forget_share(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_org_forget_share(
         thisPtr,
-        _status);
+        ref _status);
       });
       });
     }
@@ -237,11 +237,11 @@ namespace uniffi.quanotro_ffi {
     public string OrgPassword()
     {
       return this.CallWithPointer((thisPtr) => FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_org_password(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_org_password(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -251,12 +251,12 @@ namespace uniffi.quanotro_ffi {
     public string OrgPushShare(string[] members)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_org_push_share(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_org_push_share(
         thisPtr, 
         FfiConverterSequenceString.INSTANCE.Lower(members),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -265,11 +265,11 @@ namespace uniffi.quanotro_ffi {
     public string OrgRefresh()
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_org_refresh(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_org_refresh(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -278,11 +278,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public string OrgStatus()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_org_status(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_org_status(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -291,11 +291,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public bool PptxImportAvailable()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pptx_import_available(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pptx_import_available(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -305,11 +305,11 @@ namespace uniffi.quanotro_ffi {
     {
       CallWithPointer((thisPtr) => {
       _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pro_claim_host(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pro_claim_host(
         thisPtr,
-        _status);
+        ref _status);
       });
       });
     }
@@ -320,11 +320,11 @@ namespace uniffi.quanotro_ffi {
     {
       CallWithPointer((thisPtr) => {
       _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pro_clear(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pro_clear(
         thisPtr,
-        _status);
+        ref _status);
       });
       });
     }
@@ -335,13 +335,13 @@ namespace uniffi.quanotro_ffi {
     public string ProLogin(string email, string password)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pro_login(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pro_login(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(email), 
         FfiConverterString.INSTANCE.Lower(password),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -351,12 +351,12 @@ namespace uniffi.quanotro_ffi {
     public string ProPairPoll(string userCode)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pro_pair_poll(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pro_pair_poll(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(userCode),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -366,11 +366,11 @@ namespace uniffi.quanotro_ffi {
     public string ProPairStart()
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pro_pair_start(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pro_pair_start(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -380,11 +380,11 @@ namespace uniffi.quanotro_ffi {
     public string ProPairStartFresh()
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pro_pair_start_fresh(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pro_pair_start_fresh(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -393,11 +393,11 @@ namespace uniffi.quanotro_ffi {
     public string ProRefresh()
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pro_refresh(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pro_refresh(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -408,11 +408,11 @@ namespace uniffi.quanotro_ffi {
     {
       CallWithPointer((thisPtr) => {
       _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pro_release_host(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pro_release_host(
         thisPtr,
-        _status);
+        ref _status);
       });
       });
     }
@@ -422,11 +422,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public string ProStatus()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pro_status(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pro_status(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -436,13 +436,13 @@ namespace uniffi.quanotro_ffi {
     public string ProVerify(string email, string token)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_pro_verify(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_pro_verify(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(email), 
         FfiConverterString.INSTANCE.Lower(token),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -452,12 +452,12 @@ namespace uniffi.quanotro_ffi {
     public uint PurgeSyncDeleted(string[] ids)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_purge_sync_deleted(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_purge_sync_deleted(
         thisPtr, 
         FfiConverterSequenceString.INSTANCE.Lower(ids),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -467,12 +467,12 @@ namespace uniffi.quanotro_ffi {
     public byte[] ReadAttachment(string attachmentId)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterByteArray.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_read_attachment(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_read_attachment(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(attachmentId),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -482,11 +482,11 @@ namespace uniffi.quanotro_ffi {
     {
       CallWithPointer((thisPtr) => {
       _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_rebuild_index(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_rebuild_index(
         thisPtr,
-        _status);
+        ref _status);
       });
       });
     }
@@ -497,11 +497,11 @@ namespace uniffi.quanotro_ffi {
     public string RegenerateKeyPhrase()
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_regenerate_key_phrase(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_regenerate_key_phrase(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -512,14 +512,14 @@ namespace uniffi.quanotro_ffi {
     public void RelabelTranscriptSpeakers(string docId, string attachmentId, string changesJson)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_relabel_transcript_speakers(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_relabel_transcript_speakers(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(attachmentId), 
         FfiConverterString.INSTANCE.Lower(changesJson),
-        _status);
+        ref _status);
       });
       });
     }
@@ -530,12 +530,12 @@ namespace uniffi.quanotro_ffi {
     public void RelocateIndex(string baseDir)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_relocate_index(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_relocate_index(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(baseDir),
-        _status);
+        ref _status);
       });
       });
     }
@@ -546,12 +546,12 @@ namespace uniffi.quanotro_ffi {
     public void RememberPassword(string password)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_remember_password(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_remember_password(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(password),
-        _status);
+        ref _status);
       });
       });
     }
@@ -561,11 +561,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public string RemovalVerification()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_removal_verification(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_removal_verification(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -575,12 +575,12 @@ namespace uniffi.quanotro_ffi {
     public void RemoveFavorite(string id)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_remove_favorite(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_remove_favorite(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(id),
-        _status);
+        ref _status);
       });
       });
     }
@@ -589,11 +589,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public bool RemovedAndVerified()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_removed_and_verified(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_removed_and_verified(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -603,13 +603,13 @@ namespace uniffi.quanotro_ffi {
     public void RenameDocument(string docId, string title)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_rename_document(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_rename_document(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(title),
-        _status);
+        ref _status);
       });
       });
     }
@@ -619,13 +619,13 @@ namespace uniffi.quanotro_ffi {
     public void RenameFolder(string folderId, string name)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_rename_folder(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_rename_folder(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(folderId), 
         FfiConverterString.INSTANCE.Lower(name),
-        _status);
+        ref _status);
       });
       });
     }
@@ -636,13 +636,13 @@ namespace uniffi.quanotro_ffi {
     public void RenameFolderFile(string fileId, string name)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_rename_folder_file(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_rename_folder_file(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(fileId), 
         FfiConverterString.INSTANCE.Lower(name),
-        _status);
+        ref _status);
       });
       });
     }
@@ -653,13 +653,13 @@ namespace uniffi.quanotro_ffi {
     public void ReorderDocuments(string folderId, string[] ids)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_reorder_documents(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_reorder_documents(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(folderId), 
         FfiConverterSequenceString.INSTANCE.Lower(ids),
-        _status);
+        ref _status);
       });
       });
     }
@@ -669,13 +669,13 @@ namespace uniffi.quanotro_ffi {
     public void ReorderFolders(string parentId, string[] ids)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_reorder_folders(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_reorder_folders(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(parentId), 
         FfiConverterSequenceString.INSTANCE.Lower(ids),
-        _status);
+        ref _status);
       });
       });
     }
@@ -685,13 +685,13 @@ namespace uniffi.quanotro_ffi {
     public void ReorderNoteChildren(string parentId, string[] ids)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_reorder_note_children(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_reorder_note_children(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(parentId), 
         FfiConverterSequenceString.INSTANCE.Lower(ids),
-        _status);
+        ref _status);
       });
       });
     }
@@ -702,12 +702,12 @@ namespace uniffi.quanotro_ffi {
     public void ReorderSections(string[] ids)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_reorder_sections(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_reorder_sections(
         thisPtr, 
         FfiConverterSequenceString.INSTANCE.Lower(ids),
-        _status);
+        ref _status);
       });
       });
     }
@@ -717,12 +717,12 @@ namespace uniffi.quanotro_ffi {
     public void ReorderSidebarBlocks(string[] ids)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_reorder_sidebar_blocks(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_reorder_sidebar_blocks(
         thisPtr, 
         FfiConverterSequenceString.INSTANCE.Lower(ids),
-        _status);
+        ref _status);
       });
       });
     }
@@ -733,13 +733,13 @@ namespace uniffi.quanotro_ffi {
     public void ReorderSidebarChildren(string containerId, string[] items)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_reorder_sidebar_children(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_reorder_sidebar_children(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(containerId), 
         FfiConverterSequenceString.INSTANCE.Lower(items),
-        _status);
+        ref _status);
       });
       });
     }
@@ -750,13 +750,13 @@ namespace uniffi.quanotro_ffi {
     public void ReplaceAttachment(string attachmentId, byte[] bytes)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_replace_attachment(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_replace_attachment(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(attachmentId), 
         FfiConverterByteArray.INSTANCE.Lower(bytes),
-        _status);
+        ref _status);
       });
       });
     }
@@ -767,11 +767,11 @@ namespace uniffi.quanotro_ffi {
     public bool ReplaceLateLegacyManifest()
     {
       return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_replace_late_legacy_manifest(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_replace_late_legacy_manifest(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -780,12 +780,12 @@ namespace uniffi.quanotro_ffi {
     public void RequireAddBeside(string docId)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_require_add_beside(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_require_add_beside(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId),
-        _status);
+        ref _status);
       });
       });
     }
@@ -795,12 +795,12 @@ namespace uniffi.quanotro_ffi {
     public void ResetEditing(string[] docIds)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_reset_editing(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_reset_editing(
         thisPtr, 
         FfiConverterSequenceString.INSTANCE.Lower(docIds),
-        _status);
+        ref _status);
       });
       });
     }
@@ -811,12 +811,12 @@ namespace uniffi.quanotro_ffi {
     public uint ResolveHeldDeletions(bool apply)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_resolve_held_deletions(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_resolve_held_deletions(
         thisPtr, 
         FfiConverterBoolean.INSTANCE.Lower(apply),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -826,13 +826,13 @@ namespace uniffi.quanotro_ffi {
     public bool RestoreDocVersion(string docId, long versionId)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_restore_doc_version(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_restore_doc_version(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterInt64.INSTANCE.Lower(versionId),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -842,12 +842,12 @@ namespace uniffi.quanotro_ffi {
     public void RestoreDocument(string docId)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_restore_document(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_restore_document(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId),
-        _status);
+        ref _status);
       });
       });
     }
@@ -857,12 +857,12 @@ namespace uniffi.quanotro_ffi {
     public void RestoreFolder(string folderId)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_restore_folder(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_restore_folder(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(folderId),
-        _status);
+        ref _status);
       });
       });
     }
@@ -872,12 +872,12 @@ namespace uniffi.quanotro_ffi {
     public void RestoreFolderFile(string fileId)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_restore_folder_file(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_restore_folder_file(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(fileId),
-        _status);
+        ref _status);
       });
       });
     }
@@ -888,13 +888,13 @@ namespace uniffi.quanotro_ffi {
     public uint RestoreSeveredAttachments(string docId, long sinceEpochMs)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_restore_severed_attachments(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_restore_severed_attachments(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterInt64.INSTANCE.Lower(sinceEpochMs),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -904,12 +904,12 @@ namespace uniffi.quanotro_ffi {
     public uint RestoreSyncDeleted(string[] ids)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_restore_sync_deleted(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_restore_sync_deleted(
         thisPtr, 
         FfiConverterSequenceString.INSTANCE.Lower(ids),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -919,12 +919,12 @@ namespace uniffi.quanotro_ffi {
     public string RowDatabaseId(string docId)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_row_database_id(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_row_database_id(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -934,11 +934,11 @@ namespace uniffi.quanotro_ffi {
     public Dictionary<string, string> RowDatabaseIds()
     {
       return this.CallWithPointer((thisPtr) => FfiConverterDictionaryStringString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_row_database_ids(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_row_database_ids(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -948,29 +948,29 @@ namespace uniffi.quanotro_ffi {
     public void SaveDocument(string docId, string folderId, string title, string contentJson)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_save_document(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_save_document(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(folderId), 
         FfiConverterString.INSTANCE.Lower(title), 
         FfiConverterString.INSTANCE.Lower(contentJson),
-        _status);
+        ref _status);
       });
       });
     }
     public EditSavedFfi SaveDocumentBodyEdit(string docId, string contentJson, string @base)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterTypeEditSavedFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_save_document_body_edit(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_save_document_body_edit(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(contentJson), 
         FfiConverterString.INSTANCE.Lower(@base),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -980,24 +980,24 @@ namespace uniffi.quanotro_ffi {
     public EditSavedFfi SaveDocumentBodyEditAfterLive(string docId, string contentJson, string @base, byte[] lineage, byte[] snapshot)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterTypeEditSavedFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_save_document_body_edit_after_live(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_save_document_body_edit_after_live(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(contentJson), 
         FfiConverterString.INSTANCE.Lower(@base), 
         FfiConverterByteArray.INSTANCE.Lower(lineage), 
         FfiConverterByteArray.INSTANCE.Lower(snapshot),
-        _status);
+        ref _status);
 })));
     }
     public EditSavedFfi SaveDocumentBodyEditStamped(string docId, string contentJson, string @base, ulong sessionId, byte[] lineage, byte[] snapshot)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterTypeEditSavedFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_save_document_body_edit_stamped(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_save_document_body_edit_stamped(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(contentJson), 
@@ -1005,35 +1005,35 @@ namespace uniffi.quanotro_ffi {
         FfiConverterUInt64.INSTANCE.Lower(sessionId), 
         FfiConverterByteArray.INSTANCE.Lower(lineage), 
         FfiConverterByteArray.INSTANCE.Lower(snapshot),
-        _status);
+        ref _status);
 })));
     }
     public EditSavedFfi SaveDocumentEdit(string docId, string folderId, string title, string contentJson, string @base)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterTypeEditSavedFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_save_document_edit(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_save_document_edit(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(folderId), 
         FfiConverterString.INSTANCE.Lower(title), 
         FfiConverterString.INSTANCE.Lower(contentJson), 
         FfiConverterString.INSTANCE.Lower(@base),
-        _status);
+        ref _status);
 })));
     }
     public EditSavedFfi SaveSpreadsheetEdit(string docId, string contentJson, string @base)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterTypeEditSavedFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_save_spreadsheet_edit(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_save_spreadsheet_edit(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(contentJson), 
         FfiConverterString.INSTANCE.Lower(@base),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1043,12 +1043,12 @@ namespace uniffi.quanotro_ffi {
     public DocMeta[] Search(string query)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterSequenceTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_search(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_search(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(query),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1058,14 +1058,14 @@ namespace uniffi.quanotro_ffi {
     public AttachmentHit[] SearchAttachments(string ftsQuery, uint limit, AttachmentSearchScope scope)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterSequenceTypeAttachmentHit.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_search_attachments(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_search_attachments(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(ftsQuery), 
         FfiConverterUInt32.INSTANCE.Lower(limit), 
         FfiConverterTypeAttachmentSearchScope.INSTANCE.Lower(scope),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1075,14 +1075,14 @@ namespace uniffi.quanotro_ffi {
     public AttachmentSearchResults SearchWithAttachments(string ftsQuery, uint noteLimit, uint attachmentLimit)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterTypeAttachmentSearchResults.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_search_with_attachments(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_search_with_attachments(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(ftsQuery), 
         FfiConverterUInt32.INSTANCE.Lower(noteLimit), 
         FfiConverterUInt32.INSTANCE.Lower(attachmentLimit),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1092,12 +1092,12 @@ namespace uniffi.quanotro_ffi {
     public MigrationNeedFfi[] SecurityMigrateOnStart(VaultPathFfi[] paths)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterSequenceTypeMigrationNeedFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_security_migrate_on_start(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_security_migrate_on_start(
         thisPtr, 
         FfiConverterSequenceTypeVaultPathFfi.INSTANCE.Lower(paths),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1106,11 +1106,11 @@ namespace uniffi.quanotro_ffi {
     public string SecurityMigrateOpenVault()
     {
       return this.CallWithPointer((thisPtr) => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_security_migrate_open_vault(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_security_migrate_open_vault(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1120,12 +1120,12 @@ namespace uniffi.quanotro_ffi {
     public void SetDefaultAccount(string email)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_default_account(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_default_account(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(email),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1135,12 +1135,12 @@ namespace uniffi.quanotro_ffi {
     public void SetDisconnectingAccount(string email)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_disconnecting_account(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_disconnecting_account(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(email),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1151,13 +1151,13 @@ namespace uniffi.quanotro_ffi {
     public void SetDocProperties(string docId, string propertiesJson)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_doc_properties(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_doc_properties(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(propertiesJson),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1167,13 +1167,13 @@ namespace uniffi.quanotro_ffi {
     public void SetEditingDoc(string docId, bool open)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_editing_doc(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_editing_doc(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterBoolean.INSTANCE.Lower(open),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1184,12 +1184,12 @@ namespace uniffi.quanotro_ffi {
     public void SetFavorites(Favorite[] favorites)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_favorites(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_favorites(
         thisPtr, 
         FfiConverterSequenceTypeFavorite.INSTANCE.Lower(favorites),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1199,12 +1199,12 @@ namespace uniffi.quanotro_ffi {
     public void SetHostAccount(string email)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_host_account(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_host_account(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(email),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1215,12 +1215,12 @@ namespace uniffi.quanotro_ffi {
     public void SetIndexBaseDir(string baseDir)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_index_base_dir(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_index_base_dir(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(baseDir),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1230,12 +1230,12 @@ namespace uniffi.quanotro_ffi {
     public void SetJoinAccount(string email)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_join_account(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_join_account(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(email),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1246,12 +1246,12 @@ namespace uniffi.quanotro_ffi {
     public void SetLocale(string tag)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_locale(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_locale(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(tag),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1262,13 +1262,13 @@ namespace uniffi.quanotro_ffi {
     public bool SetNoteParent(string docId, string parentId)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_note_parent(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_note_parent(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(parentId),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1278,12 +1278,12 @@ namespace uniffi.quanotro_ffi {
     public void SetOrgPassword(string password)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_org_password(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_org_password(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(password),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1294,13 +1294,13 @@ namespace uniffi.quanotro_ffi {
     public void SetOrgVault(string vaultId, bool on)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_org_vault(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_org_vault(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(vaultId), 
         FfiConverterBoolean.INSTANCE.Lower(on),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1310,12 +1310,12 @@ namespace uniffi.quanotro_ffi {
     public void SetRefuseForeignSpaces(bool on)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_refuse_foreign_spaces(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_refuse_foreign_spaces(
         thisPtr, 
         FfiConverterBoolean.INSTANCE.Lower(on),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1325,12 +1325,12 @@ namespace uniffi.quanotro_ffi {
     public void SetSettingsJson(string settingsJson)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_settings_json(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_settings_json(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(settingsJson),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1341,12 +1341,12 @@ namespace uniffi.quanotro_ffi {
     public void SetSyncCoEditIntervalSecs(uint secs)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_sync_co_edit_interval_secs(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_sync_co_edit_interval_secs(
         thisPtr, 
         FfiConverterUInt32.INSTANCE.Lower(secs),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1356,12 +1356,12 @@ namespace uniffi.quanotro_ffi {
     public void SetSyncHost(bool on)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_sync_host(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_sync_host(
         thisPtr, 
         FfiConverterBoolean.INSTANCE.Lower(on),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1372,12 +1372,12 @@ namespace uniffi.quanotro_ffi {
     public void SetSyncHostMaxSessions(byte n)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_sync_host_max_sessions(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_sync_host_max_sessions(
         thisPtr, 
         FfiConverterUInt8.INSTANCE.Lower(n),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1387,12 +1387,12 @@ namespace uniffi.quanotro_ffi {
     public void SetSyncHostPort(ushort port)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_sync_host_port(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_sync_host_port(
         thisPtr, 
         FfiConverterUInt16.INSTANCE.Lower(port),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1402,12 +1402,12 @@ namespace uniffi.quanotro_ffi {
     public void SetSyncIgnorePatterns(string[] patterns)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_sync_ignore_patterns(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_sync_ignore_patterns(
         thisPtr, 
         FfiConverterSequenceString.INSTANCE.Lower(patterns),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1418,12 +1418,12 @@ namespace uniffi.quanotro_ffi {
     public void SetSyncIntervalSecs(uint secs)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_sync_interval_secs(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_sync_interval_secs(
         thisPtr, 
         FfiConverterUInt32.INSTANCE.Lower(secs),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1433,12 +1433,12 @@ namespace uniffi.quanotro_ffi {
     public void SetSyncWanEnabled(bool enabled)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_sync_wan_enabled(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_sync_wan_enabled(
         thisPtr, 
         FfiConverterBoolean.INSTANCE.Lower(enabled),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1448,12 +1448,12 @@ namespace uniffi.quanotro_ffi {
     public void SetSyncWanServer(string server)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_sync_wan_server(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_sync_wan_server(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(server),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1463,27 +1463,27 @@ namespace uniffi.quanotro_ffi {
     public void SetSystemLocale(string tag)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_system_locale(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_system_locale(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(tag),
-        _status);
+        ref _status);
       });
       });
     }
     public bool SetTaskChecked(string docId, string taskKey, string expectedText, bool @checked)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_task_checked(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_task_checked(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(taskKey), 
         FfiConverterString.INSTANCE.Lower(expectedText), 
         FfiConverterBoolean.INSTANCE.Lower(@checked),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1492,12 +1492,12 @@ namespace uniffi.quanotro_ffi {
     public void SetVaultBackupEnabled(bool on)
     {
       CallWithPointer((thisPtr) => {
-      _UniffiHelpers.RustCall((_status) =>
+      _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_set_vault_backup_enabled(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_set_vault_backup_enabled(
         thisPtr, 
         FfiConverterBoolean.INSTANCE.Lower(on),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1507,25 +1507,25 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public SeveredRefEvent[] SeveredAttachmentEvents(long sinceEpochMs)
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterSequenceTypeSeveredRefEvent.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterSequenceTypeSeveredRefEvent.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_severed_attachment_events(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_severed_attachment_events(
         thisPtr, 
         FfiConverterInt64.INSTANCE.Lower(sinceEpochMs),
-        _status);
+        ref _status);
 })));
     }
     public void SpacePasswordChange(string old, string @new)
     {
       CallWithPointer((thisPtr) => {
       _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
-      (_status) =>
+      (ref UniffiRustCallStatus _status) =>
       {
-      UniFFILib.uniffi_quanotro_app_fn_method_memostapp_space_password_change(
+      _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_space_password_change(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(old), 
         FfiConverterString.INSTANCE.Lower(@new),
-        _status);
+        ref _status);
       });
       });
     }
@@ -1534,11 +1534,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public HostSessionsSuggestionFfi SuggestedHostMaxSessions()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterTypeHostSessionsSuggestionFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterTypeHostSessionsSuggestionFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_suggested_host_max_sessions(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_suggested_host_max_sessions(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1547,11 +1547,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public SyncActivityFfi? SyncActivity()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterOptionalTypeSyncActivityFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterOptionalTypeSyncActivityFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_sync_activity(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_activity(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1560,12 +1560,12 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public bool SyncAddPeer(string addr)
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_sync_add_peer(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_add_peer(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(addr),
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1574,11 +1574,11 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public uint SyncCoEditIntervalSecs()
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_sync_co_edit_interval_secs(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_co_edit_interval_secs(
         thisPtr,
-        _status);
+        ref _status);
 })));
     }
     /// <summary>
@@ -1587,12 +1587,12 @@ namespace uniffi.quanotro_ffi {
     /// </summary>
     public SyncDeletedListFfi SyncDeletedDocs(uint limit)
     {
-      return this.CallWithPointer((thisPtr) => FfiConverterTypeSyncDeletedListFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((_status) =>
+      return this.CallWithPointer((thisPtr) => FfiConverterTypeSyncDeletedListFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
       {
-      return UniFFILib.uniffi_quanotro_app_fn_method_memostapp_sync_deleted_docs(
+      return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_deleted_docs(
         thisPtr, 
         FfiConverterUInt32.INSTANCE.Lower(limit),
-        _status);
+        ref _status);
 })));
     }
   }

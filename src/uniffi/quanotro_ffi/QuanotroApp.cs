@@ -46,6 +46,17 @@ namespace uniffi.quanotro_ffi {
         }
 
         /// <summary>
+        /// Opens the app core on the given config directory through the native constructor; a
+        /// failure there throws a QuanotroException and no wrapper is made.
+        /// </summary>
+        public QuanotroApp(string configDir) :
+            this(
+            _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus _status) =>
+                _UniFFILib.uniffi_quanotro_ffi_fn_constructor_memostapp_new(FfiConverterString.INSTANCE.Lower(configDir), ref _status)
+            )) {
+        }
+
+        /// <summary>
         /// Runs only if Dispose was never called. It removes the wrapper's own count through
         /// Destroy, so the native object is still released when the wrapper is collected. A call in
         /// flight keeps this instance reachable through its lambda, so the finalizer cannot run in

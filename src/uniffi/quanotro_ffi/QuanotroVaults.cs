@@ -16,7 +16,7 @@ using System.Threading;
 using System.Runtime.CompilerServices;
 
 // An instance of the component. Cheap indices; reads query the DB.
-internal class QuanotroVaults: IQuanotroVaults, IDisposable {
+internal partial class QuanotroVaults: IQuanotroVaults, IDisposable {
     /// <summary>
     /// The native handle this object owns. Public methods never receive it directly; they get a
     /// clone from CloneRustArcPtr, and only FreeRustArcPtr releases this one.

@@ -593,48 +593,6 @@ internal class FfiConverterSequenceTypeAttachmentTextInfo : FfiConverterRustBuff
 }
 
 /// <summary>
-/// A sequence of BacklinkRec records in the same layout, with each element passed to
-/// FfiConverterTypeBacklinkRec.
-/// </summary>
-internal class FfiConverterSequenceTypeBacklinkRec : FfiConverterRustBuffer<BacklinkRec[]>
-{
-    public static FfiConverterSequenceTypeBacklinkRec INSTANCE = new FfiConverterSequenceTypeBacklinkRec();
-
-    public override BacklinkRec[] Read(BigEndianStream stream)
-    {
-        int length = stream.ReadInt();
-        if (length == 0) return Array.Empty<BacklinkRec>();
-        var result = new BacklinkRec[length];
-        var readItem = new Func<BigEndianStream, BacklinkRec>(FfiConverterTypeBacklinkRec.INSTANCE.Read);
-        for (int i = 0; i < length; i++)
-            result[i] = readItem(stream);
-        return result;
-    }
-
-    public override int AllocationSize(BacklinkRec[] value)
-    {
-        int sizeForLength = 4;
-        // A null array is sized at 4 bytes, agreeing with the zero count Write produces for null.
-        if (value == null) return sizeForLength;
-        var allocationSizeFn = new Func<BacklinkRec, int>(FfiConverterTypeBacklinkRec.INSTANCE.AllocationSize);
-        int sizeForItems = value.Sum(item => allocationSizeFn(item));
-        return sizeForLength + sizeForItems;
-    }
-
-    public override void Write(BacklinkRec[] value, BigEndianStream stream)
-    {
-        if (value == null)
-        {
-            stream.WriteInt(0);
-            return;
-        }
-        stream.WriteInt(value.Length);
-        var writerFn = new Action<BacklinkRec, BigEndianStream>(FfiConverterTypeBacklinkRec.INSTANCE.Write);
-        BigEndianStreamExtensions.ForEach(value, item => writerFn(item, stream));
-    }
-}
-
-/// <summary>
 /// A sequence of BackupPointListingFfi records in the same layout, with each element passed to
 /// FfiConverterTypeBackupPointListingFfi.
 /// </summary>

@@ -13,316 +13,316 @@ namespace uniffi.quanotro_ffi;
 
 internal partial class QuanotroApp : IQuanotroApp, IDisposable {
     public uint SyncDeletedUnseen() =>
-        CallWithPointer(thisPtr => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_deleted_unseen(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_deleted_unseen(thisPtr, ref status)
         )));
     public bool SyncEverCompleted() =>
-        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_ever_completed(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_ever_completed(thisPtr, ref status)
         )));
     public bool SyncHost() =>
-        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_host(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_host(thisPtr, ref status)
         )));
     public byte SyncHostMaxSessions() =>
-        CallWithPointer(thisPtr => FfiConverterUInt8.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_host_max_sessions(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterUInt8.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_host_max_sessions(thisPtr, ref status)
         )));
     public ushort SyncHostPort() =>
-        CallWithPointer(thisPtr => FfiConverterUInt16.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_host_port(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterUInt16.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_host_port(thisPtr, ref status)
         )));
     public string[] SyncIgnoreDefaults() =>
-        CallWithPointer(thisPtr => FfiConverterSequenceString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_ignore_defaults(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterSequenceString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_ignore_defaults(thisPtr, ref status)
         )));
     public string[] SyncIgnorePatterns() =>
-        CallWithPointer(thisPtr => FfiConverterSequenceString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_ignore_patterns(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterSequenceString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_ignore_patterns(thisPtr, ref status)
         )));
     public uint SyncIntervalSecs() =>
-        CallWithPointer(thisPtr => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_interval_secs(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_interval_secs(thisPtr, ref status)
         )));
     public bool SyncIsRunning() =>
-        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_is_running(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_is_running(thisPtr, ref status)
         )));
     public ushort SyncStart(string deviceName, string[] manualPeers, SyncListener listener, DiscoveryProvider discovery) =>
-        CallWithPointer(thisPtr => FfiConverterUInt16.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_start(thisPtr, FfiConverterString.INSTANCE.Lower(deviceName), FfiConverterSequenceString.INSTANCE.Lower(manualPeers), FfiConverterTypeSyncListener.INSTANCE.Lower(listener), FfiConverterTypeDiscoveryProvider.INSTANCE.Lower(discovery), status)
+        CallWithPointer(thisPtr => FfiConverterUInt16.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_start(thisPtr, FfiConverterString.INSTANCE.Lower(deviceName), FfiConverterSequenceString.INSTANCE.Lower(manualPeers), FfiConverterTypeSyncListener.INSTANCE.Lower(listener), FfiConverterTypeDiscoveryProvider.INSTANCE.Lower(discovery), ref status)
         )));
     public string SyncStatus() =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_status(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_status(thisPtr, ref status)
         )));
     public SyncStatusFfi SyncStatusFull() =>
-        CallWithPointer(thisPtr => FfiConverterTypeSyncStatusFfi.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_status_full(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterTypeSyncStatusFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_status_full(thisPtr, ref status)
         )));
     public void SyncStop() =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_stop(thisPtr, status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_stop(thisPtr, ref status)
         ));
     public void SyncStopBegin() =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_stop_begin(thisPtr, status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_stop_begin(thisPtr, ref status)
         ));
     public void SyncStopFinish(ulong budgetMs) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_stop_finish(thisPtr, FfiConverterUInt64.INSTANCE.Lower(budgetMs), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_stop_finish(thisPtr, FfiConverterUInt64.INSTANCE.Lower(budgetMs), ref status)
         ));
     public bool SyncWanEnabled() =>
-        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_wan_enabled(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_wan_enabled(thisPtr, ref status)
         )));
     public string SyncWanServer() =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_wan_server(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_sync_wan_server(thisPtr, ref status)
         )));
     public string T(string key, string argsJson) =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_t(thisPtr, FfiConverterString.INSTANCE.Lower(key), FfiConverterString.INSTANCE.Lower(argsJson), status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_t(thisPtr, FfiConverterString.INSTANCE.Lower(key), FfiConverterString.INSTANCE.Lower(argsJson), ref status)
         )));
     public void Unlock(string path, string password, bool remember) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_unlock(thisPtr, FfiConverterString.INSTANCE.Lower(path), FfiConverterString.INSTANCE.Lower(password), FfiConverterBoolean.INSTANCE.Lower(remember), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_unlock(thisPtr, FfiConverterString.INSTANCE.Lower(path), FfiConverterString.INSTANCE.Lower(password), FfiConverterBoolean.INSTANCE.Lower(remember), ref status)
         ));
     public void UnlockCached(string path) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_unlock_cached(thisPtr, FfiConverterString.INSTANCE.Lower(path), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_unlock_cached(thisPtr, FfiConverterString.INSTANCE.Lower(path), ref status)
         ));
     public void UnlockDevice(string path) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_unlock_device(thisPtr, FfiConverterString.INSTANCE.Lower(path), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_unlock_device(thisPtr, FfiConverterString.INSTANCE.Lower(path), ref status)
         ));
     public void UpdateFolder(string folderId, string name, string icon, string description) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_update_folder(thisPtr, FfiConverterString.INSTANCE.Lower(folderId), FfiConverterString.INSTANCE.Lower(name), FfiConverterString.INSTANCE.Lower(icon), FfiConverterString.INSTANCE.Lower(description), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_update_folder(thisPtr, FfiConverterString.INSTANCE.Lower(folderId), FfiConverterString.INSTANCE.Lower(name), FfiConverterString.INSTANCE.Lower(icon), FfiConverterString.INSTANCE.Lower(description), ref status)
         ));
     public string VaultAccount(string vaultId) =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_account(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_account(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), ref status)
         )));
     public string VaultAccountState(string vaultId) =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_account_state(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_account_state(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), ref status)
         )));
     public void VaultAddAccountAsOwner(string ownerPassword, string name, string deviceName, string platform) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_add_account_as_owner(thisPtr, FfiConverterString.INSTANCE.Lower(ownerPassword), FfiConverterString.INSTANCE.Lower(name), FfiConverterString.INSTANCE.Lower(deviceName), FfiConverterString.INSTANCE.Lower(platform), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_add_account_as_owner(thisPtr, FfiConverterString.INSTANCE.Lower(ownerPassword), FfiConverterString.INSTANCE.Lower(name), FfiConverterString.INSTANCE.Lower(deviceName), FfiConverterString.INSTANCE.Lower(platform), ref status)
         ));
     public void VaultAddParticipant(string email, string name) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_add_participant(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(name), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_add_participant(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(name), ref status)
         ));
     public void VaultAdoptIdentity(string name, string email, string deviceName, string platform) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_adopt_identity(thisPtr, FfiConverterString.INSTANCE.Lower(name), FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(deviceName), FfiConverterString.INSTANCE.Lower(platform), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_adopt_identity(thisPtr, FfiConverterString.INSTANCE.Lower(name), FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(deviceName), FfiConverterString.INSTANCE.Lower(platform), ref status)
         ));
     public void VaultAdoptSpacePassword(string password) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_adopt_space_password(thisPtr, FfiConverterString.INSTANCE.Lower(password), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_adopt_space_password(thisPtr, FfiConverterString.INSTANCE.Lower(password), ref status)
         ));
     public VaultBackupStatusFfi[] VaultBackupEligibility(VaultPathFfi[] paths) =>
-        CallWithPointer(thisPtr => FfiConverterSequenceTypeVaultBackupStatusFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_backup_eligibility(thisPtr, FfiConverterSequenceTypeVaultPathFfi.INSTANCE.Lower(paths), status)
+        CallWithPointer(thisPtr => FfiConverterSequenceTypeVaultBackupStatusFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_backup_eligibility(thisPtr, FfiConverterSequenceTypeVaultPathFfi.INSTANCE.Lower(paths), ref status)
         )));
     public bool VaultBackupEnabled() =>
-        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_backup_enabled(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_backup_enabled(thisPtr, ref status)
         )));
     public void VaultBackupForget(string vaultId) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_backup_forget(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_backup_forget(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), ref status)
         ));
     public string VaultBackupList() =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_backup_list(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_backup_list(thisPtr, ref status)
         )));
     public uint VaultBackupPush(VaultPathFfi[] paths) =>
-        CallWithPointer(thisPtr => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_backup_push(thisPtr, FfiConverterSequenceTypeVaultPathFfi.INSTANCE.Lower(paths), status)
+        CallWithPointer(thisPtr => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_backup_push(thisPtr, FfiConverterSequenceTypeVaultPathFfi.INSTANCE.Lower(paths), ref status)
         )));
     public void VaultClaimIdentityAsOwner(string name, string email, string deviceName, string platform) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_claim_identity_as_owner(thisPtr, FfiConverterString.INSTANCE.Lower(name), FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(deviceName), FfiConverterString.INSTANCE.Lower(platform), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_claim_identity_as_owner(thisPtr, FfiConverterString.INSTANCE.Lower(name), FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(deviceName), FfiConverterString.INSTANCE.Lower(platform), ref status)
         ));
     public void VaultClearAccount(string vaultId) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_clear_account(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_clear_account(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), ref status)
         ));
     public void VaultConfirmDevice(string deviceId, string password) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_confirm_device(thisPtr, FfiConverterString.INSTANCE.Lower(deviceId), FfiConverterString.INSTANCE.Lower(password), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_confirm_device(thisPtr, FfiConverterString.INSTANCE.Lower(deviceId), FfiConverterString.INSTANCE.Lower(password), ref status)
         ));
     public void VaultConfirmOwnerFingerprint(string fingerprint) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_confirm_owner_fingerprint(thisPtr, FfiConverterString.INSTANCE.Lower(fingerprint), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_confirm_owner_fingerprint(thisPtr, FfiConverterString.INSTANCE.Lower(fingerprint), ref status)
         ));
     public string VaultDeviceKeyFingerprint() =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_device_key_fingerprint(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_device_key_fingerprint(thisPtr, ref status)
         )));
     public DeviceTrustFfi[] VaultDevicesTrust() =>
-        CallWithPointer(thisPtr => FfiConverterSequenceTypeDeviceTrustFfi.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_devices_trust(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterSequenceTypeDeviceTrustFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_devices_trust(thisPtr, ref status)
         )));
     public string VaultEffectiveAccount(string vaultId) =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_effective_account(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_effective_account(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), ref status)
         )));
     public string VaultId() =>
-        CallWithPointer(thisPtr => FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_id(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_id(thisPtr, ref status)
         )));
     public bool VaultIdentityDeferred() =>
-        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_identity_deferred(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_identity_deferred(thisPtr, ref status)
         )));
     public string VaultInspectJoinTargetForGrant(string path) =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_inspect_join_target_for_grant(thisPtr, FfiConverterString.INSTANCE.Lower(path), status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_inspect_join_target_for_grant(thisPtr, FfiConverterString.INSTANCE.Lower(path), ref status)
         )));
     public string VaultKeyPhrase() =>
-        CallWithPointer(thisPtr => FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_key_phrase(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_key_phrase(thisPtr, ref status)
         )));
     public IdentityFfi VaultLocalIdentity() =>
-        CallWithPointer(thisPtr => FfiConverterOptionalTypeIdentityFfi.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_local_identity(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterOptionalTypeIdentityFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_local_identity(thisPtr, ref status)
         )));
     public bool VaultNeedsSpacePassword() =>
-        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_needs_space_password(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_needs_space_password(thisPtr, ref status)
         )));
     public void VaultOverrideOwnerKey(string password) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_override_owner_key(thisPtr, FfiConverterString.INSTANCE.Lower(password), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_override_owner_key(thisPtr, FfiConverterString.INSTANCE.Lower(password), ref status)
         ));
     public string VaultOwnOwnerKeyFingerprint() =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_own_owner_key_fingerprint(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_own_owner_key_fingerprint(thisPtr, ref status)
         )));
     public string[] VaultOwnerKeyCandidates() =>
-        CallWithPointer(thisPtr => FfiConverterSequenceString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_owner_key_candidates(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterSequenceString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_owner_key_candidates(thisPtr, ref status)
         )));
     public string VaultOwnerKeyFingerprint() =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_owner_key_fingerprint(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_owner_key_fingerprint(thisPtr, ref status)
         )));
     public bool VaultOwnerKeyUnpublished() =>
-        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_owner_key_unpublished(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_owner_key_unpublished(thisPtr, ref status)
         )));
     public string VaultPath() =>
-        CallWithPointer(thisPtr => FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_path(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_path(thisPtr, ref status)
         )));
     public PendingDeviceFfi[] VaultPendingDeviceConfirmations() =>
-        CallWithPointer(thisPtr => FfiConverterSequenceTypePendingDeviceFfi.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_pending_device_confirmations(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterSequenceTypePendingDeviceFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_pending_device_confirmations(thisPtr, ref status)
         )));
     public void VaultPublishOwnerKey(string password) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_publish_owner_key(thisPtr, FfiConverterString.INSTANCE.Lower(password), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_publish_owner_key(thisPtr, FfiConverterString.INSTANCE.Lower(password), ref status)
         ));
     public void VaultRefreshThisDevice(string deviceName, string platform) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_refresh_this_device(thisPtr, FfiConverterString.INSTANCE.Lower(deviceName), FfiConverterString.INSTANCE.Lower(platform), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_refresh_this_device(thisPtr, FfiConverterString.INSTANCE.Lower(deviceName), FfiConverterString.INSTANCE.Lower(platform), ref status)
         ));
     public void VaultRejectDevice(string deviceId) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_reject_device(thisPtr, FfiConverterString.INSTANCE.Lower(deviceId), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_reject_device(thisPtr, FfiConverterString.INSTANCE.Lower(deviceId), ref status)
         ));
     public void VaultRemoveDevice(string deviceId, string password) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_remove_device(thisPtr, FfiConverterString.INSTANCE.Lower(deviceId), FfiConverterString.INSTANCE.Lower(password), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_remove_device(thisPtr, FfiConverterString.INSTANCE.Lower(deviceId), FfiConverterString.INSTANCE.Lower(password), ref status)
         ));
     public uint VaultRemoveDevices(string[] deviceIds, string password) =>
-        CallWithPointer(thisPtr => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_remove_devices(thisPtr, FfiConverterSequenceString.INSTANCE.Lower(deviceIds), FfiConverterString.INSTANCE.Lower(password), status)
+        CallWithPointer(thisPtr => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_remove_devices(thisPtr, FfiConverterSequenceString.INSTANCE.Lower(deviceIds), FfiConverterString.INSTANCE.Lower(password), ref status)
         )));
     public void VaultRemoveUser(string email) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_remove_user(thisPtr, FfiConverterString.INSTANCE.Lower(email), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_remove_user(thisPtr, FfiConverterString.INSTANCE.Lower(email), ref status)
         ));
     public void VaultRemoveUserSigned(string email, string password) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_remove_user_signed(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(password), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_remove_user_signed(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(password), ref status)
         ));
     public string VaultRemovedNoticeKey() =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_removed_notice_key(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_removed_notice_key(thisPtr, ref status)
         )));
     public void VaultRepinOwnerKey(string fingerprint) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_repin_owner_key(thisPtr, FfiConverterString.INSTANCE.Lower(fingerprint), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_repin_owner_key(thisPtr, FfiConverterString.INSTANCE.Lower(fingerprint), ref status)
         ));
     public void VaultRestoreApplyDefaults(string vaultId) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_restore_apply_defaults(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_restore_apply_defaults(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), ref status)
         ));
     public RosterReviewFfi[] VaultRosterForReview() =>
-        CallWithPointer(thisPtr => FfiConverterSequenceTypeRosterReviewFfi.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_roster_for_review(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterSequenceTypeRosterReviewFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_roster_for_review(thisPtr, ref status)
         )));
     public bool VaultSelfRemovedByRoster() =>
-        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_self_removed_by_roster(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterBoolean.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_self_removed_by_roster(thisPtr, ref status)
         )));
     public void VaultSetAccount(string vaultId, string email) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_account(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), FfiConverterString.INSTANCE.Lower(email), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_account(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), FfiConverterString.INSTANCE.Lower(email), ref status)
         ));
     public void VaultSetDefaultGrant(string email, string level) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_default_grant(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(level), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_default_grant(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(level), ref status)
         ));
     public void VaultSetDefaultGrantSigned(string email, string level, string password) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_default_grant_signed(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(level), FfiConverterString.INSTANCE.Lower(password), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_default_grant_signed(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(level), FfiConverterString.INSTANCE.Lower(password), ref status)
         ));
     public void VaultSetSectionGrant(string email, string sectionId, string level) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_section_grant(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(sectionId), FfiConverterString.INSTANCE.Lower(level), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_section_grant(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(sectionId), FfiConverterString.INSTANCE.Lower(level), ref status)
         ));
     public void VaultSetSectionGrantSigned(string email, string sectionId, string level, string password) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_section_grant_signed(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(sectionId), FfiConverterString.INSTANCE.Lower(level), FfiConverterString.INSTANCE.Lower(password), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_section_grant_signed(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(sectionId), FfiConverterString.INSTANCE.Lower(level), FfiConverterString.INSTANCE.Lower(password), ref status)
         ));
     public void VaultSetUserRole(string email, string role) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_user_role(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(role), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_user_role(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(role), ref status)
         ));
     public void VaultSetUserRoleSigned(string email, string role, string password) =>
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_user_role_signed(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(role), FfiConverterString.INSTANCE.Lower(password), status)
+        CallWithPointer(thisPtr => _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_set_user_role_signed(thisPtr, FfiConverterString.INSTANCE.Lower(email), FfiConverterString.INSTANCE.Lower(role), FfiConverterString.INSTANCE.Lower(password), ref status)
         ));
     public StaleDeviceFfi[] VaultStaleDevices(uint days) =>
-        CallWithPointer(thisPtr => FfiConverterSequenceTypeStaleDeviceFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_stale_devices(thisPtr, FfiConverterUInt32.INSTANCE.Lower(days), status)
+        CallWithPointer(thisPtr => FfiConverterSequenceTypeStaleDeviceFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_stale_devices(thisPtr, FfiConverterUInt32.INSTANCE.Lower(days), ref status)
         )));
     public VaultStats VaultStats(bool includeDiskUsage) =>
-        CallWithPointer(thisPtr => FfiConverterTypeVaultStats.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_stats(thisPtr, FfiConverterBoolean.INSTANCE.Lower(includeDiskUsage), status)
+        CallWithPointer(thisPtr => FfiConverterTypeVaultStats.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_stats(thisPtr, FfiConverterBoolean.INSTANCE.Lower(includeDiskUsage), ref status)
         )));
     public string VaultTrustState() =>
-        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_trust_state(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_trust_state(thisPtr, ref status)
         )));
     public uint VaultUnsharedChanges() =>
-        CallWithPointer(thisPtr => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_unshared_changes(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterUInt32.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_unshared_changes(thisPtr, ref status)
         )));
     public UserFfi[] VaultUsers() =>
-        CallWithPointer(thisPtr => FfiConverterSequenceTypeUserFfi.INSTANCE.Lift(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_users(thisPtr, status)
+        CallWithPointer(thisPtr => FfiConverterSequenceTypeUserFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_users(thisPtr, ref status)
         )));
     public static QuanotroApp ForVault(string configDir, string vaultId) =>
-        new QuanotroApp(_UniffiHelpers.RustCall(status =>
-            _UniFFILib.uniffi_quanotro_ffi_fn_constructor_memostapp_for_vault(FfiConverterString.INSTANCE.Lower(configDir), FfiConverterString.INSTANCE.Lower(vaultId), status)
+        new QuanotroApp(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_constructor_memostapp_for_vault(FfiConverterString.INSTANCE.Lower(configDir), FfiConverterString.INSTANCE.Lower(vaultId), ref status)
         ));
 
     private void FreeHandle(ref UniffiRustCallStatus status) {

@@ -4,12 +4,6 @@
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using UniffiCallbackInterfaceSyncScopeChanged = uniffi.quanotro_ffi.UniffiCallbackInterfaceSyncScopeChanged;
-using UniffiCallbackInterfaceSyncScopeChangedMethodTable = uniffi.quanotro_ffi.UniffiCallbackInterfaceSyncScopeChangedMethodTable;
-using UniffiCallbackInterfaceSyncQuestion = uniffi.quanotro_ffi.UniffiCallbackInterfaceSyncQuestion;
-using UniffiCallbackInterfaceSyncQuestionMethodTable = uniffi.quanotro_ffi.UniffiCallbackInterfaceSyncQuestionMethodTable;
-using UniffiCallbackInterfaceUpdateAvailable = uniffi.quanotro_ffi.UniffiCallbackInterfaceUpdateAvailable;
-using UniffiCallbackInterfaceUpdateAvailableMethodTable = uniffi.quanotro_ffi.UniffiCallbackInterfaceUpdateAvailableMethodTable;
 
 namespace uniffi.quanotro_ffi {
     internal class FfiConverterSequenceTypeBacklinkRec: FfiConverterRustBuffer<BacklinkRec[]> {

@@ -351,6 +351,10 @@ class FfiConverterDictionaryStringString: FfiConverterRustBuffer<Dictionary<stri
     }
 }
 static class QuanotroFfiMethods  {
+    public static string AttachmentTextNotices() => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall( (ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_func_attachment_text_notices(
+        ref _status)
+));
     public static void InstallCredentialStore(CredentialStore store) => _UniffiHelpers.RustCall( (ref UniffiRustCallStatus _status) => {
     _UniFFILib.uniffi_quanotro_ffi_fn_func_install_credential_store(
         FfiConverterTypeCredentialStore.INSTANCE.Lower(store),
@@ -361,6 +365,10 @@ static class QuanotroFfiMethods  {
         FfiConverterString.INSTANCE.Lower(path),
         ref _status);
 });
+    public static string SemanticNotices() => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall( (ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_quanotro_ffi_fn_func_semantic_notices(
+        ref _status)
+));
     public static string SpeechNotices() => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall( (ref UniffiRustCallStatus _status) =>
     _UniFFILib.uniffi_quanotro_ffi_fn_func_speech_notices(
         ref _status)

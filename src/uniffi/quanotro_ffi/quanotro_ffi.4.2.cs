@@ -83,6 +83,16 @@ internal class SpeechModels : ISpeechModels
     }
 
     /// <summary>
+    /// Opens the model store kept under the given directory through the native constructor.
+    /// </summary>
+    public SpeechModels(string configDir) :
+        this(
+        _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
+            _UniFFILib.uniffi_quanotro_ffi_fn_constructor_speechmodels_new(FfiConverterString.INSTANCE.Lower(configDir), ref _status)
+        )) {
+    }
+
+    /// <summary>
     /// Releases the owner's count when Dispose was never called; the flag in Destroy prevents a
     /// second release.
     /// </summary>
@@ -617,15 +627,4 @@ internal class FfiConverterTypeAiSpaceSettingsFfi: FfiConverterRustBuffer<AiSpac
     }
 
     public static FfiConverterTypeAiSpaceSettingsFfi INSTANCE = new FfiConverterTypeAiSpaceSettingsFfi();
-}
-
-/// <summary>
-/// Attachment owner — enough context for an upload without the full scope.
-/// </summary>
-internal record AttachmentOwner
-(
-    string kind, 
-    string id, 
-    string name
-) {
 }
