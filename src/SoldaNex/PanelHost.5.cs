@@ -193,7 +193,7 @@ internal sealed partial class PanelHost
                         {
                             // Rows and schema are read in the same background call, so the
                             // remembered base matches the rows the renderer gets.
-                            return (_app.DatabaseGet(dbId, viewId, limit),
+                            return (_app.DatabaseGetLimited(dbId, viewId, limit),
                                     _app.DatabaseSchemaGet(dbId));
                         });
                         break;
@@ -269,7 +269,7 @@ internal sealed partial class PanelHost
                 DocMeta doc = null;
                 // Exceptions leave doc null, which gives a plain false ack below.
                 try { doc = await UTask.Run(() =>
-                    _app.DatabaseCreateRow(dbId, atTop)); }
+                    atTop ? _app.DatabaseCreateRowAtTop(dbId, null, null) : _app.DatabaseCreateRow(dbId)); }
                 catch { }
                 if (doc != null)
                 {
@@ -379,8 +379,9 @@ internal sealed partial class PanelHost
                 // The schema as this panel last saw it is the write's base.
                 string baseSchema = SchemaBase(dbId);
                 string written = null;
-                await AckCall(rid, () => { written = _app.DatabaseSetSchema(
-                    dbId, schemaJson, baseSchema); }, dbId);
+                await AckCall(rid, () => { written = DatabaseSchemaMerge.Merge(baseSchema,
+                    DatabaseSchemaMerge.SchemaOfPayload(_app.DatabaseGet(dbId, "")), schemaJson);
+                    _app.DatabaseSetSchema(dbId, written); }, dbId);
                 // The schema that was written becomes the next base, so a second edit chains on
                 // the first. After a page switch, the new page's table is left alone.
                 if (written != null && page == PageGeneration)
@@ -484,7 +485,7 @@ internal sealed partial class PanelHost
                 // The default title comes from the host's localized strings.
                 string name = Strings["database.default_title", "새 데이터베이스"];
                 try { doc = await UTask.Run(() =>
-                    _app.CreateDatabase(new CreateDatabaseOptions(name, hostId, folder))); }
+                    _app.CreateDatabase(folder, name)); }
                 catch { doc = null; }
                 // A result is always posted; id is null when creation failed.
                 Post(JsonSerializer.Serialize(new

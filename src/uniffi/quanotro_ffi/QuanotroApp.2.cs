@@ -283,11 +283,11 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_docs_with_tag(thisPtr, FfiConverterString.INSTANCE.Lower(@tag), ref _status))));
     }
     /// <summary>
-    /// A single DocMeta is lifted from the result buffer by FfiConverterTypeDocMeta.
+    /// A single DocMeta, or null, is lifted from the result buffer by FfiConverterOptionalTypeDocMeta.
     /// </summary>
-    public DocMeta DocumentMeta(string @docId) {
+    public DocMeta? DocumentMeta(string @docId) {
         return CallWithPointer<DocMeta>(thisPtr =>
-    FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
+    FfiConverterOptionalTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
     _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_document_meta(thisPtr, FfiConverterString.INSTANCE.Lower(@docId), ref _status))));
     }
     /// <summary>
@@ -691,7 +691,7 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// Int32, so negative offsets lower intact. Reordering the three flags would still compile but
     /// would change which option each flag controls.
     /// </summary>
-    public NotionSummary ImportNotion(string @srcPath, string @folderId, bool @includeImages, bool @includeFiles, bool @includeUnlinked, int @tzOffsetMinutes) {
+    public NotionSummary ImportNotion(string @srcPath, string? @folderId, bool @includeImages, bool @includeFiles, bool @includeUnlinked, int @tzOffsetMinutes) {
         return CallWithPointer<NotionSummary>(thisPtr =>
     FfiConverterTypeNotionSummary.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
@@ -699,7 +699,7 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     {
     // Each converter runs in argument order just before the native call. A lowering failure would
     // happen before the native import starts.
-    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_notion(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterBoolean.INSTANCE.Lower(@includeImages),FfiConverterBoolean.INSTANCE.Lower(@includeFiles),FfiConverterBoolean.INSTANCE.Lower(@includeUnlinked),FfiConverterInt32.INSTANCE.Lower(@tzOffsetMinutes), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_notion(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterOptionalString.INSTANCE.Lower(@folderId),FfiConverterBoolean.INSTANCE.Lower(@includeImages),FfiConverterBoolean.INSTANCE.Lower(@includeFiles),FfiConverterBoolean.INSTANCE.Lower(@includeUnlinked),FfiConverterInt32.INSTANCE.Lower(@tzOffsetMinutes), ref _status);
 }
 )));
     }
@@ -863,15 +863,16 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
 ));
     }
     /// <summary>
-    /// Has the same parameter list and order as JoinSend but calls a different native function.
+    /// Has the same parameter order as JoinSend but calls a different native function; here the
+    /// owner password and the discovery provider may be null.
     /// </summary>
-    public void JoinSendFromBackup(string @phrase, string @ownerPassword, string @email, string @name, string @deviceName, DiscoveryProvider @discovery) {
+    public void JoinSendFromBackup(string @phrase, string? @ownerPassword, string @email, string @name, string @deviceName, DiscoveryProvider? @discovery) {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
     (ref UniffiRustCallStatus _status) =>
     {
-    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_send_from_backup(thisPtr, FfiConverterString.INSTANCE.Lower(@phrase),FfiConverterString.INSTANCE.Lower(@ownerPassword),FfiConverterString.INSTANCE.Lower(@email),FfiConverterString.INSTANCE.Lower(@name),FfiConverterString.INSTANCE.Lower(@deviceName),FfiConverterTypeDiscoveryProvider.INSTANCE.Lower(@discovery), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_join_send_from_backup(thisPtr, FfiConverterString.INSTANCE.Lower(@phrase),FfiConverterOptionalString.INSTANCE.Lower(@ownerPassword),FfiConverterString.INSTANCE.Lower(@email),FfiConverterString.INSTANCE.Lower(@name),FfiConverterString.INSTANCE.Lower(@deviceName),FfiConverterOptionalTypeDiscoveryProvider.INSTANCE.Lower(@discovery), ref _status);
 }
 ));
     }
@@ -947,10 +948,10 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// <summary>
     /// Lists documents for the given folder id. No error converter is attached.
     /// </summary>
-    public DocMeta[] ListDocuments(string @folderId) {
+    public DocMeta[] ListDocuments(string? @folderId) {
         return CallWithPointer<DocMeta[]>(thisPtr =>
     FfiConverterSequenceTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
-    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_documents(thisPtr, FfiConverterString.INSTANCE.Lower(@folderId), ref _status))));
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_documents(thisPtr, FfiConverterOptionalString.INSTANCE.Lower(@folderId), ref _status))));
     }
     /// <summary>
     /// The per-folder form of ListAllFolderFiles, also returning FileMeta records.
@@ -1044,10 +1045,10 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// absent value, separate from 0. For example, passing 5 sends a present 5, while null sends
     /// none.
     /// </summary>
-    public TagRec[] ListTags(string @query, string @sort, uint? @limit) {
+    public TagRec[] ListTags(string? @query, string @sort, uint? @limit) {
         return CallWithPointer<TagRec[]>(thisPtr =>
     FfiConverterSequenceTypeTagRec.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
-    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_tags(thisPtr, FfiConverterString.INSTANCE.Lower(@query),FfiConverterString.INSTANCE.Lower(@sort),FfiConverterOptionalUInt32.INSTANCE.Lower(@limit), ref _status))));
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_tags(thisPtr, FfiConverterOptionalString.INSTANCE.Lower(@query),FfiConverterString.INSTANCE.Lower(@sort),FfiConverterOptionalUInt32.INSTANCE.Lower(@limit), ref _status))));
     }
     /// <summary>
     /// The includeDone flag is lowered as a boolean. Calling with false and with true makes two

@@ -977,7 +977,7 @@ namespace uniffi.quanotro_ffi {
     /// Extends SaveDocumentBodyEdit with two byte arrays, lineage and snapshot, lowered after the
     /// three strings in the order shown.
     /// </summary>
-    public EditSavedFfi SaveDocumentBodyEditAfterLive(string docId, string contentJson, string @base, byte[] lineage, byte[] snapshot)
+    public EditSavedFfi SaveDocumentBodyEditAfterLive(string docId, string contentJson, string? @base, byte[] lineage, byte[] snapshot)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterTypeEditSavedFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
       (ref UniffiRustCallStatus _status) =>
@@ -986,13 +986,13 @@ namespace uniffi.quanotro_ffi {
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(contentJson), 
-        FfiConverterString.INSTANCE.Lower(@base), 
+        FfiConverterOptionalString.INSTANCE.Lower(@base), 
         FfiConverterByteArray.INSTANCE.Lower(lineage), 
         FfiConverterByteArray.INSTANCE.Lower(snapshot),
         ref _status);
 })));
     }
-    public EditSavedFfi SaveDocumentBodyEditStamped(string docId, string contentJson, string @base, ulong sessionId, byte[] lineage, byte[] snapshot)
+    public EditSavedFfi SaveDocumentBodyEditStamped(string docId, string contentJson, string? @base, ulong sessionId, byte[] lineage, byte[] snapshot)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterTypeEditSavedFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
       (ref UniffiRustCallStatus _status) =>
@@ -1001,14 +1001,14 @@ namespace uniffi.quanotro_ffi {
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
         FfiConverterString.INSTANCE.Lower(contentJson), 
-        FfiConverterString.INSTANCE.Lower(@base), 
+        FfiConverterOptionalString.INSTANCE.Lower(@base), 
         FfiConverterUInt64.INSTANCE.Lower(sessionId), 
         FfiConverterByteArray.INSTANCE.Lower(lineage), 
         FfiConverterByteArray.INSTANCE.Lower(snapshot),
         ref _status);
 })));
     }
-    public EditSavedFfi SaveDocumentEdit(string docId, string folderId, string title, string contentJson, string @base)
+    public EditSavedFfi SaveDocumentEdit(string docId, string? folderId, string title, string contentJson, string? @base)
     {
       return this.CallWithPointer((thisPtr) => FfiConverterTypeEditSavedFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
       (ref UniffiRustCallStatus _status) =>
@@ -1016,10 +1016,10 @@ namespace uniffi.quanotro_ffi {
       return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_save_document_edit(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
-        FfiConverterString.INSTANCE.Lower(folderId), 
+        FfiConverterOptionalString.INSTANCE.Lower(folderId), 
         FfiConverterString.INSTANCE.Lower(title), 
         FfiConverterString.INSTANCE.Lower(contentJson), 
-        FfiConverterString.INSTANCE.Lower(@base),
+        FfiConverterOptionalString.INSTANCE.Lower(@base),
         ref _status);
 })));
     }

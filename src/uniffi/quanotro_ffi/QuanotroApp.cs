@@ -1174,25 +1174,25 @@ namespace uniffi.quanotro_ffi {
     /// a lifted metadata record (DocMeta, FolderMeta or InlineSpreadsheetFfi), with errors
     /// converted from QuanotroError.
     /// </summary>
-    public DocMeta CreateDatabase(string folderId, string name) {
+    public DocMeta CreateDatabase(string? folderId, string name) {
             return CallWithPointer(thisPtr => {
             return FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_create_database(
                 thisPtr,
-                FfiConverterString.INSTANCE.Lower(folderId),
+                FfiConverterOptionalString.INSTANCE.Lower(folderId),
                 FfiConverterString.INSTANCE.Lower(name),
                 ref _status)));
         });
     }
 
-    public DocMeta CreateDocument(string folderId) {
+    public DocMeta CreateDocument(string? folderId) {
             return CallWithPointer(thisPtr => {
             return FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_create_document(
                 thisPtr,
-                FfiConverterString.INSTANCE.Lower(folderId),
+                FfiConverterOptionalString.INSTANCE.Lower(folderId),
                 ref _status)));
         });
     }
@@ -1201,14 +1201,14 @@ namespace uniffi.quanotro_ffi {
     /// The arguments are lowered in the order name, then parentId, and a FolderMeta record is
     /// lifted.
     /// </summary>
-    public FolderMeta CreateFolder(string name, string parentId) {
+    public FolderMeta CreateFolder(string name, string? parentId) {
             return CallWithPointer(thisPtr => {
             return FfiConverterTypeFolderMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_create_folder(
                 thisPtr,
                 FfiConverterString.INSTANCE.Lower(name),
-                FfiConverterString.INSTANCE.Lower(parentId),
+                FfiConverterOptionalString.INSTANCE.Lower(parentId),
                 ref _status)));
         });
     }
@@ -1269,13 +1269,13 @@ namespace uniffi.quanotro_ffi {
         });
     }
 
-    public DocMeta CreateSpreadsheet(string folderId, string name, string sheetName) {
+    public DocMeta CreateSpreadsheet(string? folderId, string name, string sheetName) {
             return CallWithPointer(thisPtr => {
             return FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_create_spreadsheet(
                 thisPtr,
-                FfiConverterString.INSTANCE.Lower(folderId),
+                FfiConverterOptionalString.INSTANCE.Lower(folderId),
                 FfiConverterString.INSTANCE.Lower(name),
                 FfiConverterString.INSTANCE.Lower(sheetName),
                 ref _status)));
@@ -1285,13 +1285,13 @@ namespace uniffi.quanotro_ffi {
     /// <summary>
     /// contentJson is passed through as a plain string and is not parsed here.
     /// </summary>
-    public DocMeta CreateSpreadsheetFromBody(string folderId, string fileName, string contentJson) {
+    public DocMeta CreateSpreadsheetFromBody(string? folderId, string fileName, string contentJson) {
             return CallWithPointer(thisPtr => {
             return FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_create_spreadsheet_from_body(
                 thisPtr,
-                FfiConverterString.INSTANCE.Lower(folderId),
+                FfiConverterOptionalString.INSTANCE.Lower(folderId),
                 FfiConverterString.INSTANCE.Lower(fileName),
                 FfiConverterString.INSTANCE.Lower(contentJson),
                 ref _status)));
@@ -1408,14 +1408,14 @@ namespace uniffi.quanotro_ffi {
         });
     }
 
-    public void DashboardSave(string[] widgets, string @base) =>
+    public void DashboardSave(string[] widgets, string? @base) =>
         CallWithPointer(thisPtr => {
         _UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_dashboard_save(
                 thisPtr,
                 FfiConverterSequenceString.INSTANCE.Lower(widgets),
-                FfiConverterString.INSTANCE.Lower(@base),
+                FfiConverterOptionalString.INSTANCE.Lower(@base),
                 ref _status));
     });
 
@@ -1449,18 +1449,18 @@ namespace uniffi.quanotro_ffi {
     }
 
     /// <summary>
-    /// Has the same argument list as DatabaseCreateRowWithValue; the two differ only in the native
-    /// function they call. valueJson crosses as a plain string.
+    /// Has the argument list of DatabaseCreateRowWithValue, but colId and valueJson may be null (a
+    /// blank row at the top); both cross as optional strings.
     /// </summary>
-    public DocMeta DatabaseCreateRowAtTop(string dbId, string colId, string valueJson) {
+    public DocMeta DatabaseCreateRowAtTop(string dbId, string? colId, string? valueJson) {
             return CallWithPointer(thisPtr => {
             return FfiConverterTypeDocMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_database_create_row_at_top(
                 thisPtr,
                 FfiConverterString.INSTANCE.Lower(dbId),
-                FfiConverterString.INSTANCE.Lower(colId),
-                FfiConverterString.INSTANCE.Lower(valueJson),
+                FfiConverterOptionalString.INSTANCE.Lower(colId),
+                FfiConverterOptionalString.INSTANCE.Lower(valueJson),
                 ref _status)));
         });
     }

@@ -554,7 +554,7 @@ static partial class _UniFFILib {
     public static extern void uniffi_quanotro_ffi_fn_method_memostapp_join_send(IntPtr @ptr, RustBuffer @phrase, RustBuffer @ownerPassword, RustBuffer @email, RustBuffer @name, RustBuffer @deviceName, ulong @discovery, ref UniffiRustCallStatus _uniffi_out_err);
 
     [DllImport("quanotro_ffi", CallingConvention = CallingConvention.Cdecl)]
-    public static extern void uniffi_quanotro_ffi_fn_method_memostapp_join_send_from_backup(IntPtr @ptr, RustBuffer @phrase, RustBuffer @ownerPassword, RustBuffer @email, RustBuffer @name, RustBuffer @deviceName, ulong @discovery, ref UniffiRustCallStatus _uniffi_out_err);
+    public static extern void uniffi_quanotro_ffi_fn_method_memostapp_join_send_from_backup(IntPtr @ptr, RustBuffer @phrase, RustBuffer @ownerPassword, RustBuffer @email, RustBuffer @name, RustBuffer @deviceName, RustBuffer @discovery, ref UniffiRustCallStatus _uniffi_out_err);
 
     [DllImport("quanotro_ffi", CallingConvention = CallingConvention.Cdecl)]
     public static extern RustBuffer uniffi_quanotro_ffi_fn_method_memostapp_join_status(IntPtr @ptr, ref UniffiRustCallStatus _uniffi_out_err);
