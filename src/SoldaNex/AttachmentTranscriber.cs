@@ -73,13 +73,13 @@ internal sealed class AttachmentTranscriber
             // untouched.
             if (running.AttachmentId == normalized) { SendState(running, force: true); return; }
             host.SendAttachmentTranscribeState(
-                AttachmentTranscribeRules.StateMessage(normalized, "failed", Progress: null, BusyText));
+                AttachmentTranscribeRules.StateMessage(normalized, "failed", progress: null, BusyText));
             return;
         }
         if (RecorderBusy())
         {
             host.SendAttachmentTranscribeState(
-                AttachmentTranscribeRules.StateMessage(normalized, "failed", Progress: null, BusyText));
+                AttachmentTranscribeRules.StateMessage(normalized, "failed", progress: null, BusyText));
             return;
         }
 
@@ -435,7 +435,7 @@ internal sealed class AttachmentTranscriber
                 _ui.BeginInvoke(() =>
                     report?.SendAttachmentTranscribeState(
                         AttachmentTranscribeRules.StateMessage(
-                            attachmentId, "failed", Progress: null, FailedText(ShellErrors.Text(_s, ex)))));
+                            attachmentId, "failed", progress: null, FailedText(ShellErrors.Text(_s, ex)))));
             }
         });
     }
@@ -446,7 +446,7 @@ internal sealed class AttachmentTranscriber
         // state.
         if (_job != job) return;
         End(job);
-        Send(job, AttachmentTranscribeRules.StateMessage(job.AttachmentId, "failed", Progress: null, message, settings));
+        Send(job, AttachmentTranscribeRules.StateMessage(job.AttachmentId, "failed", progress: null, message, settings));
     }
 
     /// <summary>

@@ -219,26 +219,3 @@ internal sealed partial class PanelHost
         PresenceChanged();
     }
 }
-
-/// <summary>
-/// Broadcast (no provider) when any editor saves a document. A document opened under
-/// Category Sheets renders its toggled-category menu as *page* links and so must
-/// re-render with itself when one saves — but it can't be provider-captured: it opens
-/// as a read-only preview (URL hash) whenever the sheet is the active page, and by the
-/// time the owning document is navigated to (CrossRef's producer header) it is the
-/// editor and the source repository again — closed. Subscribers self-select by doc id;
-/// keyed on it because document ids are unique across the shell, unlike paths.
-/// </summary>
-internal static class SheetDocChanges
-{
-    public static event Action<string, string>? Saved;   // (documentId, sessionId), posted on the UI thread
-
-    /// <summary>
-    /// Subscribers run synchronously on the caller's thread.
-    /// </summary>
-    public static void Raise(string docId, string sessionId)
-    {
-        try { Saved?.Invoke(docId, sessionId); }   // a subscriber's fault is its own
-        catch { }
-    }
-}

@@ -4,7 +4,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using SpeechRecorder;
+using static SoldaNex.SpeechRecorder;
 
 /// 녹음이 진행 중일 때 보이는 얇은 상태 표시줄. 녹음은 편집기와 무관하게 이어진다.
 internal sealed class RecorderBarView : Border

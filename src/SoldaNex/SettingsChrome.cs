@@ -155,7 +155,7 @@ internal static class SettingsChrome
   // Wiring waits for the control to be loaded and happens once per control;
   // a later call only clears the query.
   internal static void AttachSearch(TabControl tabs, string prompt,
-    Func<TabItem, string>? keywords = null, Action? cleared = null)
+    Func<System.Windows.Controls.TabItem, string>? keywords = null, Action? cleared = null)
   {
     // Template parts can only be found after the template is applied, which is why wiring waits
     // for Loaded when the control is not loaded yet.
@@ -180,7 +180,7 @@ internal static class SettingsChrome
         // The placeholder shows only while the box is empty.
         if (tabs.Template.FindName("PART_SearchPrompt", tabs) is TextBlock p)
           p.Visibility = box.Text.Length == 0 ? Visibility.Visible : Visibility.Collapsed;
-        foreach (TabItem item in tabs.Items.OfType<TabItem>())
+        foreach (System.Windows.Controls.TabItem item in tabs.Items.OfType<System.Windows.Controls.TabItem>())
         {
           if (IsDivider(item))
           {
@@ -207,7 +207,7 @@ internal static class SettingsChrome
       {
         if (e.Key != System.Windows.Input.Key.Enter) return;
         // Takes the first visible tab in item order, skipping dividers.
-        var first = tabs.Items.OfType<TabItem>().FirstOrDefault(
+        var first = tabs.Items.OfType<System.Windows.Controls.TabItem>().FirstOrDefault(
           i => !IsDivider(i) && i.Visibility == Visibility.Visible);
         if (first != null) first.IsSelected = true;
         // Enter is marked handled even when no tab could be selected.
@@ -221,10 +221,10 @@ internal static class SettingsChrome
   private static readonly HashSet<TabControl> Wired = new();
 
   /// <summary>The "-" spacer a host inserts between tab groups.</summary>
-  internal static bool IsDivider(TabItem item) => item.Tag as string == SettingsChrome.DividerTag;
+  internal static bool IsDivider(System.Windows.Controls.TabItem item) => item.Tag as string == SettingsChrome.DividerTag;
 
   /// <summary>A non-clickable gap that reads as a new section.</summary>
-  internal static TabItem Divider() => new()
+  internal static System.Windows.Controls.TabItem Divider() => new()
   {
     Tag = DividerTag, IsEnabled = false, Focusable = false,
     Style = (Style)Application.Current.FindResource("SettingsNavDivider"),
@@ -234,11 +234,11 @@ internal static class SettingsChrome
   /// One tab per section. The title is the tab header, the icon goes in the
   /// tab's Tag and the content sits in a vertical scroller.
   /// </summary>
-  internal static TabItem Page(string title, string icon, UIElement content)
+  internal static System.Windows.Controls.TabItem Page(string title, string icon, UIElement content)
   {
     // Tag holds the icon string, and it is the same property IsDivider compares against "-". An
     // icon name must therefore never be "-", or the page is treated as a divider.
-    TabItem tab = new() { Header = title, Tag = icon, Content = PageScroller(content) };
+    System.Windows.Controls.TabItem tab = new() { Header = title, Tag = icon, Content = PageScroller(content) };
     return tab;
   }
 
@@ -371,7 +371,7 @@ internal static class SettingsChrome
 /// A card's row stack: visible rows are laid out top to bottom with padding,
 /// and a 1px hairline is drawn between consecutive visible rows.
 /// </summary>
-internal sealed class SettingsRows : Panel
+internal sealed class SettingsRows : System.Windows.Controls.Panel
 {
   /// <summary>
   /// Each visible row gets Pad above and below it. Rows 30 and 40 tall measure 30+20 plus 40+20,

@@ -15,7 +15,6 @@ using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Threading;
 using System.Xml.XPath;
-using Emoji.Wpf;            // EmojiText.ToTextBlock — 이모티콘을 컬러로 그린다
 using Forms = System.Windows.Forms;
 using Microsoft.VisualBasic.FileIO;
 using FolderDialog = Microsoft.Win32.OpenFolderDialog;
@@ -23,7 +22,6 @@ using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 using OpenFileDialog = Microsoft.Win32.OpenFileDialog;
 using SaveFileDialog = Microsoft.Win32.SaveFileDialog;
-using SpeechRecorder;
 using uniffi.quanotro_ffi;
 using IOPath = System.IO.Path;
 using Point = System.Windows.Point;

@@ -6,6 +6,9 @@ internal enum FolderFields
     ReuseOwnerPassword,
     ExistingVaultPassword,
     Blocked,
+    None,
+    AskPassword,
+    SetPassword,
 }
 
 internal enum FolderPreviewKind
@@ -29,6 +32,7 @@ internal enum PanelPage
     Editor,
     Graph,
     Database,
+    Dashboard,
 }
 
 internal enum RemovedStep

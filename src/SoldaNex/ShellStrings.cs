@@ -18,6 +18,8 @@ namespace SoldaNex
             try { _map = app.AllStrings(); }
             catch { _map = new Dictionary<string, string>(); }
         }
+        internal ShellStrings() { _map = new Dictionary<string, string>(); }
+        internal string Cancel => this["common.cancel", "취소"];
         internal string this[string key, string fallback,
                               params (string, string)[] args]
         {
