@@ -312,3 +312,12 @@ pub extern "C" fn ffi_quanotro_ffi_uniffi_contract_version() -> u32 {
 pub fn unsupported(what: &str) -> QErr {
     QErr::Other(format!("{what}: not available in this stand-in of the native core"))
 }
+
+impl Wire for Cb {
+    fn write(&self, w: &mut Vec<u8>) {
+        self.0.write(w)
+    }
+    fn read(r: &mut Reader) -> Self {
+        Cb(u64::read(r))
+    }
+}

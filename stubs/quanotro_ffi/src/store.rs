@@ -1,0 +1,735 @@
+//! Files the stand-in keeps. Config dir: `vaults.json` (the registry), `settings.json`,
+//! `device-keys.json` (this device's unlock tokens), `backup.json`, `ai.json`.
+//! Vault folder: `.quanotro/vault.json` (id, password check, key phrase, identity),
+//! `.quanotro/index.json` (folders, notes' metadata, folder files, attachments, favorites,
+//! versions), `notes/<id>.json` (note content), `attachments/<id>/<name>`,
+//! `.quanotro/versions/<n>.json`, `.quanotro/settings.json`.
+
+use crate::content::{self, Derived};
+use crate::ffi::{QErr, R};
+use crate::json::Json;
+use crate::util::*;
+use std::collections::{BTreeMap, HashMap, HashSet};
+use std::path::{Path, PathBuf};
+use std::sync::{Arc, Mutex, MutexGuard, Weak};
+
+pub const META_DIR: &str = ".quanotro";
+
+fn jstr_opt(j: &Json, k: &str) -> Option<String> {
+    j.opt_s(k)
+}
+fn set_opt(o: &mut Json, k: &str, v: &Option<String>) {
+    o.set(k, v.clone().into());
+}
+
+// ---------------------------------------------------------------------------------------------
+// Registry (config dir)
+
+#[derive(Debug, Clone, Default)]
+pub struct Entry {
+    pub vault_id: String,
+    pub path: String,
+    pub kind: String,
+    pub ios_bookmark: Option<String>,
+    pub name: String,
+    pub icon: String,
+    pub color: String,
+    pub order: u32,
+    pub added_at: i64,
+    pub last_opened_at: i64,
+}
+
+impl Entry {
+    fn to_json(&self) -> Json {
+        let mut o = Json::obj();
+        o.set("vaultId", self.vault_id.clone().into());
+        o.set("path", self.path.clone().into());
+        o.set("kind", self.kind.clone().into());
+        set_opt(&mut o, "iosBookmark", &self.ios_bookmark);
+        o.set("name", self.name.clone().into());
+        o.set("icon", self.icon.clone().into());
+        o.set("color", self.color.clone().into());
+        o.set("order", (self.order as i64).into());
+        o.set("addedAt", self.added_at.into());
+        o.set("lastOpenedAt", self.last_opened_at.into());
+        o
+    }
+    fn from_json(j: &Json) -> Entry {
+        Entry {
+            vault_id: j.s("vaultId"),
+            path: j.s("path"),
+            kind: j.s("kind"),
+            ios_bookmark: jstr_opt(j, "iosBookmark"),
+            name: j.s("name"),
+            icon: j.s("icon"),
+            color: j.s("color"),
+            order: j.i("order") as u32,
+            added_at: j.i("addedAt"),
+            last_opened_at: j.i("lastOpenedAt"),
+        }
+    }
+}
+
+static REGISTRY_LOCK: Mutex<()> = Mutex::new(());
+
+pub struct Registry {
+    pub file: PathBuf,
+    pub entries: Vec<Entry>,
+    pub active: Option<String>,
+    _guard: MutexGuard<'static, ()>,
+}
+
+impl Registry {
+    /// Locks and reads the registry; `save` writes it back.
+    pub fn open(config_dir: &Path) -> Registry {
+        let guard = REGISTRY_LOCK.lock().unwrap_or_else(|e| e.into_inner());
+        let file = config_dir.join("vaults.json");
+        let j = read_string(&file).and_then(|s| Json::parse(&s).ok()).unwrap_or_default();
+        let mut entries: Vec<Entry> = j.items("vaults").iter().map(Entry::from_json).collect();
+        entries.sort_by_key(|e| e.order);
+        Registry { file, entries, active: j.opt_s("active"), _guard: guard }
+    }
+    pub fn save(&self) -> R<()> {
+        let mut o = Json::obj();
+        o.set("active", self.active.clone().into());
+        o.set("vaults", Json::Arr(self.entries.iter().map(|e| e.to_json()).collect()));
+        write_atomic(&self.file, o.dump().as_bytes())?;
+        Ok(())
+    }
+    pub fn find(&mut self, id: &str) -> Option<&mut Entry> {
+        self.entries.iter_mut().find(|e| e.vault_id == id)
+    }
+    /// Adds the vault or refreshes its path; returns the entry.
+    pub fn upsert(&mut self, id: &str, path: &str, name: &str) -> Entry {
+        let now = now_ms();
+        if let Some(e) = self.find(id) {
+            e.path = path.to_string();
+            return e.clone();
+        }
+        let order = self.entries.iter().map(|e| e.order + 1).max().unwrap_or(0);
+        let e = Entry {
+            vault_id: id.into(),
+            path: path.into(),
+            kind: "path".into(),
+            ios_bookmark: None,
+            name: name.into(),
+            icon: String::new(),
+            color: String::new(),
+            order,
+            added_at: now,
+            last_opened_at: 0,
+        };
+        self.entries.push(e.clone());
+        e
+    }
+}
+
+/// A small JSON file in the config dir, read and written whole.
+pub fn config_json(config_dir: &Path, name: &str) -> Json {
+    read_string(&config_dir.join(name)).and_then(|s| Json::parse(&s).ok()).unwrap_or_else(Json::obj)
+}
+
+pub fn save_config_json(config_dir: &Path, name: &str, j: &Json) -> R<()> {
+    write_atomic(&config_dir.join(name), j.dump().as_bytes())?;
+    Ok(())
+}
+
+static DEVICE_KEYS_LOCK: Mutex<()> = Mutex::new(());
+
+/// This device's unlock token for a vault (what "remember on this device" keeps). The vault
+/// stores only a hash of it; no password is stored anywhere.
+pub fn device_token(config_dir: &Path, vault_id: &str) -> Option<String> {
+    let _g = DEVICE_KEYS_LOCK.lock().unwrap_or_else(|e| e.into_inner());
+    config_json(config_dir, "device-keys.json").opt_s(vault_id)
+}
+
+pub fn set_device_token(config_dir: &Path, vault_id: &str, token: Option<&str>) -> R<()> {
+    let _g = DEVICE_KEYS_LOCK.lock().unwrap_or_else(|e| e.into_inner());
+    let mut j = config_json(config_dir, "device-keys.json");
+    match token {
+        Some(t) => j.set(vault_id, t.into()),
+        None => j.remove(vault_id),
+    }
+    save_config_json(config_dir, "device-keys.json", &j)
+}
+
+// ---------------------------------------------------------------------------------------------
+// The vault head (`.quanotro/vault.json`)
+
+pub fn head_file(path: &Path) -> PathBuf {
+    path.join(META_DIR).join("vault.json")
+}
+
+pub fn read_head(path: &Path) -> Option<Json> {
+    read_string(&head_file(path)).and_then(|s| Json::parse(&s).ok()).filter(|j| j.str("id").is_some())
+}
+
+pub fn is_vault(path: &Path) -> bool {
+    read_head(path).is_some()
+}
+
+pub fn write_head(path: &Path, head: &Json) -> R<()> {
+    write_atomic(&head_file(path), head.dump().as_bytes())?;
+    Ok(())
+}
+
+/// Creates the vault files at `path`. An empty password makes a device-wrapped vault.
+pub fn create_vault_files(path: &Path, password: &str, id: Option<&str>) -> R<Json> {
+    if is_vault(path) {
+        return Err(QErr::Vault(format!("{} already holds a vault", path.display())));
+    }
+    if path.is_dir() && std::fs::read_dir(path)?.next().is_some() {
+        return Err(QErr::Vault(format!("{} is not empty", path.display())));
+    }
+    std::fs::create_dir_all(path.join(META_DIR))?;
+    let salt = hex(&random_bytes());
+    let mut head = Json::obj();
+    head.set("id", id.map(|s| s.to_string()).unwrap_or_else(new_id).into());
+    head.set("createdAt", now_ms().into());
+    head.set("salt", salt.clone().into());
+    head.set("wrap", (if password.is_empty() { "device" } else { "password" }).into());
+    if !password.is_empty() {
+        head.set("check", password_hash(&salt, password).into());
+    }
+    head.set("phrase", key_phrase().into());
+    head.set("role", "owner".into());
+    head.set("tokens", Json::Arr(vec![]));
+    write_head(path, &head)?;
+    let idx = Index::default();
+    write_atomic(&path.join(META_DIR).join("index.json"), idx.to_json().dump().as_bytes())?;
+    std::fs::create_dir_all(path.join("notes"))?;
+    std::fs::create_dir_all(path.join("attachments"))?;
+    Ok(head)
+}
+
+pub fn check_password(head: &Json, password: &str) -> bool {
+    match head.str("check") {
+        Some(c) => password_hash(head.str("salt").unwrap_or(""), password) == c,
+        None => false,
+    }
+}
+
+pub fn token_hash(token: &str) -> String {
+    hex(&sha256(token.as_bytes()))
+}
+
+/// Adds a fresh device token to the vault head and returns it.
+pub fn add_token(head: &mut Json) -> String {
+    let token = hex(&random_bytes()) + &hex(&random_bytes());
+    let mut list = head.items("tokens").to_vec();
+    list.push(token_hash(&token).into());
+    head.set("tokens", Json::Arr(list));
+    token
+}
+
+pub fn token_ok(head: &Json, token: &str) -> bool {
+    let h = token_hash(token);
+    head.items("tokens").iter().any(|t| t.as_str() == Some(h.as_str()))
+}
+
+// ---------------------------------------------------------------------------------------------
+// The index
+
+#[derive(Debug, Clone, Default)]
+pub struct Folder {
+    pub id: String,
+    pub parent_id: Option<String>,
+    pub name: String,
+    pub icon: String,
+    pub description: String,
+    pub kind: String,
+    pub sort_order: i64,
+    pub created_at: i64,
+    pub updated_at: i64,
+    pub trashed_at: i64,
+    pub trash_batch: String,
+}
+
+#[derive(Debug, Clone, Default)]
+pub struct Doc {
+    pub id: String,
+    pub folder_id: Option<String>,
+    /// A sub-note's parent note.
+    pub parent_id: Option<String>,
+    /// The note an inline database or spreadsheet lives in.
+    pub host_id: Option<String>,
+    /// The database a row belongs to.
+    pub db_id: Option<String>,
+    /// note | database | spreadsheet
+    pub kind: String,
+    pub title: String,
+    pub icon: String,
+    pub sort_order: i64,
+    pub created_at: i64,
+    pub updated_at: i64,
+    pub created_by: String,
+    pub updated_by: String,
+    pub props: String,
+    pub rev: i64,
+    pub trashed_at: i64,
+    pub trash_batch: String,
+    pub trashed_by: String,
+    pub template: bool,
+}
+
+#[derive(Debug, Clone, Default)]
+pub struct FileEntry {
+    pub id: String,
+    pub folder_id: Option<String>,
+    pub attachment_id: String,
+    pub name: String,
+    pub created_at: i64,
+    pub updated_at: i64,
+    pub trashed_at: i64,
+    pub trash_batch: String,
+}
+
+#[derive(Debug, Clone, Default)]
+pub struct Attachment {
+    pub id: String,
+    pub name: String,
+    pub kind: String,
+    pub size: i64,
+    pub added_at: i64,
+    pub thumb: bool,
+}
+
+#[derive(Debug, Clone, Default)]
+pub struct Version {
+    pub id: i64,
+    pub doc_id: String,
+    pub created_at: i64,
+    pub source: String,
+    pub title: String,
+    pub len: i64,
+}
+
+#[derive(Debug, Clone, Default)]
+pub struct Index {
+    pub folders: Vec<Folder>,
+    pub docs: Vec<Doc>,
+    pub files: Vec<FileEntry>,
+    pub attachments: Vec<Attachment>,
+    pub favorites: Vec<(String, String, String)>,
+    pub blocks: Vec<String>,
+    pub versions: Vec<Version>,
+    pub next_version: i64,
+    pub tag_first_seen: BTreeMap<String, i64>,
+    pub dashboard: Option<String>,
+    pub sync_ignore: Vec<String>,
+}
+
+fn strs(j: &Json, k: &str) -> Vec<String> {
+    j.items(k).iter().filter_map(|x| x.as_str().map(|s| s.to_string())).collect()
+}
+fn arr_s(v: &[String]) -> Json {
+    Json::Arr(v.iter().map(|s| s.clone().into()).collect())
+}
+
+impl Index {
+    pub fn to_json(&self) -> Json {
+        let mut o = Json::obj();
+        o.set(
+            "folders",
+            Json::Arr(
+                self.folders
+                    .iter()
+                    .map(|f| {
+                        let mut j = Json::obj();
+                        j.set("id", f.id.clone().into());
+                        set_opt(&mut j, "parentId", &f.parent_id);
+                        j.set("name", f.name.clone().into());
+                        j.set("icon", f.icon.clone().into());
+                        j.set("description", f.description.clone().into());
+                        j.set("kind", f.kind.clone().into());
+                        j.set("sortOrder", f.sort_order.into());
+                        j.set("createdAt", f.created_at.into());
+                        j.set("updatedAt", f.updated_at.into());
+                        j.set("trashedAt", f.trashed_at.into());
+                        j.set("trashBatch", f.trash_batch.clone().into());
+                        j
+                    })
+                    .collect(),
+            ),
+        );
+        o.set(
+            "docs",
+            Json::Arr(
+                self.docs
+                    .iter()
+                    .map(|d| {
+                        let mut j = Json::obj();
+                        j.set("id", d.id.clone().into());
+                        set_opt(&mut j, "folderId", &d.folder_id);
+                        set_opt(&mut j, "parentId", &d.parent_id);
+                        set_opt(&mut j, "hostId", &d.host_id);
+                        set_opt(&mut j, "dbId", &d.db_id);
+                        j.set("kind", d.kind.clone().into());
+                        j.set("title", d.title.clone().into());
+                        j.set("icon", d.icon.clone().into());
+                        j.set("sortOrder", d.sort_order.into());
+                        j.set("createdAt", d.created_at.into());
+                        j.set("updatedAt", d.updated_at.into());
+                        j.set("createdBy", d.created_by.clone().into());
+                        j.set("updatedBy", d.updated_by.clone().into());
+                        j.set("props", d.props.clone().into());
+                        j.set("rev", d.rev.into());
+                        j.set("trashedAt", d.trashed_at.into());
+                        j.set("trashBatch", d.trash_batch.clone().into());
+                        j.set("trashedBy", d.trashed_by.clone().into());
+                        j.set("template", d.template.into());
+                        j
+                    })
+                    .collect(),
+            ),
+        );
+        o.set(
+            "files",
+            Json::Arr(
+                self.files
+                    .iter()
+                    .map(|f| {
+                        let mut j = Json::obj();
+                        j.set("id", f.id.clone().into());
+                        set_opt(&mut j, "folderId", &f.folder_id);
+                        j.set("attachmentId", f.attachment_id.clone().into());
+                        j.set("name", f.name.clone().into());
+                        j.set("createdAt", f.created_at.into());
+                        j.set("updatedAt", f.updated_at.into());
+                        j.set("trashedAt", f.trashed_at.into());
+                        j.set("trashBatch", f.trash_batch.clone().into());
+                        j
+                    })
+                    .collect(),
+            ),
+        );
+        o.set(
+            "attachments",
+            Json::Arr(
+                self.attachments
+                    .iter()
+                    .map(|a| {
+                        let mut j = Json::obj();
+                        j.set("id", a.id.clone().into());
+                        j.set("name", a.name.clone().into());
+                        j.set("kind", a.kind.clone().into());
+                        j.set("size", a.size.into());
+                        j.set("addedAt", a.added_at.into());
+                        j.set("thumb", a.thumb.into());
+                        j
+                    })
+                    .collect(),
+            ),
+        );
+        o.set(
+            "favorites",
+            Json::Arr(
+                self.favorites
+                    .iter()
+                    .map(|(k, i, t)| {
+                        let mut j = Json::obj();
+                        j.set("kind", k.clone().into());
+                        j.set("id", i.clone().into());
+                        j.set("title", t.clone().into());
+                        j
+                    })
+                    .collect(),
+            ),
+        );
+        o.set("blocks", arr_s(&self.blocks));
+        o.set(
+            "versions",
+            Json::Arr(
+                self.versions
+                    .iter()
+                    .map(|v| {
+                        let mut j = Json::obj();
+                        j.set("id", v.id.into());
+                        j.set("docId", v.doc_id.clone().into());
+                        j.set("createdAt", v.created_at.into());
+                        j.set("source", v.source.clone().into());
+                        j.set("title", v.title.clone().into());
+                        j.set("len", v.len.into());
+                        j
+                    })
+                    .collect(),
+            ),
+        );
+        o.set("nextVersion", self.next_version.into());
+        let mut tags = Json::obj();
+        for (k, v) in &self.tag_first_seen {
+            tags.set(k, (*v).into());
+        }
+        o.set("tagFirstSeen", tags);
+        o.set("dashboard", self.dashboard.clone().into());
+        o.set("syncIgnore", arr_s(&self.sync_ignore));
+        o
+    }
+
+    pub fn from_json(o: &Json) -> Index {
+        Index {
+            folders: o
+                .items("folders")
+                .iter()
+                .map(|j| Folder {
+                    id: j.s("id"),
+                    parent_id: jstr_opt(j, "parentId"),
+                    name: j.s("name"),
+                    icon: j.s("icon"),
+                    description: j.s("description"),
+                    kind: j.s("kind"),
+                    sort_order: j.i("sortOrder"),
+                    created_at: j.i("createdAt"),
+                    updated_at: j.i("updatedAt"),
+                    trashed_at: j.i("trashedAt"),
+                    trash_batch: j.s("trashBatch"),
+                })
+                .collect(),
+            docs: o
+                .items("docs")
+                .iter()
+                .map(|j| Doc {
+                    id: j.s("id"),
+                    folder_id: jstr_opt(j, "folderId"),
+                    parent_id: jstr_opt(j, "parentId"),
+                    host_id: jstr_opt(j, "hostId"),
+                    db_id: jstr_opt(j, "dbId"),
+                    kind: j.s("kind"),
+                    title: j.s("title"),
+                    icon: j.s("icon"),
+                    sort_order: j.i("sortOrder"),
+                    created_at: j.i("createdAt"),
+                    updated_at: j.i("updatedAt"),
+                    created_by: j.s("createdBy"),
+                    updated_by: j.s("updatedBy"),
+                    props: j.s("props"),
+                    rev: j.i("rev"),
+                    trashed_at: j.i("trashedAt"),
+                    trash_batch: j.s("trashBatch"),
+                    trashed_by: j.s("trashedBy"),
+                    template: j.b("template"),
+                })
+                .collect(),
+            files: o
+                .items("files")
+                .iter()
+                .map(|j| FileEntry {
+                    id: j.s("id"),
+                    folder_id: jstr_opt(j, "folderId"),
+                    attachment_id: j.s("attachmentId"),
+                    name: j.s("name"),
+                    created_at: j.i("createdAt"),
+                    updated_at: j.i("updatedAt"),
+                    trashed_at: j.i("trashedAt"),
+                    trash_batch: j.s("trashBatch"),
+                })
+                .collect(),
+            attachments: o
+                .items("attachments")
+                .iter()
+                .map(|j| Attachment {
+                    id: j.s("id"),
+                    name: j.s("name"),
+                    kind: j.s("kind"),
+                    size: j.i("size"),
+                    added_at: j.i("addedAt"),
+                    thumb: j.b("thumb"),
+                })
+                .collect(),
+            favorites: o.items("favorites").iter().map(|j| (j.s("kind"), j.s("id"), j.s("title"))).collect(),
+            blocks: strs(o, "blocks"),
+            versions: o
+                .items("versions")
+                .iter()
+                .map(|j| Version {
+                    id: j.i("id"),
+                    doc_id: j.s("docId"),
+                    created_at: j.i("createdAt"),
+                    source: j.s("source"),
+                    title: j.s("title"),
+                    len: j.i("len"),
+                })
+                .collect(),
+            next_version: o.i("nextVersion").max(1),
+            tag_first_seen: o.get("tagFirstSeen").map(|t| t.fields().iter().map(|(k, v)| (k.clone(), v.i_self())).collect()).unwrap_or_default(),
+            dashboard: jstr_opt(o, "dashboard"),
+            sync_ignore: strs(o, "syncIgnore"),
+        }
+    }
+}
+
+impl Json {
+    fn i_self(&self) -> i64 {
+        match self {
+            Json::Num(n) => *n as i64,
+            _ => 0,
+        }
+    }
+}
+
+// ---------------------------------------------------------------------------------------------
+// An open vault, shared by every app handle that has it open.
+
+pub struct Vault {
+    pub id: String,
+    pub path: PathBuf,
+    pub data: Mutex<Data>,
+}
+
+pub struct Data {
+    pub head: Json,
+    pub idx: Index,
+    pub derived: HashMap<String, Derived>,
+    pub conflicted: HashSet<String>,
+    pub editing: HashMap<String, u32>,
+}
+
+static OPEN: Mutex<Vec<(PathBuf, Weak<Vault>)>> = Mutex::new(Vec::new());
+
+pub fn norm_path(p: &Path) -> PathBuf {
+    std::fs::canonicalize(p).unwrap_or_else(|_| p.to_path_buf())
+}
+
+impl Vault {
+    /// The open vault at `path`, loading it if no handle has it open.
+    pub fn open(path: &Path) -> R<Arc<Vault>> {
+        let key = norm_path(path);
+        let mut open = OPEN.lock().unwrap_or_else(|e| e.into_inner());
+        open.retain(|(_, w)| w.strong_count() > 0);
+        if let Some(v) = open.iter().find(|(p, _)| *p == key).and_then(|(_, w)| w.upgrade()) {
+            return Ok(v);
+        }
+        let head = read_head(path).ok_or(QErr::NotFound)?;
+        let idx_text = read_string(&path.join(META_DIR).join("index.json")).unwrap_or_default();
+        let idx = Index::from_json(&Json::parse(&idx_text).unwrap_or_default());
+        let mut derived = HashMap::new();
+        for d in &idx.docs {
+            let body = read_string(&path.join("notes").join(format!("{}.json", d.id))).unwrap_or_default();
+            derived.insert(d.id.clone(), content::analyze(&body));
+        }
+        let v = Arc::new(Vault {
+            id: head.s("id"),
+            path: path.to_path_buf(),
+            data: Mutex::new(Data { head, idx, derived, conflicted: HashSet::new(), editing: HashMap::new() }),
+        });
+        open.push((key, Arc::downgrade(&v)));
+        Ok(v)
+    }
+
+    pub fn lock(&self) -> MutexGuard<'_, Data> {
+        self.data.lock().unwrap_or_else(|e| e.into_inner())
+    }
+
+    /// Runs a change and writes the index back.
+    pub fn write<T>(&self, f: impl FnOnce(&mut Data) -> R<T>) -> R<T> {
+        let mut d = self.lock();
+        let r = f(&mut d)?;
+        self.save_index(&d)?;
+        Ok(r)
+    }
+
+    pub fn save_index(&self, d: &Data) -> R<()> {
+        write_atomic(&self.path.join(META_DIR).join("index.json"), d.idx.to_json().dump().as_bytes())?;
+        Ok(())
+    }
+
+    pub fn save_head(&self, d: &Data) -> R<()> {
+        write_head(&self.path, &d.head)
+    }
+
+    pub fn body_path(&self, doc_id: &str) -> PathBuf {
+        self.path.join("notes").join(format!("{}.json", safe_name(doc_id)))
+    }
+
+    pub fn read_body(&self, doc_id: &str) -> String {
+        read_string(&self.body_path(doc_id)).unwrap_or_default()
+    }
+
+    pub fn att_dir(&self, att_id: &str) -> PathBuf {
+        self.path.join("attachments").join(safe_name(att_id))
+    }
+
+    pub fn version_path(&self, id: i64) -> PathBuf {
+        self.path.join(META_DIR).join("versions").join(format!("{id}.json"))
+    }
+}
+
+impl Data {
+    pub fn doc(&self, id: &str) -> Option<&Doc> {
+        self.idx.docs.iter().find(|d| d.id == id)
+    }
+    pub fn doc_mut(&mut self, id: &str) -> R<&mut Doc> {
+        self.idx.docs.iter_mut().find(|d| d.id == id).ok_or(QErr::NotFound)
+    }
+    pub fn live_doc(&self, id: &str) -> R<&Doc> {
+        self.doc(id).filter(|d| d.trashed_at == 0).ok_or(QErr::NotFound)
+    }
+    pub fn folder(&self, id: &str) -> Option<&Folder> {
+        self.idx.folders.iter().find(|f| f.id == id)
+    }
+    pub fn folder_mut(&mut self, id: &str) -> R<&mut Folder> {
+        self.idx.folders.iter_mut().find(|f| f.id == id).ok_or(QErr::NotFound)
+    }
+    pub fn live_folder(&self, id: &str) -> R<&Folder> {
+        self.folder(id).filter(|f| f.trashed_at == 0).ok_or(QErr::NotFound)
+    }
+    pub fn author(&self) -> String {
+        self.head.get("identity").map(|i| i.s("name")).unwrap_or_default()
+    }
+    /// Folder ids under `id`, itself included.
+    pub fn folder_tree(&self, id: &str) -> Vec<String> {
+        let mut out = vec![id.to_string()];
+        let mut i = 0;
+        while i < out.len() {
+            let cur = out[i].clone();
+            for f in &self.idx.folders {
+                if f.parent_id.as_deref() == Some(cur.as_str()) && !out.contains(&f.id) {
+                    out.push(f.id.clone());
+                }
+            }
+            i += 1;
+        }
+        out
+    }
+    /// Notes under a note: its sub-notes, inline databases and rows, recursively, itself included.
+    pub fn doc_tree(&self, id: &str) -> Vec<String> {
+        let mut out = vec![id.to_string()];
+        let mut i = 0;
+        while i < out.len() {
+            let cur = out[i].clone();
+            for d in &self.idx.docs {
+                let under = d.parent_id.as_deref() == Some(cur.as_str())
+                    || d.host_id.as_deref() == Some(cur.as_str())
+                    || d.db_id.as_deref() == Some(cur.as_str());
+                if under && !out.contains(&d.id) {
+                    out.push(d.id.clone());
+                }
+            }
+            i += 1;
+        }
+        out
+    }
+    pub fn next_sort(&self, folder: &Option<String>) -> i64 {
+        self.idx.docs.iter().filter(|d| &d.folder_id == folder).map(|d| d.sort_order + 1).max().unwrap_or(0)
+    }
+    /// Attachment ids referenced by live content or folder files.
+    pub fn referenced_attachments(&self) -> HashMap<String, Vec<(String, String, String)>> {
+        let mut m: HashMap<String, Vec<(String, String, String)>> = HashMap::new();
+        for d in self.idx.docs.iter().filter(|d| d.trashed_at == 0) {
+            if let Some(der) = self.derived.get(&d.id) {
+                for a in &der.attachments {
+                    m.entry(a.clone()).or_default().push(("note".into(), d.id.clone(), d.title.clone()));
+                }
+            }
+            if let Some(cover) = Json::parse(&d.props).ok().as_ref().and_then(|p| p.str("cover").or(p.str("cover_image")).map(|s| s.to_string())) {
+                let id = cover.trim_start_matches("quanotro-asset://").to_string();
+                m.entry(id).or_default().push(("note".into(), d.id.clone(), d.title.clone()));
+            }
+        }
+        for f in self.idx.files.iter().filter(|f| f.trashed_at == 0) {
+            let name = f.folder_id.as_ref().and_then(|id| self.folder(id)).map(|x| x.name.clone()).unwrap_or_default();
+            m.entry(f.attachment_id.clone()).or_default().push(("folder".into(), f.folder_id.clone().unwrap_or_default(), name));
+        }
+        m
+    }
+}
