@@ -1,0 +1,271 @@
+using System.Text;
+using uniffi.quanotro_ffi;
+using Xunit;
+
+namespace SoldaNex.Tests;
+
+/// <summary>
+/// The local jobs of the native core (its stand-in, stubs/quanotro_ffi) through the binding
+/// classes, called the way the window calls them. Each test gets its own config dir and vault
+/// folder.
+/// </summary>
+public sealed class NativeVaultTests : IDisposable
+{
+    private const string Password = "correct horse";
+    private readonly string _root = Path.Combine(Path.GetTempPath(), "soldanex-native-" + Guid.NewGuid().ToString("N"));
+    private string ConfigDir => Path.Combine(_root, "config");
+    private string VaultPath => Path.Combine(_root, "vaults", "Notes");
+
+    public void Dispose()
+    {
+        try { Directory.Delete(_root, true); } catch { }
+    }
+
+    /// <summary>The start screen's simple create: a spare app creates and opens the vault.</summary>
+    private QuanotroApp CreateVault()
+    {
+        var app = new QuanotroApp(ConfigDir);
+        Directory.CreateDirectory(VaultPath);
+        app.CreateVaultLocal(VaultPath, Password);
+        app.RememberPassword(Password);
+        return app;
+    }
+
+    private static string Doc(params string[] blocks) =>
+        "{\"type\":\"doc\",\"content\":[" + string.Join(",", blocks) + "]}";
+
+    private static string Para(string text) =>
+        "{\"type\":\"paragraph\",\"content\":[{\"type\":\"text\",\"text\":\"" + text + "\"}]}";
+
+    private static EditSavedFfi Save(QuanotroApp app, DocMeta doc, string title, string content) =>
+        app.SaveDocumentEdit(doc.id, doc.folderId, title, content, app.LoadDocumentForEdit(doc.id).@base.token);
+
+    [Fact]
+    public void CreatedVaultIsRegisteredAndOpensAgainWithItsPassword()
+    {
+        using var app = CreateVault();
+        var id = app.VaultId();
+        Assert.False(string.IsNullOrEmpty(id));
+        Assert.Equal("password", QuanotroFfiMethods.VaultWrapKind(VaultPath));
+        Assert.Equal(id, QuanotroFfiMethods.VaultProbe(VaultPath).id);
+
+        using var vaults = QuanotroVaults.New(ConfigDir);
+        var entry = Assert.Single(vaults.List());
+        Assert.Equal(id, entry.vaultId);
+        Assert.Equal(VaultPath, entry.path);
+        Assert.True(entry.hasCachedPassword);
+
+        app.Lock();
+        Assert.False(app.IsUnlocked());
+        Assert.Throws<QuanotroException.Locked>(() => app.ListFolders());
+
+        using var session = vaults.Session(id!);
+        session.Unlock(VaultPath, Password, false);
+        Assert.True(session.IsUnlocked());
+        session.Lock();
+        session.UnlockCached(VaultPath);
+        Assert.True(vaults.Session(id!).IsUnlocked());
+    }
+
+    [Fact]
+    public void WrongPasswordIsRefused()
+    {
+        string id;
+        using (var app = CreateVault()) { id = app.VaultId()!; app.Lock(); }
+        using var vaults = QuanotroVaults.New(ConfigDir);
+        using var session = vaults.Session(id);
+        Assert.Throws<QuanotroException.WrongPassword>(() => session.Unlock(VaultPath, "wrong", true));
+        Assert.False(session.IsUnlocked());
+        // A device that never remembered the vault has nothing cached.
+        using var other = new QuanotroApp(Path.Combine(_root, "other-config"));
+        Assert.Throws<QuanotroException.NotCached>(() => other.UnlockCached(VaultPath));
+    }
+
+    [Fact]
+    public void NotesAndFoldersAreMadeListedRenamedMovedAndDeleted()
+    {
+        using var app = CreateVault();
+        var home = app.EnsureHomeSection("Home");
+        var a = app.CreateFolder("Projects", home.id);
+        var b = app.CreateFolder("Archive", home.id);
+        var note = app.CreateDocument(a.id);
+        app.RenameDocument(note.id, "Plan");
+        Assert.Equal("Plan", Assert.Single(app.ListDocuments(a.id)).title);
+
+        app.MoveDocument(note.id, b.id);
+        Assert.Empty(app.ListDocuments(a.id));
+        Assert.Equal(b.id, app.DocumentMeta(note.id)!.folderId);
+
+        var sub = app.CreateSubnote(note.id, "Step");
+        Assert.Equal(note.id, Assert.Single(app.ListNoteChildren()).parentId);
+        Assert.DoesNotContain(app.ListDocuments(null), d => d.id == sub.id);
+
+        app.RenameFolder(a.id, "Work");
+        app.MoveFolder(b.id, a.id);
+        var folders = app.ListFolders();
+        Assert.Equal("Work", folders.Single(f => f.id == a.id).name);
+        Assert.Equal(a.id, folders.Single(f => f.id == b.id).parentId);
+        Assert.Equal(home.id, Assert.Single(app.ListSidebarBlocks()).id);
+
+        app.DeleteDocument(note.id);
+        Assert.Null(app.DocumentMeta(note.id));
+        Assert.Null(app.DocumentMeta(sub.id));
+        app.DeleteFolder(a.id);
+        Assert.DoesNotContain(app.ListFolders(), f => f.id == a.id || f.id == b.id);
+    }
+
+    [Fact]
+    public void ContentIsSavedAndReloadedWithANewRevision()
+    {
+        using var app = CreateVault();
+        var doc = app.CreateDocument(null);
+        var before = app.LoadDocumentForEdit(doc.id).@base;
+        var body = Doc(Para("first draft"));
+        var saved = Save(app, doc, "Draft", body);
+        Assert.False(saved.merged);
+        Assert.NotEqual(before.token, saved.@base.token);
+        Assert.Equal(saved.@base.stamp, app.DocDiskStamp(doc.id));
+
+        // A second handle on the same vault reads what the first one wrote.
+        using var again = QuanotroVaults.New(ConfigDir).Session(app.VaultId()!);
+        var loaded = again.LoadDocumentForEdit(doc.id);
+        Assert.Equal(body, loaded.contentJson);
+        Assert.Equal("Draft", again.DocumentMeta(doc.id)!.title);
+
+        // Saving over an older base still lands, keeps what it replaced and flags the note.
+        var stale = app.SaveDocumentEdit(doc.id, null, "Draft", Doc(Para("second")), before.token);
+        Assert.Equal(1u, stale.conflicts);
+        Assert.Contains(app.ListConflictedDocs(), d => d.id == doc.id);
+        var kept = app.ListDocVersions(doc.id).First(v => v.source == "conflict");
+        Assert.Equal(body, app.DocVersionContent(kept.id));
+        Assert.True(app.RestoreDocVersion(doc.id, kept.id));
+        Assert.Equal(body, app.LoadDocument(doc.id));
+    }
+
+    [Fact]
+    public void SearchFindsTitlesAndText()
+    {
+        using var app = CreateVault();
+        var a = app.CreateDocument(null);
+        Save(app, a, "Gravel road", Doc(Para("nothing here")));
+        var b = app.CreateDocument(null);
+        Save(app, b, "Shopping", Doc(Para("buy more gravel for the path")));
+        // The form SearchFiltering.FtsQuery builds: quoted prefix terms, title-only in title:( ).
+        Assert.Equal(new[] { a.id, b.id }.OrderBy(x => x), app.Search("\"grav\"*").Select(d => d.id).OrderBy(x => x));
+        Assert.Equal(a.id, Assert.Single(app.Search("title:(\"gravel\"*)")).id);
+        Assert.Empty(app.Search("\"asphalt\"*"));
+    }
+
+    [Fact]
+    public void TagsTasksAndBacklinksComeFromContent()
+    {
+        using var app = CreateVault();
+        var target = app.CreateDocument(null);
+        var doc = app.CreateDocument(null);
+        var task = "{\"type\":\"taskList\",\"content\":[{\"type\":\"taskItem\",\"attrs\":{\"checked\":false}," +
+                   "\"content\":[" + Para("call the #garden-club") + "]}]}";
+        var link = "{\"type\":\"paragraph\",\"content\":[{\"type\":\"text\",\"text\":\"see\",\"marks\":[{\"type\":\"link\"," +
+                   "\"attrs\":{\"href\":\"quanotro://note/" + target.id + "\"}}]}]}";
+        Save(app, doc, "Weekend", Doc(Para("plans #home"), task, link));
+
+        Assert.Equal(new[] { "garden-club", "home" }, app.ListTags(null, "alpha", null).Select(t => t.tag));
+        Assert.Equal(doc.id, Assert.Single(app.DocsWithTag("home")).id);
+        var open = Assert.Single(app.ListTasks(false));
+        Assert.Equal("call the #garden-club", open.text);
+        Assert.False(app.SetTaskChecked(doc.id, open.taskKey, "something else", true));
+        Assert.True(app.SetTaskChecked(doc.id, open.taskKey, open.text, true));
+        Assert.Empty(app.ListTasks(false));
+        Assert.True(Assert.Single(app.ListTasks(true)).@checked);
+        Assert.Equal(doc.id, Assert.Single(app.GetBacklinks(target.id)).srcId);
+    }
+
+    [Fact]
+    public void TrashListsDeletedItemsAndRestoresThem()
+    {
+        using var app = CreateVault();
+        var folder = app.CreateFolder("Old", null);
+        var inFolder = app.CreateDocument(folder.id);
+        var loose = app.CreateDocument(null);
+        app.DeleteFolder(folder.id);
+        app.DeleteDocument(loose.id);
+        var trash = app.ListTrash();
+        Assert.Equal(new[] { "folder", "note" }, trash.Select(t => t.kind).OrderBy(k => k));
+        Assert.DoesNotContain(trash, t => t.id == inFolder.id);
+
+        app.RestoreFolder(folder.id);
+        Assert.Equal(inFolder.id, Assert.Single(app.ListDocuments(folder.id)).id);
+        app.EmptyTrash();
+        Assert.Empty(app.ListTrash());
+        Assert.Null(app.DocumentMeta(loose.id));
+    }
+
+    [Fact]
+    public void AttachmentsAreImportedIndexedExportedAndDeleted()
+    {
+        using var app = CreateVault();
+        var bytes = Encoding.UTF8.GetBytes("meeting minutes");
+        var used = app.ImportAttachment("minutes.txt", bytes);
+        var unused = app.ImportAttachment("scratch.txt", bytes);
+        Assert.Equal(bytes, File.ReadAllBytes(app.AttachmentPath(used)));
+
+        var doc = app.CreateDocument(null);
+        Save(app, doc, "Meeting", Doc("{\"type\":\"vaultFile\",\"attrs\":{\"id\":\"" + used + "\",\"name\":\"minutes.txt\"}}"));
+        var index = app.AttachmentIndex();
+        Assert.Equal(doc.id, Assert.Single(index.Single(r => r.id == used).owners).id);
+        Assert.Equal(0u, index.Single(r => r.id == unused).refCount);
+
+        var export = Path.Combine(_root, "out.txt");
+        app.ExportAttachment(used, export);
+        Assert.Equal(bytes, File.ReadAllBytes(export));
+        Assert.Equal(1u, app.DeleteUnusedAttachments());
+        Assert.Equal(used, Assert.Single(app.AttachmentIndex()).id);
+        Assert.Throws<QuanotroException.NotFound>(() => app.AttachmentPath(unused));
+    }
+
+    [Fact]
+    public void SnapshotIsListedAndRestored()
+    {
+        string id, noteId;
+        using (var app = CreateVault())
+        {
+            id = app.VaultId()!;
+            var doc = app.CreateDocument(null);
+            noteId = doc.id;
+            Save(app, doc, "Kept", Doc(Para("in the snapshot")));
+        }
+        using (var spare = new QuanotroApp(ConfigDir))
+            spare.SetSettingsJson("{\"theme_mode\":\"dark\"}");
+        using var vaults = QuanotroVaults.New(ConfigDir);
+        var spaces = new[] { new VaultPathFfi(id, VaultPath) };
+        var file = Path.Combine(_root, "backup.qsnap");
+        Assert.Null(vaults.SnapshotCheckDestination(file, Path.Combine(_root, "vaults"), spaces));
+        vaults.SnapshotCreate(file, "snap pass", Path.Combine(_root, "vaults"), spaces, "test");
+
+        Assert.Equal(id, Assert.Single(vaults.SnapshotInspect(file).spaces).vaultId);
+        Assert.False(vaults.SnapshotCheckSettingsPassword(file, "wrong"));
+        Assert.True(vaults.SnapshotCheckSpacePassword(file, id, Password));
+
+        // Restored on a fresh device: the vault comes back registered under a new folder.
+        var device = Path.Combine(_root, "device2");
+        using var fresh = QuanotroVaults.New(Path.Combine(device, "config"));
+        var restored = fresh.SnapshotRestore(file, "snap pass", new[] { new SnapshotSpacePasswordFfi(id, Password) },
+            Path.Combine(device, "vaults"), Array.Empty<VaultPathFfi>());
+        var space = Assert.Single(restored.spaces);
+        Assert.True(restored.settingsApplied);
+        using (var spare = new QuanotroApp(Path.Combine(device, "config")))
+            Assert.Contains("dark", spare.GetSettingsJson());
+        using var session = fresh.Session(id);
+        session.Unlock(space.path, Password, false);
+        Assert.Equal("Kept", session.DocumentMeta(noteId)!.title);
+    }
+
+    [Fact]
+    public void MissingDocumentIsReported()
+    {
+        using var app = CreateVault();
+        Assert.Null(app.DocumentMeta("no-such-note"));
+        Assert.Throws<QuanotroException.NotFound>(() => app.DeleteDocument("no-such-note"));
+        // The database page treats NotFound as "deleted" and shows its empty page.
+        Assert.Throws<QuanotroException.NotFound>(() => app.DatabaseGetLimited("no-such-note", "", null));
+    }
+}
