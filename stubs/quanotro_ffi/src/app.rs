@@ -1025,6 +1025,11 @@ impl AppApi for App {
     fn save_document_body_edit_after_live(&self, doc_id: String, content_json: String, base: Option<String>, lineage: Bytes, snapshot: Bytes) -> R<EditSavedFfi> {
         self.save_edit(&doc_id, &content_json, base, None, None)
     }
+    fn coedit_open(&self, doc_id: String, schema_fp: Bytes, listener: Cb) -> R<CoEditOpenFfi> {
+        // No live co-editing: the window falls back to classic editing.
+        callback_free("coeditlistener", listener.0);
+        Err(QErr::Other("live co-editing is not available in this stand-in of the core".into()))
+    }
     fn save_document_body_edit_stamped(&self, doc_id: String, content_json: String, base: Option<String>, session_id: u64, lineage: Bytes, snapshot: Bytes) -> R<EditSavedFfi> {
         // No co-editing session exists here, so the stamped form has no session to stamp.
         Err(QErr::NotFound)
