@@ -179,7 +179,7 @@ impl App {
         let old = v.read_body(id);
         let doc = d.live_doc(id)?.clone();
         let last = d.idx.versions.iter().filter(|x| x.doc_id == id).map(|x| x.created_at).max().unwrap_or(0);
-        if !old.is_empty() && old != body && (now - last > 5 * 60 * 1000 || source != "edit") {
+        if !old.is_empty() && old != content::empty_doc() && old != body && (now - last > 5 * 60 * 1000 || source != "edit") {
             self.add_version(v, d, &doc, &old, source)?;
         }
         write_atomic(&v.body_path(id), body.as_bytes())?;

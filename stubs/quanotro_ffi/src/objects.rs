@@ -84,7 +84,10 @@ impl App {
             st.vault = Some(v);
         }
         if let Some(me) = self.me.upgrade() {
-            self.core.sessions().insert(id, me);
+            let mut sessions = self.core.sessions();
+            // A handle stands for one vault: drop what it stood for before.
+            sessions.retain(|k, a| *k == id || !Arc::ptr_eq(a, &me));
+            sessions.insert(id, me);
         }
     }
     /// Preferences of this handle: the open vault's, else the config dir's.
