@@ -832,7 +832,7 @@ impl AppApi for App {
     fn list_note_children(&self) -> R<Vec<NoteChildFfi>> {
         let v = self.v()?;
         let d = v.lock();
-        let mut out: Vec<&Doc> = Self::live_notes(&d).filter(|x| x.parent_id.is_some() || x.host_id.is_some()).collect();
+        let mut out: Vec<&Doc> = Self::live_notes(&d).filter(|x| x.parent_id.is_some() || (x.host_id.is_some() && x.kind == "database")).collect();
         out.sort_by_key(|x| (x.sort_order, x.created_at));
         Ok(out
             .into_iter()
