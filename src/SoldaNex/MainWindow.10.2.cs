@@ -216,11 +216,4 @@ public partial class MainWindow : Window
         var org = OrgInfoFor(email);
         return org is null || org.IsAdmin ? 0 : await OrgReconcileMembers(org, email);
     }
-    internal enum CreateMode { Full, Simple, Account }
-    enum JoinPhase { Form, Requesting, Granted }
-    enum RestorePhase { SignIn, List, Empty }
-    enum RestoreRowState { Present, Available, Pending }
-    enum FolderDrop { None, Into, Promote }
-    internal enum StartRoute { Welcome, Local, Create, Open, Join, Restore }
-    internal enum AiRunState { Running, Done, Failed }
 }

@@ -113,10 +113,6 @@ public partial class MainWindow : Window
 
     internal sealed record SyncVaultRow(string VaultId, string Name, string Path, QuanotroApp App);
 
-    private sealed record UsersPollRead(RemovedRead Removed, bool HasIdentity, JoinRequestFfi FirstRequest);
-
-    private sealed record RemovedRead(string Key, bool ByRoster, string Verification);
-
     private sealed record GrantFolders(List<FolderRow> Rows, Dictionary<string, string> Parents);
 
     private sealed record RolePick(string Wire, string Label)
@@ -125,27 +121,5 @@ public partial class MainWindow : Window
         /// Turning a pick into text shows its Label, while Wire stays the value to send.
         /// </summary>
         public override string ToString() => Label;
-    }
-
-    private sealed partial record TreeInputs
-    {
-        /// <summary>
-        /// Each argument is copied into the init-only property of the same name.
-        /// </summary>
-        public TreeInputs(string HomeSectionName, string DailyFolderName, bool ShowTags, string TagsSort, uint TagsLimit, IReadOnlyList<string> OpenDocIds, bool BrowseShown, string BrowseFolderId)
-        {
-            this.HomeSectionName = HomeSectionName;
-            this.DailyFolderName = DailyFolderName;
-            this.ShowTags = ShowTags;
-            this.TagsSort = TagsSort;
-            this.TagsLimit = TagsLimit;
-            this.OpenDocIds = OpenDocIds;
-            this.BrowseShown = BrowseShown;
-            this.BrowseFolderId = BrowseFolderId;
-        }
-
-        public string HomeSectionName { get; init; }
-        public string DailyFolderName { get; init; }
-        public bool ShowTags { get; init; }
     }
 }

@@ -242,40 +242,6 @@ public partial class MainWindow
         }
     }
 
-    private sealed class ImportMenu
-    {
-        public MenuItem menu;
-        public MainWindow owner;
-
-        /// <summary>
-        /// Each call appends a new item whose click runs the given action; nothing stops the same
-        /// header from being added twice.
-        /// </summary>
-        internal void AddItem(string header, Action act)
-        {
-            var item = new MenuItem { Header = header };
-            item.Click += (_, _) => act();
-            menu.Items.Add(item);
-        }
-
-        internal void ImportHtmlUrl()
-        {
-            owner.ImportHtmlUrlFromMenu();
-        }
-    }
-
-    private sealed class ImportSourceItem
-    {
-        public (string, string, string, bool) source;
-        public ImportMenu menu;
-
-        internal void Import()
-        {
-            // Only the third and fourth parts of the source tuple reach ImportFromSource.
-            menu.owner.ImportFromSource(source.Item3, source.Item4);
-        }
-    }
-
     /// <summary>Forgets an account on this computer: releases it as host first if it is the host account.</summary>
     private sealed class AccountRemoval
     {

@@ -137,64 +137,6 @@ public partial class MainWindow : Window
         }
     }
 
-    private sealed class AccountRemoval
-    {
-        public MainWindow owner;
-        public string email;
-        public QuanotroApp app;
-        public Action releaseHost;
-
-        internal async Task RemoveAsync()
-        {
-            if (owner.AccountsNow.HostEmail == email)
-            {
-                Action action = releaseHost;
-                if (action == null)
-                {
-                    action = releaseHost = ReleaseHost;
-                }
-
-                await Task.Run(action);
-                try
-                {
-                    app.SetHostAccount("");
-                }
-                catch
-                {
-                }
-            }
-
-            try
-            {
-                app.AccountSetBackupEnabled(email, false);
-            }
-            catch
-            {
-            }
-
-            try
-            {
-                app.AccountRemove(email);
-            }
-            catch
-            {
-            }
-
-            owner._settings.Reload();
-        }
-
-        internal void ReleaseHost()
-        {
-            try
-            {
-                app.AccountReleaseHost(email);
-            }
-            catch
-            {
-            }
-        }
-    }
-
     private sealed class KeyPublishSheet
     {
         public PasswordBox pw;

@@ -21,14 +21,12 @@ using RichTextBox = System.Windows.Controls.RichTextBox;
 using Separator = System.Windows.Controls.Separator;
 using TextBox = System.Windows.Controls.TextBox;
 using Window32 = System.Windows.Window;
-using Emoji.Wpf;
 using uniffi.quanotro_ffi;
 
 namespace SoldaNex;
 
 public partial class MainWindow
 {
-    private sealed partial record TreeInputs;
 
     /// <summary>Everything the tree is drawn from, captured once per render.</summary>
     private sealed record TreeSnapshot(

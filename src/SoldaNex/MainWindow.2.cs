@@ -28,7 +28,6 @@ using System.Windows.Threading;
 using Microsoft.Win32;
 using Microsoft.Web.WebView2.Core;
 using Forms = System.Windows.Forms;
-using Emoji.Wpf;
 using NAudio.Wave;
 using NAudio.CoreAudioApi;
 

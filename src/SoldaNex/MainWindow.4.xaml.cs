@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using Emoji.Wpf;
 using uniffi.quanotro_ffi;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
@@ -22,6 +21,8 @@ using WinForms = System.Windows.Forms;
 using WpfKeyboard = System.Windows.Input.Keyboard;
 using WpfKey = System.Windows.Input.Key;
 using WpfModifierKeys = System.Windows.Input.ModifierKeys;
+using WpfHorizontalAlignment = System.Windows.HorizontalAlignment;
+using Panel = System.Windows.Controls.Panel;
 
 namespace SoldaNex;
 

@@ -32,30 +32,5 @@ namespace SoldaNex
             IReadOnlyList<string> OpenDocIds,
             bool BrowseShown,
             string BrowseFolderId);
-
-        /// <summary>
-        /// All members are positional and required except SpreadsheetIds, which defaults to null,
-        /// so any code reading it must handle null. The collections are mutable and compare by
-        /// reference in equality.
-        /// </summary>
-        private sealed record TreeSnapshot(
-            List<FolderMeta> Folders,
-            List<string> ListedBlockIds,
-            List<Favorite> Favorites,
-            List<DocMeta> AllNotes,
-            HashSet<string> DatabaseIds,
-            Dictionary<string, string> RowDatabaseIds,
-            NoteChildFfi[] Children,
-            HashSet<string> ConflictedDocIds,
-            Dictionary<string, string> FolderAccess,
-            List<TagRec> Tags,
-            bool ManifestFoldBlocked,
-            Dictionary<string, DocMeta> OpenHiddenMeta,
-            string BrowseFolderId,
-            FileMeta[] BrowseFiles,
-            HashSet<string>? SpreadsheetIds = null);
-
-        /// <summary>One breadcrumb: a glyph or file-type logo, a name, what it opens.</summary>
-        private readonly record struct PathCrumb(string Glyph, string Name, Action Open, string Icon = "");
     }
 }

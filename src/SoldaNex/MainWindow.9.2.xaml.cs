@@ -9,6 +9,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Threading;
+using Panel = System.Windows.Controls.Panel;
 
 namespace SoldaNex;
 

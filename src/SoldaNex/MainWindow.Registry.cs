@@ -467,8 +467,6 @@ namespace SoldaNex
             return dlg.ShowDialog(this) == true ? dlg.FileName : null;
         }
 
-        private sealed record SheetPin(QuanotroApp App, string SpaceId, int Generation);
-
         private async Task<(SpreadsheetConverter.Converted Converted, string Failure)>
             ReadAndConvert(string path, SheetPin pin, SpreadsheetConverter converter)
         {

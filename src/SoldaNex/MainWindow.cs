@@ -19,7 +19,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Emoji.Wpf;
 using Microsoft.Win32;
 using Microsoft.Web.WebView2.Wpf;
 using NAudio.Wave;
