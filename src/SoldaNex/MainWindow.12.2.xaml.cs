@@ -401,7 +401,7 @@ public partial class MainWindow : Window
                     Text = s["security.space_password_field", "스페이스 비밀번호"],
                     Margin = new Thickness(0.0, 0.0, 0.0, 4.0)
                 });
-                if (pw.Parent is Panel passwordParent)
+                if (pw.Parent is System.Windows.Controls.Panel passwordParent)
                 {
                     passwordParent.Children.Remove(pw);
                 }
@@ -409,7 +409,7 @@ public partial class MainWindow : Window
                 list.Children.Add(pw);
             }
 
-            if (error.Parent is Panel errorParent)
+            if (error.Parent is System.Windows.Controls.Panel errorParent)
             {
                 errorParent.Children.Remove(error);
             }

@@ -58,14 +58,16 @@ public partial class MainWindow : Window
     {
         Form,
         Requesting,
-        Granted
+        Granted,
+        Idle = Form
     }
 
     private enum RestorePhase
     {
         SignIn,
         List,
-        Empty
+        Empty,
+        Login = SignIn
     }
 
     private enum RestoreRowState
@@ -85,6 +87,7 @@ public partial class MainWindow : Window
         Create,
         Open,
         Join,
-        Restore
+        Restore,
+        Unlock = Open
     }
 }

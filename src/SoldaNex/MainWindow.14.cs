@@ -610,7 +610,7 @@ public partial class MainWindow : Window
             this.pressAt = null;
             DragDrop.DoDragDrop(this.grid, new DataObject(MainWindow.RailDragFormat, this.entry.vaultId), System.Windows.DragDropEffects.Move);
             // Once the drop finishes, any drop preview left in the parent panel is cleared.
-            var panel = this.grid.Parent as Panel;
+            var panel = this.grid.Parent as System.Windows.Controls.Panel;
             if (panel != null)
             {
                 this.owner.ClearRailPreview(panel);

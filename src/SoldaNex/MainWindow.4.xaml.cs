@@ -22,7 +22,6 @@ using WpfKeyboard = System.Windows.Input.Keyboard;
 using WpfKey = System.Windows.Input.Key;
 using WpfModifierKeys = System.Windows.Input.ModifierKeys;
 using WpfHorizontalAlignment = System.Windows.HorizontalAlignment;
-using Panel = System.Windows.Controls.Panel;
 
 namespace SoldaNex;
 
@@ -31,7 +30,7 @@ public partial class MainWindow : Window
 
     private void FillSetupPopup()
     {
-        var panel = (Panel)_recordPopupBody;
+        var panel = (System.Windows.Controls.Panel)_recordPopupBody;
         // The body is rebuilt from nothing on each fill, so the earlier children and their click
         // handlers are dropped rather than stacked.
         panel.Children.Clear();

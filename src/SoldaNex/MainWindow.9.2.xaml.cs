@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using Panel = System.Windows.Controls.Panel;
 
 namespace SoldaNex;
 
@@ -258,7 +257,7 @@ public partial class MainWindow : Window
         BuildWorkspacePanel();
     }
 
-    private static T Place<T>(Panel parent, T child) where T : UIElement
+    private static T Place<T>(System.Windows.Controls.Panel parent, T child) where T : UIElement
     {
         parent.Children.Add(child);
         return child;
@@ -361,7 +360,7 @@ public partial class MainWindow : Window
         LockError = Place(lockStack, new TextBlock { TextWrapping = TextWrapping.Wrap });
     }
 
-    private void BuildCreatePage(Panel host)
+    private void BuildCreatePage(System.Windows.Controls.Panel host)
     {
         StartCreate = Place(host, new StackPanel());
 
@@ -433,7 +432,7 @@ public partial class MainWindow : Window
         ContinuePhraseBtn.Click += ContinueAfterCreate_Click;
     }
 
-    private void BuildOpenPage(Panel host)
+    private void BuildOpenPage(System.Windows.Controls.Panel host)
     {
         StartOpen = Place(host, new StackPanel());
 
@@ -473,7 +472,7 @@ public partial class MainWindow : Window
         OpenDeviceBtn.Click += OpenDevice_Click;
     }
 
-    private void BuildJoinPage(Panel host)
+    private void BuildJoinPage(System.Windows.Controls.Panel host)
     {
         StartJoin = Place(host, new StackPanel());
 

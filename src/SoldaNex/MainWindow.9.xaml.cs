@@ -486,13 +486,13 @@ public partial class MainWindow
                     Text = s["security.space_password_field", "스페이스 비밀번호"],
                     Margin = new Thickness(0, 0, 0, 4)
                 });
-                (pw.Parent as Panel)?.Children.Remove(pw);
+                (pw.Parent as System.Windows.Controls.Panel)?.Children.Remove(pw);
                 // The same password box is moved into the rebuilt list, so the typed password
                 // survives each Render. It is detached from any other panel first because a WPF
                 // element can have only one parent.
                 list.Children.Add(pw);
             }
-            (error.Parent as Panel)?.Children.Remove(error);
+            (error.Parent as System.Windows.Controls.Panel)?.Children.Remove(error);
             // The error text is always moved to the end of the list, even when no devices remain.
             list.Children.Add(error);
         }

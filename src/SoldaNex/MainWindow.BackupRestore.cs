@@ -431,7 +431,7 @@ public partial class MainWindow
         // nowhere changes nothing.
         for (int i = 0; i < _slots.Count; i++)
         {
-            if (((Panel)_slots[i].Content).Children.Contains(host.View))
+            if (((System.Windows.Controls.Panel)_slots[i].Content).Children.Contains(host.View))
             { FocusPanelIndex(i); return; }
         }
     }
@@ -443,19 +443,19 @@ public partial class MainWindow
         // alreadyVisible is read before the visibility changes below, so a table already showing
         // in this slot is not reloaded again.
         var alreadyVisible = host.View.Visibility == Visibility.Visible
-                          && ((Panel)slot.Content).Children.Contains(host.View);
+                          && ((System.Windows.Controls.Panel)slot.Content).Children.Contains(host.View);
         // The slot's note view and any other database table in it are hidden, leaving one visible
         // view per slot.
         slot.Host.View.Visibility = Visibility.Collapsed;
         foreach (var other in _databaseHosts.Values)           // 패널당 표 하나
-            if (!ReferenceEquals(other, host) && ((Panel)slot.Content).Children.Contains(other.View))
+            if (!ReferenceEquals(other, host) && ((System.Windows.Controls.Panel)slot.Content).Children.Contains(other.View))
                 other.View.Visibility = Visibility.Collapsed;
-        if (!((Panel)slot.Content).Children.Contains(host.View))
+        if (!((System.Windows.Controls.Panel)slot.Content).Children.Contains(host.View))
         {
             // A WPF element can have only one parent, so the view leaves its previous Grid before
             // joining this slot; a table therefore shows in one slot at a time.
             if (host.View.Parent is Grid oldParent) oldParent.Children.Remove(host.View);
-            ((Panel)slot.Content).Children.Add(host.View);
+            ((System.Windows.Controls.Panel)slot.Content).Children.Add(host.View);
         }
         host.View.Visibility = Visibility.Visible;
         // Reloading and stamping happen only while the panel area is visible; otherwise the stamp
@@ -547,7 +547,7 @@ public partial class MainWindow
         // Database views are hidden but stay attached, so MountDatabase can show them again
         // without moving them.
         foreach (var host in _databaseHosts.Values)
-            if (((Panel)slot.Content).Children.Contains(host.View))
+            if (((System.Windows.Controls.Panel)slot.Content).Children.Contains(host.View))
                 host.View.Visibility = Visibility.Collapsed;
         slot.Host.View.Visibility = Visibility.Visible;
     }

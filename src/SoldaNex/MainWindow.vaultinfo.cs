@@ -224,7 +224,7 @@ public partial class MainWindow
     };
 
     /// <summary>An Apple-settings row: label left, value right. Returns the value block for later updates.</summary>
-    static TextBlock InfoRow(Panel parent, string label, string value)
+    static TextBlock InfoRow(System.Windows.Controls.Panel parent, string label, string value)
     {
         // A hairline goes in only when the previous child is itself an info row, so rows placed
         // right after a caption or button get no divider. Three rows in a row become row, line,

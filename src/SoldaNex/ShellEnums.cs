@@ -68,6 +68,9 @@ internal enum SearchField
 {
     TitleAndBody,
     TitleOnly,
+    Title = TitleOnly,
+    All = TitleAndBody,
+    Fts = TitleAndBody,
 }
 
 internal enum SecuritySheetKind
@@ -103,6 +106,9 @@ internal enum TabKind
     Todo,
     Attachments,
     VaultInfo,
+    HtmlFile,
+    Dashboard,
+    Note = Doc,
 }
 
 internal enum ThemeError

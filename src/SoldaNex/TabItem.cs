@@ -21,6 +21,18 @@ internal sealed class TabItem
     /// <summary>Scopes the page to a folder; null = all.</summary>
     public string? FolderId { get; set; }
 
+    /// <summary>HTML-file tabs only: the attachment shown, and its file name.</summary>
+    public string AttachmentId { get; set; } = "";
+    public string FileName { get; set; } = "";
+
+    public static TabItem ForHtmlFile(string attachmentId, string name) => new()
+    {
+        Id = "html:" + attachmentId,
+        Kind = TabKind.HtmlFile,
+        AttachmentId = attachmentId,
+        FileName = name,
+    };
+
     public static TabItem ForDoc(uniffi.quanotro_ffi.DocMeta meta) => new()
     {
         Id = meta.id,
