@@ -38,8 +38,7 @@ public partial class MainWindow : Window
     private VaultSession? ActiveSession => _activeVaultId is { } id ? SessionFor(id) : null;
 
     // Device-level calls go to the config folder's handle, never to a space's.
-    private QuanotroApp DeviceApp => _deviceApp;
-    private readonly QuanotroApp _deviceApp;
+    private QuanotroApp DeviceApp => _pending;
 
     private ShellStrings? _strings;
     internal ShellStrings Strings => _strings ??= new ShellStrings(_app);
