@@ -168,8 +168,8 @@ public partial class MainWindow : Window
     private Point _tabDragOrigin;
     private DispatcherTimer? _tabSpring;
     private const string TabDragFormat = "quanotro/tab";
-    private readonly Dictionary<Button, ContextMenu> _openMenus = new();
-    private readonly Dictionary<Button, DateTime> _menuClosedAt = new();
+    private readonly Dictionary<object, ContextMenu> _openMenus = new();
+    private readonly Dictionary<object, DateTime> _menuClosedAt = new();
     private bool _readingMode;
     private SidebarRow? _fileDropRow;
     private FolderItemRow? _folderDropRow;
