@@ -23,8 +23,6 @@ using uniffi.quanotro_ffi;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using FlowEngine;
-using FlowEngine.Editor;
 using Microsoft.Win32;
 
 namespace SoldaNex;
