@@ -176,7 +176,7 @@ public partial class MainWindow : Window
     private List<string> _dropFailures = [];
     private DispatcherTimer? _dropDismiss;
     private object? _dropImporter;
-    private UIElement? _mediaView;
+    private Microsoft.Web.WebView2.Wpf.WebView2? _mediaView;
     private readonly Dictionary<string, string> _failedSaves = new();
     private string? _themeCss;
     private static readonly string _untitled = "Untitled";
