@@ -296,7 +296,7 @@ public partial class MainWindow : Window
         CaptionMaxBtn.Click += CaptionMaxRestore_Click;
         CaptionMinBtn = DockAt(captionBar, new Button(), Dock.Right);
         CaptionMinBtn.Click += CaptionMinimize_Click;
-        ReadingExitBtn = DockAt(captionBar, new Button(), Dock.Right);
+        ReadingExitBtn = DockAt(captionBar, new Button { Visibility = Visibility.Collapsed }, Dock.Right);
         ReadingExitBtn.Click += ReadingExitBtn_Click;
 
         WorkspaceToolbar = DockAt(captionBar, new StackPanel { Orientation = Orientation.Horizontal }, Dock.Right);
