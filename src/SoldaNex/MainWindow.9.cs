@@ -183,8 +183,8 @@ public partial class MainWindow
         pick.Click += (_, _) =>
         {
             // The dialog opens on current, the value when this editor was built, not on later
-            // edits in the same panel. It falls back to black when Normalized returns null.
-            var dlg = new System.Windows.Forms.ColorDialog { FullOpen = true, Color = System.Drawing.ColorTranslator.FromHtml(DocProps.Normalized(current) ?? "#000000") };
+            // edits in the same panel. It falls back to black when the value is not a colour.
+            var dlg = new System.Windows.Forms.ColorDialog { FullOpen = true, Color = System.Drawing.ColorTranslator.FromHtml(NormalizeHexOrEmpty(current) is { Length: > 0 } h ? h : "#000000") };
             if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
             // Alpha is dropped and each channel is written as two lowercase hex digits, so R=255,
             // G=128, B=0 gives "#ff8000".

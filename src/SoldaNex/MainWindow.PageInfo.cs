@@ -176,10 +176,10 @@ public partial class MainWindow : Window
                     n => SetProp(docId, key, JsonValue.Create(n)));
                 break;
             case "color_tags":
-                AddChipsEditor(docId, key, color: true);
+                AddChipsEditor(docId, key, colored: true);
                 break;
             case "word_tags":
-                AddChipsEditor(docId, key, color: false);
+                AddChipsEditor(docId, key, colored: false);
                 break;
         }
     }
