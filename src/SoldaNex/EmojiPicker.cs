@@ -12,6 +12,9 @@ internal static class EmojiPicker
 {
     internal sealed record Entry(string Emoji, string Name);
 
+    /// <summary>The list the last load read; the picker's emoji grid is filled from it.</summary>
+    public static IReadOnlyList<Entry> Loaded { get; private set; } = [];
+
     /// <summary>Reads the index off the UI thread and hands it back on it.</summary>
     public static void LoadIndexAsync(string site, Action<IReadOnlyList<Entry>> loaded)
     {
@@ -33,6 +36,7 @@ internal static class EmojiPicker
             return entries;
         }).ContinueWith(t =>
         {
+            Loaded = t.Result;
             if (dispatcher == null) loaded(t.Result);
             else dispatcher.BeginInvoke(new Action(() => loaded(t.Result)));
         });

@@ -393,7 +393,7 @@ public partial class MainWindow
         // Disabled while the workspace-export import runs or any vault copy is in progress. That
         // import raises the copy counter too, so either condition alone is enough.
         var menu = new System.Windows.Controls.MenuItem { Header = strings["menu.import_menu", "가져오기"], IsEnabled = !_notionImportRunning && _vaultCopiesRunning == 0 };
-        void Add(string header, Action run) => menu.Items.Add(MenuItem(header, run));
+        void Add(string header, Action run) => menu.Items.Add(MakeMenuItem(header, run));
         // The Notion import first, then one entry per import source, then the general
         // file-or-folder import.
         Add(strings["menu.import_notion", "노션 가져오기…"], ImportNotionFromMenu);
