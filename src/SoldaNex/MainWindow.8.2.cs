@@ -38,6 +38,7 @@ public partial class MainWindow : Window
         TabKind.Todo => "☑️ " + Strings["sidebar.todo", "할 일"],
         TabKind.Attachments => "📎 " + Strings["sidebar.attachments", "첨부파일"],
         TabKind.VaultInfo => "🗄 " + VaultInfoTabName(),
+        TabKind.HtmlFile => HtmlTabLabel(tab),
         _ => "",
     };
 

@@ -339,6 +339,7 @@ public partial class MainWindow : Window
 
             slot.Root.BorderBrush = i == _panels.FocusedPanel && count > 1 ? Accent : Brushes.Transparent;
         }
+        SyncHtmlTabs();
 
         RefreshInfoPanel();
         UpdateToolbarGates();
@@ -431,6 +432,9 @@ public partial class MainWindow : Window
             case TabKind.VaultInfo:
                 MountVaultInfo(slot);
                 break;
+            case TabKind.HtmlFile:
+                MountHtmlTab(slot, tab);
+                break;
         }
     }
 
@@ -502,12 +506,13 @@ public partial class MainWindow : Window
         {
             return;
         }
-        if (tab.Kind != TabKind.Note && tab.Kind != TabKind.Browse)
+        if (tab.Kind != TabKind.Note && tab.Kind != TabKind.Browse && tab.Kind != TabKind.HtmlFile)
         {
             return;
         }
 
-        var crumbs = tab.Kind == TabKind.Browse ? FolderCrumbs(tab.FolderId) : DocCrumbs(slot.Index, tab.Id);
+        var crumbs = tab.Kind == TabKind.Browse ? FolderCrumbs(tab.FolderId)
+            : tab.Kind == TabKind.HtmlFile ? HtmlCrumbs(tab) : DocCrumbs(slot.Index, tab.Id);
         if (crumbs.Count == 0)
         {
             return;
@@ -533,6 +538,7 @@ public partial class MainWindow : Window
             }
             bar.Children.Add(CrumbView(crumbs[i], dim, strong, hover));
         }
+        if (tab.Kind == TabKind.HtmlFile) AddHtmlSourceToPathBar(slot, tab, dim);
     }
 
     private static UIElement CrumbView(PathCrumb crumb, Brush dim, Brush strong, Brush hover)
