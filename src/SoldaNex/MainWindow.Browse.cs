@@ -147,6 +147,7 @@ public partial class MainWindow : Window
               </StackPanel>
             </Grid>
             """);
+        FileList.HorizontalContentAlignment = HorizontalAlignment.Stretch;
         FileList.ItemsSource = _folderItems;
     }
 

@@ -88,6 +88,7 @@ public partial class MainWindow : Window
               <TextBlock Text="{Binding Title}" TextTrimming="CharacterEllipsis" VerticalAlignment="Center"/>
             </DockPanel>
             """);
+        TrashList.HorizontalContentAlignment = KeptList.HorizontalContentAlignment = HorizontalAlignment.Stretch;
         KeptList.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((_, e) =>
         {
             if (e.OriginalSource is not Button { DataContext: KeptRow row } b) return;
