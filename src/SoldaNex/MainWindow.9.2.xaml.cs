@@ -255,6 +255,7 @@ public partial class MainWindow : Window
         BuildLockPanel();
         BuildLoadingPanel();
         BuildWorkspacePanel();
+        LabelChromeButtons();
     }
 
     private static T Place<T>(System.Windows.Controls.Panel parent, T child) where T : UIElement
