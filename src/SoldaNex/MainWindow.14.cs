@@ -468,7 +468,7 @@ public partial class MainWindow : Window
 
         public string keep;
 
-        internal bool IsKeptPage(TabItem p)
+        internal bool IsKeptPage(System.Windows.Controls.TabItem p)
         {
             // The cast needs tab headers to be plain strings.
             return p.IsEnabled && this.keep != null && (string)p.Header == this.keep;
@@ -483,7 +483,7 @@ public partial class MainWindow : Window
     {
         public FrameworkElement section;
 
-        public TabItem page;
+        public System.Windows.Controls.TabItem page;
 
         public VaultInfoPages pages;
 

@@ -92,6 +92,8 @@ namespace SoldaNex
             win.Loaded += delegate
             {
                 DisplayFingerprintRows(app, prints, win);
+                // The fingerprints are on screen: now they can be compared.
+                compared.IsEnabled = pw.IsEnabled = true;
                 if (TearingDown) win.Close();
             };
             cancel.Click += delegate { win.Close(); };
@@ -114,9 +116,10 @@ namespace SoldaNex
                 error.Text = "";
                 // Issuing the claim rewrites the member's bundle and rotates
                 // the key — it must not run on the UI thread.
+                var typed = pw.Password;
                 try
                 {
-                    await SecurityAction(vaultId, a => a.VaultClaimOwnership());
+                    await SecurityAction(vaultId, a => a.VaultOverrideOwnerKey(typed));
                     win.Close();
                 }
                 catch (Exception e) { error.Text = ErrorText(e); busy = false; pw.IsEnabled = true; compared.IsEnabled = true; go.IsEnabled = compared.IsChecked == true; cancel.IsEnabled = true; busyLine.Visibility = Visibility.Hidden; }
