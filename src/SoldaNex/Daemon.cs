@@ -117,9 +117,9 @@ internal static class SecurityRules
     public static FolderFields FolderStepFields(string target, string grantedRole,
         string existingWrap = "") => target switch
     {
-        "same_group" => existingWrap == "device" ? FolderFields.None : FolderFields.AskPassword,
+        "same_group" => existingWrap == "device" ? FolderFields.NoPassword : FolderFields.ExistingVaultPassword,
         "other_group" or "not_empty" => FolderFields.Blocked,
-        _ => grantedRole == "owner" ? FolderFields.SetPassword : FolderFields.None,
+        _ => grantedRole == "owner" ? FolderFields.ReuseOwnerPassword : FolderFields.NoPassword,
     };
 
     /// Only what differs from `initial` - presence-only keys must not count as changes.
