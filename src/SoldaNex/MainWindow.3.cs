@@ -17,7 +17,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using uniffi.quanotro_ffi;
-using SoldaNex.Panels;
 
 using Brushes = System.Windows.Media.Brushes;
 using Cursors = System.Windows.Input.Cursors;
@@ -164,7 +163,7 @@ public partial class MainWindow : Window
 
             // Cleared before loading the list so the list screen is not drawn as busy.
             _loginBusy = false;
-            await LoadRestoreList(gen);
+            await LoadRestoreRows(gen);
         }
         catch (Exception exc)
         {

@@ -37,15 +37,15 @@ public partial class MainWindow : Window
         var win = NewModal(title, 460);
 
         var panel = new StackPanel { Margin = new Thickness(20) };
-        panel.Children.Add(RestoreNote(s["restore.pending_desc"], false));
-        panel.Children.Add(RestoreNote(s["restore.notes_warning"], true));
+        panel.Children.Add(RestoreNote(s["restore.pending_desc", "This space is backed up in your account. Its owner's device hands it over once you give the owner password."], false));
+        panel.Children.Add(RestoreNote(s["restore.notes_warning", ""], true));
 
         string path = VaultPath(_pendingRestoreBase, RestoreFolderName(pending.Name));
         panel.Children.Add(RestoreNote(s["create.vault_path", "만들 위치: {path}", ("path", path)], true));
         panel.Children.Add(new TextBlock { Text = s["restore.owner_password", "소유자 비밀번호"], Margin = new Thickness(0, 4, 0, 4) });
         var pw = new PasswordBox { Padding = new Thickness(4), Margin = new Thickness(0, 0, 0, 4) };
         panel.Children.Add(pw);
-        panel.Children.Add(RestoreNote(s["restore.owner_password_hint"], true));
+        panel.Children.Add(RestoreNote(s["restore.owner_password_hint", "The password the space was made with on its owner's device."], true));
 
         var remember = new CheckBox
         {
@@ -85,63 +85,50 @@ public partial class MainWindow : Window
         bool busy = false, finishing = false, knocked = false, retriedPhrase = false;
         DispatcherTimer poll = null;
 
-        void canClose()
+        // Whether the window may close: a restore that is landing must finish first; a request
+        // that is out is withdrawn once the user agrees.
+        bool canClose()
         {
-            bool pinQueued = liveId != null && _pending != null
-                && SafeSyncEvents(_pending).Any(e => e.tag == "join_pin_replaced_code" && e.@ref == liveId);
-            if (finishing && !pinQueued)
+            if (finishing || busy)
             {
-                MessageBox.Show(win, s["restore.rejoin_wait"],
-                    _appAccounts.DefaultEmail.Length == 0 ? s["restore.rejoin_header.local"] : s["restore.rejoin_wait.brand"],
+                MessageBox.Show(win, s["restore.rejoin_wait", "The space is being brought over; wait until it is done."],
+                    _appAccounts.DefaultEmail.Length == 0 ? s["restore.rejoin_header.local", "Restore"] : s["restore.rejoin_wait.brand", "Restore"],
                     MessageBoxButton.OK, MessageBoxImage.Information);
-                return;
+                return false;
             }
-            if (knocked && (liveId == null || !pinQueued))
+            if (liveId == null && knocked)
             {
-                MessageBox.Show(win, s["restore.rejoin_wait"],
-                    _appAccounts.DefaultEmail.Length == 0 ? s["restore.rejoin_header.local"] : s["restore.rejoin_wait.brand"],
-                    MessageBoxButton.OK, MessageBoxImage.Information);
-                return;
-            }
-            if (liveId == null)
-            {
-                if (MessageBox.Show(win, s["restore.rejoin_stop_question"], s["editor.join_cancel_title"],
+                if (MessageBox.Show(win, s["restore.rejoin_stop_question", "Stop bringing this space over?"], s["editor.join_cancel_title", "Cancel the request"],
                         MessageBoxButton.OKCancel, MessageBoxImage.Warning) != MessageBoxResult.OK)
                 {
-                    return;
+                    return false;
                 }
             }
-            win.DialogResult = false;
-            _pending.JoinStop();
-            if (knocked)
-            {
-                try { _vaults.Remove(pending.VaultId); } catch (Exception) { }
-            }
+            try { _pending.JoinCancel(); } catch { }
+            return true;
         }
 
+        // Knocks at once with the backup's phrase, so the owner's device can approve while the
+        // password is typed.
         void knock()
         {
             if (knocked) return;
             knocked = true;
             try
             {
-                var outcome = _pending.JoinStart(path, originDevice: pending.FromDevice, thisApp: true);
-                if (outcome is JoinStartOutcomeFfi.RosterMatch match)
+                var email = RestoreAccount(pending);
+                try { _pending.SetJoinAccount(email); } catch { }
+                _pending.JoinSendFromBackup(pending.Phrase, "", email,
+                    _settings.GetString("default_author", "").Trim(), DeviceDisplayName, new NoDiscovery());
+                var outcome = _pending.JoinStatus();
+                if (!JoinReturnsToForm(outcome.state))
                 {
-                    var member = match.body.members?.FirstOrNull(m => m.recipient?.FirstOrNull(r => r.id == _page.MyDeviceID) != null);
-                    var rosterName = member != null ? DisplayName(member) : _appDeviceName;
-                    win.Title = _appAccounts.DefaultEmail.Length == 0 ? s["restore.rejoin_header.local"] : rosterName ?? s["restore.rejoin_header"];
-                    win.Content = ApprovalCard(rosterName, match.body.creator?.FirstOrNull(c => c.id == _page.MyDeviceID) != null);
-                    return;
-                }
-                if (outcome is JoinStartOutcomeFfi.Knocked)
-                {
-                    status.Text = s["restore.approval_required"];
+                    status.Text = s["restore.approval_required", "Approve this device on the owner's device."];
                     status.Visibility = Visibility.Visible;
                     status.Foreground = Brushes.Gray;
                     return;
                 }
-                else throw new QuanotroException.JoinFailed("join did not start");
+                else throw new QuanotroException.JoinFailed(s[RestoreStatusKey(outcome.state, outcome.message), JoinStatusFallback(outcome.state)]);
             }
             catch (Exception ex)
             {
@@ -158,11 +145,12 @@ public partial class MainWindow : Window
             busy = true;
             bring.IsEnabled = false;
             int myToken = _tokenSeq;
+            var password = pw.Password;
             Task.Run(() =>
             {
                 try
                 {
-                    var live = JoinFinishRestore(pending, path, pw.Password, phrase);
+                    var live = JoinFinishRestore(pending, path, password, phrase);
                     Dispatch(() =>
                     {
                         busy = false;
@@ -178,12 +166,13 @@ public partial class MainWindow : Window
                         if (ex is QuanotroException.Locked && !retriedPhrase)
                         {
                             retriedPhrase = true;
-                            string fresh = FreshPhrase(ex.InnerException);
-                            if (fresh != null) { pw.Clear(); start(fresh); return; }
+                            string fresh = FreshPhrase(pending);
+                            if (fresh != null) { start(fresh); return; }
                         }
                         if (ex is RestoreRefused r) { bring.IsEnabled = true; ShowError(err, r.Message); return; }
                         knocked = false;
-                        if (liveId == null) ShowError(err, ErrorText(ex));
+                        if (liveId == null) ShowError(err, ex is QuanotroException.Locked
+                            ? s["restore.phrase_mismatch", "The key phrase of this backup is no longer valid."] : ErrorText(ex));
                         bring.IsEnabled = true;
                     });
                 }
@@ -198,8 +187,7 @@ public partial class MainWindow : Window
             {
                 return;
             }
-            e.Cancel = true; // blocking until verified, like login
-            canClose();
+            e.Cancel = !canClose(); // blocking until verified, like login
         };
         string rosterName = _settings.GetString("default_author", "").Trim();
         bring.Click += (_, _) =>

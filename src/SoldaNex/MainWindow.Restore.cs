@@ -5,7 +5,7 @@
  * folder and organization shares. Handlers that change state, such as choosing a folder or
  * answering the existing-device question, set a field and call BuildRestoreScreen again rather
  * than editing controls in place. Sign-in, list loading, adding rows and joining organization
- * shares are handed on to LoginWithAccount, LoadRestoreList, AddRestoresToRail and
+ * shares are handed on to LoginWithAccount, LoadRestoreRows, AddRestoresToRail and
  * JoinOrgFromRestore.
  */
 using System;
@@ -231,8 +231,8 @@ public partial class MainWindow
                 IsEnabled = !_loginLoading, Margin = new Thickness(0, 0, 0, 8),
             };
             // Reload is disabled while a load is in progress, and it passes the current
-            // _restoreGen value to LoadRestoreList.
-            reload.Click += (_, _) => LoadRestoreList(_restoreGen);
+            // _restoreGen value to LoadRestoreRows.
+            reload.Click += (_, _) => LoadRestoreRows(_restoreGen);
             root.Children.Add(reload);
             // Joining by key phrase leaves the restore flow for the Join route.
             root.Children.Add(LinkButton(s["welcome.more_join", "키 문구로 다른 기기의 저장소에 참여"],

@@ -1,0 +1,22 @@
+/*
+ * State the picker helpers of MainWindow.11.cs read: the hex colour field's parts and which tab
+ * the icon picker last showed.
+ */
+using System.Windows;
+using System.Windows.Controls;
+
+namespace SoldaNex;
+
+public partial class MainWindow : Window
+{
+    // The icon picker reopens on the tab it last showed: emoji or Lucide icons.
+    private bool _iconPickerEmojiTab;
+
+    private sealed partial class ava
+    {
+        // The window whose info panel the field sits in, the field's box, and what a value goes to.
+        public MainWindow hbg;
+        public TextBox hex;
+        public Action<string> hbh;
+    }
+}
