@@ -349,8 +349,8 @@ public partial class MainWindow : Window
         StartWelcome = Place(lockStack, new StackPanel());
         WelcomeTitle = Place(StartWelcome, new TextBlock());
         WelcomeCards = Place(StartWelcome, new StackPanel());
-        StartLocal = Place(WelcomeCards, new StackPanel());
-        StartRestore = Place(WelcomeCards, new StackPanel());
+        StartLocal = Place(lockStack, new StackPanel());
+        StartRestore = Place(lockStack, new StackPanel());
 
         BuildCreatePage(lockStack);
         BuildOpenPage(lockStack);
