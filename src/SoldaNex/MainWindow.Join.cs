@@ -357,6 +357,8 @@ public partial class MainWindow : Window
             ReloadRegistry();
             FinishUnlock(true, password.Length > 0 ? password : null, true);
             BringUpBackgroundSessions();
+            // The joined copy shows the owner key's fingerprint to compare with the owner's device.
+            _ = ShowJoinFingerprintNotice(id);
         }
         catch (Exception ex) { ShowLockError(ErrorText(ex)); }
         finally

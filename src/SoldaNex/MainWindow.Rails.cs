@@ -91,13 +91,14 @@ public partial class MainWindow : Window
         tile.circle.Fill = new SolidColorBrush(ColorFromHex(tile.TileHex(false)));
         tile.grid.Children.Add(tile.circle);
         var fallback = name.Length > 0 ? char.ToUpper(name[0]).ToString() : "?";
-        var glyph = IconOrFallback(entry.icon, fallback, 13, Brushes.White);
+        var ink = tile.marked ? Brushes.White : dark ? Brushes.LightGray : Brushes.DimGray;
+        var glyph = IconOrFallback(entry.icon, fallback, 13, ink);
         if (glyph != null)
         {
             glyph.HorizontalAlignment = HorizontalAlignment.Center;
             glyph.VerticalAlignment = VerticalAlignment.Center;
             glyph.IsHitTestVisible = false;
-            if (glyph is TextBlock text) text.Foreground = tile.marked ? Brushes.White : Brushes.DimGray;
+            if (glyph is TextBlock text) text.Foreground = ink;
             tile.grid.Children.Add(glyph);
         }
         // A space with no open session shows dimmed in the workspace rail.
