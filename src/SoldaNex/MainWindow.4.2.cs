@@ -108,41 +108,21 @@ public partial class MainWindow : Window
             return true;
         }
 
-        // Knocks at once with the backup's phrase, so the owner's device can approve while the
-        // password is typed.
+        // The request goes out with the owner password (start); until then the dialog says that
+        // the owner's device approves it.
         void knock()
         {
             if (knocked) return;
-            knocked = true;
-            try
-            {
-                var email = RestoreAccount(pending);
-                try { _pending.SetJoinAccount(email); } catch { }
-                _pending.JoinSendFromBackup(pending.Phrase, "", email,
-                    _settings.GetString("default_author", "").Trim(), DeviceDisplayName, new NoDiscovery());
-                var outcome = _pending.JoinStatus();
-                if (!JoinReturnsToForm(outcome.state))
-                {
-                    status.Text = s["restore.approval_required", "Approve this device on the owner's device."];
-                    status.Visibility = Visibility.Visible;
-                    status.Foreground = Brushes.Gray;
-                    return;
-                }
-                else throw new QuanotroException.JoinFailed(s[RestoreStatusKey(outcome.state, outcome.message), JoinStatusFallback(outcome.state)]);
-            }
-            catch (Exception ex)
-            {
-                status.Text = ErrorText(ex);
-                status.Visibility = Visibility.Visible;
-                status.Foreground = Brushes.Red;
-                return;
-            }
+            status.Text = s["restore.approval_required", "The owner's device approves this device once you bring the space."];
+            status.Visibility = Visibility.Visible;
+            status.Foreground = Brushes.Gray;
         }
 
         void start(string phrase)
         {
             HideError(err);
             busy = true;
+            knocked = true;
             bring.IsEnabled = false;
             int myToken = _tokenSeq;
             var password = pw.Password;
@@ -169,7 +149,7 @@ public partial class MainWindow : Window
                             string fresh = FreshPhrase(pending);
                             if (fresh != null) { start(fresh); return; }
                         }
-                        if (ex is RestoreRefused r) { bring.IsEnabled = true; ShowError(err, r.Message); return; }
+                        if (ex is RestoreRefused r) { knocked = false; bring.IsEnabled = true; ShowError(err, r.Message); return; }
                         knocked = false;
                         if (liveId == null) ShowError(err, ex is QuanotroException.Locked
                             ? s["restore.phrase_mismatch", "The key phrase of this backup is no longer valid."] : ErrorText(ex));
