@@ -26,7 +26,7 @@ public partial class MainWindow : Window
         ContentArea.Effect = blur;
         EditorArea.Effect = blur;
         SearchOverlay.Visibility = Visibility.Visible;
-        var s = I18n.L;
+        var s = Strings;
         var filters = _searchFilters;
         var folders = _folders;
         var win = new Window
@@ -52,7 +52,7 @@ public partial class MainWindow : Window
         {
             BorderThickness = new Thickness(0), Background = Brushes.Transparent,
             Foreground = new SolidColorBrush(fg), SelectionBrush = new SolidColorBrush(Color.FromRgb(0x00, 0x7A, 0xFF)),
-            FontFamily = AppFont(14), Padding = new Thickness(8, 6, 8, 6),
+            FontFamily = FontFamily, FontSize = 14, Padding = new Thickness(8, 6, 8, 6),
             AcceptsReturn = false, VerticalContentAlignment = VerticalAlignment.Center
         };
         Grid.SetColumn(box, 1);
@@ -84,7 +84,7 @@ public partial class MainWindow : Window
         // 타이틀만: field-scoped search. Its checkbox IS the state.
         var titleOnly = new CheckBox
         {
-            Content = new TextBlock { Text = s["search.title_only"], FontSize = 11.5, Foreground = new SolidColorBrush(sub) },
+            Content = new TextBlock { Text = s["search.title_only", "제목만"], FontSize = 11.5, Foreground = new SolidColorBrush(sub) },
             IsChecked = filters.Field == SearchField.Title, Foreground = new SolidColorBrush(sub),
             Margin = new Thickness(0, 0, 10, 0), VerticalContentAlignment = VerticalAlignment.Center
         };
@@ -98,15 +98,15 @@ public partial class MainWindow : Window
         filters.FolderId = null;
         conditions.Children.Add(new TextBlock
         {
-            Text = s["search.filters.folder"] + " ", FontSize = 11.5, Foreground = new SolidColorBrush(sub),
+            Text = s["search.filters.folder", "폴더"] + " ", FontSize = 11.5, Foreground = new SolidColorBrush(sub),
             VerticalAlignment = VerticalAlignment.Center
         });
         conditions.Children.Add(folderBox);
 
         // 수정일: a titled mode drop-down plus one date or a range.
         var dateBox = new ComboBox { Width = 112, Margin = new Thickness(0, 0, 7, 0) }.Dark();
-        foreach (var key in new[] { "search.date.modified", "search.date.on", "search.date.between" })
-            dateBox.Items.Add(s[key]);
+        foreach (var (key, fallback) in new[] { ("search.date.modified", "수정일"), ("search.date.on", "날짜 지정"), ("search.date.between", "기간 지정") })
+            dateBox.Items.Add(s[key, fallback]);
         dateBox.SelectedIndex = filters.DateMode == SearchDateMode.Any ? 0 :
             filters.DateMode == SearchDateMode.On ? 1 : 2;
         var fromPicker = new DatePicker
@@ -245,7 +245,7 @@ public partial class MainWindow : Window
             previewBody.Text = "…";
             var app = _app;
             var id = doc.id;
-            _ = Task.Run(() => app!.SearchPreview(id, 280))
+            _ = Task.Run(() => NotePreviewText(app!, id))
                 .ContinueWith(task => previewBody.Dispatcher.InvokeAsync(() =>
                 {
                     if (token != previewToken || !(previewToggle.IsChecked ?? false)) return;
@@ -419,7 +419,7 @@ public partial class MainWindow : Window
 
     private void ShowRestoreBring(PendingRestore pending, string path, string rosterName)
     {
-        var s = I18n.L;
+        var s = Strings;
         var busy = false;
         var finishing = false;
         var knocked = false;

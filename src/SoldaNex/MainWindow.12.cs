@@ -21,8 +21,6 @@ using System.Windows.Media.Animation;
 using Forms = System.Windows.Forms;
 using Input = System.Windows.Input;
 using System.Windows.Threading;
-using SoldaNex.Controls;
-using SoldaNex.Dialogs;
 using uniffi.quanotro_ffi;
 
 namespace SoldaNex;
@@ -40,16 +38,16 @@ public partial class MainWindow
             _quickFind.Activate();
             return;
         }
-        var s = Locales.Current;
+        var s = Strings;
         // With no saved value, the preview pane starts visible and the filter row starts hidden.
-        bool preview0 = _settings.Bool("search_show_preview", true);
-        bool filtersOn = _settings.Bool("search_show_filters", false);
+        bool preview0 = _settings.GetBool("search_show_preview", true);
+        bool filtersOn = _settings.GetBool("search_show_filters", false);
         // This filter object is mutated in place by every filter control below and read by Search,
         // so it always reflects the current control state.
         var filters = SearchFilters.FromSettings(_settings);
         // The folder list is taken once, sorted by position, and used for the folder picker,
         // folder matches and folder-name lookups until the popup closes.
-        var folders = _folderMeta.OrderBy(f => f.position).ToList();
+        var folders = _folderMeta.OrderBy(f => f.sortOrder).ToList();
         Color grey0 = g_is_dark() ? Color.FromRgb(0x2a, 0x2a, 0x2e) : Color.FromRgb(0xeb, 0xeb, 0xef);
         Color fg = g_is_dark() ? Color.FromRgb(0xe8, 0xe8, 0xea) : Color.FromRgb(0x20, 0x20, 0x24);
         Color sub = g_is_dark() ? Color.FromRgb(0xa0, 0xa0, 0xa6) : Color.FromRgb(0x6e, 0x6e, 0x73);
@@ -252,24 +250,21 @@ public partial class MainWindow
             try
             {
                 (docs, atts, indexingMsg) = await Task.Run(() => {
-                    // Notes are searched across the ids of every known folder, capped at 100 hits;
+                    // Notes are kept to the filters' folder scope and dates, capped at 100 hits;
                     // attachments are capped at 60.
-                    var d = app.ftsSearch(query, _folderMeta.Select(f => f.id).ToList(), 100);
+                    var d = SearchFiltering.Filter(app.Search(query), filterNow, folders).Take(100).ToList();
                     // Holder names are replaced by current folder names looked up by id, and any
                     // holder whose id is not a folder id keeps its reported name. Duplicate folder
                     // ids make ToDictionary throw, which the catch turns into an empty result.
                     var holdersByFolder = _folderMeta.ToDictionary(f => f.id, f => f.name);
-                    var a = app.searchAttachments(query, 60)
-                        .Select(h => new AttachmentHit(h.id, h.name,
-                            h.holders.Select(holder =>
-                                new AttachmentHolder(holder.kind, holder.id,
-                                    holdersByFolder.GetValueOrDefault(holder.id, holder.name))).ToList(),
-                            h.blobType, h.createdAt, h.updatedAt, h.snippet))
+                    var a = app.SearchAttachments(query, 60, new AttachmentSearchScope(null, null, null))
+                        .Select(h => h with { holders = h.holders.Select(holder =>
+                                holder with { name = holdersByFolder.GetValueOrDefault(holder.id, holder.name) }).ToArray() })
                         .ToList();
                     // The message is non-empty only while total exceeds done; for example, 40 of
                     // 120 fills in both counts, and 120 of 120 yields an empty string that hides
                     // the label.
-                    var p = app.indexingProgress();
+                    var p = app.AttachmentTextProgress();
                     string ind = p.total > p.done
                         ? s["search.indexing", "⏳ 색인 {done}/{total}건 — 잠시 후 다시 검색하세요",
                             ("done", p.done.ToString()), ("total", p.total.ToString())]
@@ -374,10 +369,10 @@ public partial class MainWindow
                     // is unchanged, and a failed read leaves the body empty.
                     previewBody.Text = "…";
                     var app = _app; var id = d.id;
-                    _ = Task.Run(() => app.readNote(id)).ContinueWith(t => Dispatcher.InvokeAsync(() =>
+                    _ = Task.Run(() => NotePreviewText(app, id)).ContinueWith(t => Dispatcher.InvokeAsync(() =>
                     {
                         if (token != previewToken) return;
-                        previewBody.Text = t.Exception == null ? BlockConvert.ToPlainText(t.Result) : "";
+                        previewBody.Text = t.Exception == null ? t.Result : "";
                     }));
                     break;
             }
@@ -394,7 +389,7 @@ public partial class MainWindow
             Tree.SelectedItem = null;                              // a note is shown, not a sidebar selection
             switch (row)
             {
-                case FolderMeta f: _targetFolderId = f.id; ShowFiles(f.id); break;
+                case FolderMeta f: _targetFolderId = f.id; ShowFiles(f.id, false); break;
                 case DocMeta d: OpenNote(d); break;
                 case AttachmentHit a: OpenAttachmentHit(a); break;
             }
@@ -422,7 +417,7 @@ public partial class MainWindow
             var app = _app;
             var id = holder.id;
             DocMeta? meta;
-            meta = await Task.Run(() => app.loadHidden(id));
+            meta = await Task.Run(() => { try { return (DocMeta?)app.DocumentMeta(id); } catch { return null; } });
             // If the core instance changed during the load, nothing is opened.
             if (app != _app) return;
             if (meta != null)

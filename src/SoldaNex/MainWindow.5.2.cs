@@ -255,11 +255,11 @@ public partial class MainWindow
                 UpdatePreview(null);
                 return;
             }
-            loaded = _app.SearchNotes(box.Text, new SearchFilterFfi(
-                titleOnly.IsChecked == true,
-                folderBox.SelectedIndex > 0 ? ((Dialogs.FolderChoice)folderBox.SelectedItem).Id : null,
-                dateBox.SelectedIndex == 0 ? Sfd(0, 0) : Sfd(2, from.ToUnixTimeMilliseconds()),
-                dateBox.SelectedIndex == 2 ? Sfd(2, to.ToUnixTimeMilliseconds()) : null));
+            filters.Field = titleOnly.IsChecked == true ? SearchField.TitleOnly : SearchField.TitleAndBody;
+            filters.FolderId = folderBox.SelectedIndex > 0 ? ((Dialogs.FolderChoice)folderBox.SelectedItem).Id : null;
+            filters.DateMode = (SearchDateMode)dateBox.SelectedIndex;
+            (filters.From, filters.To) = (fromPicker.SelectedDate ?? DateTime.Today, toPicker.SelectedDate ?? DateTime.Today);
+            loaded = SearchNotes(box.Text, filters, folders);
             if (myGen != searchGeneration) return;
             var previous = resetSelection ? null : rows.ElementAtOrDefault(list.SelectedIndex) as NoteSearchResult;
             rows = [.. loaded.Cast<object>()];
@@ -303,9 +303,7 @@ public partial class MainWindow
         {
             if (rows.ElementAtOrDefault(list.SelectedIndex) is not NoteSearchResult r) return;
             win.Close();
-            var detail = _app.GetNoteDetail(r.id);
-            _app.SetLastFolderId(detail.folder.id);
-            RevealNote(detail.folder.id, r.id);
+            RevealNote(r.folder, r.id);
         }
     }
 
