@@ -189,7 +189,7 @@ public partial class MainWindow : Window
         {
             try
             {
-                return app.AtRestConversionNotice();
+                return (Key: app.AtRestNoticeKey(), Count: app.AtRestLegacyCount());
             }
             catch
             {
@@ -207,6 +207,9 @@ public partial class MainWindow : Window
             {
                 return;
             }
+            // A notice already shown for this space with the same count is not shown again.
+            if (_atRestShown.TryGetValue(vault, out string? shown) && shown == $"{t.Result.Key}:{t.Result.Count}") return;
+            _atRestShown[vault] = $"{t.Result.Key}:{t.Result.Count}";
             ShowAtRestNotice(app, vault, t.Result.Key, t.Result.Count);
         }));
     }

@@ -41,13 +41,13 @@ public partial class MainWindow
             // snapshot being written, any space being restored, or a lock in progress. folderSet
             // is false when the destination is empty or the folder has an error.
             var tick = new BackupTick(
-                enabled: prefs.enabled,
-                folderSet: prefs.dest.Length > 0 && BackupFolderError == null,
-                busy: _backupRunsRunning > 0 || _vaultCopiesRunning > 0
+                Enabled: prefs.enabled,
+                FolderOk: prefs.dest.Length > 0 && BackupFolderError == null,
+                Busy: _backupRunsRunning > 0 || _vaultCopiesRunning > 0
                    || _snapshotWriting || _restoringIds.Count > 0 || LockRunning,
-                battery: NativeIdle.BatterySaverOn(),
-                appActive: Application.Current.Windows.OfType<Window>().Any(w => w.IsActive),
-                idleSeconds: NativeIdle.SecondsSinceInput());
+                BatterySaver: NativeIdle.BatterySaverOn(),
+                AppActive: Application.Current.Windows.OfType<Window>().Any(w => w.IsActive),
+                IdleSeconds: NativeIdle.SecondsSinceInput());
 
             // A copy of the open session keys, so the set handed to Plan cannot change during the
             // awaits below.
@@ -83,6 +83,7 @@ public partial class MainWindow
 
     private void UpdateBackupBanner()
     {
+        PlaceBackupNotice();
         // The texts are reset on every call, so a locale change shows up the next time the banner
         // is updated.
         BackupNoticeText.Text = Strings["backup.warn_banner",
@@ -326,7 +327,7 @@ public partial class MainWindow
     // ---- 시작하기 화면의 복원 흐름
     private void WelcomeSnapshotRestore()
     {
-        var dlg = new SnapshotRestoreDialog(this, Strings, welcome: false) { Owner = this };
+        var dlg = new SnapshotRestoreDialog(this, Strings, fromSettings: false) { Owner = this };
         // _userModalUp makes the held-deletion poll skip while the dialog is open; the finally
         // resets it even if the dialog throws.
         _userModalUp = true;

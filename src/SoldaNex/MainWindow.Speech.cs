@@ -116,7 +116,7 @@ public partial class MainWindow
         string? speakerModelPath = null;
         // With diarization on, the speaker model is checked first. If it is missing, that decides
         // the result even when the main model is ready.
-        if (_settings.GetBool("stt_diarize"))
+        if (_settings.GetBool("stt_diarize", false))
         {
             speakerModelPath = SpeechModels.ModelPath("wespeaker-resnet34");
             if (speakerModelPath == null)
@@ -259,7 +259,7 @@ public partial class MainWindow
             var docId = i < _panels.Panels.Count ? _panels.Panels[i].ActiveDocId : null;
             // A bar shows only where the active document and the vault both match the recorder's,
             // so a document with the same id in another vault is not marked.
-            var active = recorder is { State: not RecorderState.Idle }
+            var active = recorder is { State: not SpeechRecorder.RecState.Idle }
                          && docId != null && recorder.DocId == docId
                          && recorder.VaultId == _activeVaultId;
             _slots[i].RecorderBar.Show(active ? recorder : null, Strings);

@@ -69,6 +69,7 @@ internal sealed class SpeechRecorder
     public Func<SpeechReadiness> Readiness = () => new SpeechReadiness.NotSetUp();
     public Func<QuanotroApp, string, PanelHost?> HostFor = (_, _) => null;
     public Action<QuanotroApp> Wrote = _ => { };
+    public Func<bool> OtherSpeechBusy = () => false;
     public event Action? Changed;
 
     /// Every call into Core goes through one serial queue, so appends and imports reach it in
@@ -96,6 +97,7 @@ internal sealed class SpeechRecorder
         VaultId = vaultId;
         State = RecState.Loading;
         Changed?.Invoke();
+        if (OtherSpeechBusy()) { Fail(_s["ai.transcribe_busy", "다른 음성 인식이나 AI 녹음이 진행 중입니다. 끝난 뒤 다시 시도하세요."]); return; }
 
         bool canEdit;
         try { canEdit = await Task.Run(() => app.DocAccess(docId).canEdit); }

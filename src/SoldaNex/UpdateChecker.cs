@@ -179,7 +179,7 @@ internal static class UpdateChecker
 
     // Packaged releases stamp version.build into the PE's FileVersionInfo; the fallback is only
     // for an unstamped dev build.
-    private static (string version, string build) CurrentVersion()
+    internal static (string version, string build) CurrentVersion()
     {
         try
         {
