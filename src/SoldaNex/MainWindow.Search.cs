@@ -37,7 +37,9 @@ public partial class MainWindow : Window
     {
         if (ResolveDocMeta(docId) is not { } meta) return;
         var collapsed = new HashSet<string>(_settings.GetStringArray("collapsed_folders"));
-        if (FolderChain(folderId).Count(f => collapsed.Remove(f.id)) > 0)
+        var unfolded = false;
+        foreach (var folder in FolderChain(folderId)) unfolded |= collapsed.Remove(folder.id);
+        if (unfolded)
         {
             _settings.SetStringArray("collapsed_folders", collapsed);
             RebuildTreeRows();
