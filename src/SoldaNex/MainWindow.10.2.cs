@@ -76,7 +76,7 @@ public partial class MainWindow : Window
         var paths = _registry.Where(e => e.path.Length > 0).Select(e => e.path).ToArray();
         try
         {
-            var (json, phrases) = await Task.Run(() => (app.OrgBackupsJson(account), app.RegisteredPhrases(paths).ToHashSet()));
+            var (json, phrases) = await Task.Run(() => (app.AccountBackupList(account), RegisteredVaultPhrases(paths)));
             if (gen != _restoreGen)
                 return;
             _registeredPhrases = phrases;
@@ -154,20 +154,21 @@ public partial class MainWindow : Window
         if (email.Length == 0 || TearingDown || AccountsNow.Disconnecting == email)
             return 0;
         var app = DeviceApp;
-        var status = await Task.Run(() => app.OrgAccountStatus(email));
+        var status = await Task.Run(() => SafeStr(() => app.AccountDeviceStatus(email)) ?? "");
         if (SecurityRules.AccountRevoked(status))
         {
             await CleanUpRevokedAccount(email);
             return 0;
         }
         bool? entitled = AccountsNow.Account(email)?.Entitled;
-        await Task.Run(() => app.OrgSyncNow());
+        await Task.Run(() => { try { app.AccountRefresh(email); } catch { } });
+        NotifyAccountsChanged();
         if (AccountsNow.Account(email)?.Entitled != entitled)
             SyncAccountDidChange(email);
         string json;
         try
         {
-            json = await Task.Run(() => app.OrgSnapshotJson(email));
+            json = await Task.Run(() => app.AccountOrgRefresh(email));
         }
         catch
         {
@@ -194,7 +195,7 @@ public partial class MainWindow : Window
                 break;
             case "none":
                 SetOrgInfo(email, null);
-                var removed = VaultIdsBoundTo(email).Where(id => app.OrgVaultBoundTo(id, email)).ToList();
+                var removed = VaultIdsBoundTo(email).Where(id => SafeBool(() => app.IsOrgVault(id))).ToList();
                 if (removed.Count > 0)
                     StartOrgRemoval(removed, SpaceRemovalKind.OrgRemoved, email);
                 return 0;
@@ -208,7 +209,7 @@ public partial class MainWindow : Window
         {
             await Task.Run(() => {
                 foreach (var sessionApp in apps)
-                    sessionApp.OrgSyncNow();
+                    try { sessionApp.OrgRefresh(); } catch { }
             });
             if (!TearingDown && ActiveSession != null && WorkspacePanel.Visibility == Visibility.Visible)
                 RefreshTree();

@@ -17,6 +17,14 @@ public partial class MainWindow : Window
 {
     private sealed partial record BackupRow
     {
+        private string gbk = "", gbl = "", gbm = "", gbn = "", gbo = "";
+        private long gbp;
+
+        public BackupRow(string vaultId, string name, string phrase, string icon, string color, long order)
+        {
+            gbk = vaultId; gbl = name; gbm = phrase; gbn = icon; gbo = color; gbp = order;
+        }
+
         public string VaultId { get => gbk; init => gbk = value; }
         public string Name { get => gbl; init => gbl = value; }
         public string Phrase { get => gbm; init => gbm = value; }

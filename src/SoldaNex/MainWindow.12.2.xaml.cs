@@ -11,7 +11,6 @@ using System.Windows.Documents;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
-using SoldaNex.Editor;
 using uniffi.quanotro_ffi;
 
 namespace SoldaNex;
@@ -20,6 +19,21 @@ public partial class MainWindow : Window
 {
     private sealed partial class ams
     {
+        public MainWindow fob;
+        public TextBox box;
+        public ListBox list;
+        public List<object> rows;
+        public ToggleButton previewToggle;
+        public ToggleButton filtersToggle;
+        public Border preview;
+        public Grid split;
+        public StackPanel conditions;
+        public TextBlock previewBody;
+        public DispatcherTimer refreshTimer;
+        public int previewToken;
+        public Action foc;
+        public Action<object?> foe;
+
         internal void foq()
         {
             var previewOn = previewToggle.IsChecked == true;
@@ -349,9 +363,9 @@ public partial class MainWindow : Window
                     FontSize = 11.0,
                     Foreground = Brushes.Gray
                 });
-                stackPanel.Children.Add(Caption(s["security.pending_unverified_info"], SecurityOrange));
+                stackPanel.Children.Add(Caption(s["security.pending_unverified_info", ""], SecurityOrange));
                 stackPanel.Children.Add(Fingerprint(s["security.fingerprint", "지문 {fingerprint}", ("fingerprint", pendingDeviceFfi.fingerprint)]));
-                stackPanel.Children.Add(Caption(s[SecurityRules.PendingNoteKey(pendingDeviceFfi)], pendingDeviceFfi.rekey ? SecurityOrange : null));
+                stackPanel.Children.Add(Caption(s[SecurityRules.PendingNoteKey(pendingDeviceFfi), ""], pendingDeviceFfi.rekey ? SecurityOrange : null));
                 System.Windows.Controls.StackPanel stackPanel2 = new System.Windows.Controls.StackPanel
                 {
                     Orientation = Orientation.Horizontal
@@ -395,7 +409,7 @@ public partial class MainWindow : Window
 
             if (pendingDevices.Length != 0)
             {
-                list.Children.Add(Caption(s["security.sign_note"]));
+                list.Children.Add(Caption(s["security.sign_note", ""]));
                 list.Children.Add(new TextBlock
                 {
                     Text = s["security.space_password_field", "스페이스 비밀번호"],

@@ -200,41 +200,18 @@ public partial class MainWindow : Window
         row.Children.Add(sign);
         sp.Children.Add(row);
         win.Content = sp;
-        win.Loaded += (_, __) => pw.Focus();
-
-        bool busy = false;
-        pw.PasswordChanged += (_, __) => sign.IsEnabled = !busy && pw.Password.Length > 0;
-        later.Click += (_, __) => win.Close();
-        win.Closing += (_, e) => { if (busy) e.Cancel = true; };
-        sign.Click += async (_, __) =>
+        // The sheet loads the roster once the window is up, signs with VaultPublishOwnerKey, and
+        // postpones an automatic sheet that is left unsigned.
+        var sheet = new OwnerKeyReviewSheet
         {
-            if (busy || pw.Password.Length == 0) return;
-            busy = true; sign.IsEnabled = false; later.IsEnabled = pw.IsEnabled = false;
-            error.Visibility = Visibility.Collapsed; busyLine.Visibility = Visibility.Visible;
-            var password = pw.Password;
-            try
-            {
-                var result = await Task.Run(() =>
-                {
-                    app.BindUserCtrlStores(vaultId);
-                    app.VaultReceiveUserctrl(password);
-                    return app.VaultPendingDevices();
-                });
-                SetPending(vaultId, result);
-                busy = false;
-                win.Close();
-                // settings.md 2.10a: signing can finish a restore the
-                // device created this space from.
-                if (vaultId == _activeVaultId) HealCreatedRestore();
-            }
-            catch (Exception ex) { ShowError(error, ErrorText(ex)); }
-            finally
-            {
-                busy = false; busyLine.Visibility = Visibility.Collapsed;
-                later.IsEnabled = pw.IsEnabled = true;
-                sign.IsEnabled = pw.Password.Length > 0;
-            }
+            pw = pw, app = app, list = list, owner = this, sign = sign, automatic = automatic,
+            vaultId = vaultId, win = win, later = later, error = error, busyLine = busyLine,
         };
+        win.Loaded += sheet.OnLoaded;
+        pw.PasswordChanged += sheet.OnPasswordChanged;
+        later.Click += sheet.OnLater;
+        win.Closing += sheet.OnClosing;
+        sign.Click += sheet.OnSign;
         win.ShowDialog();
     }
 
@@ -377,15 +354,15 @@ public partial class MainWindow : Window
         row.Children.Add(later);
         sp.Children.Add(row);
         win.Content = sp;
-        var refresh = BuildPendingDevicesList(list, vaultId, afterAnswer: () => win.Close());
-        SecurityChanged += OnChanged;
-        later.Click += (_, __) => win.Close();
-        win.Closing += (_, __) => SecurityChanged -= OnChanged;
+        // The window closes once every device is answered; closed with some left, the sheet is
+        // postponed. It redraws when this space's security state changes.
+        var sheet = new PendingDevicesWindow { owner = this, vaultId = vaultId, win = win };
+        sheet.refresh = BuildPendingDevicesList(list, vaultId, afterAnswer: sheet.CloseWhenAnswered);
+        SecurityChanged += sheet.OnSecurityChanged;
+        later.Click += sheet.OnClose;
+        win.Closing += sheet.OnClosing;
         win.ShowDialog();
-        SecurityChanged -= OnChanged;
-
-        // Redraw when this space's security state changes.
-        void OnChanged(string changed) { if (changed == vaultId) refresh(); }
+        SecurityChanged -= sheet.OnSecurityChanged;
     }
 
     // The actionable list behind the pending-devices dialog
@@ -393,68 +370,16 @@ public partial class MainWindow : Window
     internal Action BuildPendingDevicesList(
         StackPanel list, string vaultId, Action? afterAnswer = null)
     {
-        var s = Strings;
-        PasswordBox pw = new() { Padding = new Thickness(4), Margin = new Thickness(0, 0, 0, 6) };
-        var error = ErrorLine();
-        string? busyId = null;
-        var confirmButtons = new List<Button>();
-        pw.PasswordChanged += (_, __) =>
+        // Each device gets Reject and Confirm; Confirm signs with the space password typed once
+        // for the whole list (VaultConfirmDevice), Reject needs none (VaultRejectDevice).
+        var devices = new PendingDevicesList
         {
-            foreach (var b in confirmButtons)
-                b.IsEnabled = busyId == null && pw.Password.Length > 0;
+            list = list, confirmButtons = new List<Button>(), owner = this, vaultId = vaultId,
+            s = Strings, afterAnswer = afterAnswer, error = ErrorLine(),
+            pw = new PasswordBox { Padding = new Thickness(4), Margin = new Thickness(0, 0, 0, 6) },
         };
-
-        void Refresh()
-        {
-            list.Children.Clear();
-            confirmButtons.Clear();
-            uint count = 0;
-            foreach (var p in PendingDevicesFor(vaultId))
-            {
-                count += 1;
-                var row = new StackPanel { Margin = new Thickness(0, 0, 0, 10) };
-                row.Children.Add(new TextBlock
-                {
-                    Text = DeviceNameDisplay.PendingDisplay(p),
-                    FontWeight = FontWeights.SemiBold,
-                    TextWrapping = TextWrapping.Wrap,
-                });
-                row.Children.Add(Fingerprint($"{p.ShortCode}"));
-                var approve = new Button
-                {
-                    Content = "받기",
-                    Padding = new Thickness(14, 4, 14, 4),
-                    HorizontalAlignment = HorizontalAlignment.Left,
-                    IsEnabled = busyId == null && pw.Password.Length > 0,
-                };
-                approve.Click += async (_, __) =>
-                {
-                    if (busyId != null || pw.Password.Length == 0) return;
-                    var password = pw.Password;
-                    busyId = p.DeviceId; Refresh(); error.Visibility = Visibility.Collapsed;
-                    try
-                    {
-                        await SecurityAction(vaultId, a => a.ApprovePendingDevice(p.DeviceId, password));
-                        afterAnswer?.Invoke();
-                    }
-                    catch (Exception ex) { ShowError(error, ErrorText(ex)); }
-                    finally { busyId = null; Refresh(); }
-                };
-                confirmButtons.Add(approve);
-                row.Children.Add(approve);
-                list.Children.Add(row);
-            }
-            if (count == 0) list.Children.Add(Caption(SecurityRules.PendingListEmpty(s)));
-            list.Children.Add(new TextBlock
-            {
-                Text = s["security.space_password_field", "스페이스 비밀번호"],
-                Margin = new Thickness(0, 0, 0, 4),
-            });
-            list.Children.Add(pw);
-            list.Children.Add(error);
-        }
-
-        Refresh();
-        return Refresh;
+        devices.pw.PasswordChanged += devices.OnPasswordChanged;
+        devices.Render();
+        return devices.Render;
     }
 }

@@ -22,6 +22,11 @@ public partial class MainWindow
     /// <summary>검색 창의 백그라운드 조회: 메모 결과, 첨부 파일 결과, 색인 진행 안내를 함께 모은다.</summary>
     private sealed partial class SearchPopupQuery
     {
+        public QuanotroApp app;
+        public string query;
+        public SearchFilters filterNow;
+        public ayp hku;
+
         /// <summary>
         /// Runs three independent lookups, each in its own try block, so a failure in one never
         /// blocks the others: a failed note search becomes an empty list, a failed attachment
@@ -46,7 +51,7 @@ public partial class MainWindow
                 long? from = null, to = null;
                 // The date bounds stay null unless a date mode is chosen; otherwise both come from
                 // the filter's window.
-                if (filterNow.DateMode != SearchFilterDateMode.Any)
+                if (filterNow.DateMode != SearchDateMode.Any)
                 {
                     var (start, end) = SearchFiltering.Window(filterNow);
                     from = start;
@@ -110,7 +115,7 @@ public partial class MainWindow
         internal void OnClick(object sender, RoutedEventArgs e)
         {
             popup.hku.win.Close();
-            popup.hku.hjv.OpenAttachmentFile(hit.id);
+            popup.hku.owner.OpenAttachmentFile(hit.id);
         }
     }
 
@@ -127,7 +132,7 @@ public partial class MainWindow
         internal DispatcherOperation Show(Task<string?> t)
         {
             var result = new PreviewResult { t = t, request = this };
-            return popup.hjv.Dispatcher.BeginInvoke(new Action(result.Apply));
+            return popup.owner.Dispatcher.BeginInvoke(new Action(result.Apply));
         }
     }
 
@@ -145,7 +150,7 @@ public partial class MainWindow
         {
             // Same close-then-open order as the attachment click handler.
             request.popup.win.Close();
-            request.popup.hjv.OpenAttachmentFile(hit.id);
+            request.popup.owner.OpenAttachmentFile(hit.id);
         }
 
         internal bool InFolder(DocMeta d) => d.folderId == folder.id;
@@ -200,7 +205,7 @@ public partial class MainWindow
             var node = json is null ? null : JsonNode.Parse(json);
             request.popup.previewBody.Text = node is null
                 ? ""
-                : FolderPreview.NotePreview(node, FolderPreview.BlockLabels(request.popup.hjv.Strings), 1200);
+                : FolderPreview.NotePreview(node, FolderPreview.BlockLabels(request.popup.owner.Strings), 1200);
         }
     }
 

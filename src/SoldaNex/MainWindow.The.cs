@@ -16,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using uniffi.quanotro_ffi;
-using static SoldaNex.ReasonCodes;
 
 namespace SoldaNex;
 
@@ -29,7 +28,7 @@ public partial class MainWindow {
     var s = Strings;
     var win = NewModal(s["identity.title", "이 기기의 사용자"], 400);
     var root = new StackPanel { Margin = new Thickness(20) };
-    root.Children.Add(Body(s["identity.body"]));
+    root.Children.Add(Body(s["identity.body", ""]));
     var nameBox = LabeledBox(root, s["identity.name", "이름"]);
     var emailBox = LabeledBox(root, s["identity.email", "이메일"]);
     var error = ErrorLine();
@@ -61,11 +60,12 @@ public partial class MainWindow {
       try {
         // First human identity only — after that a second identity would be an
         // administrator path, which is not modeled (§7).
-        await Task.Run(() => _app.VaultSetIdentity(name, email));
+        var deviceName = DeviceDisplayName;
+        await Task.Run(() => _app.VaultAdoptIdentity(name, email, deviceName, PlatformTag));
         // The timer is stopped before the re-wrap prompt takes over, so no tick runs a join review
-        // in between.
+        // in between; the prompt starts it again.
         _usersPollTimer?.Stop();
-        PromptRewrapPassword(ActiveSession?.WorkspaceJunctionActive == true);
+        PromptRewrapPassword();
         // `busy` stays true on success, so the Closing handler below leaves `closed` false and the
         // vault stays open.
         win.Close();
@@ -391,7 +391,7 @@ public partial class MainWindow {
           _userModalUp = true;
           try {
             // The notice key itself is the string resource key for the message body.
-            MessageBox.Show(this, Strings[key!], Strings["users.removed_cleanup_title", "이 저장소에서 내보내졌습니다"],
+            MessageBox.Show(this, Strings[key!, ""], Strings["users.removed_cleanup_title", "이 저장소에서 내보내졌습니다"],
               MessageBoxButton.OK, MessageBoxImage.Information);
           } finally { _userModalUp = false; }
         }
@@ -442,7 +442,7 @@ public partial class MainWindow {
           err.Visibility = Visibility.Visible;
           root.Children.Add(err);
         }
-        root.Children.Add(Body(s["users.removed_cleanup_body"]));
+        root.Children.Add(Body(s["users.removed_cleanup_body", ""]));
         var buttons = ButtonRow();
         // IsCancel makes Escape act as keep, and closing with X also leaves `wantsTrash` false, so
         // every non-trash exit counts as keeping the copy.

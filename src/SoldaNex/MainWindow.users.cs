@@ -89,8 +89,8 @@ public partial class MainWindow
             var password = pw.Password;
             Task.Run(() =>
             {
-                if (accept) app.ApproveJoinRequest(req, password);
-                else app.DenyJoinRequest(req);
+                // 거절은 서명이 필요 없어 빈 비밀번호로 보낸다
+                app.JoinRequestRespondSigned(req.reqId, accept, accept ? password : "");
             }).ContinueWith(t => Dispatcher.BeginInvoke(() =>
             {
                 busy = false;

@@ -2,11 +2,12 @@
  * Disconnects accounts from the device, deletes the spaces bound to them, and runs the local
  * AI-assistant bridge and its per-space settings. BeginDisconnect confirms with the user and
  * records the account as disconnecting. It then hands the bound space ids to SafelyRemoveSpaces,
- * and only when no space is still bound does it call FinishAccountRemoval, which closes every
- * vault window and completes the disconnect. SafelyRemoveSpaces and CleanUpRevokedAccount share
- * the _spaceRemovalRunning flag and the _spacesBeingRemoved set, so only one removal runs at a
- * time, and both drive the same progress banner and lock-screen label. The AI members wrap _vaults
- * calls and turn failures into empty arrays, null, a fallback string or a stored error text.
+ * and only when no space is still bound does it call FinishAccountRemoval, which removes the
+ * account from this device and completes the disconnect. SafelyRemoveSpaces and
+ * CleanUpRevokedAccount share the _spaceRemovalRunning flag and the _spacesBeingRemoved set, so
+ * only one removal runs at a time, and both drive the same progress banner and lock-screen
+ * label. The AI members wrap _vaults calls and turn failures into empty arrays, null, a fallback
+ * string or a stored error text.
  */
 using System;
 using System.Collections.Generic;
@@ -211,16 +212,13 @@ public partial class MainWindow : Window
         // Pending settings writes are flushed first, because the settings are reloaded from
         // storage once the disconnect finishes.
         _settings.FlushWrites();
-        await ApplyingAccountChangeAsync(() =>
+        await ApplyingAccountChangeAsync(async () =>
         {
-            // The link snapshot is taken before the windows close, and that snapshot is what
-            // FinishDisconnect receives.
-            var links = VaultAccountLinksJson();
-            // Every open vault window is closed here, not only those of this account.
-            while (_sessions.Count > 0)
-                CloseVaultWindow(_sessions.Values.First());
-            app.FinishDisconnect(email, links);
-            return Task.CompletedTask;
+            // The account leaves this device (host role released, backup off, account removed),
+            // then the disconnecting marker is cleared.
+            await new AccountRemoval { owner = this, email = email, app = app }.RemoveAsync();
+            try { app.SetDisconnectingAccount(""); }
+            catch { }
         });
         // Clears the stored org info for the account, then reloads settings to reflect the
         // backend's changes.
@@ -644,9 +642,10 @@ public partial class MainWindow : Window
 
     internal async Task AiSetSpaceSettingsAsync(string vaultId, bool enabled, string level, bool allowTrash)
     {
-        // The third constructor argument is always false here, whatever the caller passes. The
-        // save runs on the thread pool, and failures appear as a warning box.
-        var settings = new AiSpaceSettingsFfi(enabled, level, false, allowTrash);
+        // blockedByOrg is always false here: the org decides it, not this page. The bindings'
+        // record has no field for allowTrash, so it does not travel. The save runs on the thread
+        // pool, and failures appear as a warning box.
+        var settings = new AiSpaceSettingsFfi(enabled, level, false);
         try { await Task.Run(() => _vaults.SetAiSpaceSettings(vaultId, settings)); }
         catch (Exception ex) { MessageBox.Show(this, ErrorText(ex), "quanotro", MessageBoxButton.OK, MessageBoxImage.Warning); }
     }

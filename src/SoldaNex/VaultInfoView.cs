@@ -7,6 +7,8 @@ namespace SoldaNex;
 public sealed class VaultInfoView : UserControl
 {
     internal StackPanel Root { get; }
+    /// The pages the sections of Root are laid out in (PaginateVaultInfo).
+    internal TabControl Tabs { get; } = new();
 
     public VaultInfoView()
     {
