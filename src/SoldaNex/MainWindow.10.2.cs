@@ -207,10 +207,8 @@ public partial class MainWindow : Window
         var apps = _sessions.Values.Where(s => ids.Contains(s.VaultId)).Select(s => s.App).ToList();
         if (apps.Count > 0)
         {
-            await Task.Run(() => {
-                foreach (var sessionApp in apps)
-                    try { sessionApp.OrgRefresh(); } catch { }
-            });
+            // The org's policies are applied to each open space that works under the account.
+            await Task.Run(() => new AccountRefresh { apps = apps }.EnforceOrgPolicies());
             if (!TearingDown && ActiveSession != null && WorkspacePanel.Visibility == Visibility.Visible)
                 RefreshTree();
         }
