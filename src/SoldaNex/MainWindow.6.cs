@@ -51,14 +51,14 @@ public partial class MainWindow
         void renderOrg()
         {
             orgBody.Children.Clear();
-            var my = GroupState.Account();
+            var my = OrgInfoForVault(vaultId);
             if (my is null) { orgSection.Visibility = Visibility.Collapsed; return; }
             _ = new OrgRosterList(TopWindow(), session.VaultId, () =>
             {
                 orgSection.Visibility = Visibility.Collapsed;
                 RefreshAll();
                 ShowPage(0);
-            }).Build(orgBody, s, device, my);
+            }).Build(orgBody, s, app, my);
             orgSection.Visibility = Visibility.Visible;
         }
         // Stores both closures in fields, so later calls and events can redraw this page without
@@ -80,16 +80,18 @@ public partial class MainWindow
         void DoReload()
         {
             body.Children.Clear();
+            // Whether this user owns the space is read again on every reload: roles change.
+            isOwner = SafeBool(() => CanAdminister(app.VaultUsers()));
             if (isOwner)
             {
                 var canRevoke = false;
                 // If the revoke check fails, the error is only logged and canRevoke stays false,
                 // so the handoff block still renders.
-                try { canRevoke = device.VaultCanRevoke(vaultId); } catch (Exception ex) { Log(ex.Message); }
+                try { canRevoke = SecurityFor(vaultId)?.IsOwnerCopy == true; } catch (Exception ex) { Log(ex.Message); }
                 BuildPendingHandoff(body, device, vaultId, session.App, AutoSaveCapacity(session.App), canRevoke, DoReload);
                 BuildPendingAccess(body, session.App, AutoSaveCapacity(session.App), DoReload);
             }
-            UserListFfi list;
+            UserFfi[] list;
             DeviceTrustFfi[] trust;
             // If the user list cannot be loaded, the reload stops after showing an error. Any
             // pending blocks already added remain on screen.
@@ -97,19 +99,19 @@ public partial class MainWindow
             catch (Exception ex) { Error(s["users.load_failed", "불러오기 실패", ("error", ex.Message)], info: true); return; }
             // If device trust fails to load, it becomes an empty array. Each card then falls back
             // to the plain device list taken from the user record.
-            try { trust = device.VaultDeviceTrust(vaultId); }
+            try { trust = app.VaultDevicesTrust(); }
             catch { trust = []; }
             var folders = FloatFolders(body);
             // The empty-vault note appears only when neither the pending blocks nor FloatFolders
             // added anything to the body.
             if (body.Children.Count == 0)
-                body.Children.Add(InfoNote(s["vault_users.empty", "", ("path", session.SpacePath ?? session.Path)]));
+                body.Children.Add(InfoNote(s["vault_users.empty", "", ("path", SafeStr(() => app.VaultPath()) ?? session.Path)]));
             // Sorts the current user first, then owners, then everyone else by display name,
             // ignoring case. The current user's key is the empty string, which never matters
             // because the first key already puts that user ahead.
-            foreach (var user in list.users.OrderByDescending(u => u.isMe ? 1 : 0)
+            foreach (var user in list.OrderByDescending(u => u.isMe ? 1 : 0)
                                             .ThenByDescending(u => u.role == "owner" ? 1 : 0)
-                                            .ThenBy(u => u.isMe ? "" : GroupMergeState.FriendDisplay(u.email, u.name).ToLowerInvariant(),
+                                            .ThenBy(u => u.isMe ? "" : (u.name.Length > 0 ? u.name : u.email).ToLowerInvariant(),
                                                         StringComparer.OrdinalIgnoreCase))
             {
                 body.Children.Add(UserRow(vaultId, user, isOwner, folders, trust, null!, DoReload, () => DoReload()));
@@ -197,7 +199,7 @@ public partial class MainWindow
                                     d => d.VaultRemoveDevice(target.deviceId, pw));
                                 reload();
                             },
-                            promptPass: true);
+                            destructive: true);
                     };
                     DockPanel.SetDock(rm, Dock.Right);
                     line.Children.Add(rm);
@@ -312,7 +314,7 @@ public partial class MainWindow
                                 d => d.VaultRemoveUserSigned(user.email, pw));
                             reload();
                         },
-                        promptPass: true);
+                        destructive: true);
                 };
                 actions.Children.Add(removeBtn);
             }
@@ -540,7 +542,7 @@ public partial class MainWindow
                         ? Array.Empty<SectionGrantFfi>()
                         : folders.Rows.ToList()
                             .Where(r => levels[r.Id] != defaultGrant)
-                            .Select(r => new SectionGrantFfi { sectionId = r.Id, level = levels[r.Id] }).ToArray();
+                            .Select(r => new SectionGrantFfi(r.Id, levels[r.Id])).ToArray();
                     // Returns without calling the device when the role, the effective default and
                     // the grant list all match the stored user. The dialog still treats this as a
                     // success.
@@ -548,17 +550,11 @@ public partial class MainWindow
                         && (chosen == "owner" || defaultGrant == (user.defaultGrant.Length == 0 ? "write" : user.defaultGrant))
                         && SameGrants(grantList, user.grants))
                         return;
-                    // The whole role and grant set goes out as one snapshot, signed with the vault
+                    // The whole role and grant set goes out as signed writes, signed with the vault
                     // password.
-                    DeviceApp.VaultSetUserSnapshot(vaultId, new UserSpecFfi
-                    {
-                        email = user.email,
-                        role = chosen,
-                        defaultGrant = defaultGrant,
-                        grants = grantList
-                    }, vaultPw);
+                    WriteUserSpec(vaultId, user, chosen, defaultGrant, grantList, vaultPw);
                 }
-                catch (Exception ex) { failure = ex.Message; }
+                catch (Exception ex) { failure = ErrorText(ex); }
             });
             busy = false;
             progress.Visibility = Visibility.Collapsed;
@@ -572,54 +568,10 @@ public partial class MainWindow
                 catch (Exception roll) when (roll is not NullReferenceException and not OutOfMemoryException)
                 { Log("recording grant edit: " + roll.Message); }
             }
-            // The raw error text is replaced by its approval message when ApprovalFailureMessage
-            // recognises it. The original text is kept otherwise.
-            if (failure is not null) failure = ApprovalFailureMessage(failure) ?? failure;
             // Flushed after every attempt, whether it succeeded or failed.
             FlushPendingApprovalRetry(vaultId);
-            // Even a partial-failure outcome (the write happened, but
-            // waiting for other owners' signatures didn't) leaves the
-            // dialog open, since Save now doubles as Retry.
-            pendingAdmin = failure is null ? null
-                : failure.StartsWith("SECURITY_ADMIN|", StringComparison.Ordinal)
-                    ? ("SECURITY_ADMIN|", () =>
-                    {
-                        // A SECURITY_ADMIN failure is parsed on retry to get the board that is
-                        // then broadcast to the vault.
-                        var (_, board) = ParseSecurityAdminFailure(failure);
-                        BroadcastSecurityAdmin(DeviceApp, vaultId, board);
-                    })
-                    : failure.StartsWith(SecurityRules.SPACE_PENDING_PREFIX, StringComparison.Ordinal)
-                        ? (SecurityRules.SPACE_PENDING_PREFIX, () =>
-                        {
-                            // For a space-pending failure, the retry sends the pending approval
-                            // with the captured password and does not wait for the result.
-                            _ = TrySendPendingApproval(vaultPw);
-                        })
-                        : failure.StartsWith(SecurityRules.PENDING_PREFIX, StringComparison.Ordinal)
-                            ? (SecurityRules.PENDING_PREFIX, () =>
-                            {
-                                try
-                                {
-                                    // For a pending-signature failure, the retry submits this
-                                    // device's signature, then shows a toast and refreshes on the
-                                    // UI thread.
-                                    SubmitPendingSignature(vaultId, vaultPw);
-                                    RunOnUi(() =>
-                                    {
-                                        Toast(Strings["security.request_sent", "서명 요청을 보냈습니다. 다른 구성원의 응답을 기다립니다."]);
-                                        RefreshAll();
-                                    });
-                                }
-                                catch (Exception ex)
-                                {
-                                    // Rethrows with the approval message, so the next Save shows
-                                    // that text in the error caption instead of the raw exception.
-                                    throw new InvalidOperationException(
-                                        ApprovalFailureMessageCore(ex.Message) ?? ex.Message);
-                                }
-                            })
-                        : null;
+            // A failed write leaves the dialog open: Save writes the whole set again.
+            pendingAdmin = null;
             // The password is cleared after every attempt, so each retry must be signed with the
             // password typed again.
             pw.Clear();
@@ -646,38 +598,6 @@ public partial class MainWindow
             if (busy && !wrote) e.Cancel = true;
         };
 
-        win.Loaded += async (_, _) =>
-        {
-            try
-            {
-                // The lock state and the signing time are fetched off the UI thread, then stored
-                // on the shared folders object.
-                folders.SignedAt = await Task.Run(() => DeviceApp.VaultUsersSignedAt(vaultId));
-                var (roleLocked, grantsLocked, at) = folders.SignedAt;
-                folders.Names.Clear();
-                // Once ownership is signed, both role buttons are disabled and a note is added at
-                // the top of the dialog.
-                if (roleLocked)
-                {
-                    owner.Content = s["users.role_owner_locked", "소유자 (확정됨)",
-                        ("at", LocalDateTime(at))];
-                    owner.IsEnabled = false;
-                    part.IsEnabled = false;
-                    outer.Children.Insert(0, InfoCaption(s["users.role_locked_note",
-                        "소유권은 한 번 확정되면 되돌릴 수 없습니다.",
-                        ("at", LocalDateTime(at))]));
-                }
-                // This note is also inserted at index 0, so when both locks apply it appears above
-                // the role note.
-                if (grantsLocked)
-                {
-                    outer.Children.Insert(0, InfoCaption(s["users.grants_locked_note",
-                        "폴더별 권한은 확정되었습니다. 바꾸려면 폴더별 보호로 다시 서명하세요.",
-                        ("at", LocalDateTime(at))]));
-                }
-            }
-            catch (Exception ex) { Log(ex.Message); }
-        };
         // ShowDialog blocks until the window closes, so wrote reflects every save made while the
         // dialog was open.
         win.ShowDialog();
@@ -740,8 +660,8 @@ public partial class MainWindow
         };
         // The internet and host-link status rows are kept in fields, and the block holding them is
         // shown only while internet sync is checked.
-        _viWanStatus = StatusRow(s["settings.sync_wan_status", "인터넷 상태"]);
-        _viHostLinkStatus = StatusRow(s["settings.sync_host_link_status", "자체 호스트 상태"]);
+        _viWanStatus = StatusRow(wanRows, s["settings.sync_wan_status", "인터넷 상태"]);
+        _viHostLinkStatus = StatusRow(wanRows, s["settings.sync_host_link_status", "자체 호스트 상태"]);
         _viWanRows = wanRows;
         wanRows.Visibility = (wan.IsChecked ?? false)
             ? Visibility.Visible : Visibility.Collapsed;
@@ -791,15 +711,12 @@ public partial class MainWindow
 
         lan.Click += (_, _) =>
         {
-            // The new LAN state is saved first, then applied to the session's app and to the
-            // device app. Each call has its own error handler, so one failure does not stop the
-            // other. A refresh is then queued.
+            // The new LAN state is saved first, then applied to the session's sync engine. A
+            // refresh is then queued.
             var on = lan.IsChecked ?? true;
-            settings.SetBool("sync_lan_enabled", on);
-            try { session.App.SetSyncEnabled(on); }
-            catch (Exception ex) { Error(ex.Message); }
-            try { DeviceApp.SetSyncEnabled(on); }
-            catch (Exception ex) { Error(ex.Message); }
+            settings.Set("sync_lan_enabled", System.Text.Json.Nodes.JsonValue.Create(on));
+            try { ApplyLanSync(session, on); }
+            catch (Exception ex) { Error(ErrorText(ex)); }
             applyState();
             _ = Runner.RunAsync(RefreshAll);
         };
@@ -813,7 +730,7 @@ public partial class MainWindow
                 wan.IsChecked = false;
                 return;
             }
-            settings.SetBool("sync_wan_enabled", on);
+            settings.Set("sync_wan_enabled", System.Text.Json.Nodes.JsonValue.Create(on));
             wanRows.Visibility = on ? Visibility.Visible : Visibility.Collapsed;
             // After the setting is saved and the rows are shown or hidden, internet sync is
             // reconfigured through the runner without waiting for it.

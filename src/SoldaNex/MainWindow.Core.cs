@@ -222,10 +222,9 @@ public partial class MainWindow : Window
     private StackPanel? _viWanRows;
     private StackPanel? _viDevices;
     private FrameworkElement? _viNoDevices;
-    private FrameworkElement? _viStatusRow;
+    private StackPanel? _viStatusRow;
     private bool _viLanOn;
     private readonly List<FrameworkElement> _viPageGroups = new();
-    private readonly ConcurrentBag<Action> _pendingOps = new();
 
     // ------------------------------------------------------------------ security
 

@@ -269,8 +269,8 @@ public partial class MainWindow
         var section = InfoSection(root, s["identity.share_title", "다른 기기와 함께 쓰기"]);
         section.Children.Add(InfoCaption(s["identity.share_body", ""]));
         // The name starts from the space's default_author setting, and the email starts empty.
-        var nameBox = IdentityField(s["identity.name", "이름"], SettingsFor(session).GetString("default_author", ""));
-        var emailBox = IdentityField(s["identity.email", "이메일"], "");
+        var nameBox = IdentityField(section, s["identity.name", "이름"], SettingsFor(session).GetString("default_author", ""));
+        var emailBox = IdentityField(section, s["identity.email", "이메일"], "");
         var error = InfoCaption("", InfoError);
         error.Visibility = Visibility.Collapsed;
         var start = new Button { Content = s["identity.share_start", "기록하고 동기화 켜기"],
@@ -285,9 +285,9 @@ public partial class MainWindow
             // example, " Kim" is refused even though it would normalize. The email must normalize
             // too.
             start.IsEnabled = !busy
-                && WidgetUi.InvitationForm.NormalizeName(nameBox.Text) != null
+                && NormalizedName(nameBox.Text) != null
                 && nameBox.Text.Trim() == nameBox.Text
-                && WidgetUi.InvitationForm.NormalizeEmail(emailBox.Text) != null;
+                && NormalizedEmail(emailBox.Text) != null;
         }
         nameBox.TextChanged += (_, _) => Validate();
         emailBox.TextChanged += (_, _) => Validate();
@@ -301,18 +301,17 @@ public partial class MainWindow
             void Fail(string message) { ShowError(error, message); busy = false; Validate(); }
             var app = session.App;
             // A null result means success, and any other value is the message to show.
-            var failure = await WidgetUi.ShareSectionCtl.RunAsync1(app);
+            var failure = await ShareIdentityAsync(app, nameBox.Text, NormalizedEmail(emailBox.Text)!);
             if (failure != null) { Fail(failure); return; }
             // Sync starts only if the card still shows this space, as checked through
             // stillCurrent. A failure shows the session's start-failure message, or the generic
             // vault-off text when there is none.
             if (!StartSyncIfVaultCurrent(session, stillCurrent: () =>
-                VaultInfoView.Find(EffectivePageId(), id => PageSession(id)?.VaultId == session.VaultId) != null))
-                { Fail(SyncStartFailureMessage(session) ?? s["error.vault_off"]); return; }
-            // The host is looked up again after the await. If the card has moved to another space
-            // it is null, and nothing is refreshed.
-            var host = VaultInfoView.Find(EffectivePageId(), id => PageSession(id)?.VaultId == session.VaultId);
-            host?.RefreshSection();
+                _vaultInfoId == session.VaultId && PageSession(session.VaultId) != null))
+                { Fail(SyncStartFailureMessage(session) ?? s["error.vault_off", "동기화를 켜지 못했습니다."]); return; }
+            // The page is looked up again after the await. If it has moved to another space,
+            // nothing is refreshed; otherwise it is rebuilt with the members and sync sections.
+            if (_vaultInfoId == session.VaultId) BuildVaultInfo();
         };
     }
     /// 스페이스 동기화 제외 목록 — 한 줄에 하나, 포커스를 잃으면 적용한다.
@@ -360,41 +359,17 @@ public partial class MainWindow
         root.Children.Add(host);
         var changeHost = new StackPanel { Visibility = Visibility.Collapsed, Tag = s["security.change_title", "스페이스 비밀번호 변경"] };
         root.Children.Add(changeHost);
-        // The password-change section is built once and starts collapsed. Only the signature host
-        // is redrawn later.
+        // The password-change section is built once and starts collapsed; the signature host's
+        // redraw shows it on the owner's copy.
         BuildSpacePasswordChange(changeHost, vaultId);
         // Kept in _viSecurityRender so VaultInfoSecurityChanged can redraw the signature status
         // without rebuilding the card.
-        _viSecurityRender = () =>
+        // The owner-signature status comes from the space's security state (SecuritySection); it
+        // also shows the password-change section to the owner's copy.
+        _viSecurityRender = new SecuritySection
         {
-            host.Children.Clear();
-            var backup = TryGetVaultSignatureBackup(session.App);
-            var orgBackup = false;
-            var state = session.IntegrityState;
-            // Only a backup signed by the publisher gets the key-material check and the
-            // verify-time line. A missing backup falls to the else branch.
-            if (backup?.PublisherSigned == true)
-            {
-                host.Children.Add(InfoCaption($"예 · 주인이 서명에 참여함 — 백업 {backup.CreatedAt}"));
-                Registry.BuildKeyMaterialChangeCheck(host, VaultInfoView.HandleOn(session), state, BeginRead);
-                host.Children.Add(SignatureVerifyTimeLine(session, VaultInfoView.HandleOn(session), state, BeginRead));
-            }
-            else
-            {
-                // The admin-backup flag picks which default wording the upgrade caption and the
-                // closing hint use.
-                orgBackup = backup?.AdminBackup == true;
-                host.Children.Add(InfoCaption(s["security.endorsement_needs_upgrade",
-                    orgBackup ? "소유자 확인이 아직 없는 옛 백업입니다 — 확인하려면 새로 만들어 주세요."
-                              : "소유자 서명이 없는 스페이스 — 펭나 한 번 만들면 누구나"]));
-                // The extra caption is added only when the integrity level is BadSignature.
-                if (state?.Level == IntegrityGapStates.BadSignature)
-                    host.Children.Add(InfoCaption(s["security.key_material_shed_pinned"]));
-                host.Children.Add(InfoCaption(orgBackup
-                    ? "조직 관리자의 공유 백업은 소유자 확인이 없는 옛 형식입니다 — 조직이 Security 17.3 이상의 서버에서 만들면 확인받을 수 있습니다."
-                    : s["security.publisher_box_legacy_hint"]));
-            }
-        };
+            host = host, owner = this, vaultId = vaultId, changeHost = changeHost, s = s,
+        }.Render;
         _viSecurityRender();
     }
     /// "스페이스 비밀번호 변경" — 현재 비밀번호와 새 비밀번호(확인 포함)를 받아 바꾼다.
@@ -402,9 +377,9 @@ public partial class MainWindow
     {
         var s = Strings;
         var section = InfoSection(host, s["security.change_title", "스페이스 비밀번호 변경"]);
-        var oldPw = SecurityPasswordRow(s["security.change_old", "현재 스페이스 비밀번호"]);
-        var newPw = SecurityPasswordRow(s["security.change_new", "새 스페이스 비밀번호"]);
-        var confirmPw = SecurityPasswordRow(s["security.change_confirm", "새 스페이스 비밀번호 확인"]);
+        var oldPw = SecurityPasswordRow(section, s["security.change_old", "현재 스페이스 비밀번호"]);
+        var newPw = SecurityPasswordRow(section, s["security.change_new", "새 스페이스 비밀번호"]);
+        var confirmPw = SecurityPasswordRow(section, s["security.change_confirm", "새 스페이스 비밀번호 확인"]);
         section.Children.Add(InfoCaption(s["security.change_note", ""]));
         var change = new Button { Content = s["security.change_title", "스페이스 비밀번호 변경"],
                                   Padding = new Thickness(12, 3, 12, 3), HorizontalAlignment = HorizontalAlignment.Left,
@@ -423,6 +398,7 @@ public partial class MainWindow
         }
         oldPw.PasswordChanged += (_, _) => Sync();
         newPw.PasswordChanged += (_, _) => Sync();
+        confirmPw.PasswordChanged += (_, _) => Sync();
         change.Click += async (_, _) =>
         {
             var o = oldPw.Password; var n = newPw.Password; var c = confirmPw.Password;
@@ -430,13 +406,14 @@ public partial class MainWindow
             msg.Visibility = Visibility.Collapsed;
             // Checks run in order: new password present, then equal to the confirmation, then not
             // weak. Each failure focuses the field at fault and stops before any change.
-            if (n.Length == 0) { ShowError(msg, s["error.new_password_required"]); FocusPassword(newPw); return; }
-            if (n != c) { ShowError(msg, s["setup.password_mismatch"]); FocusPassword(confirmPw); return; }
-            if (IsWeakSpacePassword(n)) { ShowError(msg, s["setup.password_weak"]); FocusPassword(newPw); return; }
+            if (n.Length == 0) { ShowError(msg, s["error.new_password_required", "새 비밀번호를 입력하세요."]); FocusPassword(newPw); return; }
+            if (n != c) { ShowError(msg, s["setup.password_mismatch", "비밀번호가 일치하지 않습니다."]); FocusPassword(confirmPw); return; }
+            if (IsWeakSpacePassword(n)) { ShowError(msg, s["setup.password_weak", "비밀번호가 너무 짧습니다. 8자 이상으로 정하세요."]); FocusPassword(newPw); return; }
             change.IsEnabled = false; busy = true;
-            // The change runs through BeginRead against the window's app with the space id. The
-            // result carries either an error and a field to focus, or success.
-            var result = await BeginRead(() => VaultIntegritySigner.TryChangePassword(_app, vaultId, o, n));
+            // The change runs through BeginRead on the space's app. The result carries either an
+            // error and a field to focus, or success.
+            var app = SessionFor(vaultId)?.App ?? _app;
+            var result = await BeginRead(() => ChangeSpacePassword(app, o, n, oldPw, newPw));
             // Stops before touching any control when IsGone reports true after the await.
             if (IsGone()) return;
             // On failure, busy is cleared before Sync so the button can turn back on. The rows are

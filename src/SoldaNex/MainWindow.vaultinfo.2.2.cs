@@ -25,55 +25,14 @@ public partial class MainWindow
         section.Children.Add(results);
         var app = session.App;
         var spaceName = VaultDisplayName(entry);
-        void ShowTidyStatus(string text)
+        // The check (CheckSpaceIntegrity) and the tidy it offers (CleanUpStrayNoteFiles) run in
+        // IntegrityCheck; a newer build of the page drops their results.
+        var job = new IntegrityCheck
         {
-            tidyStatus.Text = text;
-            tidyStatus.Visibility = Visibility.Visible;
-        }
-        Func<Task>? check = null;
-        runBtn.Click += (_, _) => check!();
-        check = async () =>
-        {
-            runBtn.IsEnabled = false;
-            ShowTidyStatus(s["integrity.running"]);
-            _pendingOps.Add(() => { runBtn.IsEnabled = true; check(); });
-            IntegrityReport report;
-            try { report = await Task.Run(() => app.IntegrityReport()); }
-            catch (Exception ex)
-            {
-                ShowTidyStatus(ex.Message);
-                runBtn.IsEnabled = true;
-                _pendingOps.TryTake(out _);
-                return;
-            }
-            if (gen != _vaultInfoGen) { _pendingOps.TryTake(out _); return; }
-            results.Children.Clear();
-
-            if (report.items.Length == 0)
-            {
-                var ok = InfoCaption(s.S("integrity.all_ok", ("space", spaceName)), InfoOk);
-                results.Children.Add(ok);
-                ShowTidyStatus(s.S("integrity.toast_ok", ("space", spaceName)));
-                runBtn.IsEnabled = true;
-                _pendingOps.TryTake(out _);
-                return;
-            }
-
-            static string Field(string k, string v) => $"{k}: {(string.IsNullOrEmpty(v) ? "-" : v)}";
-            var lines = report.items.Select(issue =>
-            {
-                var fields = issue.fields.Select(f => Field(f.key, f.value)).ToArray();
-                return s.S("integrity.issue_item", ("reason", s[issue.reasonKey]),
-                    ("path", string.Join(", ", issue.paths)),
-                    ("detail", fields.Length == 0 ? "-" : string.Join(" / ", fields)));
-            });
-            results.Children.Add(InfoCaption(string.Join("\n", lines), InfoError));
-
-            var copyLast = s.S("integrity.issue_item", ("reason", s[report.items[^1].reasonKey]), ("path", ""), ("detail", "-"));
-            ShowTidyStatus(s.S("integrity.toast_issues", ("space", spaceName), ("count", report.skipped.Length), ("bad", report.items.Length), ("reason", s[report.items[0].reasonKey])));
-            ToastCopy(s.S("integrity.toast_issues", ("space", spaceName), ("count", report.skipped.Length), ("bad", report.items.Length), ("reason", s[report.items[0].reasonKey])), copyLast);
-            runBtn.IsEnabled = true;
-            _pendingOps.TryTake(out _);
+            owner = this, s = s, run = runBtn, tidyStatus = tidyStatus, app = app, gen = gen,
+            results = results, spaceName = spaceName,
         };
+        job.check = job.RunCheckAsync;
+        runBtn.Click += job.OnCheckClick;
     }
 }

@@ -514,43 +514,13 @@ public partial class MainWindow
         {
             // A new count hides the previous error first.
             countError.Visibility = Visibility.Collapsed;
-            Task.Run(() =>
+            // VaultStats counts notes, folders and sections, then the attachment index and the
+            // attachment bytes; a newer build of the page (generation) drops the results.
+            new VaultStatsLoader
             {
-                try
-                {
-                    var snap = app.AppSnapshot();
-                    // Snapshot and attachment stats are read together in one background task; an
-                    // exception from either returns nulls with the error.
-                    return (snap, app.ReferencedAttachmentsStats(), (Exception?)null);
-                }
-                catch (Exception ex) { return (null, null, ex); }
-            }).ContinueWith(t => Dispatcher.BeginInvoke(() =>
-            {
-                if (gen != _vaultInfoGen) return; // page rebuilt or switched away while we counted
-                var (snap, stats, failure) = t.Result;
-                if (failure != null)
-                {
-                    countError.Text = ErrorText(failure);
-                    countError.Visibility = Visibility.Visible;
-                    return;
-                }
-                if (snap != null)
-                {
-                    notes.Text = snap.notes.Count.ToString("N0");
-                    folders.Text = snap.folders.Count.ToString("N0");
-                    sections.Text = snap.sections.Count.ToString("N0");
-                }
-                if (stats != null)
-                {
-                    attCount.Text = stats.count.ToString("N0");
-                    // When some attachments could not be read, the size is shown with a partial
-                    // note; for example, 3 missing out of 40 still prints the summed bytes of the
-                    // rest.
-                    attBytes.Text = stats.missing > 0
-                        ? s["settings.vaultinfo_attachment_bytes_partial", "{size} (한 개를 읽지 못함)", ("size", FormatBytes(stats.bytes))]
-                        : FormatBytes(stats.bytes);
-                }
-            }));
+                app = app, gen = gen, window = this, notes = notes, folders = folders, sections = sections,
+                error = countError, s = s, attCount = attCount, counting = counting, attBytes = attBytes,
+            }.Start();
         }
         // Counting starts right after the rows are built.
         CountAsync();
@@ -581,7 +551,7 @@ public partial class MainWindow
 
         var fields = new StackPanel { Margin = new Thickness(0, 8, 0, 0), Visibility = Visibility.Collapsed };
         section.Children.Add(fields);
-        var ownerPw = SecretField(s["settings.vaultinfo_import_owner_password", "원본 스페이스 비밀번호"]);
+        var ownerPw = SecretField(fields, s["settings.vaultinfo_import_owner_password", "원본 스페이스 비밀번호"]);
         var run = new Button
         {
             Content = s["settings.vaultinfo_import_button", "가져오기"],
@@ -603,19 +573,6 @@ public partial class MainWindow
         // of the section.
         bool importing = false;
         string? srcPath = null;
-        // What an import over THIS vault would destroy.
-        (uint notes, uint folders, uint sections, uint chats, uint attachments) destroyedNow()
-        {
-            // Counts of what the current vault holds, including chats; any failure returns all
-            // zeros.
-            try
-            {
-                var snap = session.App.AppSnapshot();
-                return ((uint)snap.notes.Count, (uint)snap.folders.Count, (uint)snap.sections.Count,
-                    (uint)session.Chat.ChatList().Count, snap.attachmentCount);
-            }
-            catch { return (0u, 0u, 0u, 0u, 0u); }
-        }
         void Render()
         {
             // While importing, the chooser is disabled and only the running caption is shown.
@@ -674,80 +631,15 @@ public partial class MainWindow
             running.Text = Strings["settings.vaultinfo_import_running", "가져오는 중…"];
             running.Visibility = Visibility.Visible;
             Render();
-            try
-            {
-                // Counts are taken on the UI thread before the background import starts and passed
-                // to the import call along with the approval.
-                var destroyed = destroyedNow();
-                var op = Task.Run(() =>
-                {
-                    try
-                    {
-                        // The approval is prepared for the same session id that is then passed to
-                        // the import.
-                        var sessionId = _local.SessionIdOrNull();
-                        var approval = QuanotroFfiMethods.PrepareLocalControlMutation(session.Path, sessionId);
-                        return (QuanotroFfiMethods.ImportQuanotroVault(session.Path, src, pw, destroyed.notes, destroyed.folders, destroyed.sections, destroyed.chats, destroyed.attachments, approval, sessionId), (Exception?)null);
-                    }
-                    catch (Exception ex) { return (null, ex); }
-                });
-                // Errors from the import are returned in the tuple rather than thrown, so they are
-                // handled in the branch below.
-                await op;
-                // A rebuilt or closed page ignores the result.
-                if (gen != _vaultInfoGen) return;
-                if (op.Result.Item2 != null)
-                {
-                    error.Text = ErrorText(op.Result.Item2);
-                    error.Visibility = Visibility.Visible;
-                    importing = false;
-                    Render();
-                    return;
-                }
-                var report = op.Result.Item1!;
-                var choice = doReopen
-                    ? RestartChoice.RestartNow
-                    : await PromptRestartAfterApply("settings.vaultinfo_import_restart_title", "settings.vaultinfo_import_restart_message");
-                // Cancelling the restart prompt returns the section to its idle state without the
-                // follow-up notifications or the result message.
-                if (choice == RestartChoice.Cancelled)
-                {
-                    importing = false;
-                    Render();
-                    return;
-                }
-                // Any change to the member list triggers the member-set refresh for this vault.
-                if (report.membersMerged || report.membersCarried || report.membersNameSnapshotted)
-                    AfterMemberSetChanged(session.VaultId);
-                // Organisation listeners and this page's org view are both notified when the
-                // report shows org data moved.
-                if (report.version43TablesPresent || report.sourcePostersMigrated > 0 || report.destinationPostersReserved > 0)
-                {
-                    OrgChanged?.Invoke();
-                    _viOrgRender?.Invoke();
-                }
-                var msg = s["settings.vaultinfo_import_done",
-                    "가져왔습니다. 노트 {notes}개, 폴더 {folders}개, 섹션 {sections}개, 채팅 {chats}개, 첨부파일 {atts}개.",
-                    ("notes", report.notesImported.ToString("N0")), ("folders", report.foldersImported.ToString("N0")),
-                    ("sections", report.sectionsImported.ToString("N0")), ("chats", report.chatsImported.ToString("N0")),
-                    ("atts", report.attachmentsImported.ToString("N0"))];
-                if (report.attachmentsMissing > 0)
-                    msg += "\n" + s["settings.vaultinfo_import_missing",
-                        "원본 폴더에 없는 첨부파일 {missing}개는 가져오지 못했습니다.",
-                        ("missing", report.attachmentsMissing.ToString("N0"))];
-                // Only one member line is added; merged takes precedence over carried, which takes
-                // precedence over snapshotted.
-                if (report.membersMerged)
-                    msg += "\n" + s["settings.vaultinfo_import_members_merged", "이전 명단과 합쳤습니다."];
-                else if (report.membersCarried)
-                    msg += "\n" + s["settings.vaultinfo_import_members_carried", "새 명단을 그대로 가져왔습니다. 두 명단이 서로 달라 합칠 수 없습니다."];
-                else if (report.membersNameSnapshotted)
-                    msg += "\n" + s["settings.vaultinfo_import_members_snapshotted", "명단까지 포함해 스냅샷으로 복원했습니다."];
-                // Discarded review items are counted in the message; zero adds nothing.
-                if (report.pendingReviewsDiscarded > 0)
-                    msg += "\n" + s["settings.vaultinfo_restore_reviews_dropped", "처리하지 못한 검토 항목 {n}개는 버렸습니다.", ("n", report.pendingReviewsDiscarded.ToString("N0"))];
-                CommitBackup(op.Result.Item2!, msg, LibraryLinkCondition(report.librariesDisconnected), choice);
-            }
+            // The owner password fills both password arguments of ImportVault; imported folders land
+            // under a home section in this space's language. The import counts as a vault copy
+            // while it runs, so the copy progress and the other copy buttons follow it.
+            var home = s["sidebar.section_home", "홈"];
+            var app = session.App;
+            _vaultCopiesRunning++;
+            ShowCopyProgress(true);
+            VaultCopySummary report;
+            try { report = await Task.Run(() => app.ImportVault(src, pw, pw, home)); }
             catch (Exception ex)
             {
                 // Thrown errors that reach here are shown only if the page is still the same
@@ -757,7 +649,36 @@ public partial class MainWindow
                 error.Visibility = Visibility.Visible;
                 importing = false;
                 Render();
+                return;
             }
+            finally
+            {
+                _vaultCopiesRunning--;
+                ShowCopyProgress(_vaultCopiesRunning > 0);
+            }
+            // A rebuilt or closed page ignores the result.
+            if (gen != _vaultInfoGen) return;
+            var msg = s["settings.vaultinfo_import_done",
+                "가져왔습니다. 노트 {notes}개, 폴더 {folders}개, 파일 {files}개, 첨부파일 {attachments}개.",
+                ("notes", report.notes.ToString("N0")), ("folders", report.folders.ToString("N0")),
+                ("files", report.files.ToString("N0")), ("attachments", report.attachments.ToString("N0"))];
+            if (report.missingAttachments > 0)
+                msg += "\n" + s["settings.vaultinfo_import_missing",
+                    "원본 폴더에 없는 첨부파일 {missing}개는 가져오지 못했습니다.",
+                    ("missing", report.missingAttachments.ToString("N0"))];
+            if (report.skippedNotes > 0)
+                msg += "\n" + s["sidebar.copy_to_vault_skipped", "노트 {skipped}개는 건너뛰었습니다.",
+                    ("skipped", report.skippedNotes.ToString("N0"))];
+            // The source and password are cleared, so another import starts from a new choice.
+            ownerPw.Clear();
+            srcPath = null;
+            importing = false;
+            Render();
+            result.Text = msg;
+            result.Foreground = InfoOk;
+            result.Visibility = Visibility.Visible;
+            _viReloadContents?.Invoke();
+            if (session.VaultId == _activeVaultId) RefreshTree();
         };
     }
 

@@ -7,17 +7,15 @@ namespace SoldaNex;
 public sealed class VaultInfoView : UserControl
 {
     internal StackPanel Root { get; }
+    // The page's sections, one tab each (MainWindow.PaginateVaultInfo moves them out of Root).
+    internal TabControl Tabs { get; }
 
     public VaultInfoView()
     {
         Root = new StackPanel { Margin = new Thickness(28, 20, 28, 28), MaxWidth = 640, HorizontalAlignment = HorizontalAlignment.Left };
         // card.white — its own surface, not the settings grey.
         Background = System.Windows.Media.Brushes.White;
-        Content = new ScrollViewer
-        {
-            VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
-            HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled,
-            Content = Root,
-        };
+        Tabs = new TabControl { TabStripPlacement = Dock.Left, BorderThickness = new Thickness(0), Background = System.Windows.Media.Brushes.White };
+        Content = Tabs;
     }
 }
