@@ -69,9 +69,10 @@ public partial class MainWindow
         // section is rebuilt many times.
         OrgChanged -= VaultInfoOrgChanged;
         OrgChanged += VaultInfoOrgChanged;
-        // The user list is drawn first, and then the organisation state is reloaded, which is
-        // expected to lead back into renderOrg through OrgChanged.
+        // The user list is drawn first, then the roster from the organisation state known now;
+        // reloading that state leads back into renderOrg through OrgChanged when it changed.
         DoReload();
+        renderOrg();
         OrgReload();
 
         // Clears the body and redraws every block in order: the pending owner requests, then the

@@ -219,8 +219,8 @@ public partial class MainWindow
 
     /// <summary>
     /// One member's role and grants, written as the signed writes the core takes: the role, then
-    /// (for a participant) the default and every folder whose level changed. Folders that went
-    /// back to the default are written with the default's level.
+    /// (for a participant) the default and every folder whose level changed. Folders whose own
+    /// grant went back to the default are written with the default's level.
     /// </summary>
     private void WriteUserSpec(string vaultId, UserFfi user, string role, string defaultGrant,
                                SectionGrantFfi[] grants, string password)
@@ -228,15 +228,14 @@ public partial class MainWindow
         var app = SessionFor(vaultId)?.App ?? throw new QuanotroException.Locked();
         if (role != user.role) app.VaultSetUserRoleSigned(user.email, role, password);
         if (role == "owner") return;
-        if (defaultGrant != user.defaultGrant) app.VaultSetDefaultGrantSigned(user.email, defaultGrant, password);
-        var before = user.grants.Where(g => g.sectionId != "*")
-            .GroupBy(g => g.sectionId).ToDictionary(g => g.Key, g => g.First().level);
+        var newDefault = defaultGrant.Length == 0 ? EffectiveDefault(user) : defaultGrant;
+        if (newDefault != EffectiveDefault(user)) app.VaultSetDefaultGrantSigned(user.email, newDefault, password);
         foreach (var g in grants)
-            if (!before.TryGetValue(g.sectionId, out var was) || was != g.level)
+            if (SectionLevel(user, g.sectionId) != g.level)
                 app.VaultSetSectionGrantSigned(user.email, g.sectionId, g.level, password);
-        foreach (var id in before.Keys.Except(grants.Select(g => g.sectionId)))
-            if (before[id] != defaultGrant)
-                app.VaultSetSectionGrantSigned(user.email, id, defaultGrant, password);
+        var listed = grants.Select(g => g.sectionId).ToHashSet();
+        foreach (var g in user.grants.Where(g => g.sectionId != "*" && !listed.Contains(g.sectionId) && g.level != newDefault))
+            app.VaultSetSectionGrantSigned(user.email, g.sectionId, newDefault, password);
     }
 
     /// <summary>After a signed write the space's security state is read again (approvals, devices).</summary>
