@@ -329,7 +329,6 @@ public partial class MainWindow
 
     private sealed partial class bbz
     {
-        public QuanotroApp app = null!;
         public JoinRequestFfi req = null!;
         public string? vaultId;
         public MainWindow hth = null!;
@@ -346,7 +345,6 @@ public partial class MainWindow
 
     private sealed partial class JoinRequestPrompt
     {
-        public QuanotroApp app = null!;
         public JoinRequestFfi req = null!;
         public string? vaultId;
         public MainWindow main = null!;
