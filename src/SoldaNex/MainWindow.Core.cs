@@ -35,7 +35,7 @@ public partial class MainWindow : Window
     // The registry as last read from _vaults.
     private List<VaultEntryFfi> _registry = new();
 
-    private VaultSession? ActiveSession => _activeVaultId is { } id ? SessionFor(id) : null;
+    internal VaultSession? ActiveSession => _activeVaultId is { } id ? SessionFor(id) : null;
 
     // Device-level calls go to the config folder's handle, never to a space's.
     private QuanotroApp DeviceApp => _pending;

@@ -373,7 +373,7 @@ namespace SoldaNex {
             _ = Task.Run(() => {
                 try {
                     // An id that the core cannot resolve gives 404 with an empty body.
-                    var got = app.AssetOpen(id);
+                    var got = AssetOpen(app, id);
                     if (got == null)
                         return new AssetAnswer(AssetAnswerKind.Status, 404, null, null,
                             Array.Empty<byte>());
@@ -628,7 +628,7 @@ namespace SoldaNex {
         internal static bool SameJson(string? a, string? b) {
             // JsonNode.DeepEquals compares the parsed trees; if parsing throws, plain string
             // equality decides.
-            try { return JsonNode.DeepEquals(Parse(a), Parse(b)); } catch { return a == b; }
+            try { return JsonNode.DeepEquals(ParseNode(a), ParseNode(b)); } catch { return a == b; }
         }
 
         public void PushProperties(string title, string? propsJson) {

@@ -191,10 +191,10 @@ internal sealed partial class PanelHost
                     {
                         (json, schema) = await UTask.Run(() =>
                         {
-                            // Rows and schema are read in the same background call, so the
-                            // remembered base matches the rows the renderer gets.
-                            return (_app.DatabaseGetLimited(dbId, viewId, limit),
-                                    _app.DatabaseSchemaGet(dbId));
+                            // The schema is taken from the same payload, so the remembered base
+                            // matches the rows the renderer gets.
+                            var rows = _app.DatabaseGetLimited(dbId, viewId, limit);
+                            return (rows, DatabaseSchemaMerge.SchemaOfPayload(rows));
                         });
                         break;
                     }
@@ -230,7 +230,7 @@ internal sealed partial class PanelHost
                     // the answer is pending rather than null.
                     bool pending = false;
                     try { pending = await UTask.Run(() =>
-                        _app.DatabaseHasPendingWrite(dbId)); }
+                        _app.DocBodyPending(dbId)); }
                     catch { /* unreadable → the null path */ }
                     if (page != PageGeneration) return;
                     // Replaces the null answer so the renderer can tell a pending write from a
@@ -332,7 +332,7 @@ internal sealed partial class PanelHost
             {
                 if (!ReqId(root, out int rid)) break;
                 string rowId = Str(root, "docId") ?? "";
-                await AckCall(rid, () => _app.DatabaseDeleteRow(rowId), rowId);
+                await AckCall(rid, () => _app.DeleteDocument(rowId), rowId);
                 break;
             }
             case "databaseReorderRows":
@@ -355,7 +355,7 @@ internal sealed partial class PanelHost
                 {
                     // The exception is caught inside the task, so the outcome comes back as a bool
                     // instead of a throw.
-                    try { _app.DatabaseAdoptNotes(dbId, ids); return true; }
+                    try { foreach (var doc in ids) _app.DatabaseAdoptNote(dbId, doc); return true; }
                     catch { return false; }
                 });
                 Ack(rid, adopted);
@@ -466,7 +466,7 @@ internal sealed partial class PanelHost
                 var list = new List<DocMeta>();
                 // If the listing throws, the reply is still posted, with an empty list.
                 try { await UTask.Run(() =>
-                    list.AddRange(_app.ListDatabases())); }
+                    list.AddRange(_app.ListDatabaseIds().Select(id => _app.DocumentMeta(id)).OfType<DocMeta>())); }
                 catch { list.Clear(); }
                 Post(JsonSerializer.Serialize(new
                 {

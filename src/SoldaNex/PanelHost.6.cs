@@ -242,7 +242,17 @@ internal sealed partial class PanelHost
 
     internal sealed record LiveStamp(ulong SessionId, byte[] Lineage, byte[] Snapshot);
 
-    private sealed record AssetAnswer(RangeFileStream Stream, long Total, long First, long Last, bool Partial, string Mime);
+    private enum AssetAnswerKind { Status }
+
+    /// <summary>
+    /// One asset answer: its status, and for a body its type, file name and bytes.
+    /// </summary>
+    private sealed record AssetAnswer(AssetAnswerKind Kind, long Status, string Mime, string Name, byte[] Bytes);
+
+    /// <summary>
+    /// An attachment can be replaced in place under the same id, so the page asks again each time.
+    /// </summary>
+    private const string AssetCacheControl = "Cache-Control: no-cache";
 
     private sealed record Showing(string Id, string Content, EditBaseFfi Base, bool CanEdit, bool Subnotes, bool Template, bool Undoable);
 

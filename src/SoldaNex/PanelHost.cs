@@ -550,7 +550,7 @@ internal sealed partial class PanelHost
                 case CoEditDelivery.Role role:
                     // Role changes and save requests go through the ordered chain so they never
                     // interleave with each other.
-                    EnqueueLiveCallback(session, () => ApplyRoleAsync(role.Name, session));
+                    EnqueueLiveCallback(session, () => ApplyRoleAsync(role.Value, session));
                     break;
                 case CoEditDelivery.SaveNow:
                     EnqueueLiveCallback(session, SaveLiveNowAsync);
