@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using Emoji.Wpf;
 using uniffi.quanotro_ffi;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
@@ -22,6 +21,7 @@ using WinForms = System.Windows.Forms;
 using WpfKeyboard = System.Windows.Input.Keyboard;
 using WpfKey = System.Windows.Input.Key;
 using WpfModifierKeys = System.Windows.Input.ModifierKeys;
+using WpfHorizontalAlignment = System.Windows.HorizontalAlignment;
 
 namespace SoldaNex;
 
@@ -30,7 +30,7 @@ public partial class MainWindow : Window
 
     private void FillSetupPopup()
     {
-        var panel = (Panel)_recordPopupBody;
+        var panel = (System.Windows.Controls.Panel)_recordPopupBody;
         // The body is rebuilt from nothing on each fill, so the earlier children and their click
         // handlers are dropped rather than stacked.
         panel.Children.Clear();

@@ -41,13 +41,13 @@ public partial class MainWindow
             // snapshot being written, any space being restored, or a lock in progress. folderSet
             // is false when the destination is empty or the folder has an error.
             var tick = new BackupTick(
-                enabled: prefs.enabled,
-                folderSet: prefs.dest.Length > 0 && BackupFolderError == null,
-                busy: _backupRunsRunning > 0 || _vaultCopiesRunning > 0
+                Enabled: prefs.enabled,
+                FolderOk: prefs.dest.Length > 0 && BackupFolderError == null,
+                Busy: _backupRunsRunning > 0 || _vaultCopiesRunning > 0
                    || _snapshotWriting || _restoringIds.Count > 0 || LockRunning,
-                battery: NativeIdle.BatterySaverOn(),
-                appActive: Application.Current.Windows.OfType<Window>().Any(w => w.IsActive),
-                idleSeconds: NativeIdle.SecondsSinceInput());
+                BatterySaver: NativeIdle.BatterySaverOn(),
+                AppActive: Application.Current.Windows.OfType<Window>().Any(w => w.IsActive),
+                IdleSeconds: NativeIdle.SecondsSinceInput());
 
             // A copy of the open session keys, so the set handed to Plan cannot change during the
             // awaits below.
@@ -83,6 +83,7 @@ public partial class MainWindow
 
     private void UpdateBackupBanner()
     {
+        PlaceBackupNotice();
         // The texts are reset on every call, so a locale change shows up the next time the banner
         // is updated.
         BackupNoticeText.Text = Strings["backup.warn_banner",
@@ -326,7 +327,7 @@ public partial class MainWindow
     // ---- 시작하기 화면의 복원 흐름
     private void WelcomeSnapshotRestore()
     {
-        var dlg = new SnapshotRestoreDialog(this, Strings, welcome: false) { Owner = this };
+        var dlg = new SnapshotRestoreDialog(this, Strings, fromSettings: false) { Owner = this };
         // _userModalUp makes the held-deletion poll skip while the dialog is open; the finally
         // resets it even if the dialog throws.
         _userModalUp = true;
@@ -431,7 +432,7 @@ public partial class MainWindow
         // nowhere changes nothing.
         for (int i = 0; i < _slots.Count; i++)
         {
-            if (((Panel)_slots[i].Content).Children.Contains(host.View))
+            if (((System.Windows.Controls.Panel)_slots[i].Content).Children.Contains(host.View))
             { FocusPanelIndex(i); return; }
         }
     }
@@ -443,19 +444,19 @@ public partial class MainWindow
         // alreadyVisible is read before the visibility changes below, so a table already showing
         // in this slot is not reloaded again.
         var alreadyVisible = host.View.Visibility == Visibility.Visible
-                          && ((Panel)slot.Content).Children.Contains(host.View);
+                          && ((System.Windows.Controls.Panel)slot.Content).Children.Contains(host.View);
         // The slot's note view and any other database table in it are hidden, leaving one visible
         // view per slot.
         slot.Host.View.Visibility = Visibility.Collapsed;
         foreach (var other in _databaseHosts.Values)           // 패널당 표 하나
-            if (!ReferenceEquals(other, host) && ((Panel)slot.Content).Children.Contains(other.View))
+            if (!ReferenceEquals(other, host) && ((System.Windows.Controls.Panel)slot.Content).Children.Contains(other.View))
                 other.View.Visibility = Visibility.Collapsed;
-        if (!((Panel)slot.Content).Children.Contains(host.View))
+        if (!((System.Windows.Controls.Panel)slot.Content).Children.Contains(host.View))
         {
             // A WPF element can have only one parent, so the view leaves its previous Grid before
             // joining this slot; a table therefore shows in one slot at a time.
             if (host.View.Parent is Grid oldParent) oldParent.Children.Remove(host.View);
-            ((Panel)slot.Content).Children.Add(host.View);
+            ((System.Windows.Controls.Panel)slot.Content).Children.Add(host.View);
         }
         host.View.Visibility = Visibility.Visible;
         // Reloading and stamping happen only while the panel area is visible; otherwise the stamp
@@ -547,7 +548,7 @@ public partial class MainWindow
         // Database views are hidden but stay attached, so MountDatabase can show them again
         // without moving them.
         foreach (var host in _databaseHosts.Values)
-            if (((Panel)slot.Content).Children.Contains(host.View))
+            if (((System.Windows.Controls.Panel)slot.Content).Children.Contains(host.View))
                 host.View.Visibility = Visibility.Collapsed;
         slot.Host.View.Visibility = Visibility.Visible;
     }

@@ -72,6 +72,9 @@ internal enum SearchField
 {
     TitleAndBody,
     TitleOnly,
+    Title = TitleOnly,
+    All = TitleAndBody,
+    Fts = TitleAndBody,
 }
 
 internal enum SecuritySheetKind
@@ -107,6 +110,9 @@ internal enum TabKind
     Todo,
     Attachments,
     VaultInfo,
+    HtmlFile,
+    Dashboard,
+    Note = Doc,
 }
 
 internal enum ThemeError
