@@ -368,6 +368,8 @@ public partial class MainWindow : Window
 
     private void ParkPage(FrameworkElement view)
     {
+        // The vault info view stays in its own window while that is open.
+        if (view.Parent is Window) return;
         if (view == GraphPanel)
         {
             HideGraph();

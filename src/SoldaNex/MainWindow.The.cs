@@ -640,6 +640,8 @@ public partial class MainWindow {
       open.Activate();
       return;
     }
+    // The view is parked in the workspace's grid until now; an element has one parent.
+    (VaultInfoPanel.Parent as Grid)?.Children.Remove(VaultInfoPanel);
     // A normal window over the main one: its own chrome and close button;
     // minimize lets the main window come forward while the info one remains.
     var window = new Window {
