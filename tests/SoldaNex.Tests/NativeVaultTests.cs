@@ -114,6 +114,32 @@ public sealed class NativeVaultTests : IDisposable
         Assert.DoesNotContain(app.ListFolders(), f => f.id == a.id || f.id == b.id);
     }
 
+    /// <summary>The window passes null for "no folder": the unfiled list, the sidebar's root.</summary>
+    [Fact]
+    public void NullFolderIsTheRoot()
+    {
+        using var app = CreateVault();
+        var folder = app.CreateFolder("Projects", null);
+        var inner = app.CreateFolder("Drafts", folder.id);
+        var note = app.CreateDocument(folder.id);
+        var sub = app.CreateSubnote(note.id, "Step");
+
+        app.DetachSubnote(sub.id, null);
+        Assert.Null(app.DocumentMeta(sub.id)!.folderId);
+        Assert.Empty(app.ListNoteChildren());
+        app.MoveDocument(note.id, null);
+        Assert.Null(app.DocumentMeta(note.id)!.folderId);
+        app.MoveFolder(inner.id, null);
+        Assert.Null(app.ListFolders().Single(f => f.id == inner.id).parentId);
+
+        var bytes = Encoding.UTF8.GetBytes("list");
+        var loose = app.AddFolderFile(null, app.ImportAttachment("a.txt", bytes), "a.txt");
+        var filed = app.AddFolderFile(folder.id, app.ImportAttachment("b.txt", bytes), "b.txt");
+        app.MoveFolderFile(filed.id, null);
+        Assert.Empty(app.ListFolderFiles(folder.id));
+        Assert.Equal(new[] { loose.id, filed.id }.OrderBy(x => x), app.ListFolderFiles(null).Select(f => f.id).OrderBy(x => x));
+    }
+
     [Fact]
     public void ContentIsSavedAndReloadedWithANewRevision()
     {
@@ -220,6 +246,18 @@ public sealed class NativeVaultTests : IDisposable
         Assert.Equal(1u, app.DeleteUnusedAttachments());
         Assert.Equal(used, Assert.Single(app.AttachmentIndex()).id);
         Assert.Throws<QuanotroException.NotFound>(() => app.AttachmentPath(unused));
+    }
+
+    /// <summary>The backup settings take a folder when the check answers null; any answer is an error key.</summary>
+    [Fact]
+    public void BackupDestinationCheckAnswersNullForAUsableFolder()
+    {
+        using var app = CreateVault();
+        var spaces = new[] { new VaultPathFfi(app.VaultId()!, VaultPath) };
+        var baseDir = Path.Combine(_root, "vaults");
+        var dest = Directory.CreateDirectory(Path.Combine(_root, "backups")).FullName;
+        Assert.Null(app.BackupCheckDestination(dest, baseDir, spaces));
+        Assert.NotNull(app.BackupCheckDestination(Path.Combine(VaultPath, "backups"), baseDir, spaces));
     }
 
     [Fact]

@@ -193,16 +193,16 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
 )));
     }
     /// <summary>
-    /// The order is docId then folderId, and both are required strings. Passing them reversed would
+    /// The order is docId then folderId; folderId may be null (the root). Passing them reversed would
     /// send a folder id where the native side takes the document id.
     /// </summary>
-    public void DetachSubnote(string @docId, string @folderId) {
+    public void DetachSubnote(string @docId, string? @folderId) {
         CallWithPointer(thisPtr =>
     _UniffiHelpers.RustCallWithError<QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
     (ref UniffiRustCallStatus _status) =>
     {
-    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_detach_subnote(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterString.INSTANCE.Lower(@folderId), ref _status);
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_detach_subnote(thisPtr, FfiConverterString.INSTANCE.Lower(@docId),FfiConverterOptionalString.INSTANCE.Lower(@folderId), ref _status);
 }
 ));
     }
@@ -634,16 +634,17 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
 )));
     }
     /// <summary>
-    /// Four arguments cross in order: url, folderId, choice, then the downloadMedia flag lowered as
-    /// a boolean. The result is an HtmlUrlImportResult record.
+    /// Four arguments cross in order: url, folderId (null for the root, as an optional string),
+    /// choice, then the downloadMedia flag lowered as a boolean. The result is an
+    /// HtmlUrlImportResult record.
     /// </summary>
-    public HtmlUrlImportResult ImportHtmlUrl(string @url, string @folderId, HtmlChoice @choice, bool @downloadMedia) {
+    public HtmlUrlImportResult ImportHtmlUrl(string @url, string? @folderId, HtmlChoice @choice, bool @downloadMedia) {
         return CallWithPointer<HtmlUrlImportResult>(thisPtr =>
     FfiConverterTypeHtmlUrlImportResult.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
     (ref UniffiRustCallStatus _status) =>
     {
-    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_html_url(thisPtr, FfiConverterString.INSTANCE.Lower(@url),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterTypeHtmlChoice.INSTANCE.Lower(@choice),FfiConverterBoolean.INSTANCE.Lower(@downloadMedia), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_html_url(thisPtr, FfiConverterString.INSTANCE.Lower(@url),FfiConverterOptionalString.INSTANCE.Lower(@folderId),FfiConverterTypeHtmlChoice.INSTANCE.Lower(@choice),FfiConverterBoolean.INSTANCE.Lower(@downloadMedia), ref _status);
 }
 )));
     }
@@ -707,13 +708,13 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// Takes an HtmlChoice as its third argument and returns an ImportSummary record rather than
     /// document metadata.
     /// </summary>
-    public ImportSummary ImportPath(string @srcPath, string @folderId, HtmlChoice @htmlChoice) {
+    public ImportSummary ImportPath(string @srcPath, string? @folderId, HtmlChoice @htmlChoice) {
         return CallWithPointer<ImportSummary>(thisPtr =>
     FfiConverterTypeImportSummary.INSTANCE.Lift(_UniffiHelpers.RustCallWithError<RustBuffer, QuanotroException>(
     FfiConverterTypeQuanotroError.INSTANCE,
     (ref UniffiRustCallStatus _status) =>
     {
-    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_path(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterString.INSTANCE.Lower(@folderId),FfiConverterTypeHtmlChoice.INSTANCE.Lower(@htmlChoice), ref _status);
+    return _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_import_path(thisPtr, FfiConverterString.INSTANCE.Lower(@srcPath),FfiConverterOptionalString.INSTANCE.Lower(@folderId),FfiConverterTypeHtmlChoice.INSTANCE.Lower(@htmlChoice), ref _status);
 }
 )));
     }
@@ -956,10 +957,10 @@ internal partial class QuanotroApp: IDisposable, IQuanotroApp {
     /// <summary>
     /// The per-folder form of ListAllFolderFiles, also returning FileMeta records.
     /// </summary>
-    public FileMeta[] ListFolderFiles(string @folderId) {
+    public FileMeta[] ListFolderFiles(string? @folderId) {
         return CallWithPointer<FileMeta[]>(thisPtr =>
     FfiConverterSequenceTypeFileMeta.INSTANCE.Lift(_UniffiHelpers.RustCall<RustBuffer>((ref UniffiRustCallStatus _status) =>
-    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_folder_files(thisPtr, FfiConverterString.INSTANCE.Lower(@folderId), ref _status))));
+    _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_list_folder_files(thisPtr, FfiConverterOptionalString.INSTANCE.Lower(@folderId), ref _status))));
     }
     /// <summary>
     /// Returns FolderMeta records, and a native error becomes a QuanotroException.

@@ -92,10 +92,11 @@ namespace uniffi.quanotro_ffi {
       });
     }
     /// <summary>
-    /// Both ids are plain strings lowered in docId, folderId order to match the native parameters.
-    /// Swapping them at a call site still compiles but targets the wrong objects.
+    /// Both ids are strings lowered in docId, folderId order to match the native parameters; a null
+    /// folderId (the root) crosses as an optional string. Swapping them at a call site still
+    /// compiles but targets the wrong objects.
     /// </summary>
-    public void MoveDocument(string docId, string folderId)
+    public void MoveDocument(string docId, string? folderId)
     {
       CallWithPointer((thisPtr) => {
       _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
@@ -103,7 +104,7 @@ namespace uniffi.quanotro_ffi {
       _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_move_document(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(docId), 
-        FfiConverterString.INSTANCE.Lower(folderId),
+        FfiConverterOptionalString.INSTANCE.Lower(folderId),
         ref _status);
       });
       });
@@ -128,9 +129,10 @@ namespace uniffi.quanotro_ffi {
     }
     /// <summary>
     /// The folder being moved comes first and the new parentId second. Because both are strings,
-    /// the compiler cannot catch the two being swapped.
+    /// the compiler cannot catch the two being swapped. A null parentId (the root) crosses as an
+    /// optional string.
     /// </summary>
-    public void MoveFolder(string folderId, string parentId)
+    public void MoveFolder(string folderId, string? parentId)
     {
       CallWithPointer((thisPtr) => {
       _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
@@ -138,7 +140,7 @@ namespace uniffi.quanotro_ffi {
       _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_move_folder(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(folderId), 
-        FfiConverterString.INSTANCE.Lower(parentId),
+        FfiConverterOptionalString.INSTANCE.Lower(parentId),
         ref _status);
       });
       });
@@ -147,7 +149,7 @@ namespace uniffi.quanotro_ffi {
     /// Same argument shape as MoveDocument, fileId then folderId, applied to a folder file through
     /// its own entry point.
     /// </summary>
-    public void MoveFolderFile(string fileId, string folderId)
+    public void MoveFolderFile(string fileId, string? folderId)
     {
       CallWithPointer((thisPtr) => {
       _UniffiHelpers.RustCall((ref UniffiRustCallStatus _status) =>
@@ -155,7 +157,7 @@ namespace uniffi.quanotro_ffi {
       _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_move_folder_file(
         thisPtr, 
         FfiConverterString.INSTANCE.Lower(fileId), 
-        FfiConverterString.INSTANCE.Lower(folderId),
+        FfiConverterOptionalString.INSTANCE.Lower(folderId),
         ref _status);
       });
       });

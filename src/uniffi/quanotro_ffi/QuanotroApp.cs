@@ -496,16 +496,17 @@ namespace uniffi.quanotro_ffi {
     }
 
     /// <summary>
-    /// folderId, attachmentId and name are lowered in the native function's parameter order. The
-    /// FileMeta record is lifted from the returned buffer inside CallWithPointer.
+    /// folderId, attachmentId and name are lowered in the native function's parameter order; a null
+    /// folderId (the root) crosses as an optional string. The FileMeta record is lifted from the
+    /// returned buffer inside CallWithPointer.
     /// </summary>
-    public FileMeta AddFolderFile(string folderId, string attachmentId, string name) {
+    public FileMeta AddFolderFile(string? folderId, string attachmentId, string name) {
             return CallWithPointer(thisPtr => {
             return FfiConverterTypeFileMeta.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_add_folder_file(
                 thisPtr,
-                FfiConverterString.INSTANCE.Lower(folderId),
+                FfiConverterOptionalString.INSTANCE.Lower(folderId),
                 FfiConverterString.INSTANCE.Lower(attachmentId),
                 FfiConverterString.INSTANCE.Lower(name),
                 ref _status)));
@@ -712,12 +713,12 @@ namespace uniffi.quanotro_ffi {
     }
 
     /// <summary>
-    /// dest and baseDir are lowered as strings and spaces as a VaultPathFfi sequence. The string
-    /// result is passed up unchanged.
+    /// dest and baseDir are lowered as strings and spaces as a VaultPathFfi sequence. The result,
+    /// an error key or null when the destination is fine, is lifted as an optional string.
     /// </summary>
-    public string BackupCheckDestination(string dest, string baseDir, VaultPathFfi[] spaces) {
+    public string? BackupCheckDestination(string dest, string baseDir, VaultPathFfi[] spaces) {
             return CallWithPointer(thisPtr => {
-            return FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
+            return FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_backup_check_destination(
                 thisPtr,
@@ -1000,11 +1001,12 @@ namespace uniffi.quanotro_ffi {
     }
 
     /// <summary>
-    /// Lowers one sessionId and lifts a string, which is passed up without interpretation.
+    /// Lowers one sessionId and lifts an optional string, which is passed up without
+    /// interpretation; null when there is nothing to fold.
     /// </summary>
-    public string CoeditNeedsFold(ulong sessionId) {
+    public string? CoeditNeedsFold(ulong sessionId) {
             return CallWithPointer(thisPtr => {
-            return FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
+            return FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_coedit_needs_fold(
                 thisPtr,
@@ -1031,12 +1033,12 @@ namespace uniffi.quanotro_ffi {
 
     /// <summary>
     /// The listener is lowered by FfiConverterTypeCoEditListener so that native code can call back
-    /// into C#. The CoEditOpenFfi record is lifted after the call returns, while the counter is
-    /// still raised.
+    /// into C#. The CoEditOpenFfi record, or null when the core declines, is lifted after the call
+    /// returns, while the counter is still raised.
     /// </summary>
-    public CoEditOpenFfi CoeditOpen(string docId, byte[] schemaFp, CoEditListener listener) {
+    public CoEditOpenFfi? CoeditOpen(string docId, byte[] schemaFp, CoEditListener listener) {
             return CallWithPointer(thisPtr => {
-            return FfiConverterTypeCoEditOpenFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
+            return FfiConverterOptionalTypeCoEditOpenFfi.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE,
         (ref UniffiRustCallStatus _status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_coedit_open(
                 thisPtr,

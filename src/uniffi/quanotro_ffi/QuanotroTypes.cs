@@ -298,6 +298,34 @@ class FfiConverterTypeImportKind: FfiConverterRustBuffer<ImportKind> {
     }
 }
 
+class FfiConverterOptionalTypeCoEditOpenFfi: FfiConverterRustBuffer<CoEditOpenFfi?> {
+    public static FfiConverterOptionalTypeCoEditOpenFfi INSTANCE = new FfiConverterOptionalTypeCoEditOpenFfi();
+
+    public override CoEditOpenFfi? Read(BigEndianStream stream) {
+        if (stream.ReadByte() == 0) {
+            return null;
+        }
+        return FfiConverterTypeCoEditOpenFfi.INSTANCE.Read(stream);
+    }
+
+    public override int AllocationSize(CoEditOpenFfi? value) {
+        if (value == null) {
+            return 1;
+        } else {
+            return 1 + FfiConverterTypeCoEditOpenFfi.INSTANCE.AllocationSize((CoEditOpenFfi)value);
+        }
+    }
+
+    public override void Write(CoEditOpenFfi? value, BigEndianStream stream) {
+        if (value == null) {
+            stream.WriteByte(0);
+        } else {
+            stream.WriteByte(1);
+            FfiConverterTypeCoEditOpenFfi.INSTANCE.Write((CoEditOpenFfi)value, stream);
+        }
+    }
+}
+
 class FfiConverterOptionalTypeDocMeta: FfiConverterRustBuffer<DocMeta?> {
     public static FfiConverterOptionalTypeDocMeta INSTANCE = new FfiConverterOptionalTypeDocMeta();
 

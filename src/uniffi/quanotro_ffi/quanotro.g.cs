@@ -172,7 +172,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable {
         CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCallWithError(FfiConverterTypeQuanotroError.INSTANCE, (ref UniffiRustCallStatus status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_effective_account(thisPtr, FfiConverterString.INSTANCE.Lower(vaultId), ref status)
         )));
-    public string VaultId() =>
+    public string? VaultId() =>
         CallWithPointer(thisPtr => FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_id(thisPtr, ref status)
         )));
@@ -188,7 +188,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable {
         CallWithPointer(thisPtr => FfiConverterOptionalString.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_key_phrase(thisPtr, ref status)
         )));
-    public IdentityFfi VaultLocalIdentity() =>
+    public IdentityFfi? VaultLocalIdentity() =>
         CallWithPointer(thisPtr => FfiConverterOptionalTypeIdentityFfi.INSTANCE.Lift(_UniffiHelpers.RustCall((ref UniffiRustCallStatus status) =>
             _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_vault_local_identity(thisPtr, ref status)
         )));

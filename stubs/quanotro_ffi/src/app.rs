@@ -758,8 +758,8 @@ impl AppApi for App {
             Ok(())
         })
     }
-    fn move_folder(&self, folder_id: String, parent_id: String) {
-        let parent = nonempty(Some(parent_id));
+    fn move_folder(&self, folder_id: String, parent_id: Option<String>) {
+        let parent = nonempty(parent_id);
         self.write_quiet(|_, d| {
             if let Some(p) = &parent {
                 if d.folder_tree(&folder_id).contains(p) {
@@ -860,8 +860,8 @@ impl AppApi for App {
             self.insert_doc(v, d, doc, &content::empty_doc())
         })
     }
-    fn detach_subnote(&self, doc_id: String, folder_id: String) -> R<()> {
-        let folder = nonempty(Some(folder_id));
+    fn detach_subnote(&self, doc_id: String, folder_id: Option<String>) -> R<()> {
+        let folder = nonempty(folder_id);
         self.write(|_, d| {
             Self::check_folder(d, &folder)?;
             let order = d.next_sort(&folder);
@@ -896,8 +896,8 @@ impl AppApi for App {
             Ok(())
         })
     }
-    fn move_document(&self, doc_id: String, folder_id: String) {
-        self.move_documents(vec![doc_id], folder_id)
+    fn move_document(&self, doc_id: String, folder_id: Option<String>) {
+        self.move_documents(vec![doc_id], folder_id.unwrap_or_default())
     }
     fn move_documents(&self, doc_ids: Vec<String>, folder_id: String) {
         let folder = nonempty(Some(folder_id));
@@ -1025,7 +1025,7 @@ impl AppApi for App {
     fn save_document_body_edit_after_live(&self, doc_id: String, content_json: String, base: Option<String>, lineage: Bytes, snapshot: Bytes) -> R<EditSavedFfi> {
         self.save_edit(&doc_id, &content_json, base, None, None)
     }
-    fn coedit_open(&self, doc_id: String, schema_fp: Bytes, listener: Cb) -> R<CoEditOpenFfi> {
+    fn coedit_open(&self, doc_id: String, schema_fp: Bytes, listener: Cb) -> R<Option<CoEditOpenFfi>> {
         // No live co-editing: the window falls back to classic editing.
         callback_free("coeditlistener", listener.0);
         Err(QErr::Other("live co-editing is not available in this stand-in of the core".into()))
@@ -1488,8 +1488,8 @@ impl AppApi for App {
     fn migrate_attachments_to_plaintext(&self) -> R<()> {
         self.v().map(|_| ())
     }
-    fn add_folder_file(&self, folder_id: String, attachment_id: String, name: String) -> R<FileMeta> {
-        let folder = nonempty(Some(folder_id));
+    fn add_folder_file(&self, folder_id: Option<String>, attachment_id: String, name: String) -> R<FileMeta> {
+        let folder = nonempty(folder_id);
         self.write(|_, d| {
             Self::check_folder(d, &folder)?;
             if !d.idx.attachments.iter().any(|a| a.id == attachment_id) {
@@ -1502,8 +1502,8 @@ impl AppApi for App {
             Ok(m)
         })
     }
-    fn list_folder_files(&self, folder_id: String) -> Vec<FileMeta> {
-        let folder = nonempty(Some(folder_id));
+    fn list_folder_files(&self, folder_id: Option<String>) -> Vec<FileMeta> {
+        let folder = nonempty(folder_id);
         self.with(|_, d| d.idx.files.iter().filter(|f| f.trashed_at == 0 && f.folder_id == folder).map(file_meta).collect())
     }
     fn list_all_folder_files(&self) -> R<Vec<FileMeta>> {
@@ -1519,8 +1519,8 @@ impl AppApi for App {
             Ok(())
         })
     }
-    fn move_folder_file(&self, file_id: String, folder_id: String) {
-        let folder = nonempty(Some(folder_id));
+    fn move_folder_file(&self, file_id: String, folder_id: Option<String>) {
+        let folder = nonempty(folder_id);
         self.write_quiet(|_, d| {
             Self::check_folder(d, &folder)?;
             let f = d.idx.files.iter_mut().find(|f| f.id == file_id).ok_or(QErr::NotFound)?;
@@ -1827,8 +1827,8 @@ impl AppApi for App {
     fn backup_set_prefs(&self, enabled: bool, dest: String, retention_days: u32, base_dir: String, spaces: Vec<VaultPathFfi>) -> R<()> {
         crate::backup::set_prefs(self.cfg(), enabled, &dest, retention_days)
     }
-    fn backup_check_destination(&self, dest: String, base_dir: String, spaces: Vec<VaultPathFfi>) -> R<String> {
-        Ok(crate::backup::check_destination(&dest, &spaces).unwrap_or_default())
+    fn backup_check_destination(&self, dest: String, base_dir: String, spaces: Vec<VaultPathFfi>) -> R<Option<String>> {
+        Ok(crate::backup::check_destination(&dest, &spaces))
     }
     fn backup_run_now(&self, device_label: String, base_dir: String, spaces: Vec<VaultPathFfi>, app_version: String) -> R<BackupPointFfi> {
         crate::backup::run_now(self.cfg(), &device_label, &spaces)

@@ -1803,7 +1803,7 @@ pub trait AppApi {
     fn account_set_backup_enabled(&self, email: String, on: bool) -> () { Default::default() }
     fn account_set_org_password(&self, email: String, password: String) -> R<()> { Err(unsupported("account_set_org_password")) }
     fn accounts_json(&self) -> String { Default::default() }
-    fn add_folder_file(&self, folder_id: String, attachment_id: String, name: String) -> R<FileMeta> { Err(unsupported("add_folder_file")) }
+    fn add_folder_file(&self, folder_id: Option<String>, attachment_id: String, name: String) -> R<FileMeta> { Err(unsupported("add_folder_file")) }
     fn all_strings(&self) -> BTreeMap<String, String> { Default::default() }
     fn append_transcript_paragraphs(&self, doc_id: String, attachment_id: String, nodes_json: String) -> R<()> { Err(unsupported("append_transcript_paragraphs")) }
     fn at_rest_legacy_count(&self) -> u32 { Default::default() }
@@ -1818,7 +1818,7 @@ pub trait AppApi {
     fn attachment_text_list(&self) -> R<Vec<AttachmentTextInfo>> { Err(unsupported("attachment_text_list")) }
     fn attachment_text_progress(&self) -> AttachmentTextProgress { Default::default() }
     fn available_locales(&self) -> Vec<String> { Default::default() }
-    fn backup_check_destination(&self, dest: String, base_dir: String, spaces: Vec<VaultPathFfi>) -> R<String> { Err(unsupported("backup_check_destination")) }
+    fn backup_check_destination(&self, dest: String, base_dir: String, spaces: Vec<VaultPathFfi>) -> R<Option<String>> { Err(unsupported("backup_check_destination")) }
     fn backup_check_point_password(&self, dest: String, device_dir: String, vault_id: String, point: String, password: String) -> R<bool> { Err(unsupported("backup_check_point_password")) }
     fn backup_note_locked(&self, vault_id: String) -> R<()> { Err(unsupported("backup_note_locked")) }
     fn backup_points(&self, dest: String, device_dir: String, vault_id: String) -> R<Vec<BackupPointListingFfi>> { Err(unsupported("backup_points")) }
@@ -1837,9 +1837,9 @@ pub trait AppApi {
     fn coedit_close(&self, session_id: u64) -> R<()> { Err(unsupported("coedit_close")) }
     fn coedit_folded(&self, session_id: u64, incoming_hash: String, incoming_hlc: u64, snapshot: Bytes) -> R<()> { Err(unsupported("coedit_folded")) }
     fn coedit_has_uncovered_own_ops(&self, session_ids: Vec<u64>) -> R<bool> { Err(unsupported("coedit_has_uncovered_own_ops")) }
-    fn coedit_needs_fold(&self, session_id: u64) -> R<String> { Err(unsupported("coedit_needs_fold")) }
+    fn coedit_needs_fold(&self, session_id: u64) -> R<Option<String>> { Err(unsupported("coedit_needs_fold")) }
     fn coedit_note_claim(&self, doc_id: String, hash: String, hlc: u64) -> R<()> { Err(unsupported("coedit_note_claim")) }
-    fn coedit_open(&self, doc_id: String, schema_fp: Bytes, listener: Cb) -> R<CoEditOpenFfi> { Err(unsupported("coedit_open")) }
+    fn coedit_open(&self, doc_id: String, schema_fp: Bytes, listener: Cb) -> R<Option<CoEditOpenFfi>> { Err(unsupported("coedit_open")) }
     fn coedit_push_awareness(&self, session_id: u64, updates: Vec<Bytes>) -> R<()> { Err(unsupported("coedit_push_awareness")) }
     fn coedit_push_updates(&self, session_id: u64, updates: Vec<Bytes>) -> R<()> { Err(unsupported("coedit_push_updates")) }
     fn coedit_seeded(&self, session_id: u64, update: Bytes, lineage: Bytes) -> R<()> { Err(unsupported("coedit_seeded")) }
@@ -1892,7 +1892,7 @@ pub trait AppApi {
     fn delete_section(&self, section_id: String) -> R<()> { Err(unsupported("delete_section")) }
     fn delete_unused_attachment(&self, attachment_id: String) -> bool { Default::default() }
     fn delete_unused_attachments(&self) -> R<u32> { Err(unsupported("delete_unused_attachments")) }
-    fn detach_subnote(&self, doc_id: String, folder_id: String) -> R<()> { Err(unsupported("detach_subnote")) }
+    fn detach_subnote(&self, doc_id: String, folder_id: Option<String>) -> R<()> { Err(unsupported("detach_subnote")) }
     fn dismiss_at_rest_notice(&self) -> () { Default::default() }
     fn doc_access(&self, doc_id: String) -> DocAccessFfi { Default::default() }
     fn doc_body_pending(&self, doc_id: String) -> bool { Default::default() }
@@ -1932,12 +1932,12 @@ pub trait AppApi {
     fn import_enex(&self, src_path: String, folder_id: String) -> R<Vec<DocMeta>> { Err(unsupported("import_enex")) }
     fn import_epub(&self, src_path: String, folder_id: String) -> R<FolderMeta> { Err(unsupported("import_epub")) }
     fn import_html(&self, src_path: String, folder_id: String, choice: HtmlChoice) -> R<DocMeta> { Err(unsupported("import_html")) }
-    fn import_html_url(&self, url: String, folder_id: String, choice: HtmlChoice, download_media: bool) -> R<HtmlUrlImportResult> { Err(unsupported("import_html_url")) }
+    fn import_html_url(&self, url: String, folder_id: Option<String>, choice: HtmlChoice, download_media: bool) -> R<HtmlUrlImportResult> { Err(unsupported("import_html_url")) }
     fn import_jwpub(&self, src_path: String, folder_id: String) -> R<FolderMeta> { Err(unsupported("import_jwpub")) }
     fn import_markdown(&self, src_path: String, folder_id: String) -> R<DocMeta> { Err(unsupported("import_markdown")) }
     fn import_note(&self, src_path: String, folder_id: String) -> R<DocMeta> { Err(unsupported("import_note")) }
     fn import_notion(&self, src_path: String, folder_id: Option<String>, include_images: bool, include_files: bool, include_unlinked: bool, tz_offset_minutes: i32) -> R<NotionSummary> { Err(unsupported("import_notion")) }
-    fn import_path(&self, src_path: String, folder_id: String, html_choice: HtmlChoice) -> R<ImportSummary> { Err(unsupported("import_path")) }
+    fn import_path(&self, src_path: String, folder_id: Option<String>, html_choice: HtmlChoice) -> R<ImportSummary> { Err(unsupported("import_path")) }
     fn import_plan(&self, src_path: String) -> R<ImportPlan> { Err(unsupported("import_plan")) }
     fn import_pptx(&self, src_path: String, folder_id: String) -> R<DocMeta> { Err(unsupported("import_pptx")) }
     fn import_vault(&self, src_path: String, password: String, owner_password: String, home_section_name: String) -> R<VaultCopySummary> { Err(unsupported("import_vault")) }
@@ -1958,7 +1958,7 @@ pub trait AppApi {
     fn list_database_ids(&self) -> R<Vec<String>> { Err(unsupported("list_database_ids")) }
     fn list_doc_versions(&self, doc_id: String) -> Vec<DocVersionInfo> { Default::default() }
     fn list_documents(&self, folder_id: Option<String>) -> Vec<DocMeta> { Default::default() }
-    fn list_folder_files(&self, folder_id: String) -> Vec<FileMeta> { Default::default() }
+    fn list_folder_files(&self, folder_id: Option<String>) -> Vec<FileMeta> { Default::default() }
     fn list_folders(&self) -> R<Vec<FolderMeta>> { Err(unsupported("list_folders")) }
     fn list_note_children(&self) -> R<Vec<NoteChildFfi>> { Err(unsupported("list_note_children")) }
     fn list_sections(&self) -> R<Vec<FolderMeta>> { Err(unsupported("list_sections")) }
@@ -1976,10 +1976,10 @@ pub trait AppApi {
     fn manifest_fold_blocked(&self) -> bool { Default::default() }
     fn mark_sync_deleted_seen(&self) -> () { Default::default() }
     fn migrate_attachments_to_plaintext(&self) -> R<()> { Err(unsupported("migrate_attachments_to_plaintext")) }
-    fn move_document(&self, doc_id: String, folder_id: String) -> () { Default::default() }
+    fn move_document(&self, doc_id: String, folder_id: Option<String>) -> () { Default::default() }
     fn move_documents(&self, doc_ids: Vec<String>, folder_id: String) -> () { Default::default() }
-    fn move_folder(&self, folder_id: String, parent_id: String) -> () { Default::default() }
-    fn move_folder_file(&self, file_id: String, folder_id: String) -> () { Default::default() }
+    fn move_folder(&self, folder_id: String, parent_id: Option<String>) -> () { Default::default() }
+    fn move_folder_file(&self, file_id: String, folder_id: Option<String>) -> () { Default::default() }
     fn note_cards(&self, doc_ids: Vec<String>) -> String { Default::default() }
     fn notion_import_progress(&self) -> NotionProgress { Default::default() }
     fn notion_plan(&self, src_path: String) -> NotionPlan { Default::default() }
@@ -2407,7 +2407,7 @@ pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_accounts_json(this: *c
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_add_folder_file(this: *const c_void, folder_id: RustBuffer, attachment_id: RustBuffer, name: RustBuffer, st: &mut RustCallStatus) -> RustBuffer {
-    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::add_folder_file(&*this, lift_str(folder_id), lift_str(attachment_id), lift_str(name))?; Ok(lower_buf(&r)) })
+    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::add_folder_file(&*this, lift_buf::<Option<String>>(folder_id), lift_str(attachment_id), lift_str(name))?; Ok(lower_buf(&r)) })
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_all_strings(this: *const c_void, st: &mut RustCallStatus) -> RustBuffer {
@@ -2467,7 +2467,7 @@ pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_available_locales(this
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_backup_check_destination(this: *const c_void, dest: RustBuffer, base_dir: RustBuffer, spaces: RustBuffer, st: &mut RustCallStatus) -> RustBuffer {
-    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::backup_check_destination(&*this, lift_str(dest), lift_str(base_dir), lift_buf::<Vec<VaultPathFfi>>(spaces))?; Ok(lower_str(r)) })
+    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::backup_check_destination(&*this, lift_str(dest), lift_str(base_dir), lift_buf::<Vec<VaultPathFfi>>(spaces))?; Ok(lower_buf(&r)) })
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_backup_check_point_password(this: *const c_void, dest: RustBuffer, device_dir: RustBuffer, vault_id: RustBuffer, point: RustBuffer, password: RustBuffer, st: &mut RustCallStatus) -> i8 {
@@ -2543,7 +2543,7 @@ pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_coedit_has_uncovered_o
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_coedit_needs_fold(this: *const c_void, session_id: u64, st: &mut RustCallStatus) -> RustBuffer {
-    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::coedit_needs_fold(&*this, session_id)?; Ok(lower_str(r)) })
+    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::coedit_needs_fold(&*this, session_id)?; Ok(lower_buf(&r)) })
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_coedit_note_claim(this: *const c_void, doc_id: RustBuffer, hash: RustBuffer, hlc: u64, st: &mut RustCallStatus) {
@@ -2763,7 +2763,7 @@ pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_delete_unused_attachme
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_detach_subnote(this: *const c_void, doc_id: RustBuffer, folder_id: RustBuffer, st: &mut RustCallStatus) {
-    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::detach_subnote(&*this, lift_str(doc_id), lift_str(folder_id))?; Ok(()) })
+    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::detach_subnote(&*this, lift_str(doc_id), lift_buf::<Option<String>>(folder_id))?; Ok(()) })
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_dismiss_at_rest_notice(this: *const c_void, st: &mut RustCallStatus) {
@@ -2923,7 +2923,7 @@ pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_import_html(this: *con
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_import_html_url(this: *const c_void, url: RustBuffer, folder_id: RustBuffer, choice: RustBuffer, download_media: i8, st: &mut RustCallStatus) -> RustBuffer {
-    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::import_html_url(&*this, lift_str(url), lift_str(folder_id), lift_buf::<HtmlChoice>(choice), (download_media != 0))?; Ok(lower_buf(&r)) })
+    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::import_html_url(&*this, lift_str(url), lift_buf::<Option<String>>(folder_id), lift_buf::<HtmlChoice>(choice), (download_media != 0))?; Ok(lower_buf(&r)) })
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_import_jwpub(this: *const c_void, src_path: RustBuffer, folder_id: RustBuffer, st: &mut RustCallStatus) -> RustBuffer {
@@ -2943,7 +2943,7 @@ pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_import_notion(this: *c
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_import_path(this: *const c_void, src_path: RustBuffer, folder_id: RustBuffer, html_choice: RustBuffer, st: &mut RustCallStatus) -> RustBuffer {
-    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::import_path(&*this, lift_str(src_path), lift_str(folder_id), lift_buf::<HtmlChoice>(html_choice))?; Ok(lower_buf(&r)) })
+    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::import_path(&*this, lift_str(src_path), lift_buf::<Option<String>>(folder_id), lift_buf::<HtmlChoice>(html_choice))?; Ok(lower_buf(&r)) })
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_import_plan(this: *const c_void, src_path: RustBuffer, st: &mut RustCallStatus) -> RustBuffer {
@@ -3027,7 +3027,7 @@ pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_list_documents(this: *
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_list_folder_files(this: *const c_void, folder_id: RustBuffer, st: &mut RustCallStatus) -> RustBuffer {
-    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::list_folder_files(&*this, lift_str(folder_id)); Ok(lower_buf(&r)) })
+    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::list_folder_files(&*this, lift_buf::<Option<String>>(folder_id)); Ok(lower_buf(&r)) })
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_list_folders(this: *const c_void, st: &mut RustCallStatus) -> RustBuffer {
@@ -3099,7 +3099,7 @@ pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_migrate_attachments_to
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_move_document(this: *const c_void, doc_id: RustBuffer, folder_id: RustBuffer, st: &mut RustCallStatus) {
-    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::move_document(&*this, lift_str(doc_id), lift_str(folder_id)); Ok(()) })
+    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::move_document(&*this, lift_str(doc_id), lift_buf::<Option<String>>(folder_id)); Ok(()) })
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_move_documents(this: *const c_void, doc_ids: RustBuffer, folder_id: RustBuffer, st: &mut RustCallStatus) {
@@ -3107,11 +3107,11 @@ pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_move_documents(this: *
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_move_folder(this: *const c_void, folder_id: RustBuffer, parent_id: RustBuffer, st: &mut RustCallStatus) {
-    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::move_folder(&*this, lift_str(folder_id), lift_str(parent_id)); Ok(()) })
+    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::move_folder(&*this, lift_str(folder_id), lift_buf::<Option<String>>(parent_id)); Ok(()) })
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_move_folder_file(this: *const c_void, file_id: RustBuffer, folder_id: RustBuffer, st: &mut RustCallStatus) {
-    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::move_folder_file(&*this, lift_str(file_id), lift_str(folder_id)); Ok(()) })
+    call(st, || { let this = unsafe { Arc::from_raw(this as *const App) }; let r = AppApi::move_folder_file(&*this, lift_str(file_id), lift_buf::<Option<String>>(folder_id)); Ok(()) })
 }
 #[no_mangle]
 pub extern "C" fn uniffi_quanotro_ffi_fn_method_memostapp_note_cards(this: *const c_void, doc_ids: RustBuffer, st: &mut RustCallStatus) -> RustBuffer {
