@@ -3,8 +3,7 @@
  * text lines, and helpers that commit typed numbers from text boxes into settings storage. Each
  * commit runs the box through Typed with a range, then either restores the stored value into the
  * box or writes the rounded value back. Sync host limits come from ProApp, with fixed defaults
- * when it is null. ShellStrings resolves UI strings once from the app's string map and substitutes
- * placeholders on each lookup.
+ * when it is null.
  */
 using System;
 using System.Collections.Generic;
@@ -168,51 +167,6 @@ namespace SoldaNex
             }
             box.Text = Px(pct.Value);
             _settings.Set(key, System.Text.Json.Nodes.JsonValue.Create(Round(pct.Value)));
-        }
-    }
-
-    /// <summary>A keyboard shortcut action with its label, description and default key combination.</summary>
-    internal sealed record ShortcutAction(
-        string Id, string LabelKey, string Label,
-        string DescKey, string Desc, string DefaultCombo,
-        bool Editor = true);
-
-    /// <summary>UI strings from the core's string map.
-    /// Falls back to the caller-supplied text when the key is missing or empty.</summary>
-    internal sealed class ShellStrings
-    {
-        /// <summary>
-        /// Built once in the constructor and only read afterwards.
-        /// </summary>
-        private readonly Dictionary<string, string> _map;
-
-        internal ShellStrings(QuanotroApp app)
-        {
-            try
-            {
-                // If AllStrings throws, the map stays empty and every lookup returns its fallback.
-                _map = app.AllStrings();
-            }
-            catch
-            {
-                _map = new Dictionary<string, string>();
-            }
-        }
-
-        internal string this[string key, string fallback, params (string, string)[] args]
-        {
-            get
-            {
-                // An empty mapped value counts as missing. For example, with key absent, fallback
-                // "Sync {n} vaults" and args ("n","3"), the result is "Sync 3 vaults".
-                string s = _map.TryGetValue(key, out string? v) && v.Length > 0
-                    ? v : fallback;
-                // Replacements run in argument order, so a value that contains a later token is
-                // replaced too; placeholders with no matching argument stay as literal text.
-                foreach ((string token, string value) in args)
-                    s = s.Replace("{" + token + "}", value);
-                return s;
-            }
         }
     }
 }

@@ -23,6 +23,7 @@ using ProgressBar = System.Windows.Controls.ProgressBar;
 using ScrollViewer = System.Windows.Controls.ScrollViewer;
 using TextBox = System.Windows.Controls.TextBox;
 using Window = System.Windows.Window;
+using WpfThickness = System.Windows.Thickness;
 
 namespace SoldaNex;
 

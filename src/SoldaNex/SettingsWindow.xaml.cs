@@ -28,8 +28,8 @@ partial class SettingsWindow : Window
     /// </summary>
     readonly string[] _css = ["", "", "", ""];
 
-    (string Url, string Email, bool Verified, string Tier) _pro =
-        ("", "", false, "");
+    (string Email, bool Logged, bool Verified, string Tier) _pro =
+        ("", false, false, "");
 
     /// <summary>
     /// Begins as AccountsInfo.Empty and an empty selection, so code that runs before account data
