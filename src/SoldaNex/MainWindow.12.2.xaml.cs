@@ -11,7 +11,6 @@ using System.Windows.Documents;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
-using SoldaNex.Editor;
 using uniffi.quanotro_ffi;
 
 namespace SoldaNex;
@@ -20,6 +19,21 @@ public partial class MainWindow : Window
 {
     private sealed partial class ams
     {
+        public MainWindow fob;
+        public TextBox box;
+        public ListBox list;
+        public List<object> rows;
+        public ToggleButton previewToggle;
+        public ToggleButton filtersToggle;
+        public Border preview;
+        public Grid split;
+        public StackPanel conditions;
+        public TextBlock previewBody;
+        public DispatcherTimer refreshTimer;
+        public int previewToken;
+        public Action foc;
+        public Action<object?> foe;
+
         internal void foq()
         {
             var previewOn = previewToggle.IsChecked == true;
@@ -134,64 +148,6 @@ public partial class MainWindow : Window
             string json = t.Result;
             jsonNode = json != null ? JsonNode.Parse(json) : null;
             previewLoad.search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(previewLoad.search.fob.Strings), 1200);
-        }
-    }
-
-    private sealed class AccountRemoval
-    {
-        public MainWindow owner;
-        public string email;
-        public QuanotroApp app;
-        public Action releaseHost;
-
-        internal async Task RemoveAsync()
-        {
-            if (owner.AccountsNow.HostEmail == email)
-            {
-                Action action = releaseHost;
-                if (action == null)
-                {
-                    action = releaseHost = ReleaseHost;
-                }
-
-                await Task.Run(action);
-                try
-                {
-                    app.SetHostAccount("");
-                }
-                catch
-                {
-                }
-            }
-
-            try
-            {
-                app.AccountSetBackupEnabled(email, false);
-            }
-            catch
-            {
-            }
-
-            try
-            {
-                app.AccountRemove(email);
-            }
-            catch
-            {
-            }
-
-            owner._settings.Reload();
-        }
-
-        internal void ReleaseHost()
-        {
-            try
-            {
-                app.AccountReleaseHost(email);
-            }
-            catch
-            {
-            }
         }
     }
 
@@ -407,9 +363,9 @@ public partial class MainWindow : Window
                     FontSize = 11.0,
                     Foreground = Brushes.Gray
                 });
-                stackPanel.Children.Add(Caption(s["security.pending_unverified_info"], SecurityOrange));
+                stackPanel.Children.Add(Caption(s["security.pending_unverified_info", ""], SecurityOrange));
                 stackPanel.Children.Add(Fingerprint(s["security.fingerprint", "지문 {fingerprint}", ("fingerprint", pendingDeviceFfi.fingerprint)]));
-                stackPanel.Children.Add(Caption(s[SecurityRules.PendingNoteKey(pendingDeviceFfi)], pendingDeviceFfi.rekey ? SecurityOrange : null));
+                stackPanel.Children.Add(Caption(s[SecurityRules.PendingNoteKey(pendingDeviceFfi), ""], pendingDeviceFfi.rekey ? SecurityOrange : null));
                 System.Windows.Controls.StackPanel stackPanel2 = new System.Windows.Controls.StackPanel
                 {
                     Orientation = Orientation.Horizontal
@@ -453,13 +409,13 @@ public partial class MainWindow : Window
 
             if (pendingDevices.Length != 0)
             {
-                list.Children.Add(Caption(s["security.sign_note"]));
+                list.Children.Add(Caption(s["security.sign_note", ""]));
                 list.Children.Add(new TextBlock
                 {
                     Text = s["security.space_password_field", "스페이스 비밀번호"],
                     Margin = new Thickness(0.0, 0.0, 0.0, 4.0)
                 });
-                if (pw.Parent is Panel passwordParent)
+                if (pw.Parent is System.Windows.Controls.Panel passwordParent)
                 {
                     passwordParent.Children.Remove(pw);
                 }
@@ -467,7 +423,7 @@ public partial class MainWindow : Window
                 list.Children.Add(pw);
             }
 
-            if (error.Parent is Panel errorParent)
+            if (error.Parent is System.Windows.Controls.Panel errorParent)
             {
                 errorParent.Children.Remove(error);
             }

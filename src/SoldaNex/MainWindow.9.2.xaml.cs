@@ -255,9 +255,10 @@ public partial class MainWindow : Window
         BuildLockPanel();
         BuildLoadingPanel();
         BuildWorkspacePanel();
+        LabelChromeButtons();
     }
 
-    private static T Place<T>(Panel parent, T child) where T : UIElement
+    private static T Place<T>(System.Windows.Controls.Panel parent, T child) where T : UIElement
     {
         parent.Children.Add(child);
         return child;
@@ -296,7 +297,7 @@ public partial class MainWindow : Window
         CaptionMaxBtn.Click += CaptionMaxRestore_Click;
         CaptionMinBtn = DockAt(captionBar, new Button(), Dock.Right);
         CaptionMinBtn.Click += CaptionMinimize_Click;
-        ReadingExitBtn = DockAt(captionBar, new Button(), Dock.Right);
+        ReadingExitBtn = DockAt(captionBar, new Button { Visibility = Visibility.Collapsed }, Dock.Right);
         ReadingExitBtn.Click += ReadingExitBtn_Click;
 
         WorkspaceToolbar = DockAt(captionBar, new StackPanel { Orientation = Orientation.Horizontal }, Dock.Right);
@@ -349,8 +350,8 @@ public partial class MainWindow : Window
         StartWelcome = Place(lockStack, new StackPanel());
         WelcomeTitle = Place(StartWelcome, new TextBlock());
         WelcomeCards = Place(StartWelcome, new StackPanel());
-        StartLocal = Place(WelcomeCards, new StackPanel());
-        StartRestore = Place(WelcomeCards, new StackPanel());
+        StartLocal = Place(lockStack, new StackPanel());
+        StartRestore = Place(lockStack, new StackPanel());
 
         BuildCreatePage(lockStack);
         BuildOpenPage(lockStack);
@@ -360,7 +361,7 @@ public partial class MainWindow : Window
         LockError = Place(lockStack, new TextBlock { TextWrapping = TextWrapping.Wrap });
     }
 
-    private void BuildCreatePage(Panel host)
+    private void BuildCreatePage(System.Windows.Controls.Panel host)
     {
         StartCreate = Place(host, new StackPanel());
 
@@ -432,7 +433,7 @@ public partial class MainWindow : Window
         ContinuePhraseBtn.Click += ContinueAfterCreate_Click;
     }
 
-    private void BuildOpenPage(Panel host)
+    private void BuildOpenPage(System.Windows.Controls.Panel host)
     {
         StartOpen = Place(host, new StackPanel());
 
@@ -472,7 +473,7 @@ public partial class MainWindow : Window
         OpenDeviceBtn.Click += OpenDevice_Click;
     }
 
-    private void BuildJoinPage(Panel host)
+    private void BuildJoinPage(System.Windows.Controls.Panel host)
     {
         StartJoin = Place(host, new StackPanel());
 
