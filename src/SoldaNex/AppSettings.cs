@@ -159,6 +159,10 @@ internal sealed class AppSettings
         return map;
     }
 
+    public void SetString(string key, string value) => Set(key, JsonValue.Create(value));
+
+    public void SetBool(string key, bool value) => Set(key, JsonValue.Create(value));
+
     public void SetStringMap(string key, IReadOnlyDictionary<string, string> map)
     {
         var obj = new JsonObject();

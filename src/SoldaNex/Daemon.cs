@@ -234,6 +234,10 @@ internal sealed class SpeechModelsStore
 
     public static bool IsActive(SpeechDownloadFfi d) => d.state is "running" or "verifying";
 
+    /// English-only variants (ids ending ".en") transcribe English alone.
+    public bool CanTranscribe(SpeechModelFfi m, string language) =>
+        !m.id.EndsWith(".en", StringComparison.Ordinal) || language is "" or "en";
+
     public static int Percent(SpeechDownloadFfi d) =>
         d.total == 0 ? 0 : (int)Math.Min(100ul, d.done * 100 / d.total);
 

@@ -149,7 +149,7 @@ public partial class MainWindow : Window
         }
         BuildRestoreScreen();
     }
-    async Task<int> OrgReconcile(string email)
+    internal async Task<int> OrgReconcile(string email)
     {
         if (email.Length == 0 || TearingDown || AccountsNow.Disconnecting == email)
             return 0;

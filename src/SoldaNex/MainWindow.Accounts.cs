@@ -76,7 +76,7 @@ public partial class MainWindow : Window
     /// The account's standing changed (its entitlement): the open spaces that work under it
     /// restart their sync, so what they sync follows what the account now allows.
     /// </summary>
-    private void SyncAccountDidChange(string email)
+    internal void SyncAccountDidChange(string email)
     {
         var ids = VaultIdsUsing(email).ToHashSet();
         foreach (var session in _sessions.Values.Where(s => ids.Contains(s.VaultId)).ToList())

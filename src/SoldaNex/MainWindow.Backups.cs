@@ -57,7 +57,7 @@ public partial class MainWindow : Window
     /// The language the restored settings chose (empty: the system's) goes to the core, and the
     /// words on screen, the start screen and the editor and table pages follow it.
     /// </summary>
-    private void SetAppLocale(string locale)
+    internal void SetAppLocale(string locale)
     {
         try { _app.SetLocale(locale); } catch { }
         _strings = null;

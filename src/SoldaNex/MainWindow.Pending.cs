@@ -28,9 +28,6 @@ public partial class MainWindow : Window
         _dashboardHost = null;
     }
 
-    // Issue 7 (settings window): opens the settings window on the asked tab.
-    private void ShowSettings(bool print, bool ai, bool backup) { }
-
     // Issue 8 (page views): gives the calendar its data.
     private void WireCalendar() { }
 

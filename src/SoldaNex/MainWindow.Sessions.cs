@@ -176,9 +176,9 @@ public partial class MainWindow : Window
 
     /// <summary>The device's name as the user set it, else the machine's.</summary>
     internal string DeviceDisplayName
-        => _settings.GetString("device_name") is { Length: > 0 } name ? name : Environment.MachineName;
+        => _settings.GetString("sync_device_name") is { Length: > 0 } name ? name : Environment.MachineName;
 
-    private void NotifyAccountsChanged()
+    internal void NotifyAccountsChanged()
     {
         AccountsNow = AccountsInfo.Parse(SafeStr(() => DeviceApp.AccountsJson()));
         _appAccounts = AccountsNow;

@@ -53,7 +53,7 @@ internal partial class SettingsWindow : Window
 
     /// <summary>Taken when pairing starts, handed to AccountAdded once it is approved.</summary>
     bool _addWasFirst;
-    IReadOnlyList<string>? _addEffectiveBefore;
+    Dictionary<string, string>? _addEffectiveBefore;
 
     HostSessionsSuggestionFfi? _sessionsSuggestion;
 
@@ -63,7 +63,7 @@ internal partial class SettingsWindow : Window
     ComboBox? _retentionBox;
 
     /// <summary>The sizes a scale of 1 means: the sidebar's text and the editor's 17px body.</summary>
-    const double SidebarPxBase = 13;
+    internal const double SidebarPxBase = 13;
     const double NotePxBase = 17;
 
     const string DiagNoneFallback = "기록된 문제가 없습니다.";
@@ -75,7 +75,7 @@ internal partial class SettingsWindow : Window
     MainWindow? Main => Owner as MainWindow;
 
     /// <summary>The device-level app: accounts, host and sync settings live there.</summary>
-    QuanotroApp? ProApp => Main?.DeviceApp;
+    QuanotroApp? ProApp => Main?.PendingApp;
 
     // ──────────────── small builders ─────────────────────────────
 
@@ -600,9 +600,7 @@ internal partial class SettingsWindow : Window
         _pro = (account?.Email ?? "", account is not null, account?.Entitled ?? false, account?.Plan ?? "");
         ProEmailText.Text = _pro.Logged ? _pro.Email : s["settings.pro_not_signed_in", "연결된 계정이 없습니다."];
         ProKeyText.Text = account?.HardwareKey ?? "";
-        ProPlanText.Text = !_pro.Logged ? ""
-            : _pro.Verified ? _pro.Tier
-            : s["settings.pro_no_subscription", "구독이 없습니다."];
+        ProPlanText.Text = _pro.Verified ? _pro.Tier : s["settings.pro_no_subscription", "구독이 없습니다."];
         ProVerifyBtn.Content = AddButtonLabel();
         ProVerifyBtn.IsEnabled = !_ffiBusy && _pairCode.Length == 0;
         ProPairBlock.Visibility = _pairCode.Length > 0 ? Visibility.Visible : Visibility.Collapsed;
