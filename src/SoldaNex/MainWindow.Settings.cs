@@ -40,14 +40,16 @@ public partial class MainWindow : Window
 
     /// <summary>
     /// A setting changed in the settings window: the theme CSS (mode, theme, fonts, margins,
-    /// toolbar), the sidebar's font, sections and tags, the path bars, the default author and the
-    /// daily-note titles are redone from the settings.
+    /// toolbar), the sidebar's font, sections and tags, the path bars, the default author, the tag
+    /// line's place and the daily-note titles are redone from the settings.
     /// </summary>
     private void SettingsChanged()
     {
         ApplyTheme();
         ApplySidebarFont();
         ApplyDatabaseSupportToAllHosts();
+        var tagLine = _settings.GetString("tag_line_position", "after_title");
+        foreach (var host in _hosts) host.TagLinePosition = tagLine;
         RefreshAiDailyTitles();
         if (WorkspacePanel.Visibility != Visibility.Visible) return;
         RefreshTree();
