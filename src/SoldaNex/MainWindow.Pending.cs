@@ -31,21 +31,6 @@ public partial class MainWindow : Window
     // Issue 7 (settings window): opens the settings window on the asked tab.
     private void ShowSettings(bool print, bool ai, bool backup) { }
 
-    // Issue 8 (page views): gives the calendar its data.
-    private void WireCalendar() { }
-
-    // Issue 8 (page views): refills the calendar.
-    private void RefreshCalendarData() { }
-
-    // Issue 8 (page views): gives the tags page its data.
-    private void WireTags() { }
-
-    // Issue 8 (page views): gives the tasks page its data.
-    private void WireTodo() { }
-
-    // Issue 8 (page views): gives the attachments page its data.
-    private void WireAttachments() { }
-
     // Issue 9 (sync lamp): the rail tile's sync lamp.
     private void RefreshRailLamp(string vaultId) { }
 
