@@ -82,6 +82,7 @@ public sealed class PageViewsTests : IDisposable
     public void TheDailyNoteIsMadeOnceADayUnderTheDailyFolderWithItsDay()
     {
         using var app = CreateVault();
+        app.EnsureHomeSection("Home");
         var settings = new AppSettings(app);
         settings.SetDeferred("daily_note_date_format", "yyyy-MM-dd");
         var day = new DateTime(2025, 3, 9);
@@ -93,7 +94,8 @@ public sealed class PageViewsTests : IDisposable
         Assert.NotEqual(first.id, next.id);
         Assert.Equal("2025-03-09", first.title);
         var daily = Assert.Single(app.ListFolders(), f => f.kind == "daily");
-        Assert.Equal(("Daily", daily.id, daily.id), (daily.name, first.folderId, next.folderId));
+        // At the top level, where the sidebar keeps it out of the sections and under the calendar.
+        Assert.Equal(("Daily", null, daily.id, daily.id), (daily.name, daily.parentId, first.folderId, next.folderId));
 
         // The calendar reads every note with its dates, and a daily note's day from its properties.
         app.SetDocProperties(first.id, new JsonObject { [DailyNoteFormat.AssignedDateKey] = DailyNoteFormat.IsoString(day) }.ToJsonString());

@@ -726,8 +726,7 @@ impl AppApi for App {
             if let Some(f) = d.idx.folders.iter().find(|f| f.kind == "daily" && f.trashed_at == 0) {
                 return Ok(fmeta(f));
             }
-            let home = d.idx.blocks.first().cloned();
-            Ok(fmeta(&self.new_folder(d, &name, home, "daily")))
+            Ok(fmeta(&self.new_folder(d, &name, None, "daily")))
         })
     }
     fn create_daily_note(&self, title: String, folder_name: String) -> R<DocMeta> {
