@@ -23,13 +23,9 @@ public partial class MainWindow : Window
 
     // ------------------------------------------------------------------ the calendar
 
+    // Each view gets its words last: they relabel it and read its data again, so the data calls come first.
     private void WireCalendar()
     {
-        if (!ReferenceEquals(CalendarPanel.Strings, Strings))
-        {
-            CalendarPanel.Culture = DailyNoteFormat.ResolvedCulture(_settings);
-            CalendarPanel.Strings = Strings;
-        }
         CalendarPanel.OpenNote = OpenNoteById;
         CalendarPanel.CreateDaily = CreateDailyNote;
         CalendarPanel.OpenFolder = folderId => ShowFiles(folderId);
@@ -38,6 +34,11 @@ public partial class MainWindow : Window
             if (ResolveDocMeta(docId) is { } m)
                 DeleteRow(new SidebarRow(RowKind.Note, m.id, TitleOr(m.title), m.folderId, 1, false, false, m.icon));
         };
+        if (!ReferenceEquals(CalendarPanel.Strings, Strings))
+        {
+            CalendarPanel.Culture = DailyNoteFormat.ResolvedCulture(_settings);
+            CalendarPanel.Strings = Strings;
+        }
     }
 
     /// <summary>
@@ -120,18 +121,17 @@ public partial class MainWindow : Window
 
     private void WireTags()
     {
-        if (!ReferenceEquals(TagsPanel.Strings, Strings)) TagsPanel.Strings = Strings;
         var app = _app;
         TagsPanel.ListTags = (query, sort) => app.ListTags(query, sort, null);
         TagsPanel.DocsWithTag = tag => app.DocsWithTag(tag);
         TagsPanel.OpenNote = OpenNoteById;
+        if (!ReferenceEquals(TagsPanel.Strings, Strings)) TagsPanel.Strings = Strings;
     }
 
     // ------------------------------------------------------------------ tasks
 
     private void WireTodo()
     {
-        if (!ReferenceEquals(TodoPanel.Strings, Strings)) TodoPanel.Strings = Strings;
         var app = _app;
         TodoPanel.ListTasks = includeDone => app.ListTasks(includeDone);
         // The line is stored only while it still reads as listed; a panel showing the note reloads it.
@@ -143,19 +143,20 @@ public partial class MainWindow : Window
             return done;
         };
         TodoPanel.Breadcrumb = (_, folderId) => string.Join(" › ", FolderChain(folderId).Select(f => f.name));
+        // The editor's note font, and the view's own size and pitch at the editor's font scale.
         TodoPanel.NoteType = () =>
         {
             var scale = _settings.GetNum("font_scale", 1);
             return (_settings.GetString("note_font", ""), 17 * scale, 8.5 * scale);
         };
         TodoPanel.OpenNote = OpenNoteById;
+        if (!ReferenceEquals(TodoPanel.Strings, Strings)) TodoPanel.Strings = Strings;
     }
 
     // ------------------------------------------------------------------ attachments
 
     private void WireAttachments()
     {
-        if (!ReferenceEquals(AttachmentsPanel.Strings, Strings)) AttachmentsPanel.Strings = Strings;
         var app = _app;
         AttachmentsPanel.Index = () => app.AttachmentIndex();
         AttachmentsPanel.DeleteUnused = id => CoreWrites.RunAsync(() => app.DeleteUnusedAttachment(id));
@@ -168,5 +169,6 @@ public partial class MainWindow : Window
         AttachmentsPanel.FolderOfNote = docId => ResolveDocMeta(docId) is { } m ? (true, m.folderId) : (false, null);
         AttachmentsPanel.OpenNote = OpenNoteById;
         AttachmentsPanel.OpenFolder = folderId => ShowFiles(folderId);
+        if (!ReferenceEquals(AttachmentsPanel.Strings, Strings)) AttachmentsPanel.Strings = Strings;
     }
 }
