@@ -96,6 +96,13 @@ public partial class MainWindow
             /* Deferred past the editor mouse handling, like every external side effect. */
             Dispatcher.BeginInvoke(() => Transcriber.OpenSettings());
         };
+        // A page that gives back a transcript it was handed: whichever of the two handed it (the
+        // session names it) appends it through the core instead.
+        host.TranscriptRejected = (h, docId, session) =>
+        {
+            _recorder?.TranscriptRefused(h, docId, session);
+            _transcriber?.TranscriptRefused(h, docId, session);
+        };
     }
     /*
      * Readiness is computed here and nowhere else: the host renders the answer,

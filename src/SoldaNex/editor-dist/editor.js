@@ -115,6 +115,7 @@ function blockToDom(n) {
       const d2 = atom(n, 'div', link);
       d2.classList.add('file');
       if (/\.(png|jpe?g|gif|webp|bmp|svg)$/i.test(a.name || '')) d2.append(el('br'), el('img', { src: 'quanotro-asset://' + a.id }));
+      if (E.transcribe && AUDIO.test(a.name || '')) d2.append(' ', transcribeBar(a.id));
       return d2;
     }
     default: return atom(n, 'div', el('span', { className: 'raw' }, plainText(n) || n.type));
@@ -497,6 +498,43 @@ const editorHandlers = {
     loadSheet(s);
   },
 };
+
+// ── speech: an audio attachment's transcribe action ──────────────────────
+// Offered on audio files once the host says transcription is available. The host answers with
+// attachmentTranscribeState. A transcript it hands over is given back with transcriptRejected:
+// the app then appends it through the core, and the page reloads the note from disk.
+
+const AUDIO = /\.(m4a|mp3|wav|ogg|oga|opus|flac|aac|wma|webm)$/i;
+
+function transcribeBar(id) {
+  const bar = el('span', { className: 'transcribe' });
+  bar.dataset.attachment = String(id || '').toLowerCase();
+  showTranscribe(bar, {});
+  return bar;
+}
+
+function showTranscribe(bar, m) {
+  const id = bar.dataset.attachment;
+  const button = (label, msg) => el('button', { onclick: () => post(Object.assign({ attachmentId: id }, msg)) }, label);
+  if (m.state === 'running') {
+    const pct = typeof m.progress === 'number' ? ' ' + Math.floor(m.progress * 100) + '%' : '';
+    bar.replaceChildren(el('span', { className: 'muted' }, t('ai.transcribe_running', 'Transcribing…') + pct), ' ',
+      button(t('common.cancel', 'Cancel'), { type: 'cancelAttachmentTranscribe' }));
+    return;
+  }
+  bar.replaceChildren(button(t('ai.transcribe', 'Transcribe'), { type: 'transcribeAttachment' }));
+  if (m.state !== 'failed') return;
+  bar.append(' ', el('span', { className: 'muted' }, m.message || ''));
+  if (m.settings) bar.append(' ', button(t('ai.record_open_settings', 'Open settings'), { type: 'openSpeechSettings' }));
+}
+
+editorHandlers.setAttachmentTranscribe = m => { E.transcribe = !!m.available; };
+editorHandlers.attachmentTranscribeState = m => {
+  for (const bar of body.querySelectorAll('.transcribe'))
+    if (bar.dataset.attachment === m.attachmentId) showTranscribe(bar, m);
+};
+for (const type of ['transcriptBegin', 'transcriptSentence', 'transcriptSpeakers', 'transcriptInsert'])
+  editorHandlers[type] = m => post({ type: 'transcriptRejected', docId: m.docId, session: m.session });
 
 // ── a spreadsheet document in the editor ─────────────────────────────────
 // Shown from openDoc's content, then edited through its own session: spreadsheetLoad opens it,

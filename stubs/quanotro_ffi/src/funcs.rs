@@ -78,7 +78,8 @@ impl FuncsApi for Funcs {
         String::new()
     }
     fn speech_supported(&self) -> bool {
-        false
+        // The platform could recognise speech; no model is installed (the catalogue is empty).
+        true
     }
     fn speech_shutdown(&self) {}
     fn install_credential_store(&self, store: Cb) {
