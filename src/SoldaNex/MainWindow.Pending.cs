@@ -55,14 +55,4 @@ public partial class MainWindow : Window
     // Issue 9 (sync bar): the activity bar over the window.
     private SyncActivityBar? _syncBar;
     private SyncActivityBar SyncBar => _syncBar ??= new SyncActivityBar(this, () => [], () => false, key => Strings[key, key]);
-
-    // Issue 9 (AI approval): offers the AI clients waiting for approval.
-    private bool _aiApproving;
-    private void AiShowApprovals() { }
-
-    // Issue 9 (AI runs): stops one background AI run.
-    private void CancelAiRun(AiRun run) { }
-
-    // Issue 9 (AI runs): stops every background AI run at exit.
-    private void StopAiRunsForTermination() { }
 }
