@@ -46,16 +46,6 @@ public partial class MainWindow : Window
     // Issue 8 (page views): gives the attachments page its data.
     private void WireAttachments() { }
 
-    // Issue 9 (sync lamp): the rail tile's sync lamp.
-    private void RefreshRailLamp(string vaultId) { }
-
-    // Issue 9 (sync lamp): polls the lamps while a sync runs.
-    private void StartSyncLampPoll() { }
-
-    // Issue 9 (sync bar): the activity bar over the window.
-    private SyncActivityBar? _syncBar;
-    private SyncActivityBar SyncBar => _syncBar ??= new SyncActivityBar(this, () => [], () => false, key => Strings[key, key]);
-
     // Issue 9 (AI approval): offers the AI clients waiting for approval.
     private bool _aiApproving;
     private void AiShowApprovals() { }

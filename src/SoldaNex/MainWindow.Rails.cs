@@ -38,6 +38,7 @@ public partial class MainWindow : Window
         if (VaultRailHost == null || LockRailHost == null) return;
         VaultRailHost.Child = BuildRail(lockScreen: false);
         LockRailHost.Child = BuildRail(lockScreen: true);
+        foreach (var id in _sessions.Keys) RefreshRailLamp(id);
     }
 
     private WrapPanel BuildRail(bool lockScreen)
