@@ -260,6 +260,48 @@ public sealed class NativeVaultTests : IDisposable
     }
 
     [Fact]
+    public void BackupRunIsListedAndRestoredAsANewVault()
+    {
+        var basePath = Path.Combine(_root, "vaults");
+        var dest = Path.Combine(_root, "backups");
+        Directory.CreateDirectory(dest);
+        string id, noteId;
+        using (var app = CreateVault())
+        {
+            id = app.VaultId()!;
+            var doc = app.CreateDocument(null);
+            noteId = doc.id;
+            Save(app, doc, "Kept", Doc(Para("in the backup")));
+            // The backup settings' folder, then the tick's run for the open space (RunBackupFor).
+            var spaces = new[] { new VaultPathFfi(id, VaultPath) };
+            Assert.Empty(app.BackupCheckDestination(dest, basePath, spaces));
+            app.BackupSetPrefs(true, dest, 30, basePath, spaces);
+            app.BackupRunNow("pc", basePath, spaces, "test");
+        }
+
+        // BackupRestoreDialog lists sources then points; RestoreBackupAsNewSpaceAsync checks the
+        // password, creates the vault on the spare handle, adopts it and restores the point.
+        using var spare = new QuanotroApp(ConfigDir);
+        var src = Assert.Single(spare.BackupSources(dest));
+        Assert.Equal(id, src.vaultId);
+        var point = Assert.Single(spare.BackupPoints(dest, src.deviceDir, src.vaultId)).name;
+        Assert.False(spare.BackupCheckPointPassword(dest, src.deviceDir, id, point, "wrong"));
+        Assert.True(spare.BackupCheckPointPassword(dest, src.deviceDir, id, point, Password));
+        var path = Path.Combine(basePath, BackupRules.UniqueFolderName("Notes", new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "notes" }));
+        Directory.CreateDirectory(path);
+        spare.CreateVaultLocal(path, Password);
+        spare.RememberPassword(Password);
+        using var vaults = QuanotroVaults.New(ConfigDir);
+        var newId = spare.VaultId()!;
+        vaults.Adopt(newId, spare);
+        Assert.Equal(1u, spare.BackupRestorePoint(dest, src.deviceDir, id, point, Password, Password, "Home").notes);
+
+        Assert.NotEqual(id, newId);
+        Assert.Equal(path, vaults.List().Single(e => e.vaultId == newId).path);
+        Assert.Equal("Kept", spare.DocumentMeta(noteId)!.title);
+    }
+
+    [Fact]
     public void MissingDocumentIsReported()
     {
         using var app = CreateVault();
