@@ -82,6 +82,7 @@ public partial class MainWindow : Window
         menu.Items.Add(MakeMenuItem(s["menu.print", "인쇄"], PrintCurrentNote));
         menu.Items.Add(MakeMenuItem(s["menu.settings", "설정"], () => ShowSettings(false, false, false)));
         menu.Items.Add(MakeMenuItem(s["menu.manual", "도움말"], OpenManual));
+        menu.Items.Add(MakeMenuItem(s["menu.check_update", "업데이트 확인"], () => _ = UpdateChecker.CheckNowAsync(this, _configDir, Strings)));
         menu.Items.Add(MakeMenuItem(s["menu.lock", "잠그기"], DoLock));
         menu.PlacementTarget = button;
         menu.Placement = System.Windows.Controls.Primitives.PlacementMode.Bottom;
