@@ -301,6 +301,39 @@ public sealed class NativeVaultTests : IDisposable
         Assert.Equal("Kept", spare.DocumentMeta(noteId)!.title);
     }
 
+    private sealed class Heard : SyncListener
+    {
+        public readonly List<string> Statuses = new();
+        public void VaultChanged() { }
+        public void Status(string s) => Statuses.Add(s);
+        public void JoinRequested() { }
+        public void PresenceChanged() { }
+    }
+
+    private sealed class NoDiscovery : DiscoveryProvider
+    {
+        public void Advertise(string deviceId, ushort port) { }
+        public PeerAdFfi[] Peers() => [];
+        public void Stop() { }
+        public string Health() => "off";
+    }
+
+    [Fact]
+    public void SyncStartReportsOffToTheListenerAndTheLampShowsIt()
+    {
+        // As StartSessionSync: the space's engine starts with the window's listener.
+        using var app = CreateVault();
+        var listener = new Heard();
+        app.SyncStart("pc", [], listener, new NoDiscovery());
+        var status = Assert.Single(listener.Statuses);
+        var full = app.SyncStatusFull();
+        Assert.Equal(status, full.status);
+        // The rail lamp of a space with LAN sync on, as the lamp poll reads it.
+        Assert.Equal(SyncLamp.OffOrError, SyncLampRules.SyncLampFor(true, true, false, false, status,
+            full.wanStatus, app.HostStatus(), full.devices.Select(d => d.state).ToArray()));
+        app.SyncStop();
+    }
+
     [Fact]
     public void MissingDocumentIsReported()
     {

@@ -1871,13 +1871,13 @@ impl AppApi for App {
     // ---- sync: off, no peers -----------------------------------------------------------------------
 
     fn sync_start(&self, device_name: String, manual_peers: Vec<String>, listener: Cb, discovery: Cb) -> u16 {
-        // No peer or server is ever reached: the listener hears "off" once and nothing more.
+        // No peer or server is ever reached: the listener hears "off:no-peers" once and nothing more.
         let old = self.state().sync_listener.replace(listener);
         if let Some(o) = old {
             callback_free("synclistener", o.0);
         }
         callback_free("discoveryprovider", discovery.0);
-        callback_status("synclistener", 1, listener.0, "off");
+        callback_status("synclistener", 1, listener.0, "off:no-peers");
         0
     }
     fn sync_stop(&self) {
@@ -1891,10 +1891,10 @@ impl AppApi for App {
         self.sync_stop()
     }
     fn sync_status(&self) -> String {
-        "off".into()
+        "off:no-peers".into()
     }
     fn sync_status_full(&self) -> SyncStatusFfi {
-        SyncStatusFfi { running: false, status: "off".into(), devices: vec![], wan_status: "off".into(), wan_host_status: "off".into(), wan_peer_status: "off".into() }
+        SyncStatusFfi { running: false, status: "off:no-peers".into(), devices: vec![], wan_status: "off".into(), wan_host_status: "off".into(), wan_peer_status: "off".into() }
     }
     fn host_status(&self) -> String {
         "off".into()
