@@ -27,14 +27,4 @@ public partial class MainWindow : Window
         _dashboardHost?.Dispose();
         _dashboardHost = null;
     }
-
-    // Issue 9 (sync lamp): the rail tile's sync lamp.
-    private void RefreshRailLamp(string vaultId) { }
-
-    // Issue 9 (sync lamp): polls the lamps while a sync runs.
-    private void StartSyncLampPoll() { }
-
-    // Issue 9 (sync bar): the activity bar over the window.
-    private SyncActivityBar? _syncBar;
-    private SyncActivityBar SyncBar => _syncBar ??= new SyncActivityBar(this, () => [], () => false, key => Strings[key, key]);
 }
