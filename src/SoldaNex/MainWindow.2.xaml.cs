@@ -473,9 +473,8 @@ public partial class MainWindow : Window
                 BackupPrefsFfi p = app.BackupPrefs();
                 List<BackupSpaceStatusFfi> s = app.BackupStatus(spaces).ToList();
                 // The destination is only checked when one is configured. An empty dest leaves
-                // BackupFolderError null, and so does the core's "" for a usable folder.
-                string? e = p.dest.Length == 0 ? null
-                    : app.BackupCheckDestination(p.dest, basePath, spaces) is { Length: > 0 } problem ? problem : null;
+                // BackupFolderError null.
+                string? e = p.dest.Length == 0 ? null : app.BackupCheckDestination(p.dest, basePath, spaces);
                 return (p, s, e);
             });
             BackupPrefsNow = prefs;
@@ -506,7 +505,7 @@ public partial class MainWindow : Window
             key = await Task.Run(() =>
             {
                 string? e = app.BackupCheckDestination(dest, basePath, spaces);
-                if (e is { Length: > 0 })
+                if (e != null)
                 {
                     return e;
                 }

@@ -312,7 +312,7 @@ public sealed class NativeVaultTests : IDisposable
             Save(app, doc, "Kept", Doc(Para("in the backup")));
             // The backup settings' folder, then the tick's run for the open space (RunBackupFor).
             var spaces = new[] { new VaultPathFfi(id, VaultPath) };
-            Assert.Empty(app.BackupCheckDestination(dest, basePath, spaces));
+            Assert.Null(app.BackupCheckDestination(dest, basePath, spaces));
             app.BackupSetPrefs(true, dest, 30, basePath, spaces);
             app.BackupRunNow("pc", basePath, spaces, "test");
         }
