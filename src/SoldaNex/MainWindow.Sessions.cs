@@ -130,6 +130,7 @@ public partial class MainWindow : Window
         ResetStartScreenSecrets();
         _panels = PanelState.Restore(_settings.GetString("panel_state"), ResolveDocMeta);
         BuildLayout();
+        ApplyTheme();
         UpdateWindowTitle();
         RebuildRails();
         RefreshTree();
