@@ -637,7 +637,7 @@ function loadDashboard() {
     try { data = r.data == null ? null : JSON.parse(r.data); } catch { data = r.data; }
     if (data == null || data.kind === 'unavailable')
       return view.replaceChildren(el('p', { className: 'muted' }, t('dashboard.unavailable', 'The dashboard is unavailable.')));
-    const widgets = Array.isArray(data.widgets) ? data.widgets : null;
+    const widgets = Array.isArray(data) ? data : Array.isArray(data.widgets) ? data.widgets : null;
     const show = v => el('pre', {}, typeof v === 'string' ? v : JSON.stringify(v, null, 2));
     view.replaceChildren(...(widgets ? widgets.map(show) : [show(data)]));
   });
@@ -704,7 +704,7 @@ function dbAcked(r) {
 }
 
 function loadDatabase() {
-  request({ type: 'databaseGet', databaseId }, 'databaseResult', r => showDatabase(r.payload));
+  request({ type: 'databaseGet', databaseId, viewId: '' }, 'databaseResult', r => showDatabase(r.payload));
 }
 
 // ── #sheet-convert ────────────────────────────────────────────────────────

@@ -2210,7 +2210,7 @@ fn new_sheet_body(sheet_name: &str) -> (String, String) {
     let mut s = Json::obj();
     s.set("id", sheet_id.clone().into());
     s.set("name", sheet_name.into());
-    s.set("cells", Json::obj());
+    s.set("rows", Json::Arr(vec![]));
     let mut b = Json::obj();
     b.set("sheets", Json::Arr(vec![s]));
     (b.dump(), sheet_id)

@@ -1,0 +1,129 @@
+using System.Text.Json.Nodes;
+using uniffi.quanotro_ffi;
+using Xunit;
+
+namespace SoldaNex.Tests;
+
+/// <summary>
+/// The core calls behind the panel pages (PanelHost and editor-dist), made the way PanelHost makes
+/// them, with content in the form the editor page saves: the note editor's save queue and open, the
+/// database page, the graph and dashboard pages and a spreadsheet's edit session.
+/// </summary>
+public sealed class EditorPagesTests : IDisposable
+{
+    private readonly string _root = Path.Combine(Path.GetTempPath(), "soldanex-pages-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose()
+    {
+        try { Directory.Delete(_root, true); } catch { }
+    }
+
+    private QuanotroApp CreateVault()
+    {
+        var app = new QuanotroApp(Path.Combine(_root, "config"));
+        var path = Path.Combine(_root, "vaults", "Notes");
+        Directory.CreateDirectory(path);
+        app.CreateVaultLocal(path, "correct horse");
+        return app;
+    }
+
+    // PanelHost.WriteSave's unstamped write: the open revision's base token goes with the body.
+    private static EditSavedFfi Save(QuanotroApp app, DocMeta doc, string title, string? content) =>
+        app.SaveDocumentEdit(doc.id, doc.folderId, title, content ?? app.LoadDocument(doc.id), app.LoadDocumentForEdit(doc.id).@base!.token);
+
+    [Fact]
+    public void EditorSavesComeBackAsThePageWroteThem()
+    {
+        using var app = CreateVault();
+        var target = app.CreateDocument(null);
+        var doc = app.CreateDocument(null);
+        var picture = app.ImportAttachment("map.png", new byte[] { 1, 2, 3 });
+        // editor.js domToDoc: a task is a top-level taskItem with inline text, an image keeps its
+        // asset src, a link to a note is a link mark.
+        var body = "{\"type\":\"doc\",\"content\":[" +
+                   "{\"type\":\"taskItem\",\"attrs\":{\"checked\":false},\"content\":[{\"type\":\"text\",\"text\":\"water the #roses\"}]}," +
+                   "{\"type\":\"image\",\"attrs\":{\"src\":\"quanotro-asset://" + picture + "\"}}," +
+                   "{\"type\":\"paragraph\",\"content\":[{\"type\":\"text\",\"text\":\"see\",\"marks\":[{\"type\":\"link\",\"attrs\":{\"href\":\"quanotro://note/" + target.id + "\"}}]}]}]}";
+        Save(app, doc, "Garden", body);
+
+        Assert.Equal(body, app.LoadDocumentForEdit(doc.id).contentJson);
+        Assert.Equal("water the #roses", Assert.Single(app.ListTasks(false)).text);
+        Assert.Equal("roses", Assert.Single(app.ListTags(null, "alpha", null)).tag);
+        Assert.Equal(doc.id, Assert.Single(app.AttachmentIndex().Single(a => a.id == picture).owners).id);
+        Assert.Equal(doc.id, Assert.Single(app.GetBacklinks(target.id)).srcId);
+
+        // A title typed before any edit is saved with the stored body (a job with no content).
+        Save(app, doc, "Rose garden", null);
+        Assert.Equal("Rose garden", app.DocumentMeta(doc.id)!.title);
+        Assert.Equal(body, app.LoadDocument(doc.id));
+    }
+
+    [Fact]
+    public void DatabasePageReadsTheRowsItWrites()
+    {
+        using var app = CreateVault();
+        var db = app.CreateDatabase(null, "Books");
+        app.DatabaseSetSchema(db.id, "{\"columns\":[{\"id\":\"pages\",\"name\":\"Pages\",\"type\":\"number\"}," +
+                                     "{\"id\":\"read\",\"name\":\"Read\",\"type\":\"checkbox\"}]}");
+        var row = app.DatabaseCreateRow(db.id);
+        var template = app.DatabaseCreateTemplate(db.id);
+        // databaseSetRowValue passes the page's value as raw JSON; renameDocument names the row.
+        app.DatabaseSetRowValue(row.id, "pages", "320");
+        app.DatabaseSetRowValue(row.id, "read", "true");
+        app.RenameDocument(row.id, "Dune");
+
+        // databaseGet: the page always names a view ("" for the default one).
+        var payload = JsonNode.Parse(app.DatabaseGetLimited(db.id, "", null))!;
+        Assert.Equal(new[] { "pages", "read" }, payload["schema"]!["columns"]!.AsArray().Select(c => (string)c!["id"]!));
+        var shown = Assert.Single(payload["rows"]!.AsArray())!;
+        Assert.Equal(row.id, (string)shown["id"]!);
+        Assert.Equal("Dune", (string)shown["title"]!);
+        Assert.Equal(320, (int)shown["values"]!["pages"]!);
+        Assert.True((bool)shown["values"]!["read"]!);
+
+        // Opening a note in the editor (PanelHost.LoadDoc): a row names its database and a plain
+        // note answers NotFound; the template is the one the database names.
+        Assert.Equal(db.id, app.RowDatabaseId(row.id));
+        Assert.Equal(template.id, app.DatabaseTemplate(db.id));
+        Assert.Throws<QuanotroException.NotFound>(() => app.RowDatabaseId(app.CreateDocument(null).id));
+    }
+
+    [Fact]
+    public void GraphAndDashboardPagesGetTheirData()
+    {
+        using var app = CreateVault();
+        var a = app.CreateDocument(null);
+        var b = app.CreateDocument(null);
+        Save(app, a, "A", "{\"type\":\"doc\",\"content\":[{\"type\":\"paragraph\",\"content\":[{\"type\":\"text\",\"text\":\"to b\"," +
+                         "\"marks\":[{\"type\":\"link\",\"attrs\":{\"href\":\"quanotro://note/" + b.id + "\"}}]}]}]}");
+        var graph = app.GetGraph();
+        Assert.Equal(new[] { a.id, b.id }.OrderBy(x => x), graph.nodes.Select(n => n.id).OrderBy(x => x));
+        var edge = Assert.Single(graph.edges);
+        Assert.Equal((a.id, b.id), (edge.srcId, edge.dstId));
+
+        // The dashboard page reads a JSON array of its widgets.
+        Assert.Empty(JsonNode.Parse(app.DashboardGet())!.AsArray());
+        app.DashboardSave(new[] { "{\"kind\":\"recent\"}" }, null);
+        Assert.Equal("recent", (string)Assert.Single(JsonNode.Parse(app.DashboardGet())!.AsArray())!["kind"]!);
+    }
+
+    [Fact]
+    public void SpreadsheetSavesThroughItsEditSession()
+    {
+        using var app = CreateVault();
+        var sheet = app.CreateSpreadsheet(null, "Budget", "Sheet1");
+        // spreadsheetLoad: the page reads sheets[].rows.
+        var load = app.LoadSpreadsheetForEdit(sheet.id);
+        Assert.Equal("ok", load.status);
+        Assert.True(load.canEdit);
+        var content = JsonNode.Parse(load.contentJson!)!;
+        Assert.Empty(content["sheets"]![0]!["rows"]!.AsArray());
+
+        content["sheets"]![0]!["rows"] = new JsonArray(new JsonArray("rent", "900"));
+        var saved = app.SaveSpreadsheetEdit(sheet.id, content.ToJsonString(), load.@base!.token);
+        Assert.NotEqual(load.@base.token, saved.@base.token);
+        Assert.Equal("900", (string)JsonNode.Parse(app.LoadSpreadsheetForEdit(sheet.id).contentJson!)!["sheets"]![0]!["rows"]![0]![1]!);
+        // A note is not a spreadsheet: the tile shows the load as failed.
+        Assert.Equal("error", app.LoadSpreadsheetForEdit(app.CreateDocument(null).id).status);
+    }
+}
