@@ -172,8 +172,16 @@ public partial class MainWindow : Window
         public string Health() => "off";
     }
 
-    /// <summary>The vault-info page's and the Lock button's lock: every open space locks.</summary>
-    private void DoLock() => LockAllSessions();
+    /// <summary>
+    /// The vault-info page's and the Lock button's lock: the workspace is left (its edits land and
+    /// its panel hosts go), every open space locks, and the lock screen comes.
+    /// </summary>
+    private void DoLock()
+    {
+        LeaveWorkspace();
+        LockAllSessions();
+        ShowLockScreen();
+    }
 
     /// <summary>The device's name as the user set it, else the machine's.</summary>
     internal string DeviceDisplayName
