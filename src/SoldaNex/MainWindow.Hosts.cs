@@ -33,6 +33,8 @@ public partial class MainWindow : Window
             OpenNoteRequested = OpenLinkedNote,
             SubnoteCreated = OnSubnoteCreated,
             DailyFolderId = _dailyFolderId,
+            DailyDatePicked = OnDailyDatePicked,
+            DailyDateFor = DailyDateOf,
             DocOpened = docId => OnHostDocOpened(host, docId),
             OpenHtmlFileRequested = (attachmentId, name) => OpenHtmlFile(attachmentId, name),
             AttachmentPickRequested = PickAttachmentsInto,

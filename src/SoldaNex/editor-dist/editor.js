@@ -335,6 +335,12 @@ title.addEventListener('keydown', e => {
   if (e.key === 'Enter') { e.preventDefault(); sendTitle(); body.focus(); }
 });
 
+// A daily note's date button: the host opens its date picker under the button's rect.
+$('daily-date').addEventListener('click', e => {
+  const r = e.currentTarget.getBoundingClientRect();
+  post({ type: 'pickDailyDate', docId: E.docId, x: r.left, y: r.top, width: r.width, height: r.height });
+});
+
 // Links: a note title is looked up with searchDocuments; a URL is linked as it is.
 function addLink() {
   const sel = getSelection();
@@ -422,6 +428,7 @@ const editorHandlers = {
   setDocProperties(m) {
     if (m.docId !== E.docId) return;
     if (!E.titleDirty) title.value = m.title || '';
+    $('daily-date').hidden = !m.isDaily;
     const p = m.properties && typeof m.properties === 'object' ? m.properties : {};
     $('props').textContent = Object.entries(p)
       .map(([k, v]) => k + ': ' + (typeof v === 'string' ? v : JSON.stringify(v))).join('  ·  ');
