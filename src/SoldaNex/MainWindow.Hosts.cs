@@ -48,6 +48,7 @@ public partial class MainWindow : Window
             SelectionReported = (docId, slice) => OnPanelSelection(_hosts.IndexOf(host), docId, slice),
             LinkAuthor = LinkAuthorName(),
             DefaultAuthor = _settings.GetString("default_author", ""),
+            TagLinePosition = _settings.GetString("tag_line_position", "after_title"),
             DocPath = SheetPath,
             SubnoteParentOf = docId => _subnoteParent.GetValueOrDefault(docId),
             DatabaseChanged = OnDatabaseChanged,
