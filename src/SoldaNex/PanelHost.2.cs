@@ -422,7 +422,7 @@ namespace SoldaNex {
                     return new AssetAnswer(ranged ? AssetAnswerKind.Status : AssetAnswerKind.Status,
                         ranged ? 206 : 200,
                         MimeFor(asset.name), asset.name,
-                        got2 == buf.Length ? buf : buf[..got2]);
+                        got2 == buf.Length ? buf : buf[..got2], from, size);
                 } catch {
                     // Any failure while opening or reading gives 500 with an empty body.
                     return new AssetAnswer(AssetAnswerKind.Status, 500, null, null,
@@ -447,14 +447,8 @@ namespace SoldaNex {
                                     "Content-Disposition: inline; filename=\"" + ans.Name + "\"\r\n" +
                                     "Content-Length: " + ans.Bytes.Length + "\r\n";
                             if (ans.Status == 206) {
-                                // Report the original range we read
-                                var parts = range!.Split('=')[1].Split(',')[0].Split('-');
-                                long start = 0, end = 0;
-                                if (long.TryParse(parts[0], out var f2) && long.TryParse(parts[1], out var t2)) { start = f2; end = t2; }
-                                else if (parts[0] == "") { long suffix = long.Parse(parts[1]); start = ans.Bytes.Length - suffix; end = ans.Bytes.Length - 1; }
-                                else { start = long.Parse(parts[0]); end = ans.Bytes.Length - 1; }
-                                end = Math.Min(end, ans.Bytes.Length - 1);
-                                h += "Content-Range: bytes " + start + "-" + end + "/" + ans.Bytes.Length + "\r\n";
+                                // Report the range we read and the file's size
+                                h += "Content-Range: bytes " + ans.From + "-" + (ans.From + ans.Bytes.Length - 1) + "/" + ans.Total + "\r\n";
                             }
                             resp = Core!.Environment.CreateWebResourceResponse(
                                 stream, (int)ans.Status,

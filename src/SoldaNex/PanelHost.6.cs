@@ -245,9 +245,10 @@ internal sealed partial class PanelHost
     private enum AssetAnswerKind { Status }
 
     /// <summary>
-    /// One asset answer: its status, and for a body its type, file name and bytes.
+    /// One asset answer: its status, and for a body its type, file name and bytes, where the bytes
+    /// start in the file and the file's size.
     /// </summary>
-    private sealed record AssetAnswer(AssetAnswerKind Kind, long Status, string Mime, string Name, byte[] Bytes);
+    private sealed record AssetAnswer(AssetAnswerKind Kind, long Status, string Mime, string Name, byte[] Bytes, long From = 0, long Total = 0);
 
     /// <summary>
     /// An attachment can be replaced in place under the same id, so the page asks again each time.
