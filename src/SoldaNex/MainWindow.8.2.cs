@@ -33,6 +33,7 @@ public partial class MainWindow : Window
         TabKind.Browse => (TabIcon(tab) is { Length: > 0 } ? "" : "🗂 ") + BrowseLabel(tab.FolderId),
         TabKind.Trash => "🗑 " + Strings["sidebar.trash", "휴지통"],
         TabKind.Graph => "🕸 " + Strings["sidebar.graph", "그래프"],
+        TabKind.Dashboard => "📊 " + Strings["sidebar.dashboard", "대시보드"],
         TabKind.Calendar => "📅 " + Strings["sidebar.calendar", "데일리 노트"],
         TabKind.Tags => "🏷 " + Strings["sidebar.tags", "태그"],
         TabKind.Todo => "☑️ " + Strings["sidebar.todo", "할 일"],

@@ -263,6 +263,7 @@ public partial class MainWindow : Window
             _graphHost = null;
             HideGraph();
         }
+        if (_dashboardHost != null && !_panels.HasPage(TabKind.Dashboard)) DisposeDashboardHost();
 
         int count = _slots.Count;
         var shownPages = new HashSet<TabKind>();
@@ -359,6 +360,7 @@ public partial class MainWindow : Window
         yield return (TabKind.Browse, FilesPanel);
         yield return (TabKind.Trash, TrashPanel);
         yield return (TabKind.Graph, GraphPanel);
+        yield return (TabKind.Dashboard, DashboardPanel);
         yield return (TabKind.Calendar, CalendarPanel);
         yield return (TabKind.Tags, TagsPanel);
         yield return (TabKind.Todo, TodoPanel);
@@ -402,6 +404,11 @@ public partial class MainWindow : Window
                 EnsureGraphHost();
                 MountPage(slot, GraphPanel);
                 _graphHost!.InitAsync();
+                break;
+            case TabKind.Dashboard:
+                EnsureDashboardHost();
+                MountPage(slot, DashboardPanel);
+                _dashboardHost!.InitAsync();
                 break;
             case TabKind.Calendar:
                 WireCalendar();

@@ -121,6 +121,19 @@ public partial class MainWindow : Window
     /// <summary>The graph page leaves the screen.</summary>
     private void HideGraph() => GraphPanel.Visibility = Visibility.Collapsed;
 
+    /// <summary>The dashboard page's host, made when a dashboard tab first shows and placed in DashboardPanel.</summary>
+    private void EnsureDashboardHost()
+    {
+        if (_dashboardHost != null) return;
+        _dashboardHost = new PanelHost(_app, dashboard: true)
+        {
+            OpenNoteRequested = OpenLinkedNote,
+            Focused = () => FocusPanelIndex(_slots.FindIndex(s => s.Content.Children.Contains(DashboardPanel))),
+        };
+        if (_themeCss != null) _dashboardHost.ApplyTheme(_themeCss);
+        DashboardPanel.Children.Add(_dashboardHost.View);
+    }
+
     /// <summary>The dashboard page's host goes, and its view with it.</summary>
     private void DisposeDashboardHost()
     {

@@ -143,7 +143,7 @@ public sealed class SidebarRow : INotifyPropertyChanged
     public string? BlockId { get; set; }           // 가상 행이 목록에서 차지할 줄 블록
     public bool IsBlockHeader =>
         Kind is RowKind.Inbox or RowKind.Favorites or RowKind.Attachments or RowKind.Trash
-        or RowKind.Todo or RowKind.Graph or RowKind.Calendar or RowKind.Tags or RowKind.Section;
+        or RowKind.Todo or RowKind.Graph or RowKind.Dashboard or RowKind.Calendar or RowKind.Tags or RowKind.Section;
     public string? FavKind { get; init; }          // Favorite 행일 때: "note" | "folder"
     public string? ParentNoteId { get; init; }     // 인라인 데이터베이스 행이 속한 노트
     public bool IsInlineDatabase { get; init; }
@@ -188,7 +188,7 @@ public sealed class SidebarRow : INotifyPropertyChanged
         {
             RowKind.Hint or RowKind.Tags or RowKind.TagChips => "",
             RowKind.Favorites => "🌟", RowKind.Trash => "🗑\uFE0F",
-            RowKind.Todo => "📋", RowKind.Attachments => "📎", RowKind.Graph => "🕸\uFE0F", RowKind.Calendar => "📅",
+            RowKind.Todo => "📋", RowKind.Attachments => "📎", RowKind.Graph => "🕸\uFE0F", RowKind.Dashboard => "📊", RowKind.Calendar => "📅",
             RowKind.Inbox => "📥",
             RowKind.Folder or RowKind.Section => DocGlyph.For(icon, "📁"),
             _ => DocGlyph.For(icon, "📄"),
@@ -217,6 +217,8 @@ public sealed class SidebarRow : INotifyPropertyChanged
         new(RowKind.Attachments, "attachments", title, null, 0, false, false, "");
     public static SidebarRow Graph(string title) =>
         new(RowKind.Graph, "graph", title, null, 0, false, false, "");
+    public static SidebarRow Dashboard(string title) =>
+        new(RowKind.Dashboard, "dashboard", title, null, 0, false, false, "");
     public static SidebarRow Trash(string title) =>
         new(RowKind.Trash, "trash", title, null, 0, false, false, "");
     public static SidebarRow Inbox(string title, bool hasChildren, bool collapsed) =>

@@ -59,6 +59,7 @@ public enum RowKind
     TagChips,
     Todo,
     Attachments,
+    Dashboard,
 }
 
 internal enum SearchDateMode

@@ -26,4 +26,15 @@ public class PanelPageTests
         Assert.Equal("PNG file", FolderPreview.KindLabel("a.png", "shortcut", "file"));
         Assert.Equal("Projects", FileDrop.DisplayName("Projects.fileloc"));
     }
+
+    [Fact]
+    public void DashboardTabIsAPageOfItsOwnAndComesBackAfterARestart()
+    {
+        var state = new PanelState();
+        state.Open(TabItem.ForPage(TabKind.Dashboard), true);
+        state.Open(TabItem.ForPage(TabKind.Graph), true);
+        var back = PanelState.Restore(state.Snapshot(), _ => null);
+        Assert.True(back.HasPage(TabKind.Dashboard));
+        Assert.Equal([TabKind.Dashboard, TabKind.Graph], back.Focused.Tabs.Select(t => t.Kind));
+    }
 }
