@@ -33,6 +33,8 @@ public partial class MainWindow : Window
             OpenNoteRequested = OpenLinkedNote,
             SubnoteCreated = OnSubnoteCreated,
             DailyFolderId = _dailyFolderId,
+            DailyDatePicked = OnDailyDatePicked,
+            DailyDateFor = DailyDateOf,
             DocOpened = docId => OnHostDocOpened(host, docId),
             OpenHtmlFileRequested = (attachmentId, name) => OpenHtmlFile(attachmentId, name),
             AttachmentPickRequested = PickAttachmentsInto,
@@ -46,6 +48,7 @@ public partial class MainWindow : Window
             SelectionReported = (docId, slice) => OnPanelSelection(_hosts.IndexOf(host), docId, slice),
             LinkAuthor = LinkAuthorName(),
             DefaultAuthor = _settings.GetString("default_author", ""),
+            TagLinePosition = _settings.GetString("tag_line_position", "after_title"),
             DocPath = SheetPath,
             SubnoteParentOf = docId => _subnoteParent.GetValueOrDefault(docId),
             DatabaseChanged = OnDatabaseChanged,
@@ -117,6 +120,19 @@ public partial class MainWindow : Window
 
     /// <summary>The graph page leaves the screen.</summary>
     private void HideGraph() => GraphPanel.Visibility = Visibility.Collapsed;
+
+    /// <summary>The dashboard page's host, made when a dashboard tab first shows and placed in DashboardPanel.</summary>
+    private void EnsureDashboardHost()
+    {
+        if (_dashboardHost != null) return;
+        _dashboardHost = new PanelHost(_app, dashboard: true)
+        {
+            OpenNoteRequested = OpenLinkedNote,
+            Focused = () => FocusPanelIndex(_slots.FindIndex(s => s.Content.Children.Contains(DashboardPanel))),
+        };
+        if (_themeCss != null) _dashboardHost.ApplyTheme(_themeCss);
+        DashboardPanel.Children.Add(_dashboardHost.View);
+    }
 
     /// <summary>The dashboard page's host goes, and its view with it.</summary>
     private void DisposeDashboardHost()
