@@ -142,13 +142,17 @@ public partial class MainWindow : Window
         if (RefuseOverCap() || RefuseWhileOrgJoinRuns()) return;
         var mode = _createMode;
         await CreateSimpleOrAccount(path, password, CreateNameBox.Text.Trim(), CreateEmailBox.Text.Trim());
-        if (mode == CreateMode.Simple || ActiveSession is not { } session) return;
-        // The key phrase lets other devices join; it is shown once, over the new workspace.
+        // A create that failed left the space on screen (if any) as it was: no phrase of its own.
+        if (mode == CreateMode.Simple || ActiveSession is not { } session || !SamePath(session.Path, path)) return;
+        // The key phrase lets other devices join; it is shown once, in front of the new workspace.
         var phrase = SafeStr(() => session.App.VaultKeyPhrase()) ?? "";
         if (phrase.Length == 0) return;
         CreatedPhraseBox.Text = phrase;
         CreatedPhrasePanel.Visibility = Visibility.Visible;
+        CreateGoBtn.Visibility = Visibility.Collapsed;
+        ContinuePhraseBtn.IsDefault = true;
         StartCreate.Visibility = Visibility.Visible;
+        WorkspacePanel.Visibility = Visibility.Collapsed;
         LockPanel.Visibility = Visibility.Visible;
     }
 
