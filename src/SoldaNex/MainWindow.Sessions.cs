@@ -65,8 +65,8 @@ public partial class MainWindow : Window
 
     /// <summary>
     /// An unlocked handle becomes an open space: it is registered (or found) in the registry, gets
-    /// its session, becomes the active space, and starts to sync. The spare handle it came from is
-    /// replaced.
+    /// its session, becomes the active space, starts to sync and tells the backup schedule. The
+    /// spare handle it came from is replaced.
     /// </summary>
     private void SessionAfterOpening(QuanotroApp app, string path)
     {
@@ -92,6 +92,7 @@ public partial class MainWindow : Window
             try { app.BootstrapIndexIfNeeded(); } catch { }
         });
         StartSessionSync(session);
+        BackupSpaceUnlocked(id);
     }
 
     /// <summary>Makes an open space the one on screen: its handle, its settings, its strings.</summary>
