@@ -82,6 +82,25 @@ public sealed class NativeVaultTests : IDisposable
     }
 
     [Fact]
+    public void NameGivenInVaultInfoOutlastsALockAndUnlock()
+    {
+        string id;
+        using var vaults = QuanotroVaults.New(ConfigDir);
+        using (var app = CreateVault())
+        {
+            id = vaults.RegisterOpenVault(app).vaultId;
+            // Vault info ▸ name, then Lock.
+            vaults.SetAppearance(id, "Work", null, null);
+            app.Lock();
+        }
+        // The lock screen's Open: the spare handle unlocks, then SessionAfterOpening registers it.
+        using var spare = new QuanotroApp(ConfigDir);
+        spare.Unlock(VaultPath, Password, true);
+        Assert.Equal("Work", vaults.RegisterOpenVault(spare).name);
+        Assert.Equal("Work", Assert.Single(vaults.List()).name);
+    }
+
+    [Fact]
     public void NotesAndFoldersAreMadeListedRenamedMovedAndDeleted()
     {
         using var app = CreateVault();

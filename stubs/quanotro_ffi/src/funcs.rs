@@ -181,8 +181,8 @@ impl VaultsApi for Vaults {
     }
     fn register_open_vault(&self, app: Arc<App>) -> R<VaultEntryFfi> {
         let v = app.v()?;
-        let name = v.path.file_name().map(|s| s.to_string_lossy().to_string()).unwrap_or_default();
-        let e = self.register(v.path.to_string_lossy().to_string(), "path".into(), None, name)?;
+        // No name given: a known entry keeps the one the user gave it (a new one shows its folder's).
+        let e = self.register(v.path.to_string_lossy().to_string(), "path".into(), None, String::new())?;
         self.core.sessions().insert(v.id.clone(), app.clone());
         Ok(e)
     }
