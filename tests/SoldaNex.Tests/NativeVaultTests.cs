@@ -101,6 +101,18 @@ public sealed class NativeVaultTests : IDisposable
     }
 
     [Fact]
+    public void SimpleSpaceOffersTheShareStepUntilItsOwnerIsNamed()
+    {
+        // Vault info shows the share section while the identity is deferred and none is local.
+        using var app = CreateVault();
+        Assert.True(app.VaultIdentityDeferred() && app.VaultLocalIdentity() == null);
+        // The share section's step (ShareIdentityAsync), then the members section instead.
+        app.VaultClaimIdentityAsOwner("Kim", "kim@example.com", "pc", "windows");
+        Assert.False(app.VaultIdentityDeferred());
+        Assert.True(Assert.Single(app.VaultUsers()).isMe);
+    }
+
+    [Fact]
     public void NotesAndFoldersAreMadeListedRenamedMovedAndDeleted()
     {
         using var app = CreateVault();

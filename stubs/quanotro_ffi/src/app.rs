@@ -1950,6 +1950,10 @@ impl AppApi for App {
     fn vault_adopt_identity(&self, name: String, email: String, device_name: String, platform: String) -> R<()> {
         self.set_identity(&name, &email, &device_name, &platform)
     }
+    fn vault_identity_deferred(&self) -> bool {
+        // A space made without an identity (the simple create) names its member when it is shared.
+        self.with(|_, d| d.head.get("identity").is_none())
+    }
     fn vault_local_identity(&self) -> Option<IdentityFfi> {
         self.with(|_, d| d.head.get("identity").map(|i| IdentityFfi { email: i.s("email"), name: i.s("name"), device_id: i.s("deviceId") }))
     }
