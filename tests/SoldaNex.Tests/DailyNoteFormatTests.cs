@@ -1,5 +1,6 @@
 using System.Globalization;
 using SoldaNex;
+using uniffi.quanotro_ffi;
 using Xunit;
 
 public class DailyNoteFormatTests
@@ -42,5 +43,22 @@ public class DailyNoteFormatTests
         Assert.Null(DailyNoteFormat.ParseAnyTitle("Meeting notes"));
         Assert.Equal(Day, DailyNoteFormat.FromIso("2025-01-05"));
         Assert.Null(DailyNoteFormat.FromIso("2025-1-5"));
+    }
+
+    // Settings ▸ 언어 hands the choice to the core (SetAppLocale); the settings it reads back carry
+    // it, so the daily titles and the settings' language box follow it.
+    [Fact]
+    public void TheLanguageTheCoreIsGivenIsTheSettingsLocale()
+    {
+        var dir = Directory.CreateTempSubdirectory("daily-locale-").FullName;
+        try
+        {
+            using var app = new QuanotroApp(dir);
+            app.SetLocale("ja");
+            var settings = new AppSettings(app);
+            Assert.Equal("ja", settings.GetString("locale", ""));
+            Assert.Equal("2025年1月5日", DailyNoteFormat.Title(Day, settings));
+        }
+        finally { Directory.Delete(dir, true); }
     }
 }

@@ -617,7 +617,10 @@ impl AppApi for App {
         vec!["ko".into()]
     }
     fn set_locale(&self, tag: String) {
-        self.set_pref("locale", tag.into());
+        // The window reads the chosen language from the settings ("locale").
+        let mut j = Json::parse(&self.get_settings_json()).unwrap_or_default();
+        j.set("locale", tag.into());
+        self.set_settings_json(j.dump());
     }
     fn set_system_locale(&self, tag: String) {
         self.set_pref("system_locale", tag.into());
