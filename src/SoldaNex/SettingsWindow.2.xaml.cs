@@ -138,7 +138,7 @@ internal partial class SettingsWindow : Window
                     ReloadAccounts();
                     // A paired account without a subscription shows the no-subscription notice,
                     // and only entitled accounts trigger an organisation refresh.
-                    ProMessage(entitled ? "" : _strings["settings.pro_no_subscription"]);
+                    ProMessage(entitled ? "" : _strings["settings.pro_no_subscription", "구독이 없습니다."]);
                     ReloadBackupSwitch();
                     if (entitled)
                     {
@@ -209,15 +209,15 @@ internal partial class SettingsWindow : Window
         {
             OrgBlock.Children.Add(new TextBlock
             {
-                Text = res[org.IsAdmin ? "org.role_admin" : "org.role_member"],
+                Text = org.IsAdmin ? res["org.role_admin", "관리자"] : res["org.role_member", "구성원"],
                 Margin = new Thickness(0, 0, 0, 4),
             });
             // A present host shows its name substituted into the string; a missing host shows a
             // hint in the warning colour.
             OrgBlock.Children.Add(org.HostPresent
-                ? Hint(res["org.host_present", "", ("name", org.HostName)])
+                ? Hint(res["org.host_present", "호스트: {name}", ("name", org.HostName)])
                 : Hint(
-                    res["org.host_missing"],
+                    res["org.host_missing", "조직의 호스트가 없습니다."],
                     brush: new SolidColorBrush(Color.FromRgb(0xC8, 0x7D, 0x2A)) // warn
                 ));
             // Only admins see the member count; members see the join message instead, and only
