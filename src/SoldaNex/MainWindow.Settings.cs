@@ -40,12 +40,14 @@ public partial class MainWindow : Window
 
     /// <summary>
     /// A setting changed in the settings window: the theme CSS (mode, theme, fonts, margins,
-    /// toolbar), the sidebar's font, sections and tags, the path bars, the default author, the tag
-    /// line's place and the daily-note titles are redone from the settings.
+    /// toolbar), the rails' tiles (mode, language), the sidebar's font, sections and tags, the
+    /// path bars, the default author, the tag line's place and the daily-note titles are redone
+    /// from the settings.
     /// </summary>
     private void SettingsChanged()
     {
         ApplyTheme();
+        RebuildRails();
         ApplySidebarFont();
         ApplyDatabaseSupportToAllHosts();
         var tagLine = _settings.GetString("tag_line_position", "after_title");
