@@ -113,7 +113,8 @@ public partial class MainWindow : Window
 
     /// <summary>
     /// The active space goes on screen: the lock screen gives way to the workspace, the panels
-    /// come back as they were left, the tree loads, and the space's checks start.
+    /// come back as they were left, the tree loads, and the space's checks start (recordings a
+    /// crash left in staging are imported too).
     /// </summary>
     private void FinishUnlock(bool fresh, string? typedPassword = null, bool byHand = false)
     {
@@ -136,6 +137,7 @@ public partial class MainWindow : Window
         RefreshTree();
         StartUsersPoll();
         PollAtRestNotice();
+        Recorder.RecoverPending(session.VaultId, session.App);
         if (fresh) _ = AfterSpaceOpened(session.VaultId, typedPassword, byHand);
         AiReportScreen();
     }
