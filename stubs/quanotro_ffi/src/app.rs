@@ -366,7 +366,7 @@ impl App {
 
     fn new_folder(&self, d: &mut Data, name: &str, parent: Option<String>, kind: &str) -> Folder {
         let now = now_ms();
-        let order = d.idx.folders.iter().filter(|f| f.parent_id == parent).map(|f| f.sort_order + 1).max().unwrap_or(0);
+        let order = d.idx.folders.iter().filter(|f| f.parent_id == parent).map(|f| f.sort_order + 1).max().unwrap_or(1);
         let f = Folder {
             id: new_id(),
             parent_id: parent,
@@ -384,13 +384,14 @@ impl App {
         f
     }
 
+    /// Orders from 1: the window takes 0 for a row never saved and puts it last.
     fn set_orders(d: &mut Data, ids: &[String]) {
-        for (i, id) in ids.iter().enumerate() {
+        for (i, id) in (1..).zip(ids) {
             if let Some(f) = d.idx.folders.iter_mut().find(|f| &f.id == id) {
-                f.sort_order = i as i64;
+                f.sort_order = i;
             }
             if let Some(x) = d.idx.docs.iter_mut().find(|x| &x.id == id) {
-                x.sort_order = i as i64;
+                x.sort_order = i;
             }
         }
     }
@@ -683,10 +684,10 @@ impl AppApi for App {
                     d.idx.docs.iter().map(|x| (x.folder_id.clone(), x.sort_order, x.created_at, x.id.clone())).collect();
                 keys.sort();
                 let mut last: Option<Option<String>> = None;
-                let mut n = 0;
+                let mut n = 1;
                 for (f, _, _, id) in keys {
                     if last.as_ref() != Some(&f) {
-                        n = 0;
+                        n = 1;
                         last = Some(f.clone());
                     }
                     d.doc_mut(&id)?.sort_order = n;
@@ -766,7 +767,7 @@ impl AppApi for App {
                 }
                 d.live_folder(p)?;
             }
-            let order = d.idx.folders.iter().filter(|f| f.parent_id == parent).map(|f| f.sort_order + 1).max().unwrap_or(0);
+            let order = d.idx.folders.iter().filter(|f| f.parent_id == parent).map(|f| f.sort_order + 1).max().unwrap_or(1);
             let f = d.folder_mut(&folder_id)?;
             f.parent_id = parent;
             f.sort_order = order;
@@ -855,7 +856,7 @@ impl AppApi for App {
             let parent = d.live_doc(&parent_id)?.clone();
             let mut doc = self.new_doc(d, "note", parent.folder_id.clone(), &title);
             doc.parent_id = Some(parent.id);
-            doc.sort_order = d.idx.docs.iter().filter(|x| x.parent_id.as_deref() == Some(parent_id.as_str())).map(|x| x.sort_order + 1).max().unwrap_or(0);
+            doc.sort_order = d.idx.docs.iter().filter(|x| x.parent_id.as_deref() == Some(parent_id.as_str())).map(|x| x.sort_order + 1).max().unwrap_or(1);
             self.insert_doc(v, d, doc, &content::empty_doc())
         })
     }

@@ -710,7 +710,7 @@ impl Data {
         out
     }
     pub fn next_sort(&self, folder: &Option<String>) -> i64 {
-        self.idx.docs.iter().filter(|d| &d.folder_id == folder).map(|d| d.sort_order + 1).max().unwrap_or(0)
+        self.idx.docs.iter().filter(|d| &d.folder_id == folder).map(|d| d.sort_order + 1).max().unwrap_or(1)
     }
     /// Attachment ids referenced by live content or folder files.
     pub fn referenced_attachments(&self) -> HashMap<String, Vec<(String, String, String)>> {

@@ -1,0 +1,48 @@
+using uniffi.quanotro_ffi;
+using Xunit;
+
+namespace SoldaNex.Tests;
+
+/// <summary>
+/// The sidebar tree's core calls as the window makes them (MainWindow.Tree.cs, 6.xaml.cs,
+/// 7.2.cs), answered by the native stand-in: what the tree reads back after each job.
+/// </summary>
+public sealed class SidebarTreeTests : IDisposable
+{
+    private readonly string _root = Path.Combine(Path.GetTempPath(), "soldanex-tree-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose()
+    {
+        try { Directory.Delete(_root, true); } catch { }
+    }
+
+    private QuanotroApp CreateVault()
+    {
+        var app = new QuanotroApp(Path.Combine(_root, "config"));
+        var path = Path.Combine(_root, "vault");
+        Directory.CreateDirectory(path);
+        app.CreateVaultLocal(path, "pw");
+        return app;
+    }
+
+    /// <summary>The tree puts a row whose order is 0 (never saved) last, so saved rows never hold 0.</summary>
+    [Fact]
+    public void NewAndReorderedRowsHoldSavedOrders()
+    {
+        using var app = CreateVault();
+        var folder = app.CreateFolder("Projects", null);
+        var first = app.CreateDocument(folder.id);
+        var second = app.CreateDocument(folder.id);
+        var sub = app.CreateSubnote(first.id, "Step");
+
+        Assert.All(app.ListFolders(), f => Assert.NotEqual(0, f.sortOrder));
+        Assert.All(app.ListDocuments(folder.id), d => Assert.NotEqual(0, d.sortOrder));
+        Assert.NotEqual(0, Assert.Single(app.ListNoteChildren()).doc.sortOrder);
+
+        app.ReorderNoteChildren(first.id, [sub.id]);
+        app.ReorderDocuments(folder.id, [second.id, first.id]);
+        Assert.Equal(new[] { second.id, first.id }, app.ListDocuments(folder.id).Select(d => d.id));
+        Assert.All(app.ListDocuments(folder.id), d => Assert.NotEqual(0, d.sortOrder));
+        Assert.NotEqual(0, Assert.Single(app.ListNoteChildren()).doc.sortOrder);
+    }
+}
