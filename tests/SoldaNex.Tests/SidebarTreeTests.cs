@@ -45,4 +45,24 @@ public sealed class SidebarTreeTests : IDisposable
         Assert.All(app.ListDocuments(folder.id), d => Assert.NotEqual(0, d.sortOrder));
         Assert.NotEqual(0, Assert.Single(app.ListNoteChildren()).doc.sortOrder);
     }
+
+    /// <summary>A drag inside a folder sends its folders and notes in one order (ReorderInFolder); the tree merges them back in it.</summary>
+    [Fact]
+    public void FolderChildrenReorderedTogetherComeBackInThatOrder()
+    {
+        using var app = CreateVault();
+        var folder = app.CreateFolder("Projects", null);
+        var drafts = app.CreateFolder("Drafts", folder.id);
+        var a = app.CreateDocument(folder.id);
+        var b = app.CreateDocument(folder.id);
+
+        app.ReorderSidebarChildren(folder.id,
+            [SidebarOrder.Key(false, b.id), SidebarOrder.Key(true, drafts.id), SidebarOrder.Key(false, a.id)]);
+
+        var subfolders = app.ListFolders().Where(f => f.parentId == folder.id).ToList();
+        var notes = app.ListDocuments(folder.id).ToList();
+        var order = SidebarOrder.Merge(subfolders.Select(f => f.sortOrder).ToList(), notes.Select(n => n.sortOrder).ToList())
+            .Select(x => x.IsFolder ? subfolders[x.Index].id : notes[x.Index].id);
+        Assert.Equal(new[] { b.id, drafts.id, a.id }, order);
+    }
 }

@@ -384,13 +384,19 @@ impl App {
         f
     }
 
-    /// Orders from 1: the window takes 0 for a row never saved and puts it last.
+    /// Orders from 1: the window takes 0 for a row never saved and puts it last. Keys of the
+    /// form "folder:<id>" / "note:<id>" order folders and notes together, from the mixed base up
+    /// (SidebarOrder.MixedOrderBase).
     fn set_orders(d: &mut Data, ids: &[String]) {
-        for (i, id) in (1..).zip(ids) {
-            if let Some(f) = d.idx.folders.iter_mut().find(|f| &f.id == id) {
+        for (i, key) in (1..).zip(ids) {
+            let (id, i) = match key.split_once(':') {
+                Some((_, id)) => (id, i + 1_000_000_000),
+                None => (key.as_str(), i),
+            };
+            if let Some(f) = d.idx.folders.iter_mut().find(|f| f.id == id) {
                 f.sort_order = i;
             }
-            if let Some(x) = d.idx.docs.iter_mut().find(|x| &x.id == id) {
+            if let Some(x) = d.idx.docs.iter_mut().find(|x| x.id == id) {
                 x.sort_order = i;
             }
         }
