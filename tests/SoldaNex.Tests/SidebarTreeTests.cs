@@ -65,4 +65,19 @@ public sealed class SidebarTreeTests : IDisposable
             .Select(x => x.IsFolder ? subfolders[x.Index].id : notes[x.Index].id);
         Assert.Equal(new[] { b.id, drafts.id, a.id }, order);
     }
+
+    /// <summary>Block up/down sends every block, page blocks and top-level folders too (MoveBlock); the next load lists that order.</summary>
+    [Fact]
+    public void SidebarBlockOrderKeepsPageBlocksAndTopLevelFolders()
+    {
+        using var app = CreateVault();
+        var home = app.EnsureHomeSection("Home");
+        var loose = app.CreateFolder("Loose", null);
+
+        app.ReorderSidebarBlocks(["tags", loose.id, "favorites", home.id, "notes"]);
+
+        Assert.Equal(new[] { "tags", loose.id, "favorites", home.id, "notes" }, app.ListSidebarBlocks().Select(b => b.id));
+        Assert.Equal(home.id, Assert.Single(app.ListSections()).id);
+        Assert.Equal(home.id, app.EnsureHomeSection("Home").id);
+    }
 }

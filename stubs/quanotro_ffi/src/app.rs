@@ -355,8 +355,11 @@ impl App {
 
     fn ensure_sections_in_blocks(d: &mut Data) {
         let sections: Vec<(String, i64)> =
-            d.idx.folders.iter().filter(|f| f.kind == "section" && f.trashed_at == 0).map(|f| (f.id.clone(), f.sort_order)).collect();
-        d.idx.blocks.retain(|b| sections.iter().any(|s| &s.0 == b));
+            // Every top-level folder but the daily one is a block of the window's sidebar.
+            d.idx.folders.iter().filter(|f| f.parent_id.is_none() && f.kind != "daily" && f.trashed_at == 0).map(|f| (f.id.clone(), f.sort_order)).collect();
+        // The page blocks the window places among them ("favorites", "tags", ...) keep their places.
+        let folders: HashSet<String> = d.idx.folders.iter().map(|f| f.id.clone()).collect();
+        d.idx.blocks.retain(|b| sections.iter().any(|s| &s.0 == b) || !folders.contains(b));
         let mut missing: Vec<&(String, i64)> = sections.iter().filter(|s| !d.idx.blocks.contains(&s.0)).collect();
         missing.sort_by_key(|s| s.1);
         for s in missing {
@@ -659,17 +662,18 @@ impl AppApi for App {
         Ok(f.into_iter().map(fmeta).collect())
     }
     fn list_sections(&self) -> R<Vec<FolderMeta>> {
-        self.list_sidebar_blocks()
+        Ok(self.list_sidebar_blocks()?.into_iter().filter(|f| f.kind == "section").collect())
     }
     fn list_sidebar_blocks(&self) -> R<Vec<FolderMeta>> {
         let v = self.v()?;
         let d = v.lock();
-        Ok(d.idx.blocks.iter().filter_map(|b| d.folder(b)).filter(|f| f.trashed_at == 0).map(fmeta).collect())
+        let page = |b: &String| FolderMeta { id: b.clone(), kind: "block".into(), ..Default::default() };
+        Ok(d.idx.blocks.iter().filter_map(|b| d.folder(b).map_or(Some(page(b)), |f| (f.trashed_at == 0).then(|| fmeta(f)))).collect())
     }
     fn ensure_home_section(&self, name: String) -> FolderMeta {
         self.write(|_, d| {
             Self::ensure_sections_in_blocks(d);
-            if let Some(f) = d.idx.blocks.first().and_then(|b| d.folder(b)) {
+            if let Some(f) = d.idx.blocks.iter().find_map(|b| d.folder(b).filter(|f| f.kind == "section")) {
                 return Ok(fmeta(f));
             }
             let f = self.new_folder(d, &name, None, "section");

@@ -336,7 +336,7 @@ pub fn copy_folder(src: &App, folder_id: &str, dest: &App) -> R<VaultCopySummary
     let map = |s: &Option<String>| s.as_ref().map(|x| ids.get(x).cloned().unwrap_or_else(|| x.clone()));
     let mut sum = VaultCopySummary::default();
     let mut d = dv.lock();
-    let home = d.idx.blocks.first().cloned();
+    let home = d.idx.blocks.iter().find(|b| d.folder(b).is_some_and(|f| f.kind == "section")).cloned();
     for f in &folders {
         let mut n = f.clone();
         n.id = ids[&f.id].clone();
