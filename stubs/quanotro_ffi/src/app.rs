@@ -972,7 +972,8 @@ impl AppApi for App {
     }
     fn doc_access(&self, doc_id: String) -> DocAccessFfi {
         self.with(|_, d| match d.live_doc(&doc_id) {
-            Ok(_) => DocAccessFfi { level: "full".into(), mine: true, can_edit: true, can_delete: true },
+            // A note locked in its properties (page info's lock) is read-only; it can still go to the trash.
+            Ok(x) => DocAccessFfi { level: "full".into(), mine: true, can_edit: !Json::parse(&x.props).is_ok_and(|p| p.b("locked")), can_delete: true },
             Err(_) => DocAccessFfi { level: "none".into(), mine: false, can_edit: false, can_delete: false },
         })
     }
