@@ -1875,6 +1875,26 @@ impl AppApi for App {
         let v = self.v()?;
         crate::backup::restore_into(Path::new(&src_path), &v)
     }
+    fn notion_plan(&self, src_path: String) -> NotionPlan {
+        // What an export holds, by the names of its files (a folder's, a zip's directory, or the
+        // one file): Notion names them "<title> <32 hex>". Rows are not counted, and the import
+        // itself (ImportNotion) is not done by this stand-in.
+        let mut plan = NotionPlan::default();
+        for (name, size) in crate::util::listed_files(Path::new(&src_path)) {
+            let path = Path::new(&name);
+            let stem = path.file_stem().map(|x| x.to_string_lossy().to_string()).unwrap_or_default();
+            let id = stem.rsplit_once(' ').map_or("", |(_, id)| id);
+            plan.is_notion |= id.len() == 32 && id.bytes().all(|c| c.is_ascii_hexdigit());
+            match path.extension().map(|x| x.to_string_lossy().to_lowercase()).unwrap_or_default().as_str() {
+                "md" | "html" => plan.pages += 1,
+                "csv" if !stem.ends_with("_all") => plan.databases += 1,
+                "csv" => {}
+                "png" | "jpg" | "jpeg" | "gif" | "webp" | "svg" | "bmp" => (plan.images, plan.image_bytes) = (plan.images + 1, plan.image_bytes + size),
+                _ => (plan.files, plan.file_bytes) = (plan.files + 1, plan.file_bytes + size),
+            }
+        }
+        plan
+    }
     fn copy_folder_to_vault(&self, folder_id: String, dest: Arc<App>, home_section_name: String) -> R<VaultCopySummary> {
         crate::backup::copy_folder(self, &folder_id, &dest)
     }

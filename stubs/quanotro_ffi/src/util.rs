@@ -123,6 +123,48 @@ pub fn tree_size(path: &Path) -> u64 {
     }
 }
 
+/// The files a path holds with their sizes: a folder's (recursively), a zip's (its central
+/// directory's names), or the file itself.
+pub fn listed_files(path: &Path) -> Vec<(String, u64)> {
+    if path.is_dir() {
+        let rd = std::fs::read_dir(path).into_iter().flatten().flatten();
+        return rd.flat_map(|e| listed_files(&e.path())).collect();
+    }
+    let size = std::fs::metadata(path).map(|m| m.len()).unwrap_or(0);
+    let is_zip = path.extension().is_some_and(|x| x.eq_ignore_ascii_case("zip"));
+    match (is_zip, zip_names(path)) {
+        (true, Some(names)) => names,
+        _ if path.is_file() => vec![(path.to_string_lossy().to_string(), size)],
+        _ => vec![],
+    }
+}
+
+/// A zip's entries (name, uncompressed size), read from its end-of-directory record and directory.
+fn zip_names(path: &Path) -> Option<Vec<(String, u64)>> {
+    use std::io::{Read, Seek, SeekFrom};
+    let mut f = std::fs::File::open(path).ok()?;
+    let tail_len = f.metadata().ok()?.len().min(65_557);
+    f.seek(SeekFrom::End(-(tail_len as i64))).ok()?;
+    let mut tail = vec![0; tail_len as usize];
+    f.read_exact(&mut tail).ok()?;
+    let u16at = |b: &[u8], i: usize| b.get(i..i + 2).map_or(0, |x| u16::from_le_bytes([x[0], x[1]]) as usize);
+    let u32at = |b: &[u8], i: usize| b.get(i..i + 4).map_or(0, |x| u32::from_le_bytes([x[0], x[1], x[2], x[3]]) as usize);
+    let e = (0..tail.len().saturating_sub(21)).rev().find(|&i| tail[i..i + 4] == [0x50, 0x4b, 0x05, 0x06])?;
+    f.seek(SeekFrom::Start(u32at(&tail, e + 16) as u64)).ok()?;
+    let mut dir = vec![0; u32at(&tail, e + 12)];
+    f.read_exact(&mut dir).ok()?;
+    let (mut at, mut out) = (0, vec![]);
+    for _ in 0..u16at(&tail, e + 10) {
+        let n = u16at(&dir, at + 28);
+        let name = dir.get(at + 46..at + 46 + n)?;
+        if !name.ends_with(b"/") {
+            out.push((String::from_utf8_lossy(name).to_string(), u32at(&dir, at + 24) as u64));
+        }
+        at += 46 + n + u16at(&dir, at + 30) + u16at(&dir, at + 32);
+    }
+    Some(out)
+}
+
 /// Copies a folder tree; returns the number of files copied.
 pub fn copy_tree(from: &Path, to: &Path) -> std::io::Result<u32> {
     let mut n = 0;
