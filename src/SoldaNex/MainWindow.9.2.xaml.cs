@@ -609,10 +609,12 @@ public partial class MainWindow : Window
         DropBanner.Child = dropStack;
         DropBannerText = Place(dropStack, new TextBlock { TextWrapping = TextWrapping.Wrap });
         DropBannerBar = Place(dropStack, new ProgressBar());
+        DropBanner.Visibility = Visibility.Collapsed;
 
         InfoPanel = Place(ContentArea, new Border { HorizontalAlignment = HorizontalAlignment.Right });
         InfoRoot = new StackPanel();
         InfoPanel.Child = InfoRoot;
+        InfoPanel.Visibility = Visibility.Collapsed;
 
         SidebarDivider = PlaceAt(WorkspacePanel, new Border { HorizontalAlignment = HorizontalAlignment.Right }, 0, 0);
     }
