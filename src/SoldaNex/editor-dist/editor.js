@@ -326,6 +326,36 @@ body.addEventListener('click', e => {
 });
 body.addEventListener('auxclick', e => { if (e.target.closest('a')) e.preventDefault(); });
 
+// Find in the note (the window's Ctrl+F sends findInNote): Enter goes to the next match,
+// Shift+Enter to the previous, Escape closes the bar. The host hears whether it is open.
+const findBox = $('find');
+let findAt = -1;
+function findStep(back) {
+  const q = findBox.value.toLowerCase(), hits = [];
+  const walk = document.createTreeWalker(body, NodeFilter.SHOW_TEXT);
+  for (let n; q && (n = walk.nextNode());)
+    for (let i = n.data.toLowerCase().indexOf(q); i >= 0; i = n.data.toLowerCase().indexOf(q, i + 1)) hits.push([n, i]);
+  findBox.classList.toggle('miss', !!q && !hits.length);
+  if (!hits.length) { if (window.CSS && CSS.highlights) CSS.highlights.delete('find'); return; }
+  findAt = ((back ? findAt - 1 : findAt + 1) + hits.length) % hits.length;
+  const [n, i] = hits[findAt], r = document.createRange();
+  r.setStart(n, i);
+  r.setEnd(n, Math.min(n.length, i + q.length));
+  if (window.CSS && CSS.highlights) CSS.highlights.set('find', new Highlight(r));
+  n.parentElement.scrollIntoView({ block: 'center' });
+}
+function findClose() {
+  $('findbar').hidden = true;
+  if (window.CSS && CSS.highlights) CSS.highlights.delete('find');
+  post({ type: 'findBarOpen', open: false });
+  body.focus();
+}
+findBox.addEventListener('input', () => { findAt = -1; findStep(false); });
+findBox.addEventListener('keydown', e => {
+  if (e.key === 'Enter') { e.preventDefault(); findStep(e.shiftKey); }
+  else if (e.key === 'Escape') { e.preventDefault(); findClose(); }
+});
+
 title.addEventListener('input', () => {
   E.titleDirty = true;
   clearTimeout(E.titleTimer);
@@ -441,6 +471,12 @@ const editorHandlers = {
     post({ type: 'editsFlushed', requestId: m.requestId });
   },
   focusTitle() { title.focus(); },
+  findInNote() {
+    $('findbar').hidden = false;
+    findBox.focus();
+    findBox.select();
+    post({ type: 'findBarOpen', open: true });
+  },
   pastePlainText(m) {
     if (!E.editable || E.sheet) return;
     if (!body.contains(getSelection().anchorNode)) body.focus();
