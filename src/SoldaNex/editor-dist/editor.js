@@ -350,6 +350,17 @@ function findClose() {
   post({ type: 'findBarOpen', open: false });
   body.focus();
 }
+// The editor shortcuts findNext / findPrev, as the host's setShortcuts overrides name them.
+let shortcutOverrides = {};
+const FIND_KEYS = { findNext: 'Mod-G', findPrev: 'Mod-Shift-G' };
+document.addEventListener('keydown', e => {
+  const key = e.key.length === 1 ? e.key.toUpperCase() : e.key;
+  const combo = [(e.ctrlKey || e.metaKey) && 'Mod', e.altKey && 'Alt', e.shiftKey && 'Shift', key].filter(Boolean).join('-');
+  const back = combo === (shortcutOverrides.findPrev || FIND_KEYS.findPrev);
+  if (!findBox.value || !(back || combo === (shortcutOverrides.findNext || FIND_KEYS.findNext))) return;
+  e.preventDefault();
+  findStep(back);
+});
 findBox.addEventListener('input', () => { findAt = -1; findStep(false); });
 findBox.addEventListener('keydown', e => {
   if (e.key === 'Enter') { e.preventDefault(); findStep(e.shiftKey); }
@@ -471,6 +482,7 @@ const editorHandlers = {
     post({ type: 'editsFlushed', requestId: m.requestId });
   },
   focusTitle() { title.focus(); },
+  setShortcuts(m) { shortcutOverrides = m.overrides || {}; },
   findInNote() {
     $('findbar').hidden = false;
     findBox.focus();
