@@ -652,6 +652,8 @@ public partial class MainWindow : Window
     {
         _dashboardHost?.DashboardChanged();
         _folders = s.Folders;
+        // New notes and imports go to the target folder; one that went (deleted here or elsewhere) leaves none.
+        if (_targetFolderId != null && _folders.All(f => f.id != _targetFolderId)) _targetFolderId = null;
         // The first folder of kind "daily" is taken, or null if none; every host gets the same
         // value.
         _dailyFolderId = _folders.FirstOrDefault(f => f.kind == "daily")?.id;
