@@ -355,8 +355,11 @@ impl App {
 
     fn ensure_sections_in_blocks(d: &mut Data) {
         let sections: Vec<(String, i64)> =
-            d.idx.folders.iter().filter(|f| f.kind == "section" && f.trashed_at == 0).map(|f| (f.id.clone(), f.sort_order)).collect();
-        d.idx.blocks.retain(|b| sections.iter().any(|s| &s.0 == b));
+            // Every top-level folder but the daily one is a block of the window's sidebar.
+            d.idx.folders.iter().filter(|f| f.parent_id.is_none() && f.kind != "daily" && f.trashed_at == 0).map(|f| (f.id.clone(), f.sort_order)).collect();
+        // The page blocks the window places among them ("favorites", "tags", ...) keep their places.
+        let folders: HashSet<String> = d.idx.folders.iter().map(|f| f.id.clone()).collect();
+        d.idx.blocks.retain(|b| sections.iter().any(|s| &s.0 == b) || !folders.contains(b));
         let mut missing: Vec<&(String, i64)> = sections.iter().filter(|s| !d.idx.blocks.contains(&s.0)).collect();
         missing.sort_by_key(|s| s.1);
         for s in missing {
@@ -366,7 +369,7 @@ impl App {
 
     fn new_folder(&self, d: &mut Data, name: &str, parent: Option<String>, kind: &str) -> Folder {
         let now = now_ms();
-        let order = d.idx.folders.iter().filter(|f| f.parent_id == parent).map(|f| f.sort_order + 1).max().unwrap_or(0);
+        let order = d.idx.folders.iter().filter(|f| f.parent_id == parent).map(|f| f.sort_order + 1).max().unwrap_or(1);
         let f = Folder {
             id: new_id(),
             parent_id: parent,
@@ -384,13 +387,20 @@ impl App {
         f
     }
 
+    /// Orders from 1: the window takes 0 for a row never saved and puts it last. Keys of the
+    /// form "folder:<id>" / "note:<id>" order folders and notes together, from the mixed base up
+    /// (SidebarOrder.MixedOrderBase).
     fn set_orders(d: &mut Data, ids: &[String]) {
-        for (i, id) in ids.iter().enumerate() {
-            if let Some(f) = d.idx.folders.iter_mut().find(|f| &f.id == id) {
-                f.sort_order = i as i64;
+        for (i, key) in (1..).zip(ids) {
+            let (id, i) = match key.split_once(':') {
+                Some((_, id)) => (id, i + 1_000_000_000),
+                None => (key.as_str(), i),
+            };
+            if let Some(f) = d.idx.folders.iter_mut().find(|f| f.id == id) {
+                f.sort_order = i;
             }
-            if let Some(x) = d.idx.docs.iter_mut().find(|x| &x.id == id) {
-                x.sort_order = i as i64;
+            if let Some(x) = d.idx.docs.iter_mut().find(|x| x.id == id) {
+                x.sort_order = i;
             }
         }
     }
@@ -655,17 +665,18 @@ impl AppApi for App {
         Ok(f.into_iter().map(fmeta).collect())
     }
     fn list_sections(&self) -> R<Vec<FolderMeta>> {
-        self.list_sidebar_blocks()
+        Ok(self.list_sidebar_blocks()?.into_iter().filter(|f| f.kind == "section").collect())
     }
     fn list_sidebar_blocks(&self) -> R<Vec<FolderMeta>> {
         let v = self.v()?;
         let d = v.lock();
-        Ok(d.idx.blocks.iter().filter_map(|b| d.folder(b)).filter(|f| f.trashed_at == 0).map(fmeta).collect())
+        let page = |b: &String| FolderMeta { id: b.clone(), kind: "block".into(), ..Default::default() };
+        Ok(d.idx.blocks.iter().filter_map(|b| d.folder(b).map_or(Some(page(b)), |f| (f.trashed_at == 0).then(|| fmeta(f)))).collect())
     }
     fn ensure_home_section(&self, name: String) -> FolderMeta {
         self.write(|_, d| {
             Self::ensure_sections_in_blocks(d);
-            if let Some(f) = d.idx.blocks.first().and_then(|b| d.folder(b)) {
+            if let Some(f) = d.idx.blocks.iter().find_map(|b| d.folder(b).filter(|f| f.kind == "section")) {
                 return Ok(fmeta(f));
             }
             let f = self.new_folder(d, &name, None, "section");
@@ -686,10 +697,10 @@ impl AppApi for App {
                     d.idx.docs.iter().map(|x| (x.folder_id.clone(), x.sort_order, x.created_at, x.id.clone())).collect();
                 keys.sort();
                 let mut last: Option<Option<String>> = None;
-                let mut n = 0;
+                let mut n = 1;
                 for (f, _, _, id) in keys {
                     if last.as_ref() != Some(&f) {
-                        n = 0;
+                        n = 1;
                         last = Some(f.clone());
                     }
                     d.doc_mut(&id)?.sort_order = n;
@@ -769,7 +780,7 @@ impl AppApi for App {
                 }
                 d.live_folder(p)?;
             }
-            let order = d.idx.folders.iter().filter(|f| f.parent_id == parent).map(|f| f.sort_order + 1).max().unwrap_or(0);
+            let order = d.idx.folders.iter().filter(|f| f.parent_id == parent).map(|f| f.sort_order + 1).max().unwrap_or(1);
             let f = d.folder_mut(&folder_id)?;
             f.parent_id = parent;
             f.sort_order = order;
@@ -858,7 +869,7 @@ impl AppApi for App {
             let parent = d.live_doc(&parent_id)?.clone();
             let mut doc = self.new_doc(d, "note", parent.folder_id.clone(), &title);
             doc.parent_id = Some(parent.id);
-            doc.sort_order = d.idx.docs.iter().filter(|x| x.parent_id.as_deref() == Some(parent_id.as_str())).map(|x| x.sort_order + 1).max().unwrap_or(0);
+            doc.sort_order = d.idx.docs.iter().filter(|x| x.parent_id.as_deref() == Some(parent_id.as_str())).map(|x| x.sort_order + 1).max().unwrap_or(1);
             self.insert_doc(v, d, doc, &content::empty_doc())
         })
     }
@@ -964,7 +975,8 @@ impl AppApi for App {
     }
     fn doc_access(&self, doc_id: String) -> DocAccessFfi {
         self.with(|_, d| match d.live_doc(&doc_id) {
-            Ok(_) => DocAccessFfi { level: "full".into(), mine: true, can_edit: true, can_delete: true },
+            // A note locked in its properties (page info's lock) is read-only; it can still go to the trash.
+            Ok(x) => DocAccessFfi { level: "full".into(), mine: true, can_edit: !Json::parse(&x.props).is_ok_and(|p| p.b("locked")), can_delete: true },
             Err(_) => DocAccessFfi { level: "none".into(), mine: false, can_edit: false, can_delete: false },
         })
     }
@@ -1865,6 +1877,26 @@ impl AppApi for App {
         }
         let v = self.v()?;
         crate::backup::restore_into(Path::new(&src_path), &v)
+    }
+    fn notion_plan(&self, src_path: String) -> NotionPlan {
+        // What an export holds, by the names of its files (a folder's, a zip's directory, or the
+        // one file): Notion names them "<title> <32 hex>". Rows are not counted, and the import
+        // itself (ImportNotion) is not done by this stand-in.
+        let mut plan = NotionPlan::default();
+        for (name, size) in crate::util::listed_files(Path::new(&src_path)) {
+            let path = Path::new(&name);
+            let stem = path.file_stem().map(|x| x.to_string_lossy().to_string()).unwrap_or_default();
+            let id = stem.rsplit_once(' ').map_or("", |(_, id)| id);
+            plan.is_notion |= id.len() == 32 && id.bytes().all(|c| c.is_ascii_hexdigit());
+            match path.extension().map(|x| x.to_string_lossy().to_lowercase()).unwrap_or_default().as_str() {
+                "md" | "html" => plan.pages += 1,
+                "csv" if !stem.ends_with("_all") => plan.databases += 1,
+                "csv" => {}
+                "png" | "jpg" | "jpeg" | "gif" | "webp" | "svg" | "bmp" => (plan.images, plan.image_bytes) = (plan.images + 1, plan.image_bytes + size),
+                _ => (plan.files, plan.file_bytes) = (plan.files + 1, plan.file_bytes + size),
+            }
+        }
+        plan
     }
     fn copy_folder_to_vault(&self, folder_id: String, dest: Arc<App>, home_section_name: String) -> R<VaultCopySummary> {
         crate::backup::copy_folder(self, &folder_id, &dest)
