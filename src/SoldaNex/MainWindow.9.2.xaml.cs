@@ -610,6 +610,7 @@ public partial class MainWindow : Window
         DropBannerText = Place(dropStack, new TextBlock { TextWrapping = TextWrapping.Wrap });
         DropBannerBar = Place(dropStack, new ProgressBar());
         DropBanner.Visibility = Visibility.Collapsed;
+        SaveFailedBanner.Visibility = Visibility.Collapsed;
 
         InfoPanel = Place(ContentArea, new Border { HorizontalAlignment = HorizontalAlignment.Right });
         InfoRoot = new StackPanel();
