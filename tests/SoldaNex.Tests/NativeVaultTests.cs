@@ -412,4 +412,13 @@ public sealed class NativeVaultTests : IDisposable
         // The database page treats NotFound as "deleted" and shows its empty page.
         Assert.Throws<QuanotroException.NotFound>(() => app.DatabaseGetLimited("no-such-note", "", null));
     }
+
+    [Fact]
+    public void RemoveConfirmationReadsTheCoresTextWithTheSpaceName()
+    {
+        // As ConfirmRemoveVault: its fallback is "", so the text comes from the core's table.
+        using var app = CreateVault();
+        var message = new ShellStrings(app)["settings.vaultinfo_remove_confirm", "", ("name", "Notes")];
+        Assert.Contains("‘Notes’", message);
+    }
 }

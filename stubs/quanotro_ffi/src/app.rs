@@ -599,8 +599,7 @@ impl AppApi for App {
         }
     }
     fn all_strings(&self) -> BTreeMap<String, String> {
-        // The stand-in has no string table: every lookup falls back to the text the window holds.
-        BTreeMap::new()
+        crate::strings::table()
     }
     fn t(&self, key: String, args_json: String) -> String {
         String::new()

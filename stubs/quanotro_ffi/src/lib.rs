@@ -21,4 +21,5 @@ mod gen;
 mod json;
 mod objects;
 mod store;
+mod strings;
 mod util;
