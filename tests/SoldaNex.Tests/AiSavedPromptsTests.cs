@@ -3,29 +3,25 @@ using Xunit;
 
 namespace SoldaNex.Tests;
 
-public class AiSavedPromptsTests
+public class AiSavedPromptsTests : VaultFixture
 {
     // Job 67: saved prompts come back from their file in the order the user dragged them to,
     // each with the shortcut that fires it.
     [Fact]
     public void SavedPromptsKeepOrderAndShortcutsAcrossLoads()
     {
-        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
-        try
-        {
-            var prompts = new AiSavedPrompts(path);
-            prompts.Add("summarize");
-            prompts.Add("translate");
-            prompts.Add("summarize");
-            prompts.SetShortcut(prompts.Prompts[1].Id, new AiPromptShortcut("J", true, true, false));
-            prompts.Move(prompts.Prompts[1].Id, prompts.Prompts[0].Id);
+        var path = Path.Combine(Root, "prompts.json");
+        var prompts = new AiSavedPrompts(path);
+        prompts.Add("summarize");
+        prompts.Add("translate");
+        prompts.Add("summarize");
+        prompts.SetShortcut(prompts.Prompts[1].Id, new AiPromptShortcut("J", true, true, false));
+        prompts.Move(prompts.Prompts[1].Id, prompts.Prompts[0].Id);
 
-            var loaded = new AiSavedPrompts(path);
-            Assert.Equal(["translate", "summarize"], loaded.Prompts.Select(p => p.Text));
-            Assert.Equal("translate", loaded.Fired(new AiPromptShortcut("J", true, true, false))?.Text);
-            Assert.Null(loaded.Fired(new AiPromptShortcut("J", true, false, false)));
-        }
-        finally { File.Delete(path); }
+        var loaded = new AiSavedPrompts(path);
+        Assert.Equal(["translate", "summarize"], loaded.Prompts.Select(p => p.Text));
+        Assert.Equal("translate", loaded.Fired(new AiPromptShortcut("J", true, true, false))?.Text);
+        Assert.Null(loaded.Fired(new AiPromptShortcut("J", true, false, false)));
     }
 
     // A shortcut must be Ctrl+Alt with a key of the set, and not one the editor or another prompt owns.

@@ -1,9 +1,10 @@
 using System.Globalization;
 using SoldaNex;
+using SoldaNex.Tests;
 using uniffi.quanotro_ffi;
 using Xunit;
 
-public class DailyNoteFormatTests
+public class DailyNoteFormatTests : VaultFixture
 {
     static readonly DateTime Day = new(2025, 1, 5);
 
@@ -50,15 +51,10 @@ public class DailyNoteFormatTests
     [Fact]
     public void TheLanguageTheCoreIsGivenIsTheSettingsLocale()
     {
-        var dir = Directory.CreateTempSubdirectory("daily-locale-").FullName;
-        try
-        {
-            using var app = new QuanotroApp(dir);
-            app.SetLocale("ja");
-            var settings = new AppSettings(app);
-            Assert.Equal("ja", settings.GetString("locale", ""));
-            Assert.Equal("2025年1月5日", DailyNoteFormat.Title(Day, settings));
-        }
-        finally { Directory.Delete(dir, true); }
+        using var app = new QuanotroApp(ConfigDir);
+        app.SetLocale("ja");
+        var settings = new AppSettings(app);
+        Assert.Equal("ja", settings.GetString("locale", ""));
+        Assert.Equal("2025年1月5日", DailyNoteFormat.Title(Day, settings));
     }
 }

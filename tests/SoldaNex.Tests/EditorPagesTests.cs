@@ -9,28 +9,8 @@ namespace SoldaNex.Tests;
 /// them, with content in the form the editor page saves: the note editor's save queue and open, the
 /// database page, the graph and dashboard pages and a spreadsheet's edit session.
 /// </summary>
-public sealed class EditorPagesTests : IDisposable
+public sealed class EditorPagesTests : VaultFixture
 {
-    private readonly string _root = Path.Combine(Path.GetTempPath(), "soldanex-pages-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose()
-    {
-        try { Directory.Delete(_root, true); } catch { }
-    }
-
-    private QuanotroApp CreateVault()
-    {
-        var app = new QuanotroApp(Path.Combine(_root, "config"));
-        var path = Path.Combine(_root, "vaults", "Notes");
-        Directory.CreateDirectory(path);
-        app.CreateVaultLocal(path, "correct horse");
-        return app;
-    }
-
-    // PanelHost.WriteSave's unstamped write: the open revision's base token goes with the body.
-    private static EditSavedFfi Save(QuanotroApp app, DocMeta doc, string title, string? content) =>
-        app.SaveDocumentEdit(doc.id, doc.folderId, title, content ?? app.LoadDocument(doc.id), app.LoadDocumentForEdit(doc.id).@base!.token);
-
     [Fact]
     public void EditorSavesComeBackAsThePageWroteThem()
     {
@@ -40,10 +20,8 @@ public sealed class EditorPagesTests : IDisposable
         var picture = app.ImportAttachment("map.png", new byte[] { 1, 2, 3 });
         // editor.js domToDoc: a task is a top-level taskItem with inline text, an image keeps its
         // asset src, a link to a note is a link mark.
-        var body = "{\"type\":\"doc\",\"content\":[" +
-                   "{\"type\":\"taskItem\",\"attrs\":{\"checked\":false},\"content\":[{\"type\":\"text\",\"text\":\"water the #roses\"}]}," +
-                   "{\"type\":\"image\",\"attrs\":{\"src\":\"quanotro-asset://" + picture + "\"}}," +
-                   "{\"type\":\"paragraph\",\"content\":[{\"type\":\"text\",\"text\":\"see\",\"marks\":[{\"type\":\"link\",\"attrs\":{\"href\":\"quanotro://note/" + target.id + "\"}}]}]}]}";
+        var body = Doc("{\"type\":\"taskItem\",\"attrs\":{\"checked\":false},\"content\":[{\"type\":\"text\",\"text\":\"water the #roses\"}]}",
+                       "{\"type\":\"image\",\"attrs\":{\"src\":\"quanotro-asset://" + picture + "\"}}", Link("see", target.id));
         Save(app, doc, "Garden", body);
 
         Assert.Equal(body, app.LoadDocumentForEdit(doc.id).contentJson);
@@ -94,8 +72,7 @@ public sealed class EditorPagesTests : IDisposable
         using var app = CreateVault();
         var a = app.CreateDocument(null);
         var b = app.CreateDocument(null);
-        Save(app, a, "A", "{\"type\":\"doc\",\"content\":[{\"type\":\"paragraph\",\"content\":[{\"type\":\"text\",\"text\":\"to b\"," +
-                         "\"marks\":[{\"type\":\"link\",\"attrs\":{\"href\":\"quanotro://note/" + b.id + "\"}}]}]}]}");
+        Save(app, a, "A", Doc(Link("to b", b.id)));
         var graph = app.GetGraph();
         Assert.Equal(new[] { a.id, b.id }.OrderBy(x => x), graph.nodes.Select(n => n.id).OrderBy(x => x));
         var edge = Assert.Single(graph.edges);

@@ -1,4 +1,5 @@
 using SoldaNex;
+using SoldaNex.Tests;
 using uniffi.quanotro_ffi;
 using Xunit;
 
@@ -6,18 +7,14 @@ using Xunit;
 /// What the settings window writes (the active theme, fonts, margins, the toolbar switch) reaching
 /// the editor pages' CSS through EditorTheme.Compose, over the native stand-in's settings.
 /// </summary>
-public sealed class EditorThemeTests : IDisposable
+public sealed class EditorThemeTests : VaultFixture
 {
-    readonly string _dir = Directory.CreateTempSubdirectory("editor-theme-").FullName;
-
-    public void Dispose() => Directory.Delete(_dir, true);
-
     [Fact]
     public void ChosenThemeOrItsPreviewIsTheEditorsCssElseTheBundledDefault()
     {
-        using var app = new QuanotroApp(_dir);
+        using var app = new QuanotroApp(Root);
         var settings = new AppSettings(app);
-        var themes = new ThemeStore(_dir);
+        var themes = new ThemeStore(Root);
         themes.Create("Night", new ThemeCssBlocks(".night-g{}", "", ".night-n{}", ""));
 
         var bundled = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "editor-css", "default-note.css"));
@@ -36,7 +33,7 @@ public sealed class EditorThemeTests : IDisposable
     [Fact]
     public void SettingsBecomeTheCssVariablesAndRules()
     {
-        using var app = new QuanotroApp(_dir);
+        using var app = new QuanotroApp(Root);
         var settings = new AppSettings(app);
         settings.Set("font_scale", System.Text.Json.Nodes.JsonValue.Create(1.25));
         settings.SetString("note_font", "Noto \"Serif\"");
@@ -44,12 +41,12 @@ public sealed class EditorThemeTests : IDisposable
         settings.Set("print_margin_left", System.Text.Json.Nodes.JsonValue.Create(-5.0));
         settings.SetBool("show_editor_toolbar", false);
 
-        var css = EditorTheme.Compose(settings, true, new ThemeStore(_dir), null);
+        var css = EditorTheme.Compose(settings, true, new ThemeStore(Root), null);
         Assert.Contains("--font-scale: 1.25;", css);
         Assert.Contains("--font-note: \"Noto Serif\", var(--font-ui);", css);
         Assert.Contains("@page { margin: 50mm 20mm 20mm 0mm; }", css);
         Assert.Contains(".editor-toolbar { display: none; }", css);
         Assert.Contains("filter: invert(1)", css);
-        Assert.DoesNotContain("filter: invert(1)", EditorTheme.Compose(settings, false, new ThemeStore(_dir), null));
+        Assert.DoesNotContain("filter: invert(1)", EditorTheme.Compose(settings, false, new ThemeStore(Root), null));
     }
 }

@@ -8,15 +8,8 @@ namespace SoldaNex.Tests;
 /// The import menu's core calls (MainWindow.Import.cs, MainWindow.cs RunNotionImport) against the
 /// native stand-in, which plans an export but imports nothing and says so.
 /// </summary>
-public sealed class ImportTests : IDisposable
+public sealed class ImportTests : VaultFixture
 {
-    private readonly string _root = Path.Combine(Path.GetTempPath(), "soldanex-import-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose()
-    {
-        try { Directory.Delete(_root, true); } catch { }
-    }
-
     /// <summary>
     /// RunNotionImport refuses a plan that is no export and counts nothing; an export, as a folder
     /// or a zip, is planned from its file names, so the import is asked and its error shown.
@@ -24,16 +17,14 @@ public sealed class ImportTests : IDisposable
     [Fact]
     public void NotionExportIsPlannedAndItsImportRefusedPlainly()
     {
-        using var app = new QuanotroApp(Path.Combine(_root, "config"));
-        Directory.CreateDirectory(Path.Combine(_root, "vault"));
-        app.CreateVaultLocal(Path.Combine(_root, "vault"), "pw");
-        var export = Directory.CreateDirectory(Path.Combine(_root, "Export")).FullName;
+        using var app = CreateVault();
+        var export = Directory.CreateDirectory(Path.Combine(Root, "Export")).FullName;
         const string id = "0123456789abcdef0123456789abcdef";
         File.WriteAllText(Path.Combine(export, $"Home {id}.md"), "# Home");
         File.WriteAllText(Path.Combine(export, $"Tasks {id}.csv"), "Name\nA");
         File.WriteAllText(Path.Combine(export, $"Tasks {id}_all.csv"), "Name\nA");
         File.WriteAllBytes(Path.Combine(export, "pic.png"), [1, 2, 3]);
-        var zip = Path.Combine(_root, "Export.zip");
+        var zip = Path.Combine(Root, "Export.zip");
         ZipFile.CreateFromDirectory(export, zip);
 
         foreach (var path in new[] { export, zip })

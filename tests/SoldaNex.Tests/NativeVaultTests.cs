@@ -9,36 +9,15 @@ namespace SoldaNex.Tests;
 /// classes, called the way the window calls them. Each test gets its own config dir and vault
 /// folder.
 /// </summary>
-public sealed class NativeVaultTests : IDisposable
+public sealed class NativeVaultTests : VaultFixture
 {
-    private const string Password = "correct horse";
-    private readonly string _root = Path.Combine(Path.GetTempPath(), "soldanex-native-" + Guid.NewGuid().ToString("N"));
-    private string ConfigDir => Path.Combine(_root, "config");
-    private string VaultPath => Path.Combine(_root, "vaults", "Notes");
-
-    public void Dispose()
+    /// <summary>The simple create with the password remembered.</summary>
+    private protected override QuanotroApp CreateVault()
     {
-        try { Directory.Delete(_root, true); } catch { }
-    }
-
-    /// <summary>The start screen's simple create: a spare app creates and opens the vault.</summary>
-    private QuanotroApp CreateVault()
-    {
-        var app = new QuanotroApp(ConfigDir);
-        Directory.CreateDirectory(VaultPath);
-        app.CreateVaultLocal(VaultPath, Password);
+        var app = base.CreateVault();
         app.RememberPassword(Password);
         return app;
     }
-
-    private static string Doc(params string[] blocks) =>
-        "{\"type\":\"doc\",\"content\":[" + string.Join(",", blocks) + "]}";
-
-    private static string Para(string text) =>
-        "{\"type\":\"paragraph\",\"content\":[{\"type\":\"text\",\"text\":\"" + text + "\"}]}";
-
-    private static EditSavedFfi Save(QuanotroApp app, DocMeta doc, string title, string content) =>
-        app.SaveDocumentEdit(doc.id, doc.folderId, title, content, app.LoadDocumentForEdit(doc.id).@base.token);
 
     [Fact]
     public void CreatedVaultIsRegisteredAndOpensAgainWithItsPassword()
@@ -77,7 +56,7 @@ public sealed class NativeVaultTests : IDisposable
         Assert.Throws<QuanotroException.WrongPassword>(() => session.Unlock(VaultPath, "wrong", true));
         Assert.False(session.IsUnlocked());
         // A device that never remembered the vault has nothing cached.
-        using var other = new QuanotroApp(Path.Combine(_root, "other-config"));
+        using var other = new QuanotroApp(Path.Combine(Root, "other-config"));
         Assert.Throws<QuanotroException.NotCached>(() => other.UnlockCached(VaultPath));
     }
 
@@ -219,11 +198,7 @@ public sealed class NativeVaultTests : IDisposable
         using var app = CreateVault();
         var target = app.CreateDocument(null);
         var doc = app.CreateDocument(null);
-        var task = "{\"type\":\"taskList\",\"content\":[{\"type\":\"taskItem\",\"attrs\":{\"checked\":false}," +
-                   "\"content\":[" + Para("call the #garden-club") + "]}]}";
-        var link = "{\"type\":\"paragraph\",\"content\":[{\"type\":\"text\",\"text\":\"see\",\"marks\":[{\"type\":\"link\"," +
-                   "\"attrs\":{\"href\":\"quanotro://note/" + target.id + "\"}}]}]}";
-        Save(app, doc, "Weekend", Doc(Para("plans #home"), task, link));
+        Save(app, doc, "Weekend", Doc(Para("plans #home"), Task("call the #garden-club", false), Link("see", target.id)));
 
         Assert.Equal(new[] { "garden-club", "home" }, app.ListTags(null, "alpha", null).Select(t => t.tag));
         Assert.Equal(doc.id, Assert.Single(app.DocsWithTag("home")).id);
@@ -266,12 +241,12 @@ public sealed class NativeVaultTests : IDisposable
         Assert.Equal(bytes, File.ReadAllBytes(app.AttachmentPath(used)));
 
         var doc = app.CreateDocument(null);
-        Save(app, doc, "Meeting", Doc("{\"type\":\"vaultFile\",\"attrs\":{\"id\":\"" + used + "\",\"name\":\"minutes.txt\"}}"));
+        Save(app, doc, "Meeting", Doc(VaultFile(used, "minutes.txt")));
         var index = app.AttachmentIndex();
         Assert.Equal(doc.id, Assert.Single(index.Single(r => r.id == used).owners).id);
         Assert.Equal(0u, index.Single(r => r.id == unused).refCount);
 
-        var export = Path.Combine(_root, "out.txt");
+        var export = Path.Combine(Root, "out.txt");
         app.ExportAttachment(used, export);
         Assert.Equal(bytes, File.ReadAllBytes(export));
         Assert.Equal(1u, app.DeleteUnusedAttachments());
@@ -285,8 +260,8 @@ public sealed class NativeVaultTests : IDisposable
     {
         using var app = CreateVault();
         var spaces = new[] { new VaultPathFfi(app.VaultId()!, VaultPath) };
-        var baseDir = Path.Combine(_root, "vaults");
-        var dest = Directory.CreateDirectory(Path.Combine(_root, "backups")).FullName;
+        var baseDir = Path.Combine(Root, "vaults");
+        var dest = Directory.CreateDirectory(Path.Combine(Root, "backups")).FullName;
         Assert.Null(app.BackupCheckDestination(dest, baseDir, spaces));
         Assert.NotNull(app.BackupCheckDestination(Path.Combine(VaultPath, "backups"), baseDir, spaces));
     }
@@ -306,16 +281,16 @@ public sealed class NativeVaultTests : IDisposable
             spare.SetSettingsJson("{\"theme_mode\":\"dark\"}");
         using var vaults = QuanotroVaults.New(ConfigDir);
         var spaces = new[] { new VaultPathFfi(id, VaultPath) };
-        var file = Path.Combine(_root, "backup.qsnap");
-        Assert.Null(vaults.SnapshotCheckDestination(file, Path.Combine(_root, "vaults"), spaces));
-        vaults.SnapshotCreate(file, "snap pass", Path.Combine(_root, "vaults"), spaces, "test");
+        var file = Path.Combine(Root, "backup.qsnap");
+        Assert.Null(vaults.SnapshotCheckDestination(file, Path.Combine(Root, "vaults"), spaces));
+        vaults.SnapshotCreate(file, "snap pass", Path.Combine(Root, "vaults"), spaces, "test");
 
         Assert.Equal(id, Assert.Single(vaults.SnapshotInspect(file).spaces).vaultId);
         Assert.False(vaults.SnapshotCheckSettingsPassword(file, "wrong"));
         Assert.True(vaults.SnapshotCheckSpacePassword(file, id, Password));
 
         // Restored on a fresh device: the vault comes back registered under a new folder.
-        var device = Path.Combine(_root, "device2");
+        var device = Path.Combine(Root, "device2");
         using var fresh = QuanotroVaults.New(Path.Combine(device, "config"));
         var restored = fresh.SnapshotRestore(file, "snap pass", new[] { new SnapshotSpacePasswordFfi(id, Password) },
             Path.Combine(device, "vaults"), Array.Empty<VaultPathFfi>());
@@ -331,8 +306,8 @@ public sealed class NativeVaultTests : IDisposable
     [Fact]
     public void BackupRunIsListedAndRestoredAsANewVault()
     {
-        var basePath = Path.Combine(_root, "vaults");
-        var dest = Path.Combine(_root, "backups");
+        var basePath = Path.Combine(Root, "vaults");
+        var dest = Path.Combine(Root, "backups");
         Directory.CreateDirectory(dest);
         string id, noteId;
         using (var app = CreateVault())

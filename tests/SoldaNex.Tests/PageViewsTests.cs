@@ -1,7 +1,6 @@
 using System.Text;
 using System.Text.Json.Nodes;
 using SoldaNex;
-using uniffi.quanotro_ffi;
 using Xunit;
 
 namespace SoldaNex.Tests;
@@ -10,43 +9,17 @@ namespace SoldaNex.Tests;
 /// The page views' jobs (tags, tasks, calendar with its daily notes, attachments) through the
 /// binding calls the window's Wire* members hand each view, answered by the native stand-in.
 /// </summary>
-public sealed class PageViewsTests : IDisposable
+public sealed class PageViewsTests : VaultFixture
 {
-    private readonly string _root = Path.Combine(Path.GetTempPath(), "soldanex-pages-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose()
-    {
-        try { Directory.Delete(_root, true); } catch { }
-    }
-
-    private QuanotroApp CreateVault()
-    {
-        var app = new QuanotroApp(Path.Combine(_root, "config"));
-        var path = Path.Combine(_root, "vault");
-        Directory.CreateDirectory(path);
-        app.CreateVaultLocal(path, "pw");
-        return app;
-    }
-
-    private static void Save(QuanotroApp app, DocMeta doc, string title, params string[] blocks) =>
-        app.SaveDocumentEdit(doc.id, doc.folderId, title, "{\"type\":\"doc\",\"content\":[" + string.Join(",", blocks) + "]}",
-            app.LoadDocumentForEdit(doc.id).@base.token);
-
-    private static string Para(string text) =>
-        "{\"type\":\"paragraph\",\"content\":[{\"type\":\"text\",\"text\":\"" + text + "\"}]}";
-
-    private static string Task(string text, bool done) =>
-        "{\"type\":\"taskList\",\"content\":[{\"type\":\"taskItem\",\"attrs\":{\"checked\":" + (done ? "true" : "false") + "},\"content\":[" + Para(text) + "]}]}";
-
     [Fact]
     public void TagsAreListedWithCountsInEachSortAndAChipListsItsNotes()
     {
         using var app = CreateVault();
         var older = app.CreateDocument(null);
-        Save(app, older, "Seeds", Para("#Garden #zoo"));
+        Save(app, older, "Seeds", Doc(Para("#Garden #zoo")));
         Thread.Sleep(5);
         var newer = app.CreateDocument(null);
-        Save(app, newer, "Shed", Para("#garden #art"));
+        Save(app, newer, "Shed", Doc(Para("#garden #art")));
 
         // The view's sort keys, with no query (ListTags(null, sort, null)).
         Assert.Equal(["art", "Garden", "zoo"], app.ListTags(null, "alpha", null).Select(t => t.tag));
@@ -65,7 +38,7 @@ public sealed class PageViewsTests : IDisposable
         using var app = CreateVault();
         var folder = app.CreateFolder("Chores", null);
         var doc = app.CreateDocument(folder.id);
-        Save(app, doc, "Weekend", Task("mow the lawn", false), Task("paint", true));
+        Save(app, doc, "Weekend", Doc(Task("mow the lawn", false), Task("paint", true)));
 
         var open = Assert.Single(app.ListTasks(false));
         Assert.Equal(("Weekend", folder.id, "task"), (open.docTitle, open.folderId, open.kind));
@@ -114,7 +87,7 @@ public sealed class PageViewsTests : IDisposable
         var used = app.ImportAttachment("plan.html", bytes);
         var unused = app.ImportAttachment("old.txt", bytes);
         var doc = app.CreateDocument(null);
-        Save(app, doc, "Plan", "{\"type\":\"vaultFile\",\"attrs\":{\"id\":\"" + used + "\",\"name\":\"plan.html\"}}");
+        Save(app, doc, "Plan", Doc(VaultFile(used, "plan.html")));
 
         Assert.False(app.DeleteUnusedAttachment(used));
         Assert.True(app.DeleteUnusedAttachment(unused));

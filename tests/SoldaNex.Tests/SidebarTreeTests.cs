@@ -1,4 +1,3 @@
-using uniffi.quanotro_ffi;
 using Xunit;
 
 namespace SoldaNex.Tests;
@@ -7,24 +6,8 @@ namespace SoldaNex.Tests;
 /// The sidebar tree's core calls as the window makes them (MainWindow.Tree.cs, 6.xaml.cs,
 /// 7.2.cs), answered by the native stand-in: what the tree reads back after each job.
 /// </summary>
-public sealed class SidebarTreeTests : IDisposable
+public sealed class SidebarTreeTests : VaultFixture
 {
-    private readonly string _root = Path.Combine(Path.GetTempPath(), "soldanex-tree-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose()
-    {
-        try { Directory.Delete(_root, true); } catch { }
-    }
-
-    private QuanotroApp CreateVault()
-    {
-        var app = new QuanotroApp(Path.Combine(_root, "config"));
-        var path = Path.Combine(_root, "vault");
-        Directory.CreateDirectory(path);
-        app.CreateVaultLocal(path, "pw");
-        return app;
-    }
-
     /// <summary>The tree puts a row whose order is 0 (never saved) last, so saved rows never hold 0.</summary>
     [Fact]
     public void NewAndReorderedRowsHoldSavedOrders()

@@ -8,16 +8,8 @@ namespace SoldaNex.Tests;
 /// each listener crosses the boundary and each answer is a plain refusal the window falls back
 /// from, never a crash or a made-up session.
 /// </summary>
-public sealed class SpeechAiCoEditTests : IDisposable
+public sealed class SpeechAiCoEditTests : VaultFixture
 {
-    private readonly string _root = Path.Combine(Path.GetTempPath(), "soldanex-speech-ai-" + Guid.NewGuid().ToString("N"));
-    private string ConfigDir => Path.Combine(_root, "config");
-
-    public void Dispose()
-    {
-        try { Directory.Delete(_root, true); } catch { }
-    }
-
     private sealed class Silent : SpeechListener, McpListener
     {
         public void OnState(string state) { }
@@ -60,10 +52,7 @@ public sealed class SpeechAiCoEditTests : IDisposable
     [Fact]
     public async Task CoEditOpenIsRefusedSoTheNoteOpensClassic()
     {
-        var vault = Path.Combine(_root, "vaults", "Notes");
-        Directory.CreateDirectory(vault);
-        using var app = new QuanotroApp(ConfigDir);
-        app.CreateVaultLocal(vault, "pw");
+        using var app = CreateVault();
         var doc = app.CreateDocument(null);
         var delivered = false;
         var opened = await SoldaNex.CoEditSession.OpenAsync(app, doc.id, new byte[32], run => run(), (_, _) => delivered = true);

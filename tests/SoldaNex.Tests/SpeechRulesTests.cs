@@ -1,9 +1,10 @@
 using System.Buffers.Binary;
 using System.Text;
 using SoldaNex;
+using SoldaNex.Tests;
 using Xunit;
 
-public class SpeechRulesTests
+public class SpeechRulesTests : VaultFixture
 {
     [Fact]
     public void WavHeaderDescribes16kMono16BitPcmAndCapsTheSize()
@@ -32,28 +33,23 @@ public class SpeechRulesTests
     [Fact]
     public void RepairWavRewritesAnUnfinishedHeaderFromTheFileLength()
     {
-        var dir = Directory.CreateTempSubdirectory("speech-");
-        try
-        {
-            // A recording cut off before its header was finished: sizes 0, then 1001 bytes of audio.
-            var wav = Path.Combine(dir.FullName, "rec.wav");
-            File.WriteAllBytes(wav, [.. SpeechRules.WavHeader(0), .. new byte[1001]]);
-            var notWav = Path.Combine(dir.FullName, "rec.m4a");
-            File.WriteAllBytes(notWav, new byte[100]);
-            var shortFile = Path.Combine(dir.FullName, "short.wav");
-            File.WriteAllBytes(shortFile, SpeechRules.WavHeader(0)[..40]);
+        // A recording cut off before its header was finished: sizes 0, then 1001 bytes of audio.
+        var wav = Path.Combine(Root, "rec.wav");
+        File.WriteAllBytes(wav, [.. SpeechRules.WavHeader(0), .. new byte[1001]]);
+        var notWav = Path.Combine(Root, "rec.m4a");
+        File.WriteAllBytes(notWav, new byte[100]);
+        var shortFile = Path.Combine(Root, "short.wav");
+        File.WriteAllBytes(shortFile, SpeechRules.WavHeader(0)[..40]);
 
-            Assert.True(SpeechRules.RepairWav(wav));
-            var h = File.ReadAllBytes(wav);
-            Assert.Equal(44 + 1001, h.Length);
-            Assert.Equal(SpeechRules.WavHeader(1000), h[..44]);
+        Assert.True(SpeechRules.RepairWav(wav));
+        var h = File.ReadAllBytes(wav);
+        Assert.Equal(44 + 1001, h.Length);
+        Assert.Equal(SpeechRules.WavHeader(1000), h[..44]);
 
-            Assert.False(SpeechRules.RepairWav(notWav));
-            Assert.Equal(new byte[100], File.ReadAllBytes(notWav));
-            Assert.False(SpeechRules.RepairWav(shortFile));
-            Assert.False(SpeechRules.RepairWav(Path.Combine(dir.FullName, "none.wav")));
-        }
-        finally { dir.Delete(true); }
+        Assert.False(SpeechRules.RepairWav(notWav));
+        Assert.Equal(new byte[100], File.ReadAllBytes(notWav));
+        Assert.False(SpeechRules.RepairWav(shortFile));
+        Assert.False(SpeechRules.RepairWav(Path.Combine(Root, "none.wav")));
     }
 
     [Fact]

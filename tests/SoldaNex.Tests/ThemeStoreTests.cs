@@ -1,18 +1,15 @@
 using SoldaNex;
+using SoldaNex.Tests;
 using Xunit;
 
-public sealed class ThemeStoreTests : IDisposable
+public sealed class ThemeStoreTests : VaultFixture
 {
-    readonly string _dir = Directory.CreateTempSubdirectory("themes-").FullName;
-
-    public void Dispose() => Directory.Delete(_dir, true);
-
     static readonly ThemeCssBlocks Blocks = new("g{}", "s{}", "n{}", "f{}");
 
     [Fact]
     public void SavedThemeIsListedAndGivesTheEditorItsGlobalAndNoteCss()
     {
-        var store = new ThemeStore(_dir);
+        var store = new ThemeStore(Root);
         store.Create("Night", Blocks);
         store.Save("Night", Blocks with { Note = "n2{}" });
         Assert.Equal(["default", "Night"], store.ListThemes());
@@ -25,7 +22,7 @@ public sealed class ThemeStoreTests : IDisposable
     [Fact]
     public void DefaultIsReadOnly()
     {
-        var store = new ThemeStore(_dir);
+        var store = new ThemeStore(Root);
         foreach (var write in new Action[]
                  { () => store.Save("default", Blocks), () => store.Create("default", Blocks), () => store.Delete("default") })
             Assert.Equal(ThemeError.DefaultReadOnly, Assert.Throws<ThemeStoreException>(write).Error);
@@ -34,7 +31,7 @@ public sealed class ThemeStoreTests : IDisposable
     [Fact]
     public void NamesAreAsciiLettersDigitsSpaceDashUnderscore()
     {
-        var store = new ThemeStore(_dir);
+        var store = new ThemeStore(Root);
         Assert.True(ThemeStore.IsValidName("My theme-2_b"));
         foreach (var name in new[] { "", "../x", "a/b", "밤", "a.b" })
         {
@@ -42,13 +39,13 @@ public sealed class ThemeStoreTests : IDisposable
             Assert.Equal(ThemeError.InvalidName, Assert.Throws<ThemeStoreException>(() => store.Create(name, Blocks)).Error);
             Assert.Null(store.EditorCss(name));
         }
-        Assert.Empty(Directory.GetFileSystemEntries(_dir));
+        Assert.Empty(Directory.GetFileSystemEntries(Root));
     }
 
     [Fact]
     public void CreateRefusesAnExistingTheme()
     {
-        var store = new ThemeStore(_dir);
+        var store = new ThemeStore(Root);
         store.Create("a", Blocks);
         Assert.Equal(ThemeError.AlreadyExists, Assert.Throws<ThemeStoreException>(() => store.Create("a", Blocks)).Error);
     }
@@ -57,16 +54,16 @@ public sealed class ThemeStoreTests : IDisposable
     public void ListPutsDefaultFirstOnceAndSortsTheRestIgnoringCase()
     {
         foreach (var name in new[] { "b", "default", "A", "c" })
-            Directory.CreateDirectory(Path.Combine(_dir, "themes", name));
-        Assert.Equal(["default", "A", "b", "c"], new ThemeStore(_dir).ListThemes());
+            Directory.CreateDirectory(Path.Combine(Root, "themes", name));
+        Assert.Equal(["default", "A", "b", "c"], new ThemeStore(Root).ListThemes());
     }
 
     [Fact]
     public void ThemeMissingABlockFileReadsAsNone()
     {
-        var store = new ThemeStore(_dir);
+        var store = new ThemeStore(Root);
         store.Create("a", Blocks);
-        File.Delete(Path.Combine(_dir, "themes", "a", "folder.css"));
+        File.Delete(Path.Combine(Root, "themes", "a", "folder.css"));
         Assert.Null(store.ReadBlocks("a"));
         Assert.Equal("g{}\nn{}", store.EditorCss("a"));
     }
