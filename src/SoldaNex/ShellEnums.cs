@@ -6,9 +6,6 @@ internal enum FolderFields
     ReuseOwnerPassword,
     ExistingVaultPassword,
     Blocked,
-    None,
-    AskPassword,
-    SetPassword,
 }
 
 internal enum FolderPreviewKind
