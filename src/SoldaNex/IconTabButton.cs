@@ -37,9 +37,6 @@ internal sealed class IconTabButton
             _label.FontWeight = value ? FontWeights.SemiBold : FontWeights.Normal;
         }
     }
-
-    /// <summary>The older name of <see cref="Selected"/>.</summary>
-    public bool Active { get => Selected; set => Selected = value; }
 }
 
 /// <summary>A small vector icon: a filled path in the control's foreground colour.</summary>

@@ -30,8 +30,6 @@ internal static class LucideIcons
 
     private static readonly Dictionary<string, Geometry?> Cache = new();
 
-    public static string Ref(string name) => Prefix + name;
-
     public static bool IsIconRef(string? value) => value != null && value.StartsWith(Prefix, StringComparison.Ordinal);
 
     /// <summary>The geometry of a set member by name, or null.</summary>
