@@ -4,8 +4,4 @@ namespace SoldaNex;
 /// A space the user chose to bring back from an account's backup list: what the list said about
 /// it, and the account it came from. It waits on the rail as a dashed tile until it is joined.
 /// </summary>
-internal sealed record PendingRestore(string VaultId, string Name, string Phrase, string Icon, string Color, string Account)
-{
-    /// <summary>The device the backup list named as the space's last holder, when it named one.</summary>
-    public string FromDevice { get; init; } = "";
-}
+internal sealed record PendingRestore(string VaultId, string Name, string Phrase, string Icon, string Color, string Account);
