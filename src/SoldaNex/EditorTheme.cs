@@ -130,7 +130,7 @@ internal static class EditorTheme
         img, video, canvas, .note-cover, .vault-image img { filter: invert(1) hue-rotate(180deg); }
         """;
 
-    private static string Read(string file)
+    internal static string Read(string file)
     {
         try { return File.ReadAllText(Path.Combine(Dir, file)); }
         catch { return ""; }

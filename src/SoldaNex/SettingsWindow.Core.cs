@@ -10,7 +10,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
@@ -463,15 +462,8 @@ internal partial class SettingsWindow : Window
     }
 
     /// <summary>The built-in theme is the bundled editor CSS, the files EditorTheme reads for it.</summary>
-    static ThemeCssBlocks DefaultThemeBlocks()
-    {
-        static string Read(string file)
-        {
-            try { return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "editor-css", file)); }
-            catch { return ""; }
-        }
-        return new ThemeCssBlocks(Read("default-global.css"), "", Read("default-note.css"), "");
-    }
+    static ThemeCssBlocks DefaultThemeBlocks() =>
+        new(EditorTheme.Read("default-global.css"), "", EditorTheme.Read("default-note.css"), "");
 
     void LoadThemeBlocks(string name)
     {
