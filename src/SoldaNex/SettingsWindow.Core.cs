@@ -121,13 +121,7 @@ internal partial class SettingsWindow : Window
         Margin = new Thickness(0, 16, 0, 6),
     };
 
-    static Button SmallButton(string text) => new()
-    {
-        Content = text,
-        Padding = new Thickness(8, 1, 8, 1),
-        Margin = new Thickness(6, 0, 0, 0),
-        VerticalAlignment = VerticalAlignment.Center,
-    };
+    static Button SmallButton(string text) => InlineButton(text);
 
     static TextBox CommandBox(string text) => new() { Text = text, IsReadOnly = true, TextWrapping = TextWrapping.Wrap };
 
