@@ -14,11 +14,8 @@ internal sealed class SearchFilters
     /// <summary>True when nothing narrows the search.</summary>
     public bool IsDefault => Field == SearchField.TitleAndBody && FolderId == null && DateMode == SearchDateMode.Any;
 
-    /// <summary>The field choice the user last left (setting <c>search_title_only</c>); folder and dates start open.</summary>
-    public static SearchFilters FromSettings(AppSettings settings) => new()
-    {
-        Field = settings.GetBool("search_title_only", false) ? SearchField.TitleOnly : SearchField.TitleAndBody,
-    };
+    /// <summary>The quick-search window's start: no setting keeps its conditions, so nothing narrows it.</summary>
+    public static SearchFilters FromSettings(AppSettings settings) => new();
 }
 
 /// <summary>One note found by the search window, with its folder and a preview of its text.</summary>
