@@ -28,22 +28,15 @@ internal static class LucideIcons
         "🧠", "🔒", "🔑", "⚙", "🛠", "🧪", "🎨", "🎵", "📷", "🌱", "🌍", "☀", "🌙", "⚡", "🍀", "🎉",
     ];
 
-    private static readonly Dictionary<string, Geometry?> Cache = new();
+    private static readonly LucideGeometryConverter Converter = new();
 
     public static bool IsIconRef(string? value) => value != null && value.StartsWith(Prefix, StringComparison.Ordinal);
 
-    /// <summary>The geometry of a set member by name, or null.</summary>
+    /// <summary>The geometry of a set member by name (parsed once and cached by the converter), or null.</summary>
     public static Geometry? Geometry(string name)
     {
-        if (Cache.TryGetValue(name, out var hit)) return hit;
-        Geometry? g = null;
-        foreach (var (n, data) in All)
-        {
-            if (n != name) continue;
-            try { g = System.Windows.Media.Geometry.Parse(data); g.Freeze(); } catch { g = null; }
-            break;
-        }
-        return Cache[name] = g;
+        try { return (Geometry?)Converter.Convert(name, typeof(Geometry), null, CultureInfo.InvariantCulture); }
+        catch { return null; }
     }
 
     /// <summary>The geometry an icon value ("lucide:name") names, or null for anything else.</summary>
