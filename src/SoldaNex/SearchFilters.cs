@@ -48,21 +48,11 @@ internal sealed record NoteSearchPreview(Lazy<IReadOnlyList<NoteSearchSpan>> spa
         return spans;
     }));
 
+    // The note's text nodes joined by spaces, as the page info's counts read it.
     private static string PlainText(string? json)
     {
-        var sb = new System.Text.StringBuilder();
-        void Walk(JsonNode? n)
-        {
-            if (n is JsonObject o)
-            {
-                if (o["type"]?.GetValue<string>() == "text") sb.Append(o["text"]?.GetValue<string>());
-                Walk(o["content"]);
-                if (o["type"]?.GetValue<string>() is "paragraph" or "heading") sb.Append(' ');
-            }
-            else if (n is JsonArray a) foreach (var c in a) Walk(c);
-        }
-        try { Walk(JsonNode.Parse(json ?? "")); } catch { }
-        return sb.ToString().Trim();
+        try { return DocProps.TiptapText(JsonNode.Parse(json ?? "")).Trim(); }
+        catch { return ""; }
     }
 }
 
