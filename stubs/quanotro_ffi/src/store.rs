@@ -15,11 +15,47 @@ use std::sync::{Arc, Mutex, MutexGuard, Weak};
 
 pub const META_DIR: &str = ".quanotro";
 
-fn jstr_opt(j: &Json, k: &str) -> Option<String> {
-    j.opt_s(k)
+/// A stored record's field in JSON: `put` gives its value, `take` reads it back (a value missing
+/// or of another type reads as empty, 0 or false).
+trait Field {
+    fn put(&self) -> Json;
+    fn take(j: &Json, k: &str) -> Self;
 }
-fn set_opt(o: &mut Json, k: &str, v: &Option<String>) {
-    o.set(k, v.clone().into());
+impl Field for String {
+    fn put(&self) -> Json { self.clone().into() }
+    fn take(j: &Json, k: &str) -> Self { j.s(k) }
+}
+impl Field for Option<String> {
+    fn put(&self) -> Json { self.clone().into() }
+    fn take(j: &Json, k: &str) -> Self { j.opt_s(k) }
+}
+impl Field for i64 {
+    fn put(&self) -> Json { (*self).into() }
+    fn take(j: &Json, k: &str) -> Self { j.i(k) }
+}
+impl Field for u32 {
+    fn put(&self) -> Json { (*self as i64).into() }
+    fn take(j: &Json, k: &str) -> Self { j.i(k) as u32 }
+}
+impl Field for bool {
+    fn put(&self) -> Json { (*self).into() }
+    fn take(j: &Json, k: &str) -> Self { j.b(k) }
+}
+
+/// `to_json` and `from_json` of a stored record, from its fields and their JSON keys.
+macro_rules! stored {
+    ($t:ident { $($f:ident: $k:literal),* $(,)? }) => {
+        impl $t {
+            pub fn to_json(&self) -> Json {
+                let mut o = Json::obj();
+                $(o.set($k, Field::put(&self.$f));)*
+                o
+            }
+            pub fn from_json(j: &Json) -> $t {
+                $t { $($f: Field::take(j, $k),)* }
+            }
+        }
+    };
 }
 
 // ---------------------------------------------------------------------------------------------
@@ -39,36 +75,10 @@ pub struct Entry {
     pub last_opened_at: i64,
 }
 
-impl Entry {
-    fn to_json(&self) -> Json {
-        let mut o = Json::obj();
-        o.set("vaultId", self.vault_id.clone().into());
-        o.set("path", self.path.clone().into());
-        o.set("kind", self.kind.clone().into());
-        set_opt(&mut o, "iosBookmark", &self.ios_bookmark);
-        o.set("name", self.name.clone().into());
-        o.set("icon", self.icon.clone().into());
-        o.set("color", self.color.clone().into());
-        o.set("order", (self.order as i64).into());
-        o.set("addedAt", self.added_at.into());
-        o.set("lastOpenedAt", self.last_opened_at.into());
-        o
-    }
-    fn from_json(j: &Json) -> Entry {
-        Entry {
-            vault_id: j.s("vaultId"),
-            path: j.s("path"),
-            kind: j.s("kind"),
-            ios_bookmark: jstr_opt(j, "iosBookmark"),
-            name: j.s("name"),
-            icon: j.s("icon"),
-            color: j.s("color"),
-            order: j.i("order") as u32,
-            added_at: j.i("addedAt"),
-            last_opened_at: j.i("lastOpenedAt"),
-        }
-    }
-}
+stored!(Entry {
+    vault_id: "vaultId", path: "path", kind: "kind", ios_bookmark: "iosBookmark", name: "name", icon: "icon",
+    color: "color", order: "order", added_at: "addedAt", last_opened_at: "lastOpenedAt",
+});
 
 static REGISTRY_LOCK: Mutex<()> = Mutex::new(());
 
@@ -92,7 +102,7 @@ impl Registry {
     pub fn save(&self) -> R<()> {
         let mut o = Json::obj();
         o.set("active", self.active.clone().into());
-        o.set("vaults", Json::Arr(self.entries.iter().map(|e| e.to_json()).collect()));
+        o.set("vaults", Json::Arr(self.entries.iter().map(Entry::to_json).collect()));
         write_atomic(&self.file, o.dump().as_bytes())?;
         Ok(())
     }
@@ -319,6 +329,24 @@ pub struct Index {
     pub sync_ignore: Vec<String>,
 }
 
+stored!(Folder {
+    id: "id", parent_id: "parentId", name: "name", icon: "icon", description: "description", kind: "kind",
+    sort_order: "sortOrder", created_at: "createdAt", updated_at: "updatedAt", trashed_at: "trashedAt",
+    trash_batch: "trashBatch",
+});
+stored!(Doc {
+    id: "id", folder_id: "folderId", parent_id: "parentId", host_id: "hostId", db_id: "dbId", kind: "kind",
+    title: "title", icon: "icon", sort_order: "sortOrder", created_at: "createdAt", updated_at: "updatedAt",
+    created_by: "createdBy", updated_by: "updatedBy", props: "props", rev: "rev", trashed_at: "trashedAt",
+    trash_batch: "trashBatch", trashed_by: "trashedBy", template: "template",
+});
+stored!(FileEntry {
+    id: "id", folder_id: "folderId", attachment_id: "attachmentId", name: "name", created_at: "createdAt",
+    updated_at: "updatedAt", trashed_at: "trashedAt", trash_batch: "trashBatch",
+});
+stored!(Attachment { id: "id", name: "name", kind: "kind", size: "size", added_at: "addedAt", thumb: "thumb" });
+stored!(Version { id: "id", doc_id: "docId", created_at: "createdAt", source: "source", title: "title", len: "len" });
+
 fn strs(j: &Json, k: &str) -> Vec<String> {
     j.items(k).iter().filter_map(|x| x.as_str().map(|s| s.to_string())).collect()
 }
@@ -329,98 +357,10 @@ fn arr_s(v: &[String]) -> Json {
 impl Index {
     pub fn to_json(&self) -> Json {
         let mut o = Json::obj();
-        o.set(
-            "folders",
-            Json::Arr(
-                self.folders
-                    .iter()
-                    .map(|f| {
-                        let mut j = Json::obj();
-                        j.set("id", f.id.clone().into());
-                        set_opt(&mut j, "parentId", &f.parent_id);
-                        j.set("name", f.name.clone().into());
-                        j.set("icon", f.icon.clone().into());
-                        j.set("description", f.description.clone().into());
-                        j.set("kind", f.kind.clone().into());
-                        j.set("sortOrder", f.sort_order.into());
-                        j.set("createdAt", f.created_at.into());
-                        j.set("updatedAt", f.updated_at.into());
-                        j.set("trashedAt", f.trashed_at.into());
-                        j.set("trashBatch", f.trash_batch.clone().into());
-                        j
-                    })
-                    .collect(),
-            ),
-        );
-        o.set(
-            "docs",
-            Json::Arr(
-                self.docs
-                    .iter()
-                    .map(|d| {
-                        let mut j = Json::obj();
-                        j.set("id", d.id.clone().into());
-                        set_opt(&mut j, "folderId", &d.folder_id);
-                        set_opt(&mut j, "parentId", &d.parent_id);
-                        set_opt(&mut j, "hostId", &d.host_id);
-                        set_opt(&mut j, "dbId", &d.db_id);
-                        j.set("kind", d.kind.clone().into());
-                        j.set("title", d.title.clone().into());
-                        j.set("icon", d.icon.clone().into());
-                        j.set("sortOrder", d.sort_order.into());
-                        j.set("createdAt", d.created_at.into());
-                        j.set("updatedAt", d.updated_at.into());
-                        j.set("createdBy", d.created_by.clone().into());
-                        j.set("updatedBy", d.updated_by.clone().into());
-                        j.set("props", d.props.clone().into());
-                        j.set("rev", d.rev.into());
-                        j.set("trashedAt", d.trashed_at.into());
-                        j.set("trashBatch", d.trash_batch.clone().into());
-                        j.set("trashedBy", d.trashed_by.clone().into());
-                        j.set("template", d.template.into());
-                        j
-                    })
-                    .collect(),
-            ),
-        );
-        o.set(
-            "files",
-            Json::Arr(
-                self.files
-                    .iter()
-                    .map(|f| {
-                        let mut j = Json::obj();
-                        j.set("id", f.id.clone().into());
-                        set_opt(&mut j, "folderId", &f.folder_id);
-                        j.set("attachmentId", f.attachment_id.clone().into());
-                        j.set("name", f.name.clone().into());
-                        j.set("createdAt", f.created_at.into());
-                        j.set("updatedAt", f.updated_at.into());
-                        j.set("trashedAt", f.trashed_at.into());
-                        j.set("trashBatch", f.trash_batch.clone().into());
-                        j
-                    })
-                    .collect(),
-            ),
-        );
-        o.set(
-            "attachments",
-            Json::Arr(
-                self.attachments
-                    .iter()
-                    .map(|a| {
-                        let mut j = Json::obj();
-                        j.set("id", a.id.clone().into());
-                        j.set("name", a.name.clone().into());
-                        j.set("kind", a.kind.clone().into());
-                        j.set("size", a.size.into());
-                        j.set("addedAt", a.added_at.into());
-                        j.set("thumb", a.thumb.into());
-                        j
-                    })
-                    .collect(),
-            ),
-        );
+        o.set("folders", Json::Arr(self.folders.iter().map(Folder::to_json).collect()));
+        o.set("docs", Json::Arr(self.docs.iter().map(Doc::to_json).collect()));
+        o.set("files", Json::Arr(self.files.iter().map(FileEntry::to_json).collect()));
+        o.set("attachments", Json::Arr(self.attachments.iter().map(Attachment::to_json).collect()));
         o.set(
             "favorites",
             Json::Arr(
@@ -437,24 +377,7 @@ impl Index {
             ),
         );
         o.set("blocks", arr_s(&self.blocks));
-        o.set(
-            "versions",
-            Json::Arr(
-                self.versions
-                    .iter()
-                    .map(|v| {
-                        let mut j = Json::obj();
-                        j.set("id", v.id.into());
-                        j.set("docId", v.doc_id.clone().into());
-                        j.set("createdAt", v.created_at.into());
-                        j.set("source", v.source.clone().into());
-                        j.set("title", v.title.clone().into());
-                        j.set("len", v.len.into());
-                        j
-                    })
-                    .collect(),
-            ),
-        );
+        o.set("versions", Json::Arr(self.versions.iter().map(Version::to_json).collect()));
         o.set("nextVersion", self.next_version.into());
         let mut tags = Json::obj();
         for (k, v) in &self.tag_first_seen {
@@ -468,91 +391,16 @@ impl Index {
 
     pub fn from_json(o: &Json) -> Index {
         Index {
-            folders: o
-                .items("folders")
-                .iter()
-                .map(|j| Folder {
-                    id: j.s("id"),
-                    parent_id: jstr_opt(j, "parentId"),
-                    name: j.s("name"),
-                    icon: j.s("icon"),
-                    description: j.s("description"),
-                    kind: j.s("kind"),
-                    sort_order: j.i("sortOrder"),
-                    created_at: j.i("createdAt"),
-                    updated_at: j.i("updatedAt"),
-                    trashed_at: j.i("trashedAt"),
-                    trash_batch: j.s("trashBatch"),
-                })
-                .collect(),
-            docs: o
-                .items("docs")
-                .iter()
-                .map(|j| Doc {
-                    id: j.s("id"),
-                    folder_id: jstr_opt(j, "folderId"),
-                    parent_id: jstr_opt(j, "parentId"),
-                    host_id: jstr_opt(j, "hostId"),
-                    db_id: jstr_opt(j, "dbId"),
-                    kind: j.s("kind"),
-                    title: j.s("title"),
-                    icon: j.s("icon"),
-                    sort_order: j.i("sortOrder"),
-                    created_at: j.i("createdAt"),
-                    updated_at: j.i("updatedAt"),
-                    created_by: j.s("createdBy"),
-                    updated_by: j.s("updatedBy"),
-                    props: j.s("props"),
-                    rev: j.i("rev"),
-                    trashed_at: j.i("trashedAt"),
-                    trash_batch: j.s("trashBatch"),
-                    trashed_by: j.s("trashedBy"),
-                    template: j.b("template"),
-                })
-                .collect(),
-            files: o
-                .items("files")
-                .iter()
-                .map(|j| FileEntry {
-                    id: j.s("id"),
-                    folder_id: jstr_opt(j, "folderId"),
-                    attachment_id: j.s("attachmentId"),
-                    name: j.s("name"),
-                    created_at: j.i("createdAt"),
-                    updated_at: j.i("updatedAt"),
-                    trashed_at: j.i("trashedAt"),
-                    trash_batch: j.s("trashBatch"),
-                })
-                .collect(),
-            attachments: o
-                .items("attachments")
-                .iter()
-                .map(|j| Attachment {
-                    id: j.s("id"),
-                    name: j.s("name"),
-                    kind: j.s("kind"),
-                    size: j.i("size"),
-                    added_at: j.i("addedAt"),
-                    thumb: j.b("thumb"),
-                })
-                .collect(),
+            folders: o.items("folders").iter().map(Folder::from_json).collect(),
+            docs: o.items("docs").iter().map(Doc::from_json).collect(),
+            files: o.items("files").iter().map(FileEntry::from_json).collect(),
+            attachments: o.items("attachments").iter().map(Attachment::from_json).collect(),
             favorites: o.items("favorites").iter().map(|j| (j.s("kind"), j.s("id"), j.s("title"))).collect(),
             blocks: strs(o, "blocks"),
-            versions: o
-                .items("versions")
-                .iter()
-                .map(|j| Version {
-                    id: j.i("id"),
-                    doc_id: j.s("docId"),
-                    created_at: j.i("createdAt"),
-                    source: j.s("source"),
-                    title: j.s("title"),
-                    len: j.i("len"),
-                })
-                .collect(),
+            versions: o.items("versions").iter().map(Version::from_json).collect(),
             next_version: o.i("nextVersion").max(1),
             tag_first_seen: o.get("tagFirstSeen").map(|t| t.fields().iter().map(|(k, v)| (k.clone(), v.i_self())).collect()).unwrap_or_default(),
-            dashboard: jstr_opt(o, "dashboard"),
+            dashboard: o.opt_s("dashboard"),
             sync_ignore: strs(o, "syncIgnore"),
         }
     }
