@@ -467,7 +467,7 @@ pub fn snapshot_create(cfg: &Path, out_path: &str, password: &str, spaces: &[Vau
     let mut entries: Vec<(String, Vec<u8>)> = Vec::new();
     let mut res = SnapshotCreatedFfi::default();
     let reg = store::Registry::open(cfg);
-    let registry: Vec<store::Entry> = reg.entries.clone();
+    let registry: Vec<VaultEntryFfi> = reg.entries.clone();
     drop(reg);
     let mut list = Vec::new();
     for s in spaces {

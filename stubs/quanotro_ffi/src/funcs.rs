@@ -26,22 +26,11 @@ pub fn inspect_target(path: &str) -> String {
     .into()
 }
 
-fn entry_ffi(core: &Arc<Core>, e: &store::Entry) -> VaultEntryFfi {
+/// A registry entry as the window gets it, with whether this device keeps an unlock token for the
+/// vault and whether its session is open.
+fn entry_ffi(core: &Arc<Core>, e: &VaultEntryFfi) -> VaultEntryFfi {
     let unlocked = core.sessions().get(&e.vault_id).map(|a| a.is_unlocked_now()).unwrap_or(false);
-    VaultEntryFfi {
-        vault_id: e.vault_id.clone(),
-        path: e.path.clone(),
-        kind: e.kind.clone(),
-        ios_bookmark: e.ios_bookmark.clone(),
-        name: e.name.clone(),
-        icon: e.icon.clone(),
-        color: e.color.clone(),
-        order: e.order,
-        added_at: e.added_at,
-        last_opened_at: e.last_opened_at,
-        has_cached_password: store::device_token(&core.config_dir, &e.vault_id).is_some(),
-        unlocked,
-    }
+    VaultEntryFfi { has_cached_password: store::device_token(&core.config_dir, &e.vault_id).is_some(), unlocked, ..e.clone() }
 }
 
 impl App {

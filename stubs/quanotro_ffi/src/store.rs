@@ -7,6 +7,7 @@
 
 use crate::content::{self, Derived};
 use crate::ffi::{QErr, R};
+use crate::gen::VaultEntryFfi;
 use crate::json::Json;
 use crate::util::*;
 use std::collections::{BTreeMap, HashMap, HashSet};
@@ -42,7 +43,8 @@ impl Field for bool {
     fn take(j: &Json, k: &str) -> Self { j.b(k) }
 }
 
-/// `to_json` and `from_json` of a stored record, from its fields and their JSON keys.
+/// `to_json` and `from_json` of a stored record, from its fields and their JSON keys (a field not
+/// named is not stored and reads as its default).
 macro_rules! stored {
     ($t:ident { $($f:ident: $k:literal),* $(,)? }) => {
         impl $t {
@@ -52,7 +54,7 @@ macro_rules! stored {
                 o
             }
             pub fn from_json(j: &Json) -> $t {
-                $t { $($f: Field::take(j, $k),)* }
+                $t { $($f: Field::take(j, $k),)* ..Default::default() }
             }
         }
     };
@@ -61,21 +63,9 @@ macro_rules! stored {
 // ---------------------------------------------------------------------------------------------
 // Registry (config dir)
 
-#[derive(Debug, Clone, Default)]
-pub struct Entry {
-    pub vault_id: String,
-    pub path: String,
-    pub kind: String,
-    pub ios_bookmark: Option<String>,
-    pub name: String,
-    pub icon: String,
-    pub color: String,
-    pub order: u32,
-    pub added_at: i64,
-    pub last_opened_at: i64,
-}
-
-stored!(Entry {
+// The registry keeps each vault's VaultEntryFfi less what is not stored: has_cached_password and
+// unlocked are filled in when the entry is handed out.
+stored!(VaultEntryFfi {
     vault_id: "vaultId", path: "path", kind: "kind", ios_bookmark: "iosBookmark", name: "name", icon: "icon",
     color: "color", order: "order", added_at: "addedAt", last_opened_at: "lastOpenedAt",
 });
@@ -84,7 +74,7 @@ static REGISTRY_LOCK: Mutex<()> = Mutex::new(());
 
 pub struct Registry {
     pub file: PathBuf,
-    pub entries: Vec<Entry>,
+    pub entries: Vec<VaultEntryFfi>,
     pub active: Option<String>,
     _guard: MutexGuard<'static, ()>,
 }
@@ -95,29 +85,29 @@ impl Registry {
         let guard = REGISTRY_LOCK.lock().unwrap_or_else(|e| e.into_inner());
         let file = config_dir.join("vaults.json");
         let j = read_string(&file).and_then(|s| Json::parse(&s).ok()).unwrap_or_default();
-        let mut entries: Vec<Entry> = j.items("vaults").iter().map(Entry::from_json).collect();
+        let mut entries: Vec<VaultEntryFfi> = j.items("vaults").iter().map(VaultEntryFfi::from_json).collect();
         entries.sort_by_key(|e| e.order);
         Registry { file, entries, active: j.opt_s("active"), _guard: guard }
     }
     pub fn save(&self) -> R<()> {
         let mut o = Json::obj();
         o.set("active", self.active.clone().into());
-        o.set("vaults", Json::Arr(self.entries.iter().map(Entry::to_json).collect()));
+        o.set("vaults", Json::Arr(self.entries.iter().map(VaultEntryFfi::to_json).collect()));
         write_atomic(&self.file, o.dump().as_bytes())?;
         Ok(())
     }
-    pub fn find(&mut self, id: &str) -> Option<&mut Entry> {
+    pub fn find(&mut self, id: &str) -> Option<&mut VaultEntryFfi> {
         self.entries.iter_mut().find(|e| e.vault_id == id)
     }
     /// Adds the vault or refreshes its path; returns the entry.
-    pub fn upsert(&mut self, id: &str, path: &str, name: &str) -> Entry {
+    pub fn upsert(&mut self, id: &str, path: &str, name: &str) -> VaultEntryFfi {
         let now = now_ms();
         if let Some(e) = self.find(id) {
             e.path = path.to_string();
             return e.clone();
         }
         let order = self.entries.iter().map(|e| e.order + 1).max().unwrap_or(0);
-        let e = Entry {
+        let e = VaultEntryFfi {
             vault_id: id.into(),
             path: path.into(),
             kind: "path".into(),
@@ -128,6 +118,7 @@ impl Registry {
             order,
             added_at: now,
             last_opened_at: 0,
+            ..Default::default()
         };
         self.entries.push(e.clone());
         e
