@@ -601,12 +601,9 @@ pub fn snapshot_restore(core: &Arc<Core>, path: &str, settings_password: Option<
             files += 1;
         }
         let mut reg = store::Registry::open(&core.config_dir);
-        reg.upsert(&sp.vault_id, &target.to_string_lossy(), &name);
-        if let Some(e) = reg.find(&sp.vault_id) {
-            e.path = target.to_string_lossy().to_string();
-            e.icon = info.s("icon");
-            e.color = info.s("color");
-        }
+        let e = reg.upsert(&sp.vault_id, &target.to_string_lossy(), &name);
+        e.icon = info.s("icon");
+        e.color = info.s("color");
         reg.save()?;
         drop(reg);
         out.spaces.push(RestoredSpaceFfi {

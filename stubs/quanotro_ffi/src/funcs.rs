@@ -154,17 +154,14 @@ impl VaultsApi for Vaults {
     fn register(&self, path: String, kind: String, ios_bookmark: Option<String>, name: String) -> R<VaultEntryFfi> {
         let head = store::read_head(Path::new(&path)).ok_or(QErr::NotFound)?;
         let mut reg = store::Registry::open(&self.core.config_dir);
-        let id = head.s("id");
-        reg.upsert(&id, &path, &name);
-        if let Some(e) = reg.find(&id) {
-            e.kind = if kind.is_empty() { "path".into() } else { kind };
-            e.ios_bookmark = ios_bookmark;
-            if !name.is_empty() {
-                e.name = name;
-            }
+        let e = reg.upsert(&head.s("id"), &path, &name);
+        e.kind = if kind.is_empty() { "path".into() } else { kind };
+        e.ios_bookmark = ios_bookmark;
+        if !name.is_empty() {
+            e.name = name;
         }
+        let e = e.clone();
         reg.save()?;
-        let e = reg.find(&id).cloned().ok_or(QErr::NotFound)?;
         drop(reg);
         Ok(entry_ffi(&self.core, &e))
     }

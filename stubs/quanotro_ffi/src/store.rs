@@ -100,11 +100,11 @@ impl Registry {
         self.entries.iter_mut().find(|e| e.vault_id == id)
     }
     /// Adds the vault or refreshes its path; returns the entry.
-    pub fn upsert(&mut self, id: &str, path: &str, name: &str) -> VaultEntryFfi {
+    pub fn upsert(&mut self, id: &str, path: &str, name: &str) -> &mut VaultEntryFfi {
         let now = now_ms();
-        if let Some(e) = self.find(id) {
-            e.path = path.to_string();
-            return e.clone();
+        if let Some(i) = self.entries.iter().position(|e| e.vault_id == id) {
+            self.entries[i].path = path.to_string();
+            return &mut self.entries[i];
         }
         let order = self.entries.iter().map(|e| e.order + 1).max().unwrap_or(0);
         let e = VaultEntryFfi {
@@ -120,8 +120,8 @@ impl Registry {
             last_opened_at: 0,
             ..Default::default()
         };
-        self.entries.push(e.clone());
-        e
+        self.entries.push(e);
+        self.entries.last_mut().unwrap()
     }
 }
 
