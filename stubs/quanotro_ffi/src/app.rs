@@ -2276,15 +2276,6 @@ pub fn attachment_text_of(v: &Vault, a: &store::Attachment) -> Option<String> {
     std::fs::read(v.att_dir(&a.id).join(safe_name(&a.name))).ok().map(|b| String::from_utf8_lossy(&b).into_owned())
 }
 
-impl Json {
-    pub fn i_num(&self) -> i64 {
-        match self {
-            Json::Num(n) => *n as i64,
-            _ => 0,
-        }
-    }
-}
-
 impl App {
     fn put_attachment(&self, id: &str, name: &str, bytes: &[u8]) -> R<String> {
         let name = if name.trim().is_empty() { "file".to_string() } else { name.to_string() };

@@ -57,6 +57,13 @@ impl Json {
             _ => 0,
         }
     }
+    /// This value as a whole number (0 when it is not a number).
+    pub fn i_num(&self) -> i64 {
+        match self {
+            Json::Num(n) => *n as i64,
+            _ => 0,
+        }
+    }
     pub fn b(&self, k: &str) -> bool {
         matches!(self.get(k), Some(Json::Bool(true)))
     }

@@ -390,18 +390,9 @@ impl Index {
             blocks: strs(o, "blocks"),
             versions: o.items("versions").iter().map(Version::from_json).collect(),
             next_version: o.i("nextVersion").max(1),
-            tag_first_seen: o.get("tagFirstSeen").map(|t| t.fields().iter().map(|(k, v)| (k.clone(), v.i_self())).collect()).unwrap_or_default(),
+            tag_first_seen: o.get("tagFirstSeen").map(|t| t.fields().iter().map(|(k, v)| (k.clone(), v.i_num())).collect()).unwrap_or_default(),
             dashboard: o.opt_s("dashboard"),
             sync_ignore: strs(o, "syncIgnore"),
-        }
-    }
-}
-
-impl Json {
-    fn i_self(&self) -> i64 {
-        match self {
-            Json::Num(n) => *n as i64,
-            _ => 0,
         }
     }
 }
