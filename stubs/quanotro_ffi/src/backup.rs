@@ -9,7 +9,7 @@ use crate::ffi::*;
 use crate::gen::*;
 use crate::json::Json;
 use crate::objects::Core;
-use crate::store::{self, Index, Vault};
+use crate::store::{self, Vault};
 use crate::util::*;
 use std::collections::HashMap;
 use std::io::{Read, Write};
@@ -238,15 +238,10 @@ pub fn check_point_password(dest: &str, device_dir: &str, vault_id: &str, point:
     Ok(head.str("wrap") == Some("device") || store::check_password(&head, password))
 }
 
-fn read_index(dir: &Path) -> Index {
-    let text = read_string(&dir.join(store::META_DIR).join("index.json")).unwrap_or_default();
-    Index::from_json(&Json::parse(&text).unwrap_or_default())
-}
-
 /// Copies another vault folder's content (a backup point, another vault) into an open vault.
 /// Items whose id the vault already holds are skipped.
 pub fn restore_into(src: &Path, v: &Vault) -> R<VaultCopySummary> {
-    let from = read_index(src);
+    let from = store::read_index(src);
     let mut sum = VaultCopySummary::default();
     let mut d = v.lock();
     for f in from.folders.into_iter().filter(|f| f.trashed_at == 0) {

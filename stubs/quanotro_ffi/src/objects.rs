@@ -99,11 +99,11 @@ impl App {
     }
     pub fn pref(&self, key: &str) -> Option<Json> {
         let f = self.prefs_file();
-        crate::util::read_string(&f).and_then(|s| Json::parse(&s).ok()).and_then(|j| j.get(key).cloned())
+        store::read_json(&f).and_then(|j| j.get(key).cloned())
     }
     pub fn set_pref(&self, key: &str, val: Json) {
         let f = self.prefs_file();
-        let mut j = crate::util::read_string(&f).and_then(|s| Json::parse(&s).ok()).unwrap_or_else(Json::obj);
+        let mut j = store::read_json(&f).unwrap_or_else(Json::obj);
         j.set(key, val);
         let _ = crate::util::write_atomic(&f, j.dump().as_bytes());
     }

@@ -84,7 +84,7 @@ impl Registry {
     pub fn open(config_dir: &Path) -> Registry {
         let guard = REGISTRY_LOCK.lock().unwrap_or_else(|e| e.into_inner());
         let file = config_dir.join("vaults.json");
-        let j = read_string(&file).and_then(|s| Json::parse(&s).ok()).unwrap_or_default();
+        let j = read_json(&file).unwrap_or_default();
         let mut entries: Vec<VaultEntryFfi> = j.items("vaults").iter().map(VaultEntryFfi::from_json).collect();
         entries.sort_by_key(|e| e.order);
         Registry { file, entries, active: j.opt_s("active"), _guard: guard }
@@ -125,9 +125,14 @@ impl Registry {
     }
 }
 
+/// A JSON file's value; None when it is missing or not JSON.
+pub fn read_json(path: &Path) -> Option<Json> {
+    read_string(path).and_then(|s| Json::parse(&s).ok())
+}
+
 /// A small JSON file in the config dir, read and written whole.
 pub fn config_json(config_dir: &Path, name: &str) -> Json {
-    read_string(&config_dir.join(name)).and_then(|s| Json::parse(&s).ok()).unwrap_or_else(Json::obj)
+    read_json(&config_dir.join(name)).unwrap_or_else(Json::obj)
 }
 
 pub fn save_config_json(config_dir: &Path, name: &str, j: &Json) -> R<()> {
@@ -162,7 +167,7 @@ pub fn head_file(path: &Path) -> PathBuf {
 }
 
 pub fn read_head(path: &Path) -> Option<Json> {
-    read_string(&head_file(path)).and_then(|s| Json::parse(&s).ok()).filter(|j| j.str("id").is_some())
+    read_json(&head_file(path)).filter(|j| j.str("id").is_some())
 }
 
 pub fn is_vault(path: &Path) -> bool {
@@ -196,8 +201,7 @@ pub fn create_vault_files(path: &Path, password: &str, id: Option<&str>) -> R<Js
     head.set("role", "owner".into());
     head.set("tokens", Json::Arr(vec![]));
     write_head(path, &head)?;
-    let idx = Index::default();
-    write_atomic(&path.join(META_DIR).join("index.json"), idx.to_json().dump().as_bytes())?;
+    write_index(path, &Index::default())?;
     std::fs::create_dir_all(path.join("notes"))?;
     std::fs::create_dir_all(path.join("attachments"))?;
     Ok(head)
@@ -397,6 +401,16 @@ impl Index {
     }
 }
 
+/// The index of the vault folder at `path` (empty when it has none).
+pub fn read_index(path: &Path) -> Index {
+    Index::from_json(&read_json(&path.join(META_DIR).join("index.json")).unwrap_or_default())
+}
+
+pub fn write_index(path: &Path, idx: &Index) -> R<()> {
+    write_atomic(&path.join(META_DIR).join("index.json"), idx.to_json().dump().as_bytes())?;
+    Ok(())
+}
+
 // ---------------------------------------------------------------------------------------------
 // An open vault, shared by every app handle that has it open.
 
@@ -430,8 +444,7 @@ impl Vault {
             return Ok(v);
         }
         let head = read_head(path).ok_or(QErr::NotFound)?;
-        let idx_text = read_string(&path.join(META_DIR).join("index.json")).unwrap_or_default();
-        let idx = Index::from_json(&Json::parse(&idx_text).unwrap_or_default());
+        let idx = read_index(path);
         let mut derived = HashMap::new();
         for d in &idx.docs {
             let body = read_string(&path.join("notes").join(format!("{}.json", d.id))).unwrap_or_default();
@@ -459,8 +472,7 @@ impl Vault {
     }
 
     pub fn save_index(&self, d: &Data) -> R<()> {
-        write_atomic(&self.path.join(META_DIR).join("index.json"), d.idx.to_json().dump().as_bytes())?;
-        Ok(())
+        write_index(&self.path, &d.idx)
     }
 
     pub fn save_head(&self, d: &Data) -> R<()> {
