@@ -2,7 +2,6 @@
 //! snapshots (one file holding the registered vaults and the settings). Both are plain copies:
 //! they can be listed and restored; nothing leaves this machine.
 
-use crate::app::fmeta;
 use crate::objects::App;
 use crate::content;
 use crate::ffi::*;
@@ -382,7 +381,6 @@ pub fn copy_folder(src: &App, folder_id: &str, dest: &App) -> R<VaultCopySummary
         sum.files += 1;
     }
     dv.save_index(&d)?;
-    let _ = fmeta;
     Ok(sum)
 }
 
