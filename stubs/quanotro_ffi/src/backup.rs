@@ -8,7 +8,7 @@ use crate::ffi::*;
 use crate::gen::*;
 use crate::json::Json;
 use crate::objects::Core;
-use crate::store::{self, Vault};
+use crate::store::{self, Data, Vault};
 use crate::util::*;
 use std::collections::HashMap;
 use std::io::{Read, Write};
@@ -237,6 +237,25 @@ pub fn check_point_password(dest: &str, device_dir: &str, vault_id: &str, point:
     Ok(head.str("wrap") == Some("device") || store::check_password(&head, password))
 }
 
+/// Copies into an open vault the attachments it lacks, from another vault folder; a file that is
+/// not there counts as missing.
+fn copy_attachments(src: &Path, v: &Vault, d: &mut Data, atts: Vec<store::Attachment>, sum: &mut VaultCopySummary) -> R<()> {
+    for a in atts {
+        if d.idx.attachments.iter().any(|x| x.id == a.id) {
+            continue;
+        }
+        std::fs::create_dir_all(v.att_dir(&a.id))?;
+        match std::fs::copy(src.join("attachments").join(safe_name(&a.id)).join(safe_name(&a.name)), v.att_dir(&a.id).join(safe_name(&a.name))) {
+            Ok(_) => {
+                d.idx.attachments.push(a);
+                sum.attachments += 1;
+            }
+            Err(_) => sum.missing_attachments += 1,
+        }
+    }
+    Ok(())
+}
+
 /// Copies another vault folder's content (a backup point, another vault) into an open vault.
 /// Items whose id the vault already holds are skipped.
 pub fn restore_into(src: &Path, v: &Vault) -> R<VaultCopySummary> {
@@ -252,23 +271,7 @@ pub fn restore_into(src: &Path, v: &Vault) -> R<VaultCopySummary> {
             sum.folders += 1;
         }
     }
-    for a in from.attachments {
-        if d.idx.attachments.iter().any(|x| x.id == a.id) {
-            continue;
-        }
-        let file = src.join("attachments").join(safe_name(&a.id)).join(safe_name(&a.name));
-        match std::fs::copy(&file, {
-            let t = v.att_dir(&a.id).join(safe_name(&a.name));
-            std::fs::create_dir_all(v.att_dir(&a.id))?;
-            t
-        }) {
-            Ok(_) => {
-                d.idx.attachments.push(a);
-                sum.attachments += 1;
-            }
-            Err(_) => sum.missing_attachments += 1,
-        }
-    }
+    copy_attachments(src, v, &mut d, from.attachments, &mut sum)?;
     for doc in from.docs.into_iter().filter(|x| x.trashed_at == 0) {
         if d.doc(&doc.id).is_some() {
             sum.skipped_notes += 1;
@@ -342,20 +345,7 @@ pub fn copy_folder(src: &App, folder_id: &str, dest: &App) -> R<VaultCopySummary
         sum.folders += 1;
     }
     sum.root_folder_id = ids[folder_id].clone();
-    for a in &atts {
-        if d.idx.attachments.iter().any(|x| x.id == a.id) {
-            continue;
-        }
-        let from = sv.att_dir(&a.id).join(safe_name(&a.name));
-        std::fs::create_dir_all(dv.att_dir(&a.id))?;
-        match std::fs::copy(&from, dv.att_dir(&a.id).join(safe_name(&a.name))) {
-            Ok(_) => {
-                d.idx.attachments.push(a.clone());
-                sum.attachments += 1;
-            }
-            Err(_) => sum.missing_attachments += 1,
-        }
-    }
+    copy_attachments(&sv.path, &dv, &mut d, atts, &mut sum)?;
     for x in &docs {
         let mut n = x.clone();
         n.id = ids[&x.id].clone();
