@@ -29,14 +29,8 @@ pub fn inspect_target(path: &str) -> String {
 /// A registry entry as the window gets it, with whether this device keeps an unlock token for the
 /// vault and whether its session is open.
 fn entry_ffi(core: &Arc<Core>, e: &VaultEntryFfi) -> VaultEntryFfi {
-    let unlocked = core.sessions().get(&e.vault_id).map(|a| a.is_unlocked_now()).unwrap_or(false);
+    let unlocked = core.sessions().get(&e.vault_id).map(|a| a.is_unlocked()).unwrap_or(false);
     VaultEntryFfi { has_cached_password: store::device_token(&core.config_dir, &e.vault_id).is_some(), unlocked, ..e.clone() }
-}
-
-impl App {
-    pub fn is_unlocked_now(&self) -> bool {
-        self.state().vault.is_some()
-    }
 }
 
 impl FuncsApi for Funcs {
