@@ -14,8 +14,7 @@ use std::sync::Arc;
 /// a vault "same_group" (one this device has registered) / "other_group".
 pub fn inspect_target(path: &str) -> String {
     let p = Path::new(path);
-    if let Some(h) = store::read_head(p) {
-        let _ = h;
+    if store::is_vault(p) {
         return "other_group".into();
     }
     match std::fs::read_dir(p) {
