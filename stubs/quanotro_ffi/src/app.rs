@@ -505,12 +505,8 @@ impl AppApi for App {
         }
     }
     fn lock(&self) {
-        let mut st = self.state();
-        st.vault = None;
-        if let Some(cb) = st.sync_listener.take() {
-            drop(st);
-            callback_free("synclistener", cb.0);
-        }
+        self.state().vault = None;
+        self.sync_stop();
     }
     fn is_unlocked(&self) -> bool {
         self.state().vault.is_some()
@@ -1905,10 +1901,8 @@ impl AppApi for App {
 
     fn sync_start(&self, device_name: String, manual_peers: Vec<String>, listener: Cb, discovery: Cb) -> u16 {
         // No peer or server is ever reached: the listener hears "off:no-peers" once and nothing more.
-        let old = self.state().sync_listener.replace(listener);
-        if let Some(o) = old {
-            callback_free("synclistener", o.0);
-        }
+        self.sync_stop();
+        self.state().sync_listener = Some(listener);
         callback_free("discoveryprovider", discovery.0);
         callback_status("synclistener", 1, listener.0, "off:no-peers");
         0
