@@ -1,6 +1,7 @@
 //! QuanotroApp: one vault session (or none, for the spare handle the window keeps).
 //! Local jobs do real work in the vault's files; whatever needs a server, a peer, an account, a
-//! purchase or a model answers plainly.
+//! purchase or a model answers plainly. A method not written here gives the default answer of its
+//! generated trait (gen.rs): empty, zero, false or none.
 #![allow(unused_variables)]
 
 use crate::content;
@@ -558,9 +559,6 @@ impl AppApi for App {
         let ok = store::check_password(&v.lock().head, &password);
         if ok { Ok(()) } else { Err(QErr::WrongPassword) }
     }
-    fn vault_needs_space_password(&self) -> bool {
-        false
-    }
     fn vault_key_phrase(&self) -> Option<String> {
         self.with(|_, d| d.head.opt_s("phrase"))
     }
@@ -606,9 +604,6 @@ impl AppApi for App {
     }
     fn all_strings(&self) -> BTreeMap<String, String> {
         crate::strings::table()
-    }
-    fn t(&self, key: String, args_json: String) -> String {
-        String::new()
     }
     fn current_locale(&self) -> String {
         let j = Json::parse(&self.get_settings_json()).unwrap_or_default();
@@ -818,9 +813,6 @@ impl AppApi for App {
         // One local owner: every folder is "full", the window's default for a missing entry.
         self.v().map(|_| BTreeMap::new())
     }
-    fn manifest_fold_blocked(&self) -> bool {
-        false
-    }
 
     // ---- documents ---------------------------------------------------------------------------
 
@@ -975,7 +967,6 @@ impl AppApi for App {
             Err(_) => DocAccessFfi { level: "none".into(), mine: false, can_edit: false, can_delete: false },
         })
     }
-    fn require_add_beside(&self, doc_id: String) {}
     fn get_favorites(&self) -> R<Vec<Favorite>> {
         let v = self.v()?;
         let d = v.lock();
@@ -1019,9 +1010,6 @@ impl AppApi for App {
     fn doc_disk_stamp(&self, doc_id: String) -> String {
         self.with(|v, d| d.doc(&doc_id).map(|x| stamp_of(v, x)).unwrap_or_default())
     }
-    fn doc_body_pending(&self, doc_id: String) -> bool {
-        false
-    }
     fn save_document(&self, doc_id: String, folder_id: String, title: String, content_json: String) {
         let _ = self.save_edit(&doc_id, &content_json, None, Some(&title), Some(nonempty(Some(folder_id))));
     }
@@ -1050,7 +1038,6 @@ impl AppApi for App {
             self.store_body(v, d, &doc_id, &body, None, "edit")
         })
     }
-    fn relabel_transcript_speakers(&self, doc_id: String, attachment_id: String, changes_json: String) {}
     fn list_conflicted_docs(&self) -> R<Vec<DocMeta>> {
         let v = self.v()?;
         let d = v.lock();
@@ -1277,9 +1264,6 @@ impl AppApi for App {
         // Nothing waits for other devices: there are none.
         self.empty_trash().map(|_| 0)
     }
-    fn empty_trash_progress(&self) -> TrashProgress {
-        TrashProgress { done: 0, total: 0 }
-    }
 
     // ---- attachments and folder files -----------------------------------------------------------
 
@@ -1484,12 +1468,6 @@ impl AppApi for App {
                 }
             })
             .collect())
-    }
-    fn attachment_text_progress(&self) -> AttachmentTextProgress {
-        AttachmentTextProgress { total: 0, done: 0, running: false, waiting: false }
-    }
-    fn severed_attachment_events(&self, since_epoch_ms: i64) -> Vec<SeveredRefEvent> {
-        vec![]
     }
     fn restore_severed_attachments(&self, doc_id: String, since_epoch_ms: i64) -> R<u32> {
         self.v().map(|_| 0)
@@ -1913,7 +1891,6 @@ impl AppApi for App {
             callback_free("synclistener", o.0);
         }
     }
-    fn sync_stop_begin(&self) {}
     fn sync_stop_finish(&self, budget_ms: u64) {
         self.sync_stop()
     }
@@ -1965,9 +1942,6 @@ impl AppApi for App {
     fn suggested_host_max_sessions(&self) -> HostSessionsSuggestionFfi {
         let cpus = std::thread::available_parallelism().map(|n| n.get() as u32).unwrap_or(1);
         HostSessionsSuggestionFfi { suggested: cpus.clamp(1, 8) as u8, cpus, available_mb: None }
-    }
-    fn sync_add_peer(&self, addr: String) -> bool {
-        false
     }
 
     // ---- this device's identity in the vault --------------------------------------------------------

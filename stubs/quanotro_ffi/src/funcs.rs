@@ -1,4 +1,5 @@
-//! The free functions, the vault registry (QuanotroVaults) and the speech objects.
+//! The free functions, the vault registry (QuanotroVaults) and the speech objects. A method not
+//! written here gives the default answer of its generated trait (gen.rs): empty, zero, false or none.
 #![allow(unused_variables)]
 
 use crate::ffi::*;
@@ -50,20 +51,10 @@ impl FuncsApi for Funcs {
         callback_free("speechlistener", listener.0);
         Err(QErr::Other("no speech model installed: this stand-in of the core has no speech recognition".into()))
     }
-    fn attachment_text_notices(&self) -> String {
-        String::new()
-    }
-    fn semantic_notices(&self) -> String {
-        String::new()
-    }
-    fn speech_notices(&self) -> String {
-        String::new()
-    }
     fn speech_supported(&self) -> bool {
         // The platform could recognise speech; no model is installed (the catalogue is empty).
         true
     }
-    fn speech_shutdown(&self) {}
     fn install_credential_store(&self, store: Cb) {
         // Unlock tokens live in the config dir; the OS credential store is not used.
         callback_free("credentialstore", store.0);
@@ -296,9 +287,6 @@ impl VaultsApi for Vaults {
         j.set("spaces", spaces);
         store::save_config_json(&self.core.config_dir, "ai.json", &j)
     }
-    fn mcp_enabled(&self) -> bool {
-        false
-    }
     fn set_mcp_enabled(&self, enabled: bool) -> R<()> {
         if enabled {
             Err(QErr::Other("AI clients (MCP) are not configured in this stand-in of the core".into()))
@@ -306,27 +294,9 @@ impl VaultsApi for Vaults {
             Ok(())
         }
     }
-    fn mcp_is_running(&self) -> bool {
-        false
-    }
-    fn mcp_clients(&self) -> Vec<McpClientFfi> {
-        vec![]
-    }
-    fn mcp_activity(&self, vault_id: String, limit: u32) -> Vec<McpActivityFfi> {
-        vec![]
-    }
-    fn mcp_client_usage(&self, client_id: String) -> Vec<McpToolUsageFfi> {
-        vec![]
-    }
-    fn mcp_claude_code_command(&self, bridge_path: String) -> String {
-        String::new()
-    }
     fn mcp_start(&self, listener: Cb) -> R<()> {
         callback_free("mcplistener", listener.0);
         Err(QErr::Other("AI clients (MCP) are not configured in this stand-in of the core".into()))
-    }
-    fn semantic_enabled(&self) -> bool {
-        false
     }
     fn set_semantic_enabled(&self, enabled: bool) -> R<()> {
         if enabled {
@@ -335,28 +305,13 @@ impl VaultsApi for Vaults {
             Ok(())
         }
     }
-    fn semantic_status(&self, vault_id: String) -> Option<SemanticStatusFfi> {
-        None
-    }
     fn delete_semantic_index(&self) -> R<u32> {
         Ok(0)
-    }
-    fn cli_bin_on_path(&self) -> bool {
-        false
     }
 }
 
 impl SpeechModelsApi for SpeechModels {
     // No model catalogue and no download server: nothing is installed or installable.
-    fn catalog(&self) -> Vec<SpeechModelFfi> {
-        vec![]
-    }
-    fn speaker_model(&self) -> SpeechModelFfi {
-        SpeechModelFfi::default()
-    }
-    fn model_path(&self, id: String) -> Option<String> {
-        None
-    }
     fn download_start(&self, id: String) -> R<()> {
         Err(QErr::Other("no speech model download in this stand-in of the core".into()))
     }
