@@ -145,16 +145,15 @@ def main():
         fails = e['err'] or meth in FAILING
         sig_ret = f'R<{rty}>' if fails else rty
         params = ''.join(f', {nm}: {T.rust(a)}' for nm, a in zip(names, args))
-        recv = '&self' if has_self else '&self'
         needs_impl = ret is not None and ret[4:] in OBJECTS
         if fails:
             body = f'{{ Err(unsupported("{meth}")) }}'
         else:
             body = '{ Default::default() }'
-        if needs_impl or (ret and ret.startswith('Type') and ret[4:] in OBJECTS and e['err'] and False):
-            traits[trait].append(f'    fn {meth}({recv}{params}) -> {sig_ret};')
+        if needs_impl:
+            traits[trait].append(f'    fn {meth}(&self{params}) -> {sig_ret};')
         else:
-            traits[trait].append(f'    fn {meth}({recv}{params}) -> {sig_ret} {body}')
+            traits[trait].append(f'    fn {meth}(&self{params}) -> {sig_ret} {body}')
         # shim
         raw_params = (['this: *const c_void'] if has_self else []) + [f'{nm}: {T.raw(a)}' for nm, a in zip(names, args)]
         raw_ret = T.raw(ret) if ret else None
