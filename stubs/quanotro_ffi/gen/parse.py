@@ -7,19 +7,10 @@ ROOT = os.path.abspath(os.path.join(os.path.dirname(__file__), '../../..'))
 BIND = os.path.join(ROOT, 'src/uniffi/quanotro_ffi')
 CSPROJ = os.path.join(ROOT, 'src/SoldaNex/SoldaNex.csproj')
 
-# Files out of the build before the csproj compiles the bindings (uniffi-triage.md).
-DEFAULT_OUT = {f'QuanotroApp.{n}.cs' for n in '2.2 3.2 4 4.2 5 5.2 6 6.2 7 7.2 8 8.2 9 10 11 Documents'.split()} | {
-    'frb_generated.RustOpaque.cs', 'quanotro.uniffi.cs', 'quanotro_ffi.2.2.cs', 'quanotro_ffi.3.2.cs',
-    'QuanotroVaults.2.cs', '_UniFFILib.2.2.cs', '_UniFFILib.3.cs', 'quanotro_ffi.12.cs'}
-# Older copies of records inside files that are built in part (uniffi-triage.md §1c).
-OLDER = {('McpClientFfi', 'quanotro_ffi.10.2.cs'), ('ImportSummary', 'quanotro_ffi.8.2.cs')}
-
 def built_files():
+    """The binding files the csproj compiles: all but those it removes."""
     files = sorted(f for f in os.listdir(BIND) if f.endswith('.cs'))
-    txt = open(CSPROJ).read()
-    removed = set(re.findall(r'<Compile Remove="\.\./uniffi/quanotro_ffi/([^"*]+)"', txt))
-    if '<Compile Remove="../uniffi/quanotro_ffi/*.cs" />' in txt or not removed:
-        removed = DEFAULT_OUT
+    removed = set(re.findall(r'<Compile Remove="\.\./uniffi/quanotro_ffi/([^"*]+)"', open(CSPROJ).read()))
     return [f for f in files if f not in removed]
 
 def balanced(s, i):
@@ -65,13 +56,11 @@ def norm(name):
 def parse(files=None):
     files = files or built_files()
     texts = {f: strip_comments(open(os.path.join(BIND, f), encoding='utf-8-sig').read()) for f in files}
-    records, enums, entries, externs, vtables = {}, {}, {}, {}, {}
+    records, enums, entries, externs = {}, {}, {}, {}
     for t in texts.values():
         for m in re.finditer(r'enum\s+(\w+)\s*(?::\s*\w+\s*)?\{([^}]*)\}', t):
             enums[m.group(1)] = [v.strip().split('=')[0].strip() for v in m.group(2).split(',') if v.strip()]
     for f, t in texts.items():
-        for m in re.finditer(r'struct\s+UniffiVTableCallbackInterface(\w+)\s*\{([^}]*)\}', t):
-            vtables[m.group(1)] = re.findall(r'public\s+IntPtr\s+(\w+)', m.group(2))
         for m in re.finditer(r'class\s+FfiConverterType(\w+)\s*:\s*FfiConverterRustBuffer<\s*(\w+)\s*>', t):
             name = m.group(1)
             body = t[m.end():]
@@ -87,7 +76,6 @@ def parse(files=None):
             kind = 'enum' if name in enums and not fields else 'record'
             if kind == 'record' and [c for c, _ in fields] != reads:
                 print(f'warn: {name} in {f}: write/read differ {fields} {reads}', file=sys.stderr)
-            if (name, f) in OLDER: continue
             rec = {'kind': kind, 'fields': fields, 'file': f}
             if name in records and records[name]['fields'] != fields:
                 print(f'warn: {name} differs in {records[name]["file"]} and {f}', file=sys.stderr)
@@ -95,8 +83,7 @@ def parse(files=None):
         for m in EXTERN.finditer(t):
             ps = [a.strip().split() for a in m.group(3).split(',') if a.strip()]
             externs[m.group(2)] = {'ret': m.group(1), 'params': [(p[-2], p[-1].lstrip('@')) for p in ps if p[-1] != '_uniffi_out_err']}
-        skip_calls = 'IQuanotroApp.' in t  # the older explicit-interface copy in quanotro_ffi.cs
-        for m in ([] if skip_calls else NATIVE.finditer(t)):
+        for m in NATIVE.finditer(t):
             name = norm(m.group(1))
             end = balanced(t, m.end() - 1)
             args = split_top(t[m.end():end - 1])
@@ -129,7 +116,7 @@ def parse(files=None):
         x = externs.get(n)
         e['params'] = [p for _, p in x['params']][1 if 'self' in e['args'] else 0:] if x else None
     return {'records': records, 'enums': enums, 'entries': entries, 'externs': externs, 'checksums': checks,
-            'files': files, 'vtables': vtables}
+            'files': files}
 
 if __name__ == '__main__':
     r = parse()
