@@ -277,7 +277,7 @@ pub fn restore_into(src: &Path, v: &Vault) -> R<VaultCopySummary> {
             sum.skipped_notes += 1;
             continue;
         }
-        let body = read_string(&src.join("notes").join(format!("{}.json", safe_name(&doc.id)))).unwrap_or_else(content::empty_doc);
+        let body = read_string(&store::body_file(src, &doc.id)).unwrap_or_else(content::empty_doc);
         write_atomic(&v.body_path(&doc.id), body.as_bytes())?;
         d.derived.insert(doc.id.clone(), content::analyze(&body));
         d.idx.docs.push(doc);

@@ -428,6 +428,11 @@ pub struct Data {
     pub editing: HashMap<String, u32>,
 }
 
+/// Where the vault folder at `path` keeps a note's content.
+pub fn body_file(path: &Path, doc_id: &str) -> PathBuf {
+    path.join("notes").join(format!("{}.json", safe_name(doc_id)))
+}
+
 static OPEN: Mutex<Vec<(PathBuf, Weak<Vault>)>> = Mutex::new(Vec::new());
 
 pub fn norm_path(p: &Path) -> PathBuf {
@@ -447,7 +452,7 @@ impl Vault {
         let idx = read_index(path);
         let mut derived = HashMap::new();
         for d in &idx.docs {
-            let body = read_string(&path.join("notes").join(format!("{}.json", d.id))).unwrap_or_default();
+            let body = read_string(&body_file(path, &d.id)).unwrap_or_default();
             derived.insert(d.id.clone(), content::analyze(&body));
         }
         let v = Arc::new(Vault {
@@ -480,7 +485,7 @@ impl Vault {
     }
 
     pub fn body_path(&self, doc_id: &str) -> PathBuf {
-        self.path.join("notes").join(format!("{}.json", safe_name(doc_id)))
+        body_file(&self.path, doc_id)
     }
 
     pub fn read_body(&self, doc_id: &str) -> String {
