@@ -1845,7 +1845,7 @@ impl AppApi for App {
     }
     fn import_vault(&self, src_path: String, password: String, owner_password: String, home_section_name: String) -> R<VaultCopySummary> {
         let head = store::read_head(Path::new(&src_path)).ok_or(QErr::NotFound)?;
-        if head.str("wrap") != Some("device") && !store::check_password(&head, &password) {
+        if !store::copy_opens_with(&head, &password) {
             return Err(QErr::WrongPassword);
         }
         let v = self.v()?;

@@ -234,7 +234,7 @@ pub fn points(dest: &str, device_dir: &str, vault_id: &str) -> R<Vec<BackupPoint
 
 pub fn check_point_password(dest: &str, device_dir: &str, vault_id: &str, point: &str, password: &str) -> R<bool> {
     let head = store::read_head(&point_dir(dest, device_dir, vault_id, point)).ok_or(QErr::NotFound)?;
-    Ok(head.str("wrap") == Some("device") || store::check_password(&head, password))
+    Ok(store::copy_opens_with(&head, password))
 }
 
 /// Copies into an open vault the attachments it lacks, from another vault folder; a file that is
@@ -522,7 +522,7 @@ fn space_head(entries: &[(String, Vec<u8>)], vault_id: &str) -> Option<Json> {
 pub fn snapshot_check_space_password(path: &str, vault_id: &str, password: &str) -> R<bool> {
     let entries = read_archive(path)?;
     let head = space_head(&entries, vault_id).ok_or(QErr::NotFound)?;
-    Ok(head.str("wrap") == Some("device") || store::check_password(&head, password))
+    Ok(store::copy_opens_with(&head, password))
 }
 
 pub fn snapshot_space_names(path: &str, settings_password: &str) -> R<Vec<SnapshotSpaceNameFfi>> {
@@ -548,7 +548,7 @@ pub fn snapshot_restore(core: &Arc<Core>, path: &str, settings_password: Option<
     }
     for sp in spaces {
         let head = space_head(&entries, &sp.vault_id).ok_or(QErr::NotFound)?;
-        if head.str("wrap") != Some("device") && !store::check_password(&head, &sp.password) {
+        if !store::copy_opens_with(&head, &sp.password) {
             return Err(QErr::WrongPassword);
         }
         let info = m.items("spaces").iter().find(|s| s.s("vaultId") == sp.vault_id).cloned().unwrap_or_else(Json::obj);

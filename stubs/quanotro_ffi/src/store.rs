@@ -214,6 +214,12 @@ pub fn check_password(head: &Json, password: &str) -> bool {
     }
 }
 
+/// Whether a copy of a vault (a backup, a snapshot, another folder) opens with this password: a
+/// device-wrapped vault has none to check.
+pub fn copy_opens_with(head: &Json, password: &str) -> bool {
+    head.str("wrap") == Some("device") || check_password(head, password)
+}
+
 pub fn token_hash(token: &str) -> String {
     hex(&sha256(token.as_bytes()))
 }
