@@ -1716,16 +1716,16 @@ impl AppApi for App {
     }
     fn create_spreadsheet(&self, folder_id: Option<String>, name: String, sheet_name: String) -> R<DocMeta> {
         let body = new_sheet_body(&sheet_name).0;
-        self.new_sheet(nonempty(folder_id), None, &name, &body)
+        self.new_placed("spreadsheet", nonempty(folder_id), None, &name, &body)
     }
     fn create_spreadsheet_from_body(&self, folder_id: Option<String>, file_name: String, content_json: String) -> R<DocMeta> {
         Json::parse(&content_json).map_err(QErr::InvalidJson)?;
         let title = Path::new(&file_name).file_stem().map(|s| s.to_string_lossy().to_string()).unwrap_or(file_name.clone());
-        self.new_sheet(nonempty(folder_id), None, &title, &content_json)
+        self.new_placed("spreadsheet", nonempty(folder_id), None, &title, &content_json)
     }
     fn create_inline_spreadsheet(&self, host_doc_id: String, name: String, sheet_name: String) -> R<InlineSpreadsheetFfi> {
         let (body, sheet_id) = new_sheet_body(&sheet_name);
-        let doc = self.new_sheet(None, Some(host_doc_id), &name, &body)?;
+        let doc = self.new_placed("spreadsheet", None, Some(host_doc_id), &name, &body)?;
         Ok(InlineSpreadsheetFfi { doc, sheet_id })
     }
     fn list_spreadsheet_ids(&self) -> R<Vec<String>> {
@@ -2272,21 +2272,12 @@ impl App {
     }
 
     fn new_database(&self, folder: Option<String>, host: Option<String>, name: &str) -> R<DocMeta> {
-        self.write(|v, d| {
-            Self::check_folder(d, &folder)?;
-            let folder = match &host {
-                Some(h) => d.live_doc(h)?.folder_id.clone(),
-                None => folder,
-            };
-            let mut doc = self.new_doc(d, "database", folder, name);
-            doc.host_id = host.clone();
-            let mut body = Json::obj();
-            let mut schema = Json::obj();
-            schema.set("columns", Json::Arr(vec![]));
-            body.set("schema", schema);
-            body.set("views", Json::Arr(vec![]));
-            self.insert_doc(v, d, doc, &body.dump())
-        })
+        let mut body = Json::obj();
+        let mut schema = Json::obj();
+        schema.set("columns", Json::Arr(vec![]));
+        body.set("schema", schema);
+        body.set("views", Json::Arr(vec![]));
+        self.new_placed("database", folder, host, name, &body.dump())
     }
 
     fn edit_database(&self, id: &str, f: impl FnOnce(&mut Json) -> R<()>) -> R<()> {
@@ -2379,14 +2370,15 @@ impl App {
         })
     }
 
-    fn new_sheet(&self, folder: Option<String>, host: Option<String>, name: &str, body: &str) -> R<DocMeta> {
+    /// A database or spreadsheet in a folder, or inline in a host note (in the host's folder).
+    fn new_placed(&self, kind: &str, folder: Option<String>, host: Option<String>, name: &str, body: &str) -> R<DocMeta> {
         self.write(|v, d| {
             Self::check_folder(d, &folder)?;
             let folder = match &host {
                 Some(h) => d.live_doc(h)?.folder_id.clone(),
                 None => folder,
             };
-            let mut doc = self.new_doc(d, "spreadsheet", folder, name);
+            let mut doc = self.new_doc(d, kind, folder, name);
             doc.host_id = host.clone();
             self.insert_doc(v, d, doc, body)
         })
