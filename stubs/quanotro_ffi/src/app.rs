@@ -1,6 +1,7 @@
 //! QuanotroApp: one vault session (or none, for the spare handle the window keeps).
 //! Local jobs do real work in the vault's files; whatever needs a server, a peer, an account, a
-//! purchase or a model answers plainly.
+//! purchase or a model answers plainly. A method not written here gives the default answer of its
+//! generated trait (gen.rs): empty, zero, false or none.
 #![allow(unused_variables)]
 
 use crate::content;
@@ -505,12 +506,8 @@ impl AppApi for App {
         }
     }
     fn lock(&self) {
-        let mut st = self.state();
-        st.vault = None;
-        if let Some(cb) = st.sync_listener.take() {
-            drop(st);
-            callback_free("synclistener", cb.0);
-        }
+        self.state().vault = None;
+        self.sync_stop();
     }
     fn is_unlocked(&self) -> bool {
         self.state().vault.is_some()
@@ -562,9 +559,6 @@ impl AppApi for App {
         let ok = store::check_password(&v.lock().head, &password);
         if ok { Ok(()) } else { Err(QErr::WrongPassword) }
     }
-    fn vault_needs_space_password(&self) -> bool {
-        false
-    }
     fn vault_key_phrase(&self) -> Option<String> {
         self.with(|_, d| d.head.opt_s("phrase"))
     }
@@ -610,9 +604,6 @@ impl AppApi for App {
     }
     fn all_strings(&self) -> BTreeMap<String, String> {
         crate::strings::table()
-    }
-    fn t(&self, key: String, args_json: String) -> String {
-        String::new()
     }
     fn current_locale(&self) -> String {
         let j = Json::parse(&self.get_settings_json()).unwrap_or_default();
@@ -822,9 +813,6 @@ impl AppApi for App {
         // One local owner: every folder is "full", the window's default for a missing entry.
         self.v().map(|_| BTreeMap::new())
     }
-    fn manifest_fold_blocked(&self) -> bool {
-        false
-    }
 
     // ---- documents ---------------------------------------------------------------------------
 
@@ -979,7 +967,6 @@ impl AppApi for App {
             Err(_) => DocAccessFfi { level: "none".into(), mine: false, can_edit: false, can_delete: false },
         })
     }
-    fn require_add_beside(&self, doc_id: String) {}
     fn get_favorites(&self) -> R<Vec<Favorite>> {
         let v = self.v()?;
         let d = v.lock();
@@ -1023,9 +1010,6 @@ impl AppApi for App {
     fn doc_disk_stamp(&self, doc_id: String) -> String {
         self.with(|v, d| d.doc(&doc_id).map(|x| stamp_of(v, x)).unwrap_or_default())
     }
-    fn doc_body_pending(&self, doc_id: String) -> bool {
-        false
-    }
     fn save_document(&self, doc_id: String, folder_id: String, title: String, content_json: String) {
         let _ = self.save_edit(&doc_id, &content_json, None, Some(&title), Some(nonempty(Some(folder_id))));
     }
@@ -1054,7 +1038,6 @@ impl AppApi for App {
             self.store_body(v, d, &doc_id, &body, None, "edit")
         })
     }
-    fn relabel_transcript_speakers(&self, doc_id: String, attachment_id: String, changes_json: String) {}
     fn list_conflicted_docs(&self) -> R<Vec<DocMeta>> {
         let v = self.v()?;
         let d = v.lock();
@@ -1281,9 +1264,6 @@ impl AppApi for App {
         // Nothing waits for other devices: there are none.
         self.empty_trash().map(|_| 0)
     }
-    fn empty_trash_progress(&self) -> TrashProgress {
-        TrashProgress { done: 0, total: 0 }
-    }
 
     // ---- attachments and folder files -----------------------------------------------------------
 
@@ -1488,12 +1468,6 @@ impl AppApi for App {
                 }
             })
             .collect())
-    }
-    fn attachment_text_progress(&self) -> AttachmentTextProgress {
-        AttachmentTextProgress { total: 0, done: 0, running: false, waiting: false }
-    }
-    fn severed_attachment_events(&self, since_epoch_ms: i64) -> Vec<SeveredRefEvent> {
-        vec![]
     }
     fn restore_severed_attachments(&self, doc_id: String, since_epoch_ms: i64) -> R<u32> {
         self.v().map(|_| 0)
@@ -1742,16 +1716,16 @@ impl AppApi for App {
     }
     fn create_spreadsheet(&self, folder_id: Option<String>, name: String, sheet_name: String) -> R<DocMeta> {
         let body = new_sheet_body(&sheet_name).0;
-        self.new_sheet(nonempty(folder_id), None, &name, &body)
+        self.new_placed("spreadsheet", nonempty(folder_id), None, &name, &body)
     }
     fn create_spreadsheet_from_body(&self, folder_id: Option<String>, file_name: String, content_json: String) -> R<DocMeta> {
         Json::parse(&content_json).map_err(QErr::InvalidJson)?;
         let title = Path::new(&file_name).file_stem().map(|s| s.to_string_lossy().to_string()).unwrap_or(file_name.clone());
-        self.new_sheet(nonempty(folder_id), None, &title, &content_json)
+        self.new_placed("spreadsheet", nonempty(folder_id), None, &title, &content_json)
     }
     fn create_inline_spreadsheet(&self, host_doc_id: String, name: String, sheet_name: String) -> R<InlineSpreadsheetFfi> {
         let (body, sheet_id) = new_sheet_body(&sheet_name);
-        let doc = self.new_sheet(None, Some(host_doc_id), &name, &body)?;
+        let doc = self.new_placed("spreadsheet", None, Some(host_doc_id), &name, &body)?;
         Ok(InlineSpreadsheetFfi { doc, sheet_id })
     }
     fn list_spreadsheet_ids(&self) -> R<Vec<String>> {
@@ -1871,7 +1845,7 @@ impl AppApi for App {
     }
     fn import_vault(&self, src_path: String, password: String, owner_password: String, home_section_name: String) -> R<VaultCopySummary> {
         let head = store::read_head(Path::new(&src_path)).ok_or(QErr::NotFound)?;
-        if head.str("wrap") != Some("device") && !store::check_password(&head, &password) {
+        if !store::copy_opens_with(&head, &password) {
             return Err(QErr::WrongPassword);
         }
         let v = self.v()?;
@@ -1905,10 +1879,8 @@ impl AppApi for App {
 
     fn sync_start(&self, device_name: String, manual_peers: Vec<String>, listener: Cb, discovery: Cb) -> u16 {
         // No peer or server is ever reached: the listener hears "off:no-peers" once and nothing more.
-        let old = self.state().sync_listener.replace(listener);
-        if let Some(o) = old {
-            callback_free("synclistener", o.0);
-        }
+        self.sync_stop();
+        self.state().sync_listener = Some(listener);
         callback_free("discoveryprovider", discovery.0);
         callback_status("synclistener", 1, listener.0, "off:no-peers");
         0
@@ -1919,7 +1891,6 @@ impl AppApi for App {
             callback_free("synclistener", o.0);
         }
     }
-    fn sync_stop_begin(&self) {}
     fn sync_stop_finish(&self, budget_ms: u64) {
         self.sync_stop()
     }
@@ -1971,9 +1942,6 @@ impl AppApi for App {
     fn suggested_host_max_sessions(&self) -> HostSessionsSuggestionFfi {
         let cpus = std::thread::available_parallelism().map(|n| n.get() as u32).unwrap_or(1);
         HostSessionsSuggestionFfi { suggested: cpus.clamp(1, 8) as u8, cpus, available_mb: None }
-    }
-    fn sync_add_peer(&self, addr: String) -> bool {
-        false
     }
 
     // ---- this device's identity in the vault --------------------------------------------------------
@@ -2276,15 +2244,6 @@ pub fn attachment_text_of(v: &Vault, a: &store::Attachment) -> Option<String> {
     std::fs::read(v.att_dir(&a.id).join(safe_name(&a.name))).ok().map(|b| String::from_utf8_lossy(&b).into_owned())
 }
 
-impl Json {
-    pub fn i_num(&self) -> i64 {
-        match self {
-            Json::Num(n) => *n as i64,
-            _ => 0,
-        }
-    }
-}
-
 impl App {
     fn put_attachment(&self, id: &str, name: &str, bytes: &[u8]) -> R<String> {
         let name = if name.trim().is_empty() { "file".to_string() } else { name.to_string() };
@@ -2313,21 +2272,12 @@ impl App {
     }
 
     fn new_database(&self, folder: Option<String>, host: Option<String>, name: &str) -> R<DocMeta> {
-        self.write(|v, d| {
-            Self::check_folder(d, &folder)?;
-            let folder = match &host {
-                Some(h) => d.live_doc(h)?.folder_id.clone(),
-                None => folder,
-            };
-            let mut doc = self.new_doc(d, "database", folder, name);
-            doc.host_id = host.clone();
-            let mut body = Json::obj();
-            let mut schema = Json::obj();
-            schema.set("columns", Json::Arr(vec![]));
-            body.set("schema", schema);
-            body.set("views", Json::Arr(vec![]));
-            self.insert_doc(v, d, doc, &body.dump())
-        })
+        let mut body = Json::obj();
+        let mut schema = Json::obj();
+        schema.set("columns", Json::Arr(vec![]));
+        body.set("schema", schema);
+        body.set("views", Json::Arr(vec![]));
+        self.new_placed("database", folder, host, name, &body.dump())
     }
 
     fn edit_database(&self, id: &str, f: impl FnOnce(&mut Json) -> R<()>) -> R<()> {
@@ -2420,14 +2370,15 @@ impl App {
         })
     }
 
-    fn new_sheet(&self, folder: Option<String>, host: Option<String>, name: &str, body: &str) -> R<DocMeta> {
+    /// A database or spreadsheet in a folder, or inline in a host note (in the host's folder).
+    fn new_placed(&self, kind: &str, folder: Option<String>, host: Option<String>, name: &str, body: &str) -> R<DocMeta> {
         self.write(|v, d| {
             Self::check_folder(d, &folder)?;
             let folder = match &host {
                 Some(h) => d.live_doc(h)?.folder_id.clone(),
                 None => folder,
             };
-            let mut doc = self.new_doc(d, "spreadsheet", folder, name);
+            let mut doc = self.new_doc(d, kind, folder, name);
             doc.host_id = host.clone();
             self.insert_doc(v, d, doc, body)
         })

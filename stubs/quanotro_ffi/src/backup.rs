@@ -2,14 +2,13 @@
 //! snapshots (one file holding the registered vaults and the settings). Both are plain copies:
 //! they can be listed and restored; nothing leaves this machine.
 
-use crate::app::fmeta;
 use crate::objects::App;
 use crate::content;
 use crate::ffi::*;
 use crate::gen::*;
 use crate::json::Json;
 use crate::objects::Core;
-use crate::store::{self, Index, Vault};
+use crate::store::{self, Data, Vault};
 use crate::util::*;
 use std::collections::HashMap;
 use std::io::{Read, Write};
@@ -235,18 +234,32 @@ pub fn points(dest: &str, device_dir: &str, vault_id: &str) -> R<Vec<BackupPoint
 
 pub fn check_point_password(dest: &str, device_dir: &str, vault_id: &str, point: &str, password: &str) -> R<bool> {
     let head = store::read_head(&point_dir(dest, device_dir, vault_id, point)).ok_or(QErr::NotFound)?;
-    Ok(head.str("wrap") == Some("device") || store::check_password(&head, password))
+    Ok(store::copy_opens_with(&head, password))
 }
 
-fn read_index(dir: &Path) -> Index {
-    let text = read_string(&dir.join(store::META_DIR).join("index.json")).unwrap_or_default();
-    Index::from_json(&Json::parse(&text).unwrap_or_default())
+/// Copies into an open vault the attachments it lacks, from another vault folder; a file that is
+/// not there counts as missing.
+fn copy_attachments(src: &Path, v: &Vault, d: &mut Data, atts: Vec<store::Attachment>, sum: &mut VaultCopySummary) -> R<()> {
+    for a in atts {
+        if d.idx.attachments.iter().any(|x| x.id == a.id) {
+            continue;
+        }
+        std::fs::create_dir_all(v.att_dir(&a.id))?;
+        match std::fs::copy(src.join("attachments").join(safe_name(&a.id)).join(safe_name(&a.name)), v.att_dir(&a.id).join(safe_name(&a.name))) {
+            Ok(_) => {
+                d.idx.attachments.push(a);
+                sum.attachments += 1;
+            }
+            Err(_) => sum.missing_attachments += 1,
+        }
+    }
+    Ok(())
 }
 
 /// Copies another vault folder's content (a backup point, another vault) into an open vault.
 /// Items whose id the vault already holds are skipped.
 pub fn restore_into(src: &Path, v: &Vault) -> R<VaultCopySummary> {
-    let from = read_index(src);
+    let from = store::read_index(src);
     let mut sum = VaultCopySummary::default();
     let mut d = v.lock();
     for f in from.folders.into_iter().filter(|f| f.trashed_at == 0) {
@@ -258,29 +271,13 @@ pub fn restore_into(src: &Path, v: &Vault) -> R<VaultCopySummary> {
             sum.folders += 1;
         }
     }
-    for a in from.attachments {
-        if d.idx.attachments.iter().any(|x| x.id == a.id) {
-            continue;
-        }
-        let file = src.join("attachments").join(safe_name(&a.id)).join(safe_name(&a.name));
-        match std::fs::copy(&file, {
-            let t = v.att_dir(&a.id).join(safe_name(&a.name));
-            std::fs::create_dir_all(v.att_dir(&a.id))?;
-            t
-        }) {
-            Ok(_) => {
-                d.idx.attachments.push(a);
-                sum.attachments += 1;
-            }
-            Err(_) => sum.missing_attachments += 1,
-        }
-    }
+    copy_attachments(src, v, &mut d, from.attachments, &mut sum)?;
     for doc in from.docs.into_iter().filter(|x| x.trashed_at == 0) {
         if d.doc(&doc.id).is_some() {
             sum.skipped_notes += 1;
             continue;
         }
-        let body = read_string(&src.join("notes").join(format!("{}.json", safe_name(&doc.id)))).unwrap_or_else(content::empty_doc);
+        let body = read_string(&store::body_file(src, &doc.id)).unwrap_or_else(content::empty_doc);
         write_atomic(&v.body_path(&doc.id), body.as_bytes())?;
         d.derived.insert(doc.id.clone(), content::analyze(&body));
         d.idx.docs.push(doc);
@@ -348,20 +345,7 @@ pub fn copy_folder(src: &App, folder_id: &str, dest: &App) -> R<VaultCopySummary
         sum.folders += 1;
     }
     sum.root_folder_id = ids[folder_id].clone();
-    for a in &atts {
-        if d.idx.attachments.iter().any(|x| x.id == a.id) {
-            continue;
-        }
-        let from = sv.att_dir(&a.id).join(safe_name(&a.name));
-        std::fs::create_dir_all(dv.att_dir(&a.id))?;
-        match std::fs::copy(&from, dv.att_dir(&a.id).join(safe_name(&a.name))) {
-            Ok(_) => {
-                d.idx.attachments.push(a.clone());
-                sum.attachments += 1;
-            }
-            Err(_) => sum.missing_attachments += 1,
-        }
-    }
+    copy_attachments(&sv.path, &dv, &mut d, atts, &mut sum)?;
     for x in &docs {
         let mut n = x.clone();
         n.id = ids[&x.id].clone();
@@ -387,7 +371,6 @@ pub fn copy_folder(src: &App, folder_id: &str, dest: &App) -> R<VaultCopySummary
         sum.files += 1;
     }
     dv.save_index(&d)?;
-    let _ = fmeta;
     Ok(sum)
 }
 
@@ -467,7 +450,7 @@ pub fn snapshot_create(cfg: &Path, out_path: &str, password: &str, spaces: &[Vau
     let mut entries: Vec<(String, Vec<u8>)> = Vec::new();
     let mut res = SnapshotCreatedFfi::default();
     let reg = store::Registry::open(cfg);
-    let registry: Vec<store::Entry> = reg.entries.clone();
+    let registry: Vec<VaultEntryFfi> = reg.entries.clone();
     drop(reg);
     let mut list = Vec::new();
     for s in spaces {
@@ -539,7 +522,7 @@ fn space_head(entries: &[(String, Vec<u8>)], vault_id: &str) -> Option<Json> {
 pub fn snapshot_check_space_password(path: &str, vault_id: &str, password: &str) -> R<bool> {
     let entries = read_archive(path)?;
     let head = space_head(&entries, vault_id).ok_or(QErr::NotFound)?;
-    Ok(head.str("wrap") == Some("device") || store::check_password(&head, password))
+    Ok(store::copy_opens_with(&head, password))
 }
 
 pub fn snapshot_space_names(path: &str, settings_password: &str) -> R<Vec<SnapshotSpaceNameFfi>> {
@@ -565,7 +548,7 @@ pub fn snapshot_restore(core: &Arc<Core>, path: &str, settings_password: Option<
     }
     for sp in spaces {
         let head = space_head(&entries, &sp.vault_id).ok_or(QErr::NotFound)?;
-        if head.str("wrap") != Some("device") && !store::check_password(&head, &sp.password) {
+        if !store::copy_opens_with(&head, &sp.password) {
             return Err(QErr::WrongPassword);
         }
         let info = m.items("spaces").iter().find(|s| s.s("vaultId") == sp.vault_id).cloned().unwrap_or_else(Json::obj);
@@ -601,12 +584,9 @@ pub fn snapshot_restore(core: &Arc<Core>, path: &str, settings_password: Option<
             files += 1;
         }
         let mut reg = store::Registry::open(&core.config_dir);
-        reg.upsert(&sp.vault_id, &target.to_string_lossy(), &name);
-        if let Some(e) = reg.find(&sp.vault_id) {
-            e.path = target.to_string_lossy().to_string();
-            e.icon = info.s("icon");
-            e.color = info.s("color");
-        }
+        let e = reg.upsert(&sp.vault_id, &target.to_string_lossy(), &name);
+        e.icon = info.s("icon");
+        e.color = info.s("color");
         reg.save()?;
         drop(reg);
         out.spaces.push(RestoredSpaceFfi {

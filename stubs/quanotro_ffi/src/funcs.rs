@@ -1,4 +1,5 @@
-//! The free functions, the vault registry (QuanotroVaults) and the speech objects.
+//! The free functions, the vault registry (QuanotroVaults) and the speech objects. A method not
+//! written here gives the default answer of its generated trait (gen.rs): empty, zero, false or none.
 #![allow(unused_variables)]
 
 use crate::ffi::*;
@@ -14,8 +15,7 @@ use std::sync::Arc;
 /// a vault "same_group" (one this device has registered) / "other_group".
 pub fn inspect_target(path: &str) -> String {
     let p = Path::new(path);
-    if let Some(h) = store::read_head(p) {
-        let _ = h;
+    if store::is_vault(p) {
         return "other_group".into();
     }
     match std::fs::read_dir(p) {
@@ -26,28 +26,11 @@ pub fn inspect_target(path: &str) -> String {
     .into()
 }
 
-fn entry_ffi(core: &Arc<Core>, e: &store::Entry) -> VaultEntryFfi {
-    let unlocked = core.sessions().get(&e.vault_id).map(|a| a.is_unlocked_now()).unwrap_or(false);
-    VaultEntryFfi {
-        vault_id: e.vault_id.clone(),
-        path: e.path.clone(),
-        kind: e.kind.clone(),
-        ios_bookmark: e.ios_bookmark.clone(),
-        name: e.name.clone(),
-        icon: e.icon.clone(),
-        color: e.color.clone(),
-        order: e.order,
-        added_at: e.added_at,
-        last_opened_at: e.last_opened_at,
-        has_cached_password: store::device_token(&core.config_dir, &e.vault_id).is_some(),
-        unlocked,
-    }
-}
-
-impl App {
-    pub fn is_unlocked_now(&self) -> bool {
-        self.state().vault.is_some()
-    }
+/// A registry entry as the window gets it, with whether this device keeps an unlock token for the
+/// vault and whether its session is open.
+fn entry_ffi(core: &Arc<Core>, e: &VaultEntryFfi) -> VaultEntryFfi {
+    let unlocked = core.sessions().get(&e.vault_id).map(|a| a.is_unlocked()).unwrap_or(false);
+    VaultEntryFfi { has_cached_password: store::device_token(&core.config_dir, &e.vault_id).is_some(), unlocked, ..e.clone() }
 }
 
 impl FuncsApi for Funcs {
@@ -68,20 +51,10 @@ impl FuncsApi for Funcs {
         callback_free("speechlistener", listener.0);
         Err(QErr::Other("no speech model installed: this stand-in of the core has no speech recognition".into()))
     }
-    fn attachment_text_notices(&self) -> String {
-        String::new()
-    }
-    fn semantic_notices(&self) -> String {
-        String::new()
-    }
-    fn speech_notices(&self) -> String {
-        String::new()
-    }
     fn speech_supported(&self) -> bool {
         // The platform could recognise speech; no model is installed (the catalogue is empty).
         true
     }
-    fn speech_shutdown(&self) {}
     fn install_credential_store(&self, store: Cb) {
         // Unlock tokens live in the config dir; the OS credential store is not used.
         callback_free("credentialstore", store.0);
@@ -165,17 +138,14 @@ impl VaultsApi for Vaults {
     fn register(&self, path: String, kind: String, ios_bookmark: Option<String>, name: String) -> R<VaultEntryFfi> {
         let head = store::read_head(Path::new(&path)).ok_or(QErr::NotFound)?;
         let mut reg = store::Registry::open(&self.core.config_dir);
-        let id = head.s("id");
-        reg.upsert(&id, &path, &name);
-        if let Some(e) = reg.find(&id) {
-            e.kind = if kind.is_empty() { "path".into() } else { kind };
-            e.ios_bookmark = ios_bookmark;
-            if !name.is_empty() {
-                e.name = name;
-            }
+        let e = reg.upsert(&head.s("id"), &path, &name);
+        e.kind = if kind.is_empty() { "path".into() } else { kind };
+        e.ios_bookmark = ios_bookmark;
+        if !name.is_empty() {
+            e.name = name;
         }
+        let e = e.clone();
         reg.save()?;
-        let e = reg.find(&id).cloned().ok_or(QErr::NotFound)?;
         drop(reg);
         Ok(entry_ffi(&self.core, &e))
     }
@@ -317,9 +287,6 @@ impl VaultsApi for Vaults {
         j.set("spaces", spaces);
         store::save_config_json(&self.core.config_dir, "ai.json", &j)
     }
-    fn mcp_enabled(&self) -> bool {
-        false
-    }
     fn set_mcp_enabled(&self, enabled: bool) -> R<()> {
         if enabled {
             Err(QErr::Other("AI clients (MCP) are not configured in this stand-in of the core".into()))
@@ -327,27 +294,9 @@ impl VaultsApi for Vaults {
             Ok(())
         }
     }
-    fn mcp_is_running(&self) -> bool {
-        false
-    }
-    fn mcp_clients(&self) -> Vec<McpClientFfi> {
-        vec![]
-    }
-    fn mcp_activity(&self, vault_id: String, limit: u32) -> Vec<McpActivityFfi> {
-        vec![]
-    }
-    fn mcp_client_usage(&self, client_id: String) -> Vec<McpToolUsageFfi> {
-        vec![]
-    }
-    fn mcp_claude_code_command(&self, bridge_path: String) -> String {
-        String::new()
-    }
     fn mcp_start(&self, listener: Cb) -> R<()> {
         callback_free("mcplistener", listener.0);
         Err(QErr::Other("AI clients (MCP) are not configured in this stand-in of the core".into()))
-    }
-    fn semantic_enabled(&self) -> bool {
-        false
     }
     fn set_semantic_enabled(&self, enabled: bool) -> R<()> {
         if enabled {
@@ -356,28 +305,13 @@ impl VaultsApi for Vaults {
             Ok(())
         }
     }
-    fn semantic_status(&self, vault_id: String) -> Option<SemanticStatusFfi> {
-        None
-    }
     fn delete_semantic_index(&self) -> R<u32> {
         Ok(0)
-    }
-    fn cli_bin_on_path(&self) -> bool {
-        false
     }
 }
 
 impl SpeechModelsApi for SpeechModels {
     // No model catalogue and no download server: nothing is installed or installable.
-    fn catalog(&self) -> Vec<SpeechModelFfi> {
-        vec![]
-    }
-    fn speaker_model(&self) -> SpeechModelFfi {
-        SpeechModelFfi::default()
-    }
-    fn model_path(&self, id: String) -> Option<String> {
-        None
-    }
     fn download_start(&self, id: String) -> R<()> {
         Err(QErr::Other("no speech model download in this stand-in of the core".into()))
     }

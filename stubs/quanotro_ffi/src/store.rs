@@ -7,6 +7,7 @@
 
 use crate::content::{self, Derived};
 use crate::ffi::{QErr, R};
+use crate::gen::VaultEntryFfi;
 use crate::json::Json;
 use crate::util::*;
 use std::collections::{BTreeMap, HashMap, HashSet};
@@ -15,66 +16,65 @@ use std::sync::{Arc, Mutex, MutexGuard, Weak};
 
 pub const META_DIR: &str = ".quanotro";
 
-fn jstr_opt(j: &Json, k: &str) -> Option<String> {
-    j.opt_s(k)
+/// A stored record's field in JSON: `put` gives its value, `take` reads it back (a value missing
+/// or of another type reads as empty, 0 or false).
+trait Field {
+    fn put(&self) -> Json;
+    fn take(j: &Json, k: &str) -> Self;
 }
-fn set_opt(o: &mut Json, k: &str, v: &Option<String>) {
-    o.set(k, v.clone().into());
+impl Field for String {
+    fn put(&self) -> Json { self.clone().into() }
+    fn take(j: &Json, k: &str) -> Self { j.s(k) }
+}
+impl Field for Option<String> {
+    fn put(&self) -> Json { self.clone().into() }
+    fn take(j: &Json, k: &str) -> Self { j.opt_s(k) }
+}
+impl Field for i64 {
+    fn put(&self) -> Json { (*self).into() }
+    fn take(j: &Json, k: &str) -> Self { j.i(k) }
+}
+impl Field for u32 {
+    fn put(&self) -> Json { (*self as i64).into() }
+    fn take(j: &Json, k: &str) -> Self { j.i(k) as u32 }
+}
+impl Field for bool {
+    fn put(&self) -> Json { (*self).into() }
+    fn take(j: &Json, k: &str) -> Self { j.b(k) }
+}
+
+/// `to_json` and `from_json` of a stored record, from its fields and their JSON keys (a field not
+/// named is not stored and reads as its default).
+macro_rules! stored {
+    ($t:ident { $($f:ident: $k:literal),* $(,)? }) => {
+        impl $t {
+            pub fn to_json(&self) -> Json {
+                let mut o = Json::obj();
+                $(o.set($k, Field::put(&self.$f));)*
+                o
+            }
+            pub fn from_json(j: &Json) -> $t {
+                $t { $($f: Field::take(j, $k),)* ..Default::default() }
+            }
+        }
+    };
 }
 
 // ---------------------------------------------------------------------------------------------
 // Registry (config dir)
 
-#[derive(Debug, Clone, Default)]
-pub struct Entry {
-    pub vault_id: String,
-    pub path: String,
-    pub kind: String,
-    pub ios_bookmark: Option<String>,
-    pub name: String,
-    pub icon: String,
-    pub color: String,
-    pub order: u32,
-    pub added_at: i64,
-    pub last_opened_at: i64,
-}
-
-impl Entry {
-    fn to_json(&self) -> Json {
-        let mut o = Json::obj();
-        o.set("vaultId", self.vault_id.clone().into());
-        o.set("path", self.path.clone().into());
-        o.set("kind", self.kind.clone().into());
-        set_opt(&mut o, "iosBookmark", &self.ios_bookmark);
-        o.set("name", self.name.clone().into());
-        o.set("icon", self.icon.clone().into());
-        o.set("color", self.color.clone().into());
-        o.set("order", (self.order as i64).into());
-        o.set("addedAt", self.added_at.into());
-        o.set("lastOpenedAt", self.last_opened_at.into());
-        o
-    }
-    fn from_json(j: &Json) -> Entry {
-        Entry {
-            vault_id: j.s("vaultId"),
-            path: j.s("path"),
-            kind: j.s("kind"),
-            ios_bookmark: jstr_opt(j, "iosBookmark"),
-            name: j.s("name"),
-            icon: j.s("icon"),
-            color: j.s("color"),
-            order: j.i("order") as u32,
-            added_at: j.i("addedAt"),
-            last_opened_at: j.i("lastOpenedAt"),
-        }
-    }
-}
+// The registry keeps each vault's VaultEntryFfi less what is not stored: has_cached_password and
+// unlocked are filled in when the entry is handed out.
+stored!(VaultEntryFfi {
+    vault_id: "vaultId", path: "path", kind: "kind", ios_bookmark: "iosBookmark", name: "name", icon: "icon",
+    color: "color", order: "order", added_at: "addedAt", last_opened_at: "lastOpenedAt",
+});
 
 static REGISTRY_LOCK: Mutex<()> = Mutex::new(());
 
 pub struct Registry {
     pub file: PathBuf,
-    pub entries: Vec<Entry>,
+    pub entries: Vec<VaultEntryFfi>,
     pub active: Option<String>,
     _guard: MutexGuard<'static, ()>,
 }
@@ -84,30 +84,30 @@ impl Registry {
     pub fn open(config_dir: &Path) -> Registry {
         let guard = REGISTRY_LOCK.lock().unwrap_or_else(|e| e.into_inner());
         let file = config_dir.join("vaults.json");
-        let j = read_string(&file).and_then(|s| Json::parse(&s).ok()).unwrap_or_default();
-        let mut entries: Vec<Entry> = j.items("vaults").iter().map(Entry::from_json).collect();
+        let j = read_json(&file).unwrap_or_default();
+        let mut entries: Vec<VaultEntryFfi> = j.items("vaults").iter().map(VaultEntryFfi::from_json).collect();
         entries.sort_by_key(|e| e.order);
         Registry { file, entries, active: j.opt_s("active"), _guard: guard }
     }
     pub fn save(&self) -> R<()> {
         let mut o = Json::obj();
         o.set("active", self.active.clone().into());
-        o.set("vaults", Json::Arr(self.entries.iter().map(|e| e.to_json()).collect()));
+        o.set("vaults", Json::Arr(self.entries.iter().map(VaultEntryFfi::to_json).collect()));
         write_atomic(&self.file, o.dump().as_bytes())?;
         Ok(())
     }
-    pub fn find(&mut self, id: &str) -> Option<&mut Entry> {
+    pub fn find(&mut self, id: &str) -> Option<&mut VaultEntryFfi> {
         self.entries.iter_mut().find(|e| e.vault_id == id)
     }
     /// Adds the vault or refreshes its path; returns the entry.
-    pub fn upsert(&mut self, id: &str, path: &str, name: &str) -> Entry {
+    pub fn upsert(&mut self, id: &str, path: &str, name: &str) -> &mut VaultEntryFfi {
         let now = now_ms();
-        if let Some(e) = self.find(id) {
-            e.path = path.to_string();
-            return e.clone();
+        if let Some(i) = self.entries.iter().position(|e| e.vault_id == id) {
+            self.entries[i].path = path.to_string();
+            return &mut self.entries[i];
         }
         let order = self.entries.iter().map(|e| e.order + 1).max().unwrap_or(0);
-        let e = Entry {
+        let e = VaultEntryFfi {
             vault_id: id.into(),
             path: path.into(),
             kind: "path".into(),
@@ -118,15 +118,21 @@ impl Registry {
             order,
             added_at: now,
             last_opened_at: 0,
+            ..Default::default()
         };
-        self.entries.push(e.clone());
-        e
+        self.entries.push(e);
+        self.entries.last_mut().unwrap()
     }
+}
+
+/// A JSON file's value; None when it is missing or not JSON.
+pub fn read_json(path: &Path) -> Option<Json> {
+    read_string(path).and_then(|s| Json::parse(&s).ok())
 }
 
 /// A small JSON file in the config dir, read and written whole.
 pub fn config_json(config_dir: &Path, name: &str) -> Json {
-    read_string(&config_dir.join(name)).and_then(|s| Json::parse(&s).ok()).unwrap_or_else(Json::obj)
+    read_json(&config_dir.join(name)).unwrap_or_else(Json::obj)
 }
 
 pub fn save_config_json(config_dir: &Path, name: &str, j: &Json) -> R<()> {
@@ -161,7 +167,7 @@ pub fn head_file(path: &Path) -> PathBuf {
 }
 
 pub fn read_head(path: &Path) -> Option<Json> {
-    read_string(&head_file(path)).and_then(|s| Json::parse(&s).ok()).filter(|j| j.str("id").is_some())
+    read_json(&head_file(path)).filter(|j| j.str("id").is_some())
 }
 
 pub fn is_vault(path: &Path) -> bool {
@@ -195,8 +201,7 @@ pub fn create_vault_files(path: &Path, password: &str, id: Option<&str>) -> R<Js
     head.set("role", "owner".into());
     head.set("tokens", Json::Arr(vec![]));
     write_head(path, &head)?;
-    let idx = Index::default();
-    write_atomic(&path.join(META_DIR).join("index.json"), idx.to_json().dump().as_bytes())?;
+    write_index(path, &Index::default())?;
     std::fs::create_dir_all(path.join("notes"))?;
     std::fs::create_dir_all(path.join("attachments"))?;
     Ok(head)
@@ -207,6 +212,12 @@ pub fn check_password(head: &Json, password: &str) -> bool {
         Some(c) => password_hash(head.str("salt").unwrap_or(""), password) == c,
         None => false,
     }
+}
+
+/// Whether a copy of a vault (a backup, a snapshot, another folder) opens with this password: a
+/// device-wrapped vault has none to check.
+pub fn copy_opens_with(head: &Json, password: &str) -> bool {
+    head.str("wrap") == Some("device") || check_password(head, password)
 }
 
 pub fn token_hash(token: &str) -> String {
@@ -319,6 +330,24 @@ pub struct Index {
     pub sync_ignore: Vec<String>,
 }
 
+stored!(Folder {
+    id: "id", parent_id: "parentId", name: "name", icon: "icon", description: "description", kind: "kind",
+    sort_order: "sortOrder", created_at: "createdAt", updated_at: "updatedAt", trashed_at: "trashedAt",
+    trash_batch: "trashBatch",
+});
+stored!(Doc {
+    id: "id", folder_id: "folderId", parent_id: "parentId", host_id: "hostId", db_id: "dbId", kind: "kind",
+    title: "title", icon: "icon", sort_order: "sortOrder", created_at: "createdAt", updated_at: "updatedAt",
+    created_by: "createdBy", updated_by: "updatedBy", props: "props", rev: "rev", trashed_at: "trashedAt",
+    trash_batch: "trashBatch", trashed_by: "trashedBy", template: "template",
+});
+stored!(FileEntry {
+    id: "id", folder_id: "folderId", attachment_id: "attachmentId", name: "name", created_at: "createdAt",
+    updated_at: "updatedAt", trashed_at: "trashedAt", trash_batch: "trashBatch",
+});
+stored!(Attachment { id: "id", name: "name", kind: "kind", size: "size", added_at: "addedAt", thumb: "thumb" });
+stored!(Version { id: "id", doc_id: "docId", created_at: "createdAt", source: "source", title: "title", len: "len" });
+
 fn strs(j: &Json, k: &str) -> Vec<String> {
     j.items(k).iter().filter_map(|x| x.as_str().map(|s| s.to_string())).collect()
 }
@@ -329,98 +358,10 @@ fn arr_s(v: &[String]) -> Json {
 impl Index {
     pub fn to_json(&self) -> Json {
         let mut o = Json::obj();
-        o.set(
-            "folders",
-            Json::Arr(
-                self.folders
-                    .iter()
-                    .map(|f| {
-                        let mut j = Json::obj();
-                        j.set("id", f.id.clone().into());
-                        set_opt(&mut j, "parentId", &f.parent_id);
-                        j.set("name", f.name.clone().into());
-                        j.set("icon", f.icon.clone().into());
-                        j.set("description", f.description.clone().into());
-                        j.set("kind", f.kind.clone().into());
-                        j.set("sortOrder", f.sort_order.into());
-                        j.set("createdAt", f.created_at.into());
-                        j.set("updatedAt", f.updated_at.into());
-                        j.set("trashedAt", f.trashed_at.into());
-                        j.set("trashBatch", f.trash_batch.clone().into());
-                        j
-                    })
-                    .collect(),
-            ),
-        );
-        o.set(
-            "docs",
-            Json::Arr(
-                self.docs
-                    .iter()
-                    .map(|d| {
-                        let mut j = Json::obj();
-                        j.set("id", d.id.clone().into());
-                        set_opt(&mut j, "folderId", &d.folder_id);
-                        set_opt(&mut j, "parentId", &d.parent_id);
-                        set_opt(&mut j, "hostId", &d.host_id);
-                        set_opt(&mut j, "dbId", &d.db_id);
-                        j.set("kind", d.kind.clone().into());
-                        j.set("title", d.title.clone().into());
-                        j.set("icon", d.icon.clone().into());
-                        j.set("sortOrder", d.sort_order.into());
-                        j.set("createdAt", d.created_at.into());
-                        j.set("updatedAt", d.updated_at.into());
-                        j.set("createdBy", d.created_by.clone().into());
-                        j.set("updatedBy", d.updated_by.clone().into());
-                        j.set("props", d.props.clone().into());
-                        j.set("rev", d.rev.into());
-                        j.set("trashedAt", d.trashed_at.into());
-                        j.set("trashBatch", d.trash_batch.clone().into());
-                        j.set("trashedBy", d.trashed_by.clone().into());
-                        j.set("template", d.template.into());
-                        j
-                    })
-                    .collect(),
-            ),
-        );
-        o.set(
-            "files",
-            Json::Arr(
-                self.files
-                    .iter()
-                    .map(|f| {
-                        let mut j = Json::obj();
-                        j.set("id", f.id.clone().into());
-                        set_opt(&mut j, "folderId", &f.folder_id);
-                        j.set("attachmentId", f.attachment_id.clone().into());
-                        j.set("name", f.name.clone().into());
-                        j.set("createdAt", f.created_at.into());
-                        j.set("updatedAt", f.updated_at.into());
-                        j.set("trashedAt", f.trashed_at.into());
-                        j.set("trashBatch", f.trash_batch.clone().into());
-                        j
-                    })
-                    .collect(),
-            ),
-        );
-        o.set(
-            "attachments",
-            Json::Arr(
-                self.attachments
-                    .iter()
-                    .map(|a| {
-                        let mut j = Json::obj();
-                        j.set("id", a.id.clone().into());
-                        j.set("name", a.name.clone().into());
-                        j.set("kind", a.kind.clone().into());
-                        j.set("size", a.size.into());
-                        j.set("addedAt", a.added_at.into());
-                        j.set("thumb", a.thumb.into());
-                        j
-                    })
-                    .collect(),
-            ),
-        );
+        o.set("folders", Json::Arr(self.folders.iter().map(Folder::to_json).collect()));
+        o.set("docs", Json::Arr(self.docs.iter().map(Doc::to_json).collect()));
+        o.set("files", Json::Arr(self.files.iter().map(FileEntry::to_json).collect()));
+        o.set("attachments", Json::Arr(self.attachments.iter().map(Attachment::to_json).collect()));
         o.set(
             "favorites",
             Json::Arr(
@@ -437,24 +378,7 @@ impl Index {
             ),
         );
         o.set("blocks", arr_s(&self.blocks));
-        o.set(
-            "versions",
-            Json::Arr(
-                self.versions
-                    .iter()
-                    .map(|v| {
-                        let mut j = Json::obj();
-                        j.set("id", v.id.into());
-                        j.set("docId", v.doc_id.clone().into());
-                        j.set("createdAt", v.created_at.into());
-                        j.set("source", v.source.clone().into());
-                        j.set("title", v.title.clone().into());
-                        j.set("len", v.len.into());
-                        j
-                    })
-                    .collect(),
-            ),
-        );
+        o.set("versions", Json::Arr(self.versions.iter().map(Version::to_json).collect()));
         o.set("nextVersion", self.next_version.into());
         let mut tags = Json::obj();
         for (k, v) in &self.tag_first_seen {
@@ -468,103 +392,29 @@ impl Index {
 
     pub fn from_json(o: &Json) -> Index {
         Index {
-            folders: o
-                .items("folders")
-                .iter()
-                .map(|j| Folder {
-                    id: j.s("id"),
-                    parent_id: jstr_opt(j, "parentId"),
-                    name: j.s("name"),
-                    icon: j.s("icon"),
-                    description: j.s("description"),
-                    kind: j.s("kind"),
-                    sort_order: j.i("sortOrder"),
-                    created_at: j.i("createdAt"),
-                    updated_at: j.i("updatedAt"),
-                    trashed_at: j.i("trashedAt"),
-                    trash_batch: j.s("trashBatch"),
-                })
-                .collect(),
-            docs: o
-                .items("docs")
-                .iter()
-                .map(|j| Doc {
-                    id: j.s("id"),
-                    folder_id: jstr_opt(j, "folderId"),
-                    parent_id: jstr_opt(j, "parentId"),
-                    host_id: jstr_opt(j, "hostId"),
-                    db_id: jstr_opt(j, "dbId"),
-                    kind: j.s("kind"),
-                    title: j.s("title"),
-                    icon: j.s("icon"),
-                    sort_order: j.i("sortOrder"),
-                    created_at: j.i("createdAt"),
-                    updated_at: j.i("updatedAt"),
-                    created_by: j.s("createdBy"),
-                    updated_by: j.s("updatedBy"),
-                    props: j.s("props"),
-                    rev: j.i("rev"),
-                    trashed_at: j.i("trashedAt"),
-                    trash_batch: j.s("trashBatch"),
-                    trashed_by: j.s("trashedBy"),
-                    template: j.b("template"),
-                })
-                .collect(),
-            files: o
-                .items("files")
-                .iter()
-                .map(|j| FileEntry {
-                    id: j.s("id"),
-                    folder_id: jstr_opt(j, "folderId"),
-                    attachment_id: j.s("attachmentId"),
-                    name: j.s("name"),
-                    created_at: j.i("createdAt"),
-                    updated_at: j.i("updatedAt"),
-                    trashed_at: j.i("trashedAt"),
-                    trash_batch: j.s("trashBatch"),
-                })
-                .collect(),
-            attachments: o
-                .items("attachments")
-                .iter()
-                .map(|j| Attachment {
-                    id: j.s("id"),
-                    name: j.s("name"),
-                    kind: j.s("kind"),
-                    size: j.i("size"),
-                    added_at: j.i("addedAt"),
-                    thumb: j.b("thumb"),
-                })
-                .collect(),
+            folders: o.items("folders").iter().map(Folder::from_json).collect(),
+            docs: o.items("docs").iter().map(Doc::from_json).collect(),
+            files: o.items("files").iter().map(FileEntry::from_json).collect(),
+            attachments: o.items("attachments").iter().map(Attachment::from_json).collect(),
             favorites: o.items("favorites").iter().map(|j| (j.s("kind"), j.s("id"), j.s("title"))).collect(),
             blocks: strs(o, "blocks"),
-            versions: o
-                .items("versions")
-                .iter()
-                .map(|j| Version {
-                    id: j.i("id"),
-                    doc_id: j.s("docId"),
-                    created_at: j.i("createdAt"),
-                    source: j.s("source"),
-                    title: j.s("title"),
-                    len: j.i("len"),
-                })
-                .collect(),
+            versions: o.items("versions").iter().map(Version::from_json).collect(),
             next_version: o.i("nextVersion").max(1),
-            tag_first_seen: o.get("tagFirstSeen").map(|t| t.fields().iter().map(|(k, v)| (k.clone(), v.i_self())).collect()).unwrap_or_default(),
-            dashboard: jstr_opt(o, "dashboard"),
+            tag_first_seen: o.get("tagFirstSeen").map(|t| t.fields().iter().map(|(k, v)| (k.clone(), v.i_num())).collect()).unwrap_or_default(),
+            dashboard: o.opt_s("dashboard"),
             sync_ignore: strs(o, "syncIgnore"),
         }
     }
 }
 
-impl Json {
-    fn i_self(&self) -> i64 {
-        match self {
-            Json::Num(n) => *n as i64,
-            _ => 0,
-        }
-    }
+/// The index of the vault folder at `path` (empty when it has none).
+pub fn read_index(path: &Path) -> Index {
+    Index::from_json(&read_json(&path.join(META_DIR).join("index.json")).unwrap_or_default())
+}
+
+pub fn write_index(path: &Path, idx: &Index) -> R<()> {
+    write_atomic(&path.join(META_DIR).join("index.json"), idx.to_json().dump().as_bytes())?;
+    Ok(())
 }
 
 // ---------------------------------------------------------------------------------------------
@@ -584,6 +434,11 @@ pub struct Data {
     pub editing: HashMap<String, u32>,
 }
 
+/// Where the vault folder at `path` keeps a note's content.
+pub fn body_file(path: &Path, doc_id: &str) -> PathBuf {
+    path.join("notes").join(format!("{}.json", safe_name(doc_id)))
+}
+
 static OPEN: Mutex<Vec<(PathBuf, Weak<Vault>)>> = Mutex::new(Vec::new());
 
 pub fn norm_path(p: &Path) -> PathBuf {
@@ -600,11 +455,10 @@ impl Vault {
             return Ok(v);
         }
         let head = read_head(path).ok_or(QErr::NotFound)?;
-        let idx_text = read_string(&path.join(META_DIR).join("index.json")).unwrap_or_default();
-        let idx = Index::from_json(&Json::parse(&idx_text).unwrap_or_default());
+        let idx = read_index(path);
         let mut derived = HashMap::new();
         for d in &idx.docs {
-            let body = read_string(&path.join("notes").join(format!("{}.json", d.id))).unwrap_or_default();
+            let body = read_string(&body_file(path, &d.id)).unwrap_or_default();
             derived.insert(d.id.clone(), content::analyze(&body));
         }
         let v = Arc::new(Vault {
@@ -629,8 +483,7 @@ impl Vault {
     }
 
     pub fn save_index(&self, d: &Data) -> R<()> {
-        write_atomic(&self.path.join(META_DIR).join("index.json"), d.idx.to_json().dump().as_bytes())?;
-        Ok(())
+        write_index(&self.path, &d.idx)
     }
 
     pub fn save_head(&self, d: &Data) -> R<()> {
@@ -638,7 +491,7 @@ impl Vault {
     }
 
     pub fn body_path(&self, doc_id: &str) -> PathBuf {
-        self.path.join("notes").join(format!("{}.json", safe_name(doc_id)))
+        body_file(&self.path, doc_id)
     }
 
     pub fn read_body(&self, doc_id: &str) -> String {
