@@ -32,17 +32,8 @@ public partial class MainWindow : Window
             Margin = new Thickness(0, 0, 0, 8),
         });
         panel.Children.Add(new ProgressBar { IsIndeterminate = true, Height = 4 });
-        _sheetProgress = new Window
-        {
-            Title = Strings["sidebar.new_spreadsheet", "스프레드시트"],
-            Width = 320,
-            SizeToContent = SizeToContent.Height,
-            ResizeMode = ResizeMode.NoResize,
-            WindowStartupLocation = WindowStartupLocation.CenterOwner,
-            ShowInTaskbar = false,
-            Owner = this,
-            Content = panel,
-        };
+        _sheetProgress = NewModal(Strings["sidebar.new_spreadsheet", "스프레드시트"], 320);
+        _sheetProgress.Content = panel;
         _sheetProgress.Show();
     }
 
