@@ -161,7 +161,7 @@ public partial class MainWindow : Window
                 ShowFiles(item.Id);
                 break;
             case "note":
-                if (ResolveDocMeta(item.Id) is { } meta) OpenNoteUserChoice(meta);
+                OpenNoteById(item.Id);
                 break;
             default:
                 OpenAttachmentFile(item.Id);

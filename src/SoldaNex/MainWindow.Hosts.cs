@@ -30,7 +30,7 @@ public partial class MainWindow : Window
             TitleChanged = OnPanelTitleChanged,
             CoverHeightChanged = OnCoverHeightChanged,
             Focused = () => FocusPanelIndex(_hosts.IndexOf(host)),
-            OpenNoteRequested = OpenLinkedNote,
+            OpenNoteRequested = OpenNoteById,
             SubnoteCreated = OnSubnoteCreated,
             DailyFolderId = _dailyFolderId,
             DailyDatePicked = OnDailyDatePicked,
@@ -92,12 +92,6 @@ public partial class MainWindow : Window
         TakePendingAttachmentReveal(host, docId);
     }
 
-    /// <summary>A note link clicked in a page opens that note as the user opens notes.</summary>
-    private void OpenLinkedNote(string docId)
-    {
-        if (ResolveDocMeta(docId) is { } meta) OpenNoteUserChoice(meta);
-    }
-
     /// <summary>The page's attach button: the picked files go in at the end of the note, as dropped files do.</summary>
     private void PickAttachmentsInto(string docId)
     {
@@ -111,7 +105,7 @@ public partial class MainWindow : Window
         if (_graphHost != null) return;
         _graphHost = new PanelHost(_app, graph: true)
         {
-            OpenNoteRequested = OpenLinkedNote,
+            OpenNoteRequested = OpenNoteById,
             Focused = () => FocusPanelIndex(_slots.FindIndex(s => s.Content.Children.Contains(GraphPanel))),
         };
         if (_themeCss != null) _graphHost.ApplyTheme(_themeCss);
@@ -127,7 +121,7 @@ public partial class MainWindow : Window
         if (_dashboardHost != null) return;
         _dashboardHost = new PanelHost(_app, dashboard: true)
         {
-            OpenNoteRequested = OpenLinkedNote,
+            OpenNoteRequested = OpenNoteById,
             Focused = () => FocusPanelIndex(_slots.FindIndex(s => s.Content.Children.Contains(DashboardPanel))),
         };
         if (_themeCss != null) _dashboardHost.ApplyTheme(_themeCss);

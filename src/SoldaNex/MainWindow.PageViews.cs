@@ -15,12 +15,6 @@ public partial class MainWindow : Window
 {
     private int _calendarGen;
 
-    /// <summary>A note by id, opened as the user opens notes; an id that no longer resolves does nothing.</summary>
-    private void OpenNoteById(string docId)
-    {
-        if (ResolveDocMeta(docId) is { } meta) OpenNoteUserChoice(meta);
-    }
-
     // ------------------------------------------------------------------ the calendar
 
     // Each view gets its words last: they relabel it and read its data again, so the data calls come first.

@@ -29,6 +29,12 @@ public partial class MainWindow : Window
     /// <summary>Opens a note in this tab or in a new one, as the setting "open in new tab" says.</summary>
     private void OpenNoteUserChoice(DocMeta meta) => OpenNote(meta, _settings.GetBool("note_open_in_new_tab", false));
 
+    /// <summary>A note by id, opened as the user opens notes; an id that no longer resolves does nothing.</summary>
+    private void OpenNoteById(string docId)
+    {
+        if (ResolveDocMeta(docId) is { } meta) OpenNoteUserChoice(meta);
+    }
+
     /// <summary>
     /// Reading mode: the sidebar, the toolbar and the tab bars go, the focused note turns
     /// read-only and takes the reading zoom; Esc, the exit button or the page's own keys leave it.
