@@ -527,18 +527,11 @@ public partial class MainWindow : Window
         app.ImportPath(path, folderId, HtmlChoice.File);
     }
 
-    /// <summary>The note files are dropped on comes on screen: its tab if it has one, else it opens.</summary>
+    /// <summary>The note files are dropped on comes on screen: its tab if it has one (OpenNote brings it forward), else it opens.</summary>
     private void ShowNoteForDrop(string docId)
     {
         if (_slots.Any(x => x.Host.CurrentDocId == docId)) return;
-        var pane = _panels.Panels.FindIndex(p => p.Tabs.Any(t => t.Id == docId));
-        if (pane >= 0)
-        {
-            _panels.ActivateTab(pane, docId);
-            UpdatePanels();
-            PersistPanels();
-        }
-        else if (ResolveDocMeta(docId) is { } meta) OpenNote(meta, false);
+        if (ResolveDocMeta(docId) is { } meta) OpenNote(meta, false);
     }
 
     /// <summary>Puts an attachment into the note once its page is ready; false if it never came up (5 s).</summary>
