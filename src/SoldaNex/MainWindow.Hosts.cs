@@ -100,32 +100,25 @@ public partial class MainWindow : Window
     }
 
     /// <summary>The graph page's host, made when a graph tab first shows and placed in GraphPanel.</summary>
-    private void EnsureGraphHost()
-    {
-        if (_graphHost != null) return;
-        _graphHost = new PanelHost(_app, graph: true)
-        {
-            OpenNoteRequested = OpenNoteById,
-            Focused = () => FocusPanelIndex(_slots.FindIndex(s => s.Content.Children.Contains(GraphPanel))),
-        };
-        if (_themeCss != null) _graphHost.ApplyTheme(_themeCss);
-        GraphPanel.Children.Add(_graphHost.View);
-    }
+    private void EnsureGraphHost() => _graphHost ??= PageHost(GraphPanel, graph: true);
 
     /// <summary>The graph page leaves the screen.</summary>
     private void HideGraph() => GraphPanel.Visibility = Visibility.Collapsed;
 
     /// <summary>The dashboard page's host, made when a dashboard tab first shows and placed in DashboardPanel.</summary>
-    private void EnsureDashboardHost()
+    private void EnsureDashboardHost() => _dashboardHost ??= PageHost(DashboardPanel, graph: false);
+
+    /// <summary>The graph's or the dashboard's host in its view: its links open notes, a click focuses its pane.</summary>
+    private PanelHost PageHost(Grid view, bool graph)
     {
-        if (_dashboardHost != null) return;
-        _dashboardHost = new PanelHost(_app, dashboard: true)
+        var host = new PanelHost(_app, graph: graph, dashboard: !graph)
         {
             OpenNoteRequested = OpenNoteById,
-            Focused = () => FocusPanelIndex(_slots.FindIndex(s => s.Content.Children.Contains(DashboardPanel))),
+            Focused = () => FocusPanelIndex(_slots.FindIndex(s => s.Content.Children.Contains(view))),
         };
-        if (_themeCss != null) _dashboardHost.ApplyTheme(_themeCss);
-        DashboardPanel.Children.Add(_dashboardHost.View);
+        if (_themeCss != null) host.ApplyTheme(_themeCss);
+        view.Children.Add(host.View);
+        return host;
     }
 
     /// <summary>The dashboard page's host goes, and its view with it.</summary>
