@@ -4,7 +4,6 @@
  */
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media;
 
 namespace SoldaNex;
 
@@ -17,7 +16,7 @@ public partial class MainWindow : Window
         {
             var icon = new TextBlock
             {
-                Text = glyph, FontFamily = new FontFamily("Segoe MDL2 Assets"), FontSize = 13,
+                Text = glyph, FontFamily = IconFont, FontSize = 13,
                 HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center,
             };
             // The AI and record buttons already hold a grid with their state dot; the glyph goes under it.

@@ -14,7 +14,7 @@ namespace SoldaNex;
 
 public partial class MainWindow : Window
 {
-    // The glyph font of the local route's check mark.
+    // The glyph font of the local route's check mark and the window's buttons (MainWindow.Chrome.cs).
     private static readonly FontFamily IconFont = new("Segoe MDL2 Assets");
 
     /// <summary>A link-style button of the start screen.</summary>
