@@ -58,7 +58,6 @@ public partial class MainWindow : Window
     private string? _removedVaultId;
     private string? _removedVaultPath;
     private string? _lastVaultSig;
-    private string _appDeviceName = "";
     internal event Action? SyncStatusChanged;
     private bool _syncDirty;
     private DispatcherTimer? _syncRefreshTimer;

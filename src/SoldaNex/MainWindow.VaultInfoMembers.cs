@@ -251,13 +251,11 @@ public partial class MainWindow
     private sealed class OrgRosterList
     {
         private readonly Window _owner;
-        private readonly string _vaultId;
         private readonly Action _left;
 
         internal OrgRosterList(Window owner, string vaultId, Action left)
         {
             _owner = owner;
-            _vaultId = vaultId;
             _left = left;
         }
 
