@@ -5,12 +5,7 @@
  * accounts are read again and every open space whose account changed restarts its sync engine, so
  * the engine works under the account now in force.
  */
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading.Tasks;
 using System.Windows;
-using uniffi.quanotro_ffi;
 
 namespace SoldaNex;
 

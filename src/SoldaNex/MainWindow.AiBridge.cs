@@ -3,11 +3,8 @@
  * Code command line is, what a run reads on standard input, how its output is gathered, and
  * whether a PATH value already holds the product CLI's folder.
  */
-using System;
 using System.IO;
-using System.Linq;
 using System.Text;
-using System.Threading.Tasks;
 using System.Windows;
 
 namespace SoldaNex;

@@ -3,9 +3,7 @@
  * grouped by the area that owns them. The constructor and the start path are in
  * MainWindow.Start.cs.
  */
-using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
-using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

@@ -4,11 +4,7 @@
  * up after a write from elsewhere, and the dividers of the vault-info pages. It also holds the core
  * handle the join-approval helpers answer through.
  */
-using System;
-using System.Linq;
-using System.Threading.Tasks;
 using System.Windows;
-using System.Windows.Controls;
 using uniffi.quanotro_ffi;
 
 namespace SoldaNex;

@@ -4,7 +4,6 @@
  */
 using System.IO;
 using System.Windows;
-using System.Windows.Controls;
 using uniffi.quanotro_ffi;
 
 namespace SoldaNex;

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Threading;
-using uniffi.quanotro_ffi;
 using PageTab = System.Windows.Controls.TabItem;
 
 namespace SoldaNex;
