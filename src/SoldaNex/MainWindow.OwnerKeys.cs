@@ -136,17 +136,14 @@ public partial class MainWindow : Window
         }
     }
 
-    private static Brush ThemeBrushOr(string key, Brush fallback)
-        => Application.Current?.Resources[key] as Brush ?? fallback;
-
     /// <summary>The frame around a dialog's list.</summary>
-    private static Brush PaneBorder() => ThemeBrushOr("ThemeDivider", Brushes.LightGray);
+    private static Brush PaneBorder() => ThemeBrush("ThemeDivider");
 
-    private static Brush PaneBackground() => ThemeBrushOr("ThemePaneBg", Brushes.White);
+    private static Brush PaneBackground() => ThemeBrush("ThemePaneBg");
 
     /// <summary>A dialog's error text.</summary>
     private static Brush PaneBorderWarn() => SettingsChrome.Error;
 
     /// <summary>A dialog's muted fine print.</summary>
-    private static Brush CaptionBrush() => ThemeBrushOr("ThemeMuted", SettingsChrome.Muted);
+    private static Brush CaptionBrush() => ThemeBrush("ThemeMuted");
 }
