@@ -38,7 +38,7 @@ public partial class MainWindow : Window
     /// </summary>
     private void ApplyingAccountChange(Action change)
     {
-        var before = SessionAccounts();
+        var before = EffectiveAccountsSnapshot();
         try { change(); }
         finally { AfterAccountChange(before); }
     }
@@ -46,13 +46,13 @@ public partial class MainWindow : Window
     /// <summary>The same as ApplyingAccountChange, for a change that awaits.</summary>
     private async Task ApplyingAccountChangeAsync(Func<Task> change)
     {
-        var before = SessionAccounts();
+        var before = EffectiveAccountsSnapshot();
         try { await change(); }
         finally { AfterAccountChange(before); }
     }
 
-    // Each open space's account as the core sees it now.
-    private Dictionary<string, string> SessionAccounts()
+    /// <summary>Each open space's account as it takes effect now: its own link, else the device's default.</summary>
+    internal Dictionary<string, string> EffectiveAccountsSnapshot()
     {
         var app = DeviceApp;
         return _sessions.Keys.ToDictionary(id => id, id => SafeStr(() => app.VaultEffectiveAccount(id)) ?? "");
@@ -62,9 +62,8 @@ public partial class MainWindow : Window
     private void AfterAccountChange(Dictionary<string, string> before)
     {
         NotifyAccountsChanged();
-        foreach (var (id, account) in SessionAccounts())
-            if (before.TryGetValue(id, out var was) && was != account && SessionFor(id) is { } session)
-                RestartSessionSync(session);
+        foreach (var id in AccountRules.SpacesWhoseAccountChanged(before, EffectiveAccountsSnapshot()))
+            if (SessionFor(id) is { } session) RestartSessionSync(session);
     }
 
     /// <summary>

@@ -26,15 +26,6 @@ public partial class MainWindow : Window
 
     // ------------------------------------------------------------------ accounts
 
-    /// <summary>Each open space's account as it takes effect now: its own link, else the device's default.</summary>
-    internal Dictionary<string, string> EffectiveAccountsSnapshot()
-    {
-        var app = DeviceApp;
-        var defaultEmail = AccountsNow.DefaultEmail;
-        return _sessions.Keys.ToDictionary(id => id,
-            id => VaultAccountLink.Parse(SafeStr(() => app.VaultAccountState(id)) ?? "").PickerSelection(defaultEmail));
-    }
-
     /// <summary>
     /// An account was added on this device (sign-in or pairing): the window rereads the accounts,
     /// the spaces whose effective account changed sync under the new one, and the first account

@@ -124,8 +124,7 @@ public partial class MainWindow : Window
     /// <summary>Whether the account the space works under has a paid plan (internet sync needs one).</summary>
     internal bool EntitledFor(string vaultId)
     {
-        var email = VaultAccountLink.Parse(SafeStr(() => DeviceApp.VaultAccountState(vaultId)) ?? "")
-            .PickerSelection(AccountsNow.DefaultEmail);
+        var email = SafeStr(() => DeviceApp.VaultEffectiveAccount(vaultId)) ?? "";
         return AccountsNow.Account(email)?.Entitled == true;
     }
 
