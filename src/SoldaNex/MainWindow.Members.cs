@@ -1,26 +1,14 @@
 /*
  * The member's side of a shared space that the identity dialog and the users poll lean on: closing
  * a space whose member left it unnamed, the space-password step after naming, the shell catching
- * up after a write from elsewhere, and the dividers of the vault-info pages. It also holds the core
- * handle the join-approval helpers answer through.
+ * up after a write from elsewhere, and the dividers of the vault-info pages.
  */
 using System.Windows;
-using uniffi.quanotro_ffi;
 
 namespace SoldaNex;
 
 public partial class MainWindow : Window
 {
-    private sealed partial class bbz
-    {
-        public QuanotroApp app;
-    }
-
-    private sealed partial class JoinRequestPrompt
-    {
-        public QuanotroApp app;
-    }
-
     /// <summary>
     /// The active space closes without its member named (§7): the window moves to the next open
     /// space or, with none, to the lock screen, and the space's engine stops and locks. The space

@@ -327,6 +327,7 @@ public partial class MainWindow
 
     private sealed partial class bbz
     {
+        public QuanotroApp app = null!;
         public JoinRequestFfi req = null!;
         public string? vaultId;
         public MainWindow hth = null!;
@@ -343,6 +344,7 @@ public partial class MainWindow
 
     private sealed partial class JoinRequestPrompt
     {
+        public QuanotroApp app = null!;
         public JoinRequestFfi req = null!;
         public string? vaultId;
         public MainWindow main = null!;
