@@ -389,7 +389,7 @@ public partial class MainWindow
             Tree.SelectedItem = null;                              // a note is shown, not a sidebar selection
             switch (row)
             {
-                case FolderMeta f: _targetFolderId = f.id; ShowFiles(f.id, false); break;
+                case FolderMeta f: _targetFolderId = f.id; ShowFiles(f.id); break;
                 case DocMeta d: OpenNote(d); break;
                 case AttachmentHit a: OpenAttachmentHit(a); break;
             }

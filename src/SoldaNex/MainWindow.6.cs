@@ -715,7 +715,7 @@ public partial class MainWindow
             // The new LAN state is saved first, then applied to the session's sync engine. A
             // refresh is then queued.
             var on = lan.IsChecked ?? true;
-            settings.Set("sync_lan_enabled", System.Text.Json.Nodes.JsonValue.Create(on));
+            settings.SetBool("sync_lan_enabled", on);
             try { ApplyLanSync(session, on); }
             catch (Exception ex) { Error(ErrorText(ex)); }
             applyState();
@@ -731,7 +731,7 @@ public partial class MainWindow
                 wan.IsChecked = false;
                 return;
             }
-            settings.Set("sync_wan_enabled", System.Text.Json.Nodes.JsonValue.Create(on));
+            settings.SetBool("sync_wan_enabled", on);
             wanRows.Visibility = on ? Visibility.Visible : Visibility.Collapsed;
             // After the setting is saved and the rows are shown or hidden, internet sync is
             // reconfigured through the runner without waiting for it.
