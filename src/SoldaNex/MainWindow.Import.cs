@@ -117,12 +117,11 @@ public partial class MainWindow : Window
             if (pick is null) return;
             choice = pick == 1 ? HtmlChoice.File : HtmlChoice.Note;
         }
+        // The import counts as a vault copy while it runs (ShowCopyProgress), under its own words.
         _vaultCopiesRunning++;
-        _viCopyStateChanged?.Invoke();
+        ShowCopyProgress(true);
         DropBanner.ToolTip = null;
         DropBannerText.Text = s["import.progress", "가져오는 중…"];
-        DropBannerBar.IsIndeterminate = true;
-        DropBannerBar.Visibility = DropBanner.Visibility = Visibility.Visible;
         ImportSummary? summary = null;
         Exception? failure = null;
         try { summary = await CoreWrites.RunAsync(() => app.ImportPath(path, folderId!, choice)); }
@@ -130,9 +129,7 @@ public partial class MainWindow : Window
         finally
         {
             _vaultCopiesRunning--;
-            _viCopyStateChanged?.Invoke();
-            DropBannerBar.IsIndeterminate = false;
-            DropBannerBar.Visibility = DropBanner.Visibility = Visibility.Collapsed;
+            ShowCopyProgress(_vaultCopiesRunning > 0);
         }
         if (failure != null)
         {
