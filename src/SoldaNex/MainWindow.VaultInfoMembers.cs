@@ -251,13 +251,11 @@ public partial class MainWindow
     private sealed class OrgRosterList
     {
         private readonly Window _owner;
-        private readonly string _vaultId;
         private readonly Action _left;
 
         internal OrgRosterList(Window owner, string vaultId, Action left)
         {
             _owner = owner;
-            _vaultId = vaultId;
             _left = left;
         }
 
@@ -329,6 +327,7 @@ public partial class MainWindow
 
     private sealed partial class bbz
     {
+        public QuanotroApp app = null!;
         public JoinRequestFfi req = null!;
         public string? vaultId;
         public MainWindow hth = null!;
@@ -345,6 +344,7 @@ public partial class MainWindow
 
     private sealed partial class JoinRequestPrompt
     {
+        public QuanotroApp app = null!;
         public JoinRequestFfi req = null!;
         public string? vaultId;
         public MainWindow main = null!;
