@@ -42,7 +42,7 @@ public partial class MainWindow
             Visibility = Visibility.Collapsed,
             TextWrapping = TextWrapping.Wrap,
         };
-        var close = new Button { Content = s["common.cancel", "취소"], MinWidth = 88, Margin = new Thickness(0, 12, 8, 0) };
+        var close = new Button { Content = s.Cancel, MinWidth = 88, Margin = new Thickness(0, 12, 8, 0) };
         var submit = new Button { Content = s["settings.accept", "", []], IsDefault = true, IsEnabled = false, MinWidth = 88, Margin = new Thickness(0, 12, 0, 0) };
 
         // Enables submit only when nothing is running and both fields have text after trimming, so

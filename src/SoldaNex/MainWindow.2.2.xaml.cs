@@ -60,7 +60,7 @@ public partial class MainWindow
             Foreground = CaptionBrush(),
             Visibility = Visibility.Collapsed,
         };
-        var cancel = new Button { Content = s["common.cancel", "취소"], MinWidth = 88, Margin = new Thickness(0, 12, 8, 0) };
+        var cancel = new Button { Content = s.Cancel, MinWidth = 88, Margin = new Thickness(0, 12, 8, 0) };
         var ok = new Button { Content = s["settings.accept", "", []], IsDefault = true, IsEnabled = false, MinWidth = 88, Margin = new Thickness(0, 12, 0, 0) };
 
         // The same rule is checked again at click time, so button state and action never disagree.
@@ -228,7 +228,7 @@ public partial class MainWindow
             Visibility = Visibility.Collapsed,
             TextWrapping = TextWrapping.Wrap,
         };
-        var cancel = new Button { Content = s["common.cancel", "취소"], MinWidth = 88, Margin = new Thickness(0, 12, 8, 0) };
+        var cancel = new Button { Content = s.Cancel, MinWidth = 88, Margin = new Thickness(0, 12, 8, 0) };
         cancel.Click += (_, _) => win.Close();
         ok.Click += async (_, _) =>
         {

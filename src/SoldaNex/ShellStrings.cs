@@ -19,6 +19,7 @@ namespace SoldaNex
             catch { _map = new Dictionary<string, string>(); }
         }
         internal ShellStrings() { _map = new Dictionary<string, string>(); }
+        internal string Cancel => this["common.cancel", "취소"];
         internal string this[string key, string fallback,
                               params (string, string)[] args]
         {
