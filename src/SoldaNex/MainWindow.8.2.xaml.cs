@@ -252,7 +252,7 @@ public partial class MainWindow : Window
 
     private void UpdatePanels()
     {
-        if (_vaultInfoId != null && !_panels.HasPage(TabKind.VaultInfo))
+        if (_vaultInfoId != null && _vaultInfoWindow == null && !_panels.HasPage(TabKind.VaultInfo))
         {
             HideVaultInfoPage();
         }

@@ -616,6 +616,15 @@ public partial class MainWindow : Window
         InfoRoot = new StackPanel();
         InfoPanel.Child = InfoRoot;
         InfoPanel.Visibility = Visibility.Collapsed;
+        // The editor (WebView2, an HwndHost) is drawn over any WPF element laid on it, so the panes
+        // make room: the info panel takes a column and the banners a row, sized by them while shown.
+        ContentArea.ColumnDefinitions.Add(new ColumnDefinition());
+        ContentArea.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+        ContentArea.RowDefinitions.Add(new RowDefinition());
+        ContentArea.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+        Grid.SetColumn(InfoPanel, 1);
+        Grid.SetRow(SaveFailedBanner, 1);
+        Grid.SetRow(DropBanner, 1);
 
         SidebarDivider = PlaceAt(WorkspacePanel, new Border { HorizontalAlignment = HorizontalAlignment.Right }, 0, 0);
     }

@@ -128,6 +128,8 @@ public partial class MainWindow : Window
         MenuBtn.Visibility = SidebarToggleBtn.Visibility = WorkspaceToolbar.Visibility =
             SidebarDivider.Visibility = AppNameLabel.Visibility = Visibility.Visible;
         TitleSidebarCol.Width = new GridLength(_settings.GetNum("sidebar_width", 260));
+        // The sidebar comes back shown or hidden as the toggle left it (sidebar_hidden).
+        if (_settings.GetBool("sidebar_hidden", false) == (SideBar.Visibility == Visibility.Visible)) SidebarToggle_Click(SidebarToggleBtn, new RoutedEventArgs());
         ResetStartScreenSecrets();
         _panels = PanelState.Restore(_settings.GetString("panel_state"), ResolveDocMeta);
         BuildLayout();
