@@ -61,6 +61,9 @@ internal partial class SettingsWindow : Window
 
     ComboBox? _retentionBox;
 
+    /// <summary>The Backup tab's last message (a string key), kept across its redraws.</summary>
+    string? _backupMessage;
+
     /// <summary>The sizes a scale of 1 means: the sidebar's text and the editor's 17px body.</summary>
     internal const double SidebarPxBase = 13;
     const double NotePxBase = 17;
@@ -751,9 +754,11 @@ internal partial class SettingsWindow : Window
         var message = Caption("", AiError, 6);
         void Show(string? key)
         {
+            _backupMessage = key;
             message.Text = key is null ? "" : T(key);
             message.Visibility = key is null ? Visibility.Collapsed : Visibility.Visible;
         }
+        Show(_backupMessage);
 
         var on = new CheckBox { Content = s["backup.enable", "자동 백업"], IsChecked = prefs.enabled };
         on.Click += async (_, _) => Show(await mw.SetBackupEnabledAsync(on.IsChecked == true));
