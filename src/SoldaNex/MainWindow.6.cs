@@ -681,6 +681,8 @@ public partial class MainWindow
         _viSyncStatus = new TextBlock { Foreground = InfoMuted, Text = "…", TextWrapping = TextWrapping.Wrap };
         statusRow.Children.Add(_viSyncStatus);
         _viStatusRow = statusRow;
+        // The row follows the saved LAN switch from the start (RefreshVaultInfoSync applies it).
+        _viLanOn = settings.GetBool("sync_lan_enabled", false);
         section.Children.Add(statusRow);
 
         var lanBlock = new StackPanel();
