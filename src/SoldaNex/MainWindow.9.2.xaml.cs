@@ -458,6 +458,8 @@ public partial class MainWindow : Window
         OpenCopyPhraseBtn = Place(phraseStack, new Button());
         OpenCopyPhraseBtn.Click += OpenCopyPhrase_Click;
         OpenPhraseNote = Place(phraseStack, new TextBlock { TextWrapping = TextWrapping.Wrap });
+        // Both wait for the folder probe (OpenPath_Changed): a phrase or a message to show.
+        OpenPhrasePanel.Visibility = OpenProbeMsg.Visibility = Visibility.Collapsed;
 
         OpenPasswordPanel = Place(StartOpen, new StackPanel());
         OpenPwLabel = Place(OpenPasswordPanel, new TextBlock());

@@ -177,8 +177,14 @@ public partial class MainWindow : Window
         var path = OpenPathBox.Text.Trim();
         QueueProbe(async () =>
         {
-            var kind = await Task.Run(() => SafeProbe(() => QuanotroFfiMethods.VaultWrapKind(path)));
+            var (kind, isVault, phrase) = await Task.Run(() => (SafeProbe(() => QuanotroFfiMethods.VaultWrapKind(path)),
+                SafeProbe(() => QuanotroFfiMethods.VaultProbe(path))?.isVault == true, SafeStr(() => QuanotroFfiMethods.VaultPeekPhrase(path))));
             if (OpenPathBox.Text.Trim() != path) return;
+            // The folder's key phrase shows only when it has one; a folder that is no space says so.
+            OpenPhraseBox.Text = phrase ?? "";
+            OpenPhrasePanel.Visibility = phrase is { Length: > 0 } ? Visibility.Visible : Visibility.Collapsed;
+            OpenProbeMsg.Text = isVault || path.Length == 0 ? "" : Strings["error.not_a_vault", "이 폴더는 저장소가 아닙니다."];
+            OpenProbeMsg.Visibility = OpenProbeMsg.Text.Length > 0 ? Visibility.Visible : Visibility.Collapsed;
             _openDeviceWrapped = kind == "device";
             OpenDevicePanel.Visibility = _openDeviceWrapped ? Visibility.Visible : Visibility.Collapsed;
             OpenPasswordPanel.Visibility = _openDeviceWrapped ? Visibility.Collapsed : Visibility.Visible;
