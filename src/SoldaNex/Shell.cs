@@ -40,6 +40,7 @@ internal static class ShellErrors
         QuanotroException.NotCached => s["error.no_cached_credentials", "저장된 자격 증명이 없습니다."],
         QuanotroException.NotFound => s["error.not_found", "저장소를 찾을 수 없습니다."],
         QuanotroException.Locked => s["error.vault_locked", "저장소가 잠겨 있습니다."],
+        QuanotroException.JoinFailed f => s[f.msg, f.msg],
         QuanotroException.Vault v => s[v.msg, v.msg],
         QuanotroException.Keychain k => s[k.msg, k.msg],
         QuanotroException.Io i => s[i.msg, i.msg],
