@@ -104,7 +104,11 @@ public partial class MainWindow : Window
                     return false;
                 }
             }
-            try { _pending.JoinCancel(); } catch { }
+            _pending.JoinStop();
+            if (knocked)
+            {
+                try { _vaults.Remove(pending.VaultId); } catch (Exception) { }
+            }
             return true;
         }
 
