@@ -612,7 +612,7 @@ public partial class MainWindow : Window
             // attempt whether or not the join worked.
             var msg = Strings["org.join_status",
 
-                $"{Strings["org.joining", "Joining organization spaces…"]} ({remaining})", ("n", remaining.ToString())];
+                $"{Strings["org.joining", "조직 스페이스에 참여하는 중…"]} ({remaining})", ("n", remaining.ToString())];
 
             SetOrgState(() => _orgJoinMessage = msg);
 

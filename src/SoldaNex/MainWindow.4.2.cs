@@ -37,7 +37,7 @@ public partial class MainWindow : Window
         var win = NewModal(title, 460);
 
         var panel = new StackPanel { Margin = new Thickness(20) };
-        panel.Children.Add(RestoreNote(s["restore.pending_desc", "This space is backed up in your account. Its owner's device hands it over once you give the owner password."], false));
+        panel.Children.Add(RestoreNote(s["restore.pending_desc", "이 스페이스는 계정에 백업되어 있습니다. 소유자 비밀번호를 입력하면 소유자의 기기가 넘겨줍니다."], false));
         panel.Children.Add(RestoreNote(s["restore.notes_warning", ""], true));
 
         string path = VaultPath(_pendingRestoreBase, RestoreFolderName(pending.Name));
@@ -45,7 +45,7 @@ public partial class MainWindow : Window
         panel.Children.Add(new TextBlock { Text = s["restore.owner_password", "소유자 비밀번호"], Margin = new Thickness(0, 4, 0, 4) });
         var pw = new PasswordBox { Padding = new Thickness(4), Margin = new Thickness(0, 0, 0, 4) };
         panel.Children.Add(pw);
-        panel.Children.Add(RestoreNote(s["restore.owner_password_hint", "The password the space was made with on its owner's device."], true));
+        panel.Children.Add(RestoreNote(s["restore.owner_password_hint", "소유자의 기기에서 스페이스를 만들 때 쓴 비밀번호입니다."], true));
 
         var remember = new CheckBox
         {
@@ -91,14 +91,14 @@ public partial class MainWindow : Window
         {
             if (finishing || busy)
             {
-                MessageBox.Show(win, s["restore.rejoin_wait", "The space is being brought over; wait until it is done."],
-                    _appAccounts.DefaultEmail.Length == 0 ? s["restore.rejoin_header.local", "Restore"] : s["restore.rejoin_wait.brand", "Restore"],
+                MessageBox.Show(win, s["restore.rejoin_wait", "스페이스를 가져오는 중입니다. 끝날 때까지 기다려 주세요."],
+                    _appAccounts.DefaultEmail.Length == 0 ? s["restore.rejoin_header.local", "복원"] : s["restore.rejoin_wait.brand", "복원"],
                     MessageBoxButton.OK, MessageBoxImage.Information);
                 return false;
             }
             if (liveId == null && knocked)
             {
-                if (MessageBox.Show(win, s["restore.rejoin_stop_question", "Stop bringing this space over?"], s["editor.join_cancel_title", "Cancel the request"],
+                if (MessageBox.Show(win, s["restore.rejoin_stop_question", "이 스페이스 가져오기를 멈출까요?"], s["editor.join_cancel_title", "요청 취소"],
                         MessageBoxButton.OKCancel, MessageBoxImage.Warning) != MessageBoxResult.OK)
                 {
                     return false;
@@ -113,7 +113,7 @@ public partial class MainWindow : Window
         void knock()
         {
             if (knocked) return;
-            status.Text = s["restore.approval_required", "The owner's device approves this device once you bring the space."];
+            status.Text = s["restore.approval_required", "스페이스를 가져오면 소유자의 기기가 이 기기를 승인합니다."];
             status.Visibility = Visibility.Visible;
             status.Foreground = Brushes.Gray;
         }
@@ -152,7 +152,7 @@ public partial class MainWindow : Window
                         if (ex is RestoreRefused r) { knocked = false; bring.IsEnabled = true; ShowError(err, r.Message); return; }
                         knocked = false;
                         if (liveId == null) ShowError(err, ex is QuanotroException.Locked
-                            ? s["restore.phrase_mismatch", "The key phrase of this backup is no longer valid."] : ErrorText(ex));
+                            ? s["restore.phrase_mismatch", "이 백업의 키 문구는 더 이상 유효하지 않습니다."] : ErrorText(ex));
                         bring.IsEnabled = true;
                     });
                 }

@@ -21,7 +21,7 @@ public partial class MainWindow : Window
     {
         if (_activeVaultId is not { } vaultId || ActiveSession == null) return;
         var s = Strings;
-        var win = NewModal(s["ai.command_title", "AI command"], 520);
+        var win = NewModal(s["ai.command_title", "AI 명령"], 520);
         var d = new AiCommandDialog
         {
             owner = this,
@@ -47,8 +47,8 @@ public partial class MainWindow : Window
             },
             failed = new TextBlock { Foreground = InfoError, TextWrapping = TextWrapping.Wrap, Visibility = Visibility.Collapsed, Margin = new Thickness(0, 6, 0, 0) },
             refusal = new TextBlock { Foreground = InfoError, FontSize = 11, TextWrapping = TextWrapping.Wrap, Visibility = Visibility.Collapsed },
-            send = new Button { Content = s["ai.command_send", "Send"], Padding = new Thickness(14, 4, 14, 4), IsEnabled = false },
-            save = new Button { Content = s["ai.prompt_save", "Save prompt"], Padding = new Thickness(14, 4, 14, 4), Margin = new Thickness(0, 0, 8, 0), IsEnabled = false },
+            send = new Button { Content = s["ai.command_send", "보내기"], Padding = new Thickness(14, 4, 14, 4), IsEnabled = false },
+            save = new Button { Content = s["ai.prompt_save", "프롬프트 저장"], Padding = new Thickness(14, 4, 14, 4), Margin = new Thickness(0, 0, 8, 0), IsEnabled = false },
             savedRows = new StackPanel { Background = System.Windows.Media.Brushes.Transparent },
             savedBox = new StackPanel { Margin = new Thickness(0, 12, 0, 0) },
             runsBox = new StackPanel { Margin = new Thickness(0, 12, 0, 0) },
@@ -63,7 +63,7 @@ public partial class MainWindow : Window
         row.Children.Add(d.save);
         row.Children.Add(d.send);
         panel.Children.Add(row);
-        d.savedBox.Children.Add(new TextBlock { Text = s["ai.prompts_saved", "Saved prompts"], FontWeight = FontWeights.SemiBold });
+        d.savedBox.Children.Add(new TextBlock { Text = s["ai.prompts_saved", "저장한 프롬프트"], FontWeight = FontWeights.SemiBold });
         d.savedBox.Children.Add(d.savedRows);
         d.savedBox.Children.Add(d.refusal);
         panel.Children.Add(d.savedBox);

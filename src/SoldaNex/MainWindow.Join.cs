@@ -41,14 +41,14 @@ public partial class MainWindow : Window
 
     private static string JoinStatusFallback(string state) => state switch
     {
-        "granted" => "Approved.",
-        "denied" => "The owner's device turned the request down.",
-        "expired" => "The request expired.",
-        "cancelled" => "The request was cancelled.",
-        "failed" => "The request failed.",
-        "no-peers" => "Waiting for the owner's device to come online…",
-        "wrong-phrase" => "The key phrase does not match.",
-        _ => "Waiting for the owner's device to approve…",
+        "granted" => "승인되었습니다.",
+        "denied" => "소유자의 기기가 요청을 거절했습니다.",
+        "expired" => "요청이 만료되었습니다.",
+        "cancelled" => "요청이 취소되었습니다.",
+        "failed" => "요청이 실패했습니다.",
+        "no-peers" => "소유자의 기기가 온라인이 되기를 기다리는 중…",
+        "wrong-phrase" => "키 문구가 맞지 않습니다.",
+        _ => "소유자의 기기가 승인하기를 기다리는 중…",
     };
 
     // ------------------------------------------------------------------ the form
@@ -67,8 +67,8 @@ public partial class MainWindow : Window
         var s = Strings;
         var owner = JoinAsOwner;
         JoinRoleHint.Text = owner
-            ? s["join.role_owner_hint", "Join as an owner of the space with its owner password."]
-            : s["join.role_participant_hint", "The owner's device approves your request."];
+            ? s["join.role_owner_hint", "스페이스의 소유자 비밀번호로 소유자로 참여합니다."]
+            : s["join.role_participant_hint", "소유자의 기기가 요청을 승인합니다."];
         JoinOwnerPwPanel.Visibility = owner ? Visibility.Visible : Visibility.Collapsed;
         JoinNameOwnerHint.Visibility = owner ? Visibility.Visible : Visibility.Collapsed;
         UpdateJoinSendEnabled();
@@ -97,7 +97,7 @@ public partial class MainWindow : Window
         var app = _pending;
         ShowLockError(null);
         SetStartEnabled(false);
-        ShowLockBusy(Strings["join.sending", "Sending the request…"]);
+        ShowLockBusy(Strings["join.sending", "요청을 보내는 중…"]);
         try
         {
             await Task.Run(() =>
@@ -239,7 +239,7 @@ public partial class MainWindow : Window
         JoinFixedNameText.Text = fixedName ?? "";
         JoinFixedNameText.Visibility = fixedName != null ? Visibility.Visible : Visibility.Collapsed;
         JoinFallbackNameBox.Visibility = fixedName == null ? Visibility.Visible : Visibility.Collapsed;
-        JoinVaultNameHint.Text = s["join.vault_name_hint", "The space's own name cannot be a folder name here; the folder gets this name."];
+        JoinVaultNameHint.Text = s["join.vault_name_hint", "스페이스의 원래 이름은 여기서 폴더 이름이 될 수 없어, 폴더는 이 이름을 받습니다."];
         JoinVaultNameHint.Visibility = fixedName == null && _joinGrantedVaultName.Trim().Length > 0 ? Visibility.Visible : Visibility.Collapsed;
         var typed = JoinFallbackNameBox.Text;
         JoinNameInvalidMsg.Visibility = fixedName == null && typed.Trim().Length > 0 && ValidVaultFolderName(typed) == null

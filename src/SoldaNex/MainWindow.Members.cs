@@ -56,12 +56,12 @@ public partial class MainWindow : Window
         {
             var id = session.VaultId;
             ShowSignedActionDialog(
-                Strings["security.space_password_title", "Space password"],
+                Strings["security.space_password_title", "스페이스 비밀번호"],
                 Strings["security.space_password_body", ""],
-                Strings["common.ok", "OK"],
+                Strings["common.ok", "확인"],
                 pw => SecurityAction(id, a => a.VaultAdoptSpacePassword(pw)),
                 false,
-                Strings["security.later", "Later"]);
+                Strings["security.later", "나중에"]);
         }
         StartUsersPoll();
     }

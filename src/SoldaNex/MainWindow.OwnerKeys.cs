@@ -29,9 +29,9 @@ public partial class MainWindow : Window
         var entries = candidates.Select(c => new FingerprintEntry(c, "pending"))
             .Append(new FingerprintEntry(own, "own")).ToArray();
         host.Children.Clear();
-        host.Children.Add(new TextBlock { Text = s["security.override_candidates", "Owner keys seen in this space"], FontWeight = FontWeights.SemiBold });
+        host.Children.Add(new TextBlock { Text = s["security.override_candidates", "이 스페이스에서 본 소유자 키"], FontWeight = FontWeights.SemiBold });
         if (candidates.Length == 0)
-            host.Children.Add(Caption(s["security.repin_none", "No other owner key has been seen."]));
+            host.Children.Add(Caption(s["security.repin_none", "다른 소유자 키는 보지 못했습니다."]));
         for (var i = 0; i < candidates.Length; i++)
         {
             if (pick == null)
@@ -51,9 +51,9 @@ public partial class MainWindow : Window
             host.Children.Add(radio);
         }
         if (pick != null) return;
-        host.Children.Add(new TextBlock { Text = s["security.override_own", "This device's key"], FontWeight = FontWeights.SemiBold, Margin = new Thickness(0, 6, 0, 0) });
+        host.Children.Add(new TextBlock { Text = s["security.override_own", "이 기기의 키"], FontWeight = FontWeights.SemiBold, Margin = new Thickness(0, 6, 0, 0) });
         host.Children.Add(own.Length == 0
-            ? Caption(s["security.override_own_new", "A new key is made for this device."])
+            ? Caption(s["security.override_own_new", "이 기기에 새 키를 만듭니다."])
             : Fingerprint(own));
     }
 
@@ -97,7 +97,7 @@ public partial class MainWindow : Window
         results.Children.Clear();
         if (report.issues.Length == 0)
         {
-            results.Children.Add(InfoCaption(s["integrity.all_ok", "No problems found in {space}.", ("space", spaceName)], InfoOk));
+            results.Children.Add(InfoCaption(s["integrity.all_ok", "{space}에서 문제를 찾지 못했습니다.", ("space", spaceName)], InfoOk));
             return;
         }
         foreach (var issue in report.issues)
@@ -112,7 +112,7 @@ public partial class MainWindow : Window
             if (issue.kind != "file_without_entry") continue;
             var button = new Button
             {
-                Content = s["integrity.tidy", "Tidy up"],
+                Content = s["integrity.tidy", "정리하기"],
                 Padding = new Thickness(12, 3, 12, 3),
                 HorizontalAlignment = HorizontalAlignment.Left,
                 Margin = new Thickness(0, 0, 0, 6),

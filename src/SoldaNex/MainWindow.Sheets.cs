@@ -28,7 +28,7 @@ public partial class MainWindow : Window
         var panel = new StackPanel { Margin = new Thickness(20) };
         panel.Children.Add(new TextBlock
         {
-            Text = Strings["spreadsheet.io.working", "Converting the spreadsheet…"],
+            Text = Strings["spreadsheet.io.working", "스프레드시트를 변환하는 중…"],
             Margin = new Thickness(0, 0, 0, 8),
         });
         panel.Children.Add(new ProgressBar { IsIndeterminate = true, Height = 4 });
@@ -50,7 +50,7 @@ public partial class MainWindow : Window
     /// <summary>Exports the sheet's saved content as an .xlsx or .csv file the user names.</summary>
     internal async void ExportSpreadsheet(string format, string docId)
     {
-        var failedTitle = Strings["spreadsheet.io.export_failed", "Could not export the spreadsheet."];
+        var failedTitle = Strings["spreadsheet.io.export_failed", "스프레드시트를 내보내지 못했습니다."];
         if (docId == null || SheetJobBusy()) return;
         var pin = PinSpace();
         if (pin == null) return;
@@ -106,7 +106,7 @@ public partial class MainWindow : Window
     /// <summary>Replaces the open sheet's content with an .xlsx or .csv file, through the panel that shows it.</summary>
     internal async void ReplaceSpreadsheet(string docId)
     {
-        var failedTitle = Strings["spreadsheet.io.replace_failed", "Could not replace the spreadsheet."];
+        var failedTitle = Strings["spreadsheet.io.replace_failed", "스프레드시트를 바꾸지 못했습니다."];
         if (docId == null || SheetJobBusy()) return;
         if (SpreadsheetHost(docId) == null)
         {
@@ -131,7 +131,7 @@ public partial class MainWindow : Window
             }
             if (converted == null) return;
             if (MessageBox.Show(this,
-                    Strings["spreadsheet.io.replace_confirm", "The sheet's content is replaced by the file's. Go on?"]
+                    Strings["spreadsheet.io.replace_confirm", "시트의 내용이 파일의 내용으로 바뀝니다. 계속할까요?"]
                     + (converted.Unsupported.Count > 0 ? "\n\n" + UnsupportedText(converted.Unsupported) : ""),
                     Strings["menu.replace_spreadsheet", "Excel/CSV 내용으로 바꾸기…"],
                     MessageBoxButton.OKCancel) != MessageBoxResult.OK)

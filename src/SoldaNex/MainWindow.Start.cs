@@ -112,7 +112,7 @@ public partial class MainWindow : Window
         }
         Card(s["welcome.create", "새 저장소 만들기"], s["welcome.create_desc", "이 기기에 새 저장소를 만듭니다."], WelcomeCreate_Click);
         Card(s["welcome.open", "이 기기의 저장소 열기"], s["welcome.open_desc", "이미 있는 저장소 폴더를 엽니다."], WelcomeOpen_Click);
-        Card(s["local.found_title", "이전에 쓰던 저장소가 있습니다"], s["welcome.local_desc", "Spaces found in the default folder on this device."],
+        Card(s["local.found_title", "이전에 쓰던 저장소가 있습니다"], s["welcome.local_desc", "이 기기의 기본 폴더에서 찾은 스페이스입니다."],
             (_, _) => ShowStartRoute(StartRoute.Local));
         Card(s["welcome.join", "다른 기기의 저장소 참여"], s["welcome.join_desc", "키 문구로 다른 기기의 저장소에 참여합니다."], WelcomeJoin_Click);
         Card(s["welcome.restore", "계정에서 되살리기"], s["welcome.restore_desc", "계정에 백업된 저장소를 이 기기로 가져옵니다."], WelcomeRestore_Click);

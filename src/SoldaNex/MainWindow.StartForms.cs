@@ -45,13 +45,13 @@ public partial class MainWindow : Window
 
     private static string ProbeFallback(string key) => key switch
     {
-        "create.target_not_empty" or "join.target_not_empty" => "This folder already holds other files. Choose an empty folder.",
-        "create.target_vault" => "This folder already holds a space. Open it instead.",
-        "create.target_file" => "A file of this name is in the way. Choose another name.",
-        "join.target_other_group" => "This folder holds another space. Choose another folder.",
-        "join.target_same_group" => "This folder already holds this space; it is connected again.",
-        "create.cloud_folder" => "This folder is kept in sync by a cloud service. Two sync engines on one folder can damage the space.",
-        _ => "This folder cannot be used.",
+        "create.target_not_empty" or "join.target_not_empty" => "이 폴더에는 다른 파일이 있습니다. 빈 폴더를 고르세요.",
+        "create.target_vault" => "이 폴더에는 이미 스페이스가 있습니다. 대신 그 스페이스를 여세요.",
+        "create.target_file" => "같은 이름의 파일이 있습니다. 다른 이름을 고르세요.",
+        "join.target_other_group" => "이 폴더에는 다른 스페이스가 있습니다. 다른 폴더를 고르세요.",
+        "join.target_same_group" => "이 폴더에는 이미 이 스페이스가 있어, 다시 연결합니다.",
+        "create.cloud_folder" => "이 폴더는 클라우드 서비스가 동기화하고 있습니다. 한 폴더에 동기화 엔진이 둘이면 스페이스가 손상될 수 있습니다.",
+        _ => "이 폴더는 쓸 수 없습니다.",
     };
 
     // ------------------------------------------------------------------ account picker
@@ -63,12 +63,12 @@ public partial class MainWindow : Window
     private void FillAccountPicker(StackPanel panel, ComboBox combo, TextBlock label, TextBlock hint, string preselect, bool show)
     {
         var s = Strings;
-        label.Text = s["create.account", "Account"];
-        hint.Text = s["create.account_hint", "The space is linked to this account: it is kept in its backup list and can sync over the internet."];
+        label.Text = s["create.account", "계정"];
+        hint.Text = s["create.account_hint", "스페이스가 이 계정에 연결됩니다: 계정의 백업 목록에 들어가고 인터넷으로 동기화할 수 있습니다."];
         combo.Items.Clear();
         var accounts = AccountsNow.Accounts;
         panel.Visibility = show && accounts.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
-        combo.Items.Add(new ComboBoxItem { Content = s["create.account_none", "No account"], Tag = "" });
+        combo.Items.Add(new ComboBoxItem { Content = s["create.account_none", "계정 없음"], Tag = "" });
         foreach (var account in accounts)
             combo.Items.Add(new ComboBoxItem { Content = account.Email, Tag = account.Email });
         // The asked account first, else the device's default one, else none.

@@ -555,7 +555,7 @@ public partial class MainWindow {
 
   // --- Small modal helpers ----------------------------------------------
 
-  Window NewModal(string title, double width) {
+  internal Window NewModal(string title, double width) {
     // Owner plus CenterOwner keeps the modal centred on and above this window;
     // SizeToContent.Height lets the fixed width wrap text to any height.
     var win = new Window {

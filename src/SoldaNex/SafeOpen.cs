@@ -32,12 +32,12 @@ internal static class SafeOpen
         }
         if (!System.IO.File.Exists(path))
         {
-            Tell(owner, s["open.file_missing", "The file is not there any more: {path}", ("path", path)]);
+            Tell(owner, s["open.file_missing", "파일이 더 이상 없습니다: {path}", ("path", path)]);
             return;
         }
         if (RunExtensions.Contains(Path.GetExtension(path)))
         {
-            Tell(owner, s["open.file_runs", "This file would run as a program, so it is not opened from here: {path}", ("path", path)]);
+            Tell(owner, s["open.file_runs", "이 파일은 프로그램으로 실행되므로 여기서 열지 않습니다: {path}", ("path", path)]);
             return;
         }
         Shell(path);
@@ -52,7 +52,7 @@ internal static class SafeOpen
             Shell(uri.AbsoluteUri);
             return;
         }
-        Tell(owner, s["open.link_refused", "This link cannot be opened from here: {url}", ("url", url)]);
+        Tell(owner, s["open.link_refused", "이 링크는 여기서 열 수 없습니다: {url}", ("url", url)]);
     }
 
     private static void Shell(string target)
