@@ -117,6 +117,7 @@ public partial class MainWindow : Window
         void knock()
         {
             if (knocked) return;
+            knocked = true;
             status.Text = s["restore.approval_required", "스페이스를 가져오면 소유자의 기기가 이 기기를 승인합니다."];
             status.Visibility = Visibility.Visible;
             status.Foreground = Brushes.Gray;
@@ -126,7 +127,6 @@ public partial class MainWindow : Window
         {
             HideError(err);
             busy = true;
-            knocked = true;
             bring.IsEnabled = false;
             int myToken = _tokenSeq;
             var password = pw.Password;
@@ -153,7 +153,7 @@ public partial class MainWindow : Window
                             string fresh = FreshPhrase(pending);
                             if (fresh != null) { start(fresh); return; }
                         }
-                        if (ex is RestoreRefused r) { knocked = false; bring.IsEnabled = true; ShowError(err, r.Message); return; }
+                        if (ex is RestoreRefused r) { bring.IsEnabled = true; ShowError(err, r.Message); return; }
                         knocked = false;
                         if (liveId == null) ShowError(err, ex is QuanotroException.Locked
                             ? s["restore.phrase_mismatch", "이 백업의 키 문구는 더 이상 유효하지 않습니다."] : ErrorText(ex));
