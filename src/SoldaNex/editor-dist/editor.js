@@ -801,7 +801,9 @@ function loadDatabase() {
 }
 
 // ── #sheet-convert ────────────────────────────────────────────────────────
-// CSV is converted here both ways; an .xlsx file is a zip container this page cannot read.
+// CSV is converted here both ways, and so is .xlsx through SheetJS (the npm package @e965/xlsx,
+// whose xlsx.mini.min.js the app's build copies beside this page under xlsx/), loaded on the
+// first .xlsx request.
 
 function base64ToBytes(b64) {
   const bin = atob(b64 || '');
@@ -851,10 +853,69 @@ function toCsv(rows) {
   }).join(',')).join('\r\n') + '\r\n';
 }
 
+let xlsxLoad = null;
+function withXlsx(done) {
+  if (!xlsxLoad) xlsxLoad = new Promise(resolve => {
+    const script = el('script', { src: 'xlsx/xlsx.mini.min.js' });
+    script.onload = () => resolve(window.XLSX || null);
+    script.onerror = () => { xlsxLoad = null; resolve(null); };
+    document.head.append(script);
+  });
+  xlsxLoad.then(done);
+}
+
+// Every sheet of the workbook, each cell as the text Excel shows; a sheet's rows start at A1.
+// A formula keeps only its value and merged cells come apart: both are named as unsupported.
+function readXlsx(X, bytes) {
+  const wb = X.read(bytes, { type: 'array' });
+  const unsupported = new Set();
+  const sheets = wb.SheetNames.map((name, i) => {
+    const ws = wb.Sheets[name] || {};
+    if ((ws['!merges'] || []).length) unsupported.add('merged_cells');
+    if (Object.keys(ws).some(k => k[0] !== '!' && ws[k] && ws[k].f)) unsupported.add('formulas');
+    const range = ws['!ref'] && X.utils.encode_range({ s: { r: 0, c: 0 }, e: X.utils.decode_range(ws['!ref']).e });
+    const rows = range ? X.utils.sheet_to_json(ws, { header: 1, raw: false, defval: '', blankrows: true, range }) : [];
+    return { id: 'sheet' + (i + 1), name, rows: rows.map(r => {
+      const cells = r.map(v => (v == null ? '' : String(v)));
+      while (cells.length && cells[cells.length - 1] === '') cells.pop();
+      return cells;
+    }) };
+  });
+  return { content: { sheets }, unsupported: [...unsupported] };
+}
+
+// A workbook with every sheet; a cell that reads as a plain number is written as one. Sheet names
+// lose the characters Excel refuses and stay within its 31 characters, each once.
+function writeXlsx(X, content) {
+  const wb = X.utils.book_new(), used = new Set();
+  content.sheets.forEach((sheet, i) => {
+    const base = String(sheet.name || '').replace(/[\\/?*:[\]]/g, '_').replace(/^'+|'+$/g, '').slice(0, 31) || 'Sheet' + (i + 1);
+    let name = base;
+    for (let n = 2; used.has(name.toLowerCase()); n++) name = base.slice(0, 28) + ' ' + n;
+    used.add(name.toLowerCase());
+    const rows = sheet.rows.map(r => (Array.isArray(r) ? r : []).map(v => {
+      const s = cellText(v), n = Number(s);
+      return s === '' ? null : isFinite(n) && String(n) === s ? n : s;
+    }));
+    X.utils.book_append_sheet(wb, X.utils.aoa_to_sheet(rows), name);
+  });
+  return new Uint8Array(X.write(wb, { type: 'array', bookType: 'xlsx', bookSST: true, compression: true }));
+}
+
 const sheetHandlers = {
   convertSpreadsheetFile(m) {
     const reply = { type: 'spreadsheetFileConverted', requestId: m.requestId, spaceId: m.spaceId,
       ok: false, contentJson: null, unsupported: [], notes: [] };
+    if (m.format === 'xlsx') return withXlsx(X => {
+      try {
+        if (!X) throw new Error('no xlsx reader');
+        const read = readXlsx(X, base64ToBytes(m.base64));
+        if (!read.content.sheets.length) throw new Error('no sheets');
+        post(Object.assign(reply, { ok: true, contentJson: JSON.stringify(read.content), unsupported: read.unsupported }));
+      } catch {
+        post(Object.assign(reply, { error: 'unreadable' }));
+      }
+    });
     if (m.format !== 'csv') return post(Object.assign(reply, { error: 'unsupported_format' }));
     try {
       const name = (m.fileName || 'Sheet1').replace(/\.[^.]*$/, '') || 'Sheet1';
@@ -867,15 +928,24 @@ const sheetHandlers = {
   exportSpreadsheet(m) {
     const reply = { type: 'spreadsheetExported', requestId: m.requestId, spaceId: m.spaceId, docId: m.docId,
       ok: false, base64: null, suggestedName: '', notes: [] };
-    if (m.format !== 'csv') return post(Object.assign(reply, { error: 'unsupported_format' }));
+    if (m.format !== 'csv' && m.format !== 'xlsx') return post(Object.assign(reply, { error: 'unsupported_format' }));
     const content = parseSheet(m.contentJson);
     if (!content) return post(Object.assign(reply, { error: 'unreadable' }));
     const sheet = content.sheets.find(s => s.id === m.sheetId) || content.sheets[0];
+    const stem = (m.title || sheet.name || 'sheet').replace(/[\\/:*?"<>|]/g, '_');
+    // An .xlsx holds every sheet.
+    if (m.format === 'xlsx') return withXlsx(X => {
+      try {
+        if (!X) throw new Error('no xlsx writer');
+        post(Object.assign(reply, { ok: true, base64: bytesToBase64(writeXlsx(X, content)), suggestedName: stem + '.xlsx' }));
+      } catch {
+        post(Object.assign(reply, { error: 'unreadable' }));
+      }
+    });
     // A CSV holds one sheet; the others are named in the notes.
     const notes = content.sheets.length > 1 ? ['export_dropped:other_sheets'] : [];
     const bytes = new TextEncoder().encode('\ufeff' + toCsv(sheet.rows));
-    const name = (m.title || sheet.name || 'sheet').replace(/[\\/:*?"<>|]/g, '_') + '.csv';
-    post(Object.assign(reply, { ok: true, base64: bytesToBase64(bytes), suggestedName: name, notes }));
+    post(Object.assign(reply, { ok: true, base64: bytesToBase64(bytes), suggestedName: stem + '.csv', notes }));
   },
 };
 

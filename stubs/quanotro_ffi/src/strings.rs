@@ -191,6 +191,8 @@ const STRINGS: &[(&str, &str)] = &[
     ("snapshot.restore_done_sync", "다른 기기와의 동기화는 스페이스를 연 뒤 이어집니다."),
     ("snapshot.restore_stopped", "되살리다 멈췄습니다: {error}"),
     ("snapshot.restore_unfinished", "다 되살리지 못한 폴더가 {path}에 남아 있습니다."),
+    ("spreadsheet.io.unsupported.formulas", "수식 (계산된 값만 가져옵니다)"),
+    ("spreadsheet.io.unsupported.merged_cells", "셀 병합 (값은 병합의 첫 셀에 남습니다)"),
     ("sync.bar_done", "동기화 완료"),
     ("sync.bar_down", "받는 중"),
     ("sync.bar_up", "보내는 중"),
