@@ -832,7 +832,8 @@ impl AppApi for App {
     fn list_note_children(&self) -> R<Vec<NoteChildFfi>> {
         let v = self.v()?;
         let d = v.lock();
-        let mut out: Vec<&Doc> = Self::live_notes(&d).filter(|x| x.parent_id.is_some() || (x.host_id.is_some() && x.kind == "database")).collect();
+        // Sub-notes, and the databases and spreadsheets placed inline in a note.
+        let mut out: Vec<&Doc> = Self::live_notes(&d).filter(|x| x.parent_id.is_some() || x.host_id.is_some()).collect();
         out.sort_by_key(|x| (x.sort_order, x.created_at));
         Ok(out
             .into_iter()
