@@ -109,6 +109,7 @@ function blockToDom(n) {
     case 'heading': d = el('h' + Math.min(6, Math.max(1, a.level | 0 || 1))); break;
     case 'taskItem': d = el('p', { className: 'task' }); d.dataset.checked = a.checked ? 'true' : 'false'; break;
     case 'image': return atom(n, 'div', el('img', { src: a.src || '', alt: a.alt || '' }));
+    case 'spreadsheetBlock': case 'databaseBlock': return embedBlock(n);
     case 'vaultFile': {
       const link = el('a', {}, '📎 ' + (a.name || a.id || ''));
       link.setAttribute('href', 'quanotro-asset://' + (a.id || ''));
@@ -684,6 +685,92 @@ function renderSheet() {
       return td;
     })));
   $('sheet').replaceChildren(tabs, el('table', {}, el('thead', {}, head), el('tbody', {}, ...trs)));
+}
+
+// ── a spreadsheet or database in a note ──────────────────────────────────
+// With setSpreadsheetSupport / setDatabaseSupport the toolbar offers to insert a new one
+// (createInlineSpreadsheet: a sheet inside this note; createDatabase: a table in its folder) or an
+// existing one (listSpreadsheets, listDatabases). The block is a spreadsheetBlock or databaseBlock
+// node with attrs.id and attrs.title; clicking it opens that document.
+
+const EMBEDS = {
+  spreadsheetBlock: { glyph: '▦', label: ['editor.insert_spreadsheet', 'Spreadsheet'], create: false,
+    list: ['listSpreadsheets', 'spreadsheetsResult', 'docs'] },
+  databaseBlock: { glyph: '🗃', label: ['editor.insert_database', 'Database'], create: false,
+    list: ['listDatabases', 'databasesResult', 'databases'] },
+};
+const embedLabel = (type, title) => EMBEDS[type].glyph + ' ' + (title || t('editor.untitled', 'Untitled'));
+let embedTitlesTimer = 0;
+
+function embedBlock(n) {
+  const a = n.attrs || {};
+  const link = el('a', {}, embedLabel(n.type, a.title));
+  link.setAttribute('href', 'quanotro://note/' + encodeURIComponent(a.id || ''));
+  const d = atom(n, 'div', link);
+  d.classList.add('file');
+  d.dataset.embed = n.type;
+  clearTimeout(embedTitlesTimer);
+  embedTitlesTimer = setTimeout(refreshEmbedTitles);
+  return d;
+}
+
+// A block shows its document's title as it is now, not as it was when the block was put in.
+function refreshEmbedTitles() {
+  for (const type in EMBEDS) {
+    if (!body.querySelector(`[data-embed="${type}"]`)) continue;
+    const [ask, reply, field] = EMBEDS[type].list;
+    request({ type: ask }, reply, r => {
+      const titles = new Map((r[field] || []).map(d => [d.id, d.title]));
+      for (const b of body.querySelectorAll(`[data-embed="${type}"]`)) {
+        const id = (JSON.parse(b.dataset.json).attrs || {}).id;
+        if (titles.has(id)) b.querySelector('a').textContent = embedLabel(type, titles.get(id));
+      }
+    });
+  }
+}
+
+function offerEmbed(type, enabled, create) {
+  const spec = EMBEDS[type], id = 'insert-' + type;
+  let b = $(id);
+  if (!b) {
+    b = el('button', { id, onclick: () => pickEmbed(type) }, t(spec.label[0], spec.label[1]));
+    b.dataset.t = spec.label[0];
+    b.dataset.fallback = spec.label[1];
+    b.addEventListener('mousedown', e => e.preventDefault());
+    $('toolbar').append(b);
+  }
+  b.hidden = !enabled;
+  b.disabled = !E.editable || !E.docId || !!E.sheet;
+  spec.create = !!create;
+}
+editorHandlers.setSpreadsheetSupport = m => offerEmbed('spreadsheetBlock', m.enabled, m.edit);
+editorHandlers.setDatabaseSupport = m => offerEmbed('databaseBlock', m.enabled, m.create);
+
+// The picker lists the existing ones, after "new" where the host allows making one; the block goes
+// below the line the cursor was on.
+function pickEmbed(type) {
+  if (!E.editable || !E.docId || E.sheet) return;
+  const spec = EMBEDS[type], docId = E.docId, at = currentBlock();
+  const place = (id, title) => {
+    if (E.docId !== docId || !id) return notice(t('editor.insert_failed', 'It could not be inserted.'));
+    const d = blockToDom({ type, attrs: { id, title: title || '' } });
+    if (at && at.parentNode === body) at.after(d); else body.append(d);
+    caretAt(body, Array.prototype.indexOf.call(body.childNodes, d) + 1);
+    changed();
+  };
+  const create = () => type === 'spreadsheetBlock'
+    ? request({ type: 'createInlineSpreadsheet', hostDocId: docId }, 'createInlineSpreadsheetResult', r => place(r.docId, r.title))
+    : request({ type: 'createDatabase' }, 'createDatabaseResult', r => place(r.id, ''));
+  const [ask, reply, field] = spec.list;
+  request({ type: ask }, reply, r => {
+    const picker = $('picker');
+    const choice = (label, go) => el('button', { onclick: () => { picker.hidden = true; go(); } }, label);
+    const items = (r[field] || []).map(d => choice(embedLabel(type, d.title) + (d.path ? ' · ' + d.path : ''), () => place(d.id, d.title)));
+    if (spec.create) items.unshift(choice('+ ' + t('editor.insert_new', 'New'), create));
+    if (!items.length) return notice(t('editor.insert_none', 'There is none to insert yet.'));
+    picker.replaceChildren(...items);
+    picker.hidden = false;
+  });
 }
 
 // ── #graph ────────────────────────────────────────────────────────────────
