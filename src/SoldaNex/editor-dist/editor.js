@@ -109,6 +109,7 @@ function blockToDom(n) {
     case 'heading': d = el('h' + Math.min(6, Math.max(1, a.level | 0 || 1))); break;
     case 'taskItem': d = el('p', { className: 'task' }); d.dataset.checked = a.checked ? 'true' : 'false'; break;
     case 'image': return atom(n, 'div', el('img', { src: a.src || '', alt: a.alt || '' }));
+    case 'spreadsheetBlock': case 'databaseBlock': return embedBlock(n);
     case 'vaultFile': {
       const link = el('a', {}, '📎 ' + (a.name || a.id || ''));
       link.setAttribute('href', 'quanotro-asset://' + (a.id || ''));
@@ -686,6 +687,92 @@ function renderSheet() {
   $('sheet').replaceChildren(tabs, el('table', {}, el('thead', {}, head), el('tbody', {}, ...trs)));
 }
 
+// ── a spreadsheet or database in a note ──────────────────────────────────
+// With setSpreadsheetSupport / setDatabaseSupport the toolbar offers to insert a new one
+// (createInlineSpreadsheet: a sheet inside this note; createDatabase: a table in its folder) or an
+// existing one (listSpreadsheets, listDatabases). The block is a spreadsheetBlock or databaseBlock
+// node with attrs.id and attrs.title; clicking it opens that document.
+
+const EMBEDS = {
+  spreadsheetBlock: { glyph: '▦', label: ['editor.insert_spreadsheet', 'Spreadsheet'], create: false,
+    list: ['listSpreadsheets', 'spreadsheetsResult', 'docs'] },
+  databaseBlock: { glyph: '🗃', label: ['editor.insert_database', 'Database'], create: false,
+    list: ['listDatabases', 'databasesResult', 'databases'] },
+};
+const embedLabel = (type, title) => EMBEDS[type].glyph + ' ' + (title || t('editor.untitled', 'Untitled'));
+let embedTitlesTimer = 0;
+
+function embedBlock(n) {
+  const a = n.attrs || {};
+  const link = el('a', {}, embedLabel(n.type, a.title));
+  link.setAttribute('href', 'quanotro://note/' + encodeURIComponent(a.id || ''));
+  const d = atom(n, 'div', link);
+  d.classList.add('file');
+  d.dataset.embed = n.type;
+  clearTimeout(embedTitlesTimer);
+  embedTitlesTimer = setTimeout(refreshEmbedTitles);
+  return d;
+}
+
+// A block shows its document's title as it is now, not as it was when the block was put in.
+function refreshEmbedTitles() {
+  for (const type in EMBEDS) {
+    if (!body.querySelector(`[data-embed="${type}"]`)) continue;
+    const [ask, reply, field] = EMBEDS[type].list;
+    request({ type: ask }, reply, r => {
+      const titles = new Map((r[field] || []).map(d => [d.id, d.title]));
+      for (const b of body.querySelectorAll(`[data-embed="${type}"]`)) {
+        const id = (JSON.parse(b.dataset.json).attrs || {}).id;
+        if (titles.has(id)) b.querySelector('a').textContent = embedLabel(type, titles.get(id));
+      }
+    });
+  }
+}
+
+function offerEmbed(type, enabled, create) {
+  const spec = EMBEDS[type], id = 'insert-' + type;
+  let b = $(id);
+  if (!b) {
+    b = el('button', { id, onclick: () => pickEmbed(type) }, t(spec.label[0], spec.label[1]));
+    b.dataset.t = spec.label[0];
+    b.dataset.fallback = spec.label[1];
+    b.addEventListener('mousedown', e => e.preventDefault());
+    $('toolbar').append(b);
+  }
+  b.hidden = !enabled;
+  b.disabled = !E.editable || !E.docId || !!E.sheet;
+  spec.create = !!create;
+}
+editorHandlers.setSpreadsheetSupport = m => offerEmbed('spreadsheetBlock', m.enabled, m.edit);
+editorHandlers.setDatabaseSupport = m => offerEmbed('databaseBlock', m.enabled, m.create);
+
+// The picker lists the existing ones, after "new" where the host allows making one; the block goes
+// below the line the cursor was on.
+function pickEmbed(type) {
+  if (!E.editable || !E.docId || E.sheet) return;
+  const spec = EMBEDS[type], docId = E.docId, at = currentBlock();
+  const place = (id, title) => {
+    if (E.docId !== docId || !id) return notice(t('editor.insert_failed', 'It could not be inserted.'));
+    const d = blockToDom({ type, attrs: { id, title: title || '' } });
+    if (at && at.parentNode === body) at.after(d); else body.append(d);
+    caretAt(body, Array.prototype.indexOf.call(body.childNodes, d) + 1);
+    changed();
+  };
+  const create = () => type === 'spreadsheetBlock'
+    ? request({ type: 'createInlineSpreadsheet', hostDocId: docId }, 'createInlineSpreadsheetResult', r => place(r.docId, r.title))
+    : request({ type: 'createDatabase' }, 'createDatabaseResult', r => place(r.id, ''));
+  const [ask, reply, field] = spec.list;
+  request({ type: ask }, reply, r => {
+    const picker = $('picker');
+    const choice = (label, go) => el('button', { onclick: () => { picker.hidden = true; go(); } }, label);
+    const items = (r[field] || []).map(d => choice(embedLabel(type, d.title) + (d.path ? ' · ' + d.path : ''), () => place(d.id, d.title)));
+    if (spec.create) items.unshift(choice('+ ' + t('editor.insert_new', 'New'), create));
+    if (!items.length) return notice(t('editor.insert_none', 'There is none to insert yet.'));
+    picker.replaceChildren(...items);
+    picker.hidden = false;
+  });
+}
+
 // ── #graph ────────────────────────────────────────────────────────────────
 
 function svg(tag, attrs, ...kids) {
@@ -801,7 +888,9 @@ function loadDatabase() {
 }
 
 // ── #sheet-convert ────────────────────────────────────────────────────────
-// CSV is converted here both ways; an .xlsx file is a zip container this page cannot read.
+// CSV is converted here both ways, and so is .xlsx through SheetJS (the npm package @e965/xlsx,
+// whose xlsx.mini.min.js the app's build copies beside this page under xlsx/), loaded on the
+// first .xlsx request.
 
 function base64ToBytes(b64) {
   const bin = atob(b64 || '');
@@ -851,10 +940,69 @@ function toCsv(rows) {
   }).join(',')).join('\r\n') + '\r\n';
 }
 
+let xlsxLoad = null;
+function withXlsx(done) {
+  if (!xlsxLoad) xlsxLoad = new Promise(resolve => {
+    const script = el('script', { src: 'xlsx/xlsx.mini.min.js' });
+    script.onload = () => resolve(window.XLSX || null);
+    script.onerror = () => { xlsxLoad = null; resolve(null); };
+    document.head.append(script);
+  });
+  xlsxLoad.then(done);
+}
+
+// Every sheet of the workbook, each cell as the text Excel shows; a sheet's rows start at A1.
+// A formula keeps only its value and merged cells come apart: both are named as unsupported.
+function readXlsx(X, bytes) {
+  const wb = X.read(bytes, { type: 'array' });
+  const unsupported = new Set();
+  const sheets = wb.SheetNames.map((name, i) => {
+    const ws = wb.Sheets[name] || {};
+    if ((ws['!merges'] || []).length) unsupported.add('merged_cells');
+    if (Object.keys(ws).some(k => k[0] !== '!' && ws[k] && ws[k].f)) unsupported.add('formulas');
+    const range = ws['!ref'] && X.utils.encode_range({ s: { r: 0, c: 0 }, e: X.utils.decode_range(ws['!ref']).e });
+    const rows = range ? X.utils.sheet_to_json(ws, { header: 1, raw: false, defval: '', blankrows: true, range }) : [];
+    return { id: 'sheet' + (i + 1), name, rows: rows.map(r => {
+      const cells = r.map(v => (v == null ? '' : String(v)));
+      while (cells.length && cells[cells.length - 1] === '') cells.pop();
+      return cells;
+    }) };
+  });
+  return { content: { sheets }, unsupported: [...unsupported] };
+}
+
+// A workbook with every sheet; a cell that reads as a plain number is written as one. Sheet names
+// lose the characters Excel refuses and stay within its 31 characters, each once.
+function writeXlsx(X, content) {
+  const wb = X.utils.book_new(), used = new Set();
+  content.sheets.forEach((sheet, i) => {
+    const base = String(sheet.name || '').replace(/[\\/?*:[\]]/g, '_').replace(/^'+|'+$/g, '').slice(0, 31) || 'Sheet' + (i + 1);
+    let name = base;
+    for (let n = 2; used.has(name.toLowerCase()); n++) name = base.slice(0, 28) + ' ' + n;
+    used.add(name.toLowerCase());
+    const rows = sheet.rows.map(r => (Array.isArray(r) ? r : []).map(v => {
+      const s = cellText(v), n = Number(s);
+      return s === '' ? null : isFinite(n) && String(n) === s ? n : s;
+    }));
+    X.utils.book_append_sheet(wb, X.utils.aoa_to_sheet(rows), name);
+  });
+  return new Uint8Array(X.write(wb, { type: 'array', bookType: 'xlsx', bookSST: true, compression: true }));
+}
+
 const sheetHandlers = {
   convertSpreadsheetFile(m) {
     const reply = { type: 'spreadsheetFileConverted', requestId: m.requestId, spaceId: m.spaceId,
       ok: false, contentJson: null, unsupported: [], notes: [] };
+    if (m.format === 'xlsx') return withXlsx(X => {
+      try {
+        if (!X) throw new Error('no xlsx reader');
+        const read = readXlsx(X, base64ToBytes(m.base64));
+        if (!read.content.sheets.length) throw new Error('no sheets');
+        post(Object.assign(reply, { ok: true, contentJson: JSON.stringify(read.content), unsupported: read.unsupported }));
+      } catch {
+        post(Object.assign(reply, { error: 'unreadable' }));
+      }
+    });
     if (m.format !== 'csv') return post(Object.assign(reply, { error: 'unsupported_format' }));
     try {
       const name = (m.fileName || 'Sheet1').replace(/\.[^.]*$/, '') || 'Sheet1';
@@ -867,15 +1015,24 @@ const sheetHandlers = {
   exportSpreadsheet(m) {
     const reply = { type: 'spreadsheetExported', requestId: m.requestId, spaceId: m.spaceId, docId: m.docId,
       ok: false, base64: null, suggestedName: '', notes: [] };
-    if (m.format !== 'csv') return post(Object.assign(reply, { error: 'unsupported_format' }));
+    if (m.format !== 'csv' && m.format !== 'xlsx') return post(Object.assign(reply, { error: 'unsupported_format' }));
     const content = parseSheet(m.contentJson);
     if (!content) return post(Object.assign(reply, { error: 'unreadable' }));
     const sheet = content.sheets.find(s => s.id === m.sheetId) || content.sheets[0];
+    const stem = (m.title || sheet.name || 'sheet').replace(/[\\/:*?"<>|]/g, '_');
+    // An .xlsx holds every sheet.
+    if (m.format === 'xlsx') return withXlsx(X => {
+      try {
+        if (!X) throw new Error('no xlsx writer');
+        post(Object.assign(reply, { ok: true, base64: bytesToBase64(writeXlsx(X, content)), suggestedName: stem + '.xlsx' }));
+      } catch {
+        post(Object.assign(reply, { error: 'unreadable' }));
+      }
+    });
     // A CSV holds one sheet; the others are named in the notes.
     const notes = content.sheets.length > 1 ? ['export_dropped:other_sheets'] : [];
     const bytes = new TextEncoder().encode('\ufeff' + toCsv(sheet.rows));
-    const name = (m.title || sheet.name || 'sheet').replace(/[\\/:*?"<>|]/g, '_') + '.csv';
-    post(Object.assign(reply, { ok: true, base64: bytesToBase64(bytes), suggestedName: name, notes }));
+    post(Object.assign(reply, { ok: true, base64: bytesToBase64(bytes), suggestedName: stem + '.csv', notes }));
   },
 };
 
