@@ -738,10 +738,19 @@ function loadDashboard() {
 
 // ── #database:<id> ────────────────────────────────────────────────────────
 // The payload is read as {"schema":{"columns":[{"id","name","type","options"?}]},
-// "rows":[{"id","title","values":{<colId>:<value>}}]}.
+// "rows":[{"id","title","values":{<colId>:<value>}}],"views":[...]}. A column's type is text,
+// number, checkbox or select (a select column holds the id of one of its options). A schema edit
+// sends the whole schema as last read, changed (databaseSetSchema; the host merges it with the
+// base it read). A view is {"id","name","sort"?:{"colId","desc"}}; the core orders its rows.
 
 let databaseId = '';
 let dbRetry = 0;
+let dbPayload = null;
+let dbSupport = {};
+let dbViewId = '';
+const DB_TYPES = { text: 'Text', number: 'Number', checkbox: 'Checkbox', select: 'Choice' };
+const dbNewId = () => Date.now().toString(36) + Math.random().toString(36).slice(2, 8);
+const dbWrite = msg => request(Object.assign({ databaseId }, msg), 'databaseAck', dbAcked);
 
 function dbCell(row, col) {
   const v = (row.values || {})[col.id];
@@ -767,24 +776,121 @@ function dbCell(row, col) {
   return el('td', {}, input);
 }
 
+// The schema as last read, with its columns passed through change (each column a copy).
+function dbSetSchema(change) {
+  const schema = Object.assign({}, dbPayload.schema);
+  schema.columns = change(((dbPayload.schema || {}).columns || []).map(c => Object.assign({}, c)));
+  dbWrite({ type: 'databaseSetSchema', schemaJson: JSON.stringify(schema) });
+}
+
+const dbEditColumn = (id, edit) => dbSetSchema(cols => cols.map(c => (c.id === id ? edit(c) || c : c)));
+
+// A column head: its name, its type, delete; a select column's options, each deletable, and add.
+function dbHead(c) {
+  const name = el('input', { type: 'text', value: c.name || c.title || c.id, onchange: () => dbEditColumn(c.id, x => { x.name = name.value; }) });
+  name.dataset.key = 'col|' + c.id;
+  const type = el('select', { title: t('database.column_type', 'Type'), onchange: () => dbEditColumn(c.id, x => {
+    x.type = type.value;
+    if (x.type === 'select') x.options = x.options || [];
+    else delete x.options;
+  }) }, ...Object.entries(DB_TYPES).map(([k, name]) => el('option', { value: k }, t('database.type_' + k, name))));
+  type.value = c.type;
+  const del = el('button', { title: t('database.delete_column', 'Delete column'), onclick: () => {
+    if (confirm(t('database.delete_column_confirm', 'Delete this column and its values?'))) dbWrite({ type: 'databaseDeleteColumn', colId: c.id });
+  } }, '×');
+  const head = el('th', {}, el('div', { className: 'db-col' }, name, type, del));
+  if (Array.isArray(c.options)) {
+    head.append(el('div', { className: 'db-opts' }, ...c.options.map(o => el('span', { className: 'db-opt' }, o.name || o.id,
+      el('button', { title: t('database.delete_option', 'Delete option'), onclick: () => dbWrite({ type: 'databaseDeleteOption', colId: c.id, optionId: o.id }) }, '×'))),
+    el('button', { title: t('database.add_option', 'Add option'), onclick: () => {
+      const label = prompt(t('database.option_prompt', 'Option name'));
+      if (label) dbEditColumn(c.id, x => { x.options = (x.options || []).concat({ id: dbNewId(), name: label }); });
+    } }, '+')));
+  }
+  return head;
+}
+
+// The views bar: the default view, each saved view; the chosen one's order, sort and delete.
+function dbViews(payload) {
+  const views = payload.views || [];
+  const cur = views.find(w => w.id === dbViewId);
+  const ids = views.map(w => w.id);
+  const tab = (id, name) => el('button', { className: (cur ? cur.id : '') === id ? 'on' : '', onclick: () => { dbPickView(id); loadDatabase(); } }, name);
+  const bar = [tab('', t('database.all_rows', 'All rows')), ...views.map(w => tab(w.id, w.name || w.id)),
+    el('button', { onclick: () => {
+      const name = prompt(t('database.view_prompt', 'View name'));
+      if (!name) return;
+      const id = dbNewId();
+      dbPickView(id);
+      dbWrite({ type: 'databaseSaveView', viewJson: JSON.stringify({ id, name }) });
+    } }, t('database.add_view', '+ View'))];
+  if (cur) {
+    const i = ids.indexOf(cur.id);
+    const move = d => { ids.splice(i, 1); ids.splice(i + d, 0, cur.id); dbWrite({ type: 'databaseReorderViews', ids }); };
+    const cols = (payload.schema && payload.schema.columns) || [];
+    const save = () => dbWrite({ type: 'databaseSaveView', viewJson: JSON.stringify(Object.assign({}, cur,
+      { sort: sort.value ? { colId: sort.value, desc: desc.checked } : null })) });
+    const sort = el('select', { onchange: save }, el('option', { value: '' }, t('database.no_sort', 'Unsorted')),
+      el('option', { value: 'title' }, t('database.title', 'Title')), ...cols.map(c => el('option', { value: c.id }, c.name || c.id)));
+    const desc = el('input', { type: 'checkbox', checked: !!(cur.sort && cur.sort.desc), onchange: save });
+    sort.value = (cur.sort && cur.sort.colId) || '';
+    bar.push(el('span', { className: 'db-view-edit' },
+      el('button', { disabled: i === 0, onclick: () => move(-1) }, '←'),
+      el('button', { disabled: i === ids.length - 1, onclick: () => move(1) }, '→'),
+      sort, el('label', {}, desc, t('database.descending', 'Descending')),
+      el('button', { onclick: () => { dbPickView(''); dbWrite({ type: 'databaseDeleteView', viewId: cur.id }); } }, t('database.delete_view', 'Delete view'))));
+  }
+  $('db-views').replaceChildren(...bar);
+  return cur;
+}
+
+// The chosen view outlives the host's reload of the page (Reload navigates it again).
+function dbPickView(id) {
+  dbViewId = id;
+  try { sessionStorage.setItem('db-view:' + databaseId, id); } catch { /* kept for this load only */ }
+}
+
+// A row's actions: move up or down (not in a sorted view), duplicate, delete.
+function dbRowActions(rows, i, sorted) {
+  const row = rows[i];
+  const move = d => {
+    const ids = rows.map(r => r.id);
+    [ids[i], ids[i + d]] = [ids[i + d], ids[i]];
+    dbWrite({ type: 'databaseReorderRows', ids });
+  };
+  return el('td', { className: 'db-actions' },
+    ...(sorted ? [] : [el('button', { disabled: i === 0, onclick: () => move(-1) }, '↑'),
+      el('button', { disabled: i === rows.length - 1, onclick: () => move(1) }, '↓')]),
+    el('button', { title: t('database.duplicate_row', 'Duplicate'), onclick: () => dbWrite({ type: 'databaseDuplicateRow', docId: row.id }) }, '⧉'),
+    el('button', { title: t('database.delete_row', 'Delete row'), onclick: () => dbWrite({ type: 'databaseDeleteRow', docId: row.id }) }, '×'));
+}
+
 function showDatabase(payload) {
   const view = $('db-view');
   clearTimeout(dbRetry);
+  dbPayload = null;
+  $('db-tools').hidden = true;
+  $('db-views').replaceChildren();
   if (payload && payload.pending) {
     dbRetry = setTimeout(loadDatabase, 1500);
     return view.replaceChildren(el('p', { className: 'muted' }, t('database.pending', 'Waiting for this database to arrive…')));
   }
   if (!payload) return view.replaceChildren(el('p', { className: 'muted' }, t('database.missing', 'This database is empty or was removed.')));
+  dbPayload = payload;
+  $('db-tools').hidden = false;
+  for (const id of ['db-add', 'db-template', 'db-adopt']) $(id).hidden = !dbSupport.create;
+  const cur = dbViews(payload);
   const cols = (payload.schema && payload.schema.columns) || payload.columns || [];
   const rows = payload.rows || [];
   const focused = document.activeElement && document.activeElement.dataset.key;
-  const head = el('tr', {}, el('th', {}, t('database.title', 'Title')), ...cols.map(c => el('th', {}, c.name || c.title || c.id)));
-  const trs = rows.map(row => {
+  const head = el('tr', {}, el('th', {}, t('database.title', 'Title')), ...cols.map(dbHead), ...(dbSupport.rowActions ? [el('th')] : []));
+  const trs = rows.map((row, i) => {
     const name = el('input', { type: 'text', value: row.title || '', onchange: () =>
       request({ type: 'renameDocument', docId: row.id, title: name.value }, 'databaseAck', dbAcked) });
     name.dataset.key = row.id + '|';
     const open = el('button', { onclick: () => post({ type: 'openNoteLink', docId: row.id }) }, '↗');
-    return el('tr', {}, el('td', {}, el('div', { className: 'row-title' }, name, open)), ...cols.map(c => dbCell(row, c)));
+    return el('tr', {}, el('td', {}, el('div', { className: 'row-title' }, name, open)), ...cols.map(c => dbCell(row, c)),
+      ...(dbSupport.rowActions ? [dbRowActions(rows, i, !!(cur && cur.sort))] : []));
   });
   view.replaceChildren(el('table', {}, el('thead', {}, head), el('tbody', {}, ...trs)));
   const again = focused && [...view.querySelectorAll('[data-key]')].find(e => e.dataset.key === focused);
@@ -797,7 +903,46 @@ function dbAcked(r) {
 }
 
 function loadDatabase() {
-  request({ type: 'databaseGet', databaseId, viewId: '' }, 'databaseResult', r => showDatabase(r.payload));
+  request({ type: 'databaseGet', databaseId, viewId: dbViewId }, 'databaseResult', r => showDatabase(r.payload));
+}
+
+// Notes found by title (or the newest, for an empty search) are offered to become rows.
+function dbAdopt() {
+  const query = prompt(t('database.adopt_prompt', 'Find notes to add (empty: the newest notes)'));
+  if (query === null) return;
+  request(query.trim() ? { type: 'searchDocuments', query } : { type: 'listDocuments' }, 'documentsResult', r => {
+    const picker = $('db-picker');
+    const taken = new Set(((dbPayload && dbPayload.rows) || []).map(x => x.id));
+    const docs = (r.docs || []).filter(d => d.id !== databaseId && !taken.has(d.id));
+    if (!docs.length) return notice(t('database.no_match', 'No note found.'));
+    const boxes = docs.map(d => el('input', { type: 'checkbox', value: d.id }));
+    picker.replaceChildren(...docs.map((d, i) => el('label', {}, boxes[i], d.title || d.id)),
+      el('button', { onclick: () => {
+        picker.hidden = true;
+        dbWrite({ type: 'databaseAdoptNotes', docIds: boxes.filter(b => b.checked).map(b => b.value) });
+      } }, t('database.adopt', 'Add as rows')),
+      el('button', { onclick: () => { picker.hidden = true; } }, t('database.cancel', 'Cancel')));
+    picker.hidden = false;
+  });
+}
+
+// The route's start: the remembered view, the tool buttons and the host's support message.
+function startDatabase() {
+  try { dbViewId = sessionStorage.getItem('db-view:' + databaseId) || ''; } catch { /* the default view */ }
+  $('db-add-column').onclick = () => {
+    const cols = (dbPayload.schema && dbPayload.schema.columns) || [];
+    dbSetSchema(all => all.concat({ id: dbNewId(), name: t('database.new_column', 'Column') + ' ' + (cols.length + 1), type: 'text' }));
+  };
+  // The template opens in the editor; new rows start from its body.
+  $('db-template').onclick = () => request({ type: 'databaseCreateTemplate', databaseId }, 'databaseAck', r => {
+    if (r.ok && r.id) post({ type: 'openNoteLink', docId: r.id });
+    else dbAcked(r);
+  });
+  $('db-adopt').onclick = dbAdopt;
+  handlers.setDatabaseSupport = m => {
+    dbSupport = m;
+    if (dbPayload) showDatabase(dbPayload);
+  };
 }
 
 // ── #sheet-convert ────────────────────────────────────────────────────────
@@ -898,6 +1043,7 @@ if (route === 'sheet-convert') {
   databaseId = route.slice('database:'.length);
   $('database').hidden = false;
   $('db-add').onclick = () => request({ type: 'databaseCreateRow', databaseId }, 'databaseAck', dbAcked);
+  startDatabase();
   handlers.databasesChanged = loadDatabase;
   loadDatabase();
 } else {

@@ -1602,16 +1602,7 @@ impl AppApi for App {
             db.set("schema", schema);
             Ok(())
         })?;
-        self.write(|_, d| {
-            for x in d.idx.docs.iter_mut().filter(|x| x.db_id.as_deref() == Some(doc_id.as_str())) {
-                let mut p = Json::parse(&x.props).unwrap_or_else(|_| Json::obj());
-                let mut vals = p.get("values").cloned().unwrap_or_else(Json::obj);
-                vals.remove(&col_id);
-                p.set("values", vals);
-                x.props = p.dump();
-            }
-            Ok(())
-        })
+        self.edit_row_values(&doc_id, |vals| vals.remove(&col_id))
     }
     fn database_delete_option(&self, doc_id: String, col_id: String, option_id: String) -> R<()> {
         self.edit_database(&doc_id, |db| {
@@ -1631,6 +1622,17 @@ impl AppApi for App {
             schema.set("columns", Json::Arr(cols));
             db.set("schema", schema);
             Ok(())
+        })?;
+        // A row that held the option holds nothing (or, for a list of options, the others).
+        self.edit_row_values(&doc_id, |vals| {
+            let held = match vals.get(&col_id) {
+                Some(Json::Str(o)) if *o == option_id => Some(Json::Null),
+                Some(Json::Arr(a)) => Some(Json::Arr(a.iter().filter(|o| o.as_str() != Some(option_id.as_str())).cloned().collect())),
+                _ => None,
+            };
+            if let Some(v) = held {
+                vals.set(&col_id, v);
+            }
         })
     }
     fn database_set_row_value(&self, doc_id: String, col_id: String, value_json: String) -> R<()> {
@@ -1669,6 +1671,11 @@ impl AppApi for App {
         self.new_row(&db_id, Some((col_id, v)), false, false)
     }
     fn database_create_template(&self, db_id: String) -> R<DocMeta> {
+        // A database has one template (database_template names it): asked again, it is handed back.
+        let id = self.database_template(db_id.clone());
+        if !id.is_empty() {
+            return self.document_meta(id).ok_or(QErr::NotFound);
+        }
         self.new_row(&db_id, None, false, true)
     }
     fn database_template(&self, db_id: String) -> String {
@@ -2280,6 +2287,20 @@ impl App {
         self.new_placed("database", folder, host, name, &body.dump())
     }
 
+    /// Changes the `values` of each row of a database (a row keeps them in its properties).
+    fn edit_row_values(&self, db_id: &str, f: impl Fn(&mut Json)) -> R<()> {
+        self.write(|_, d| {
+            for x in d.idx.docs.iter_mut().filter(|x| x.db_id.as_deref() == Some(db_id)) {
+                let mut p = Json::parse(&x.props).unwrap_or_else(|_| Json::obj());
+                let mut vals = p.get("values").cloned().unwrap_or_else(Json::obj);
+                f(&mut vals);
+                p.set("values", vals);
+                x.props = p.dump();
+            }
+            Ok(())
+        })
+    }
+
     fn edit_database(&self, id: &str, f: impl FnOnce(&mut Json) -> R<()>) -> R<()> {
         self.write(|v, d| {
             if d.live_doc(id)?.kind != "database" {
@@ -2301,6 +2322,29 @@ impl App {
         let db = Json::parse(&v.read_body(id)).unwrap_or_else(|_| Json::obj());
         let mut rows: Vec<&Doc> = Self::live_notes(&d).filter(|r| r.db_id.as_deref() == Some(id) && !r.template).collect();
         rows.sort_by_key(|r| (r.sort_order, r.created_at));
+        // A saved view's sort ({"colId","desc"}) orders the rows, empty values last, before the limit.
+        let sort = db.items("views").iter().find(|w| !view_id.is_empty() && w.s("id") == view_id).and_then(|w| w.get("sort")).cloned();
+        if let Some(sort) = sort.filter(|s| !s.s("colId").is_empty()) {
+            let col = sort.s("colId");
+            let schema = db.get("schema").cloned().unwrap_or_else(Json::obj);
+            let options = schema.items("columns").iter().find(|c| c.s("id") == col).map(|c| c.items("options").to_vec()).unwrap_or_default();
+            let key = |r: &Doc| -> Option<(f64, String)> {
+                let v = if col == "title" { Json::Str(r.title.clone()) } else { Json::parse(&r.props).ok()?.get("values")?.get(&col)?.clone() };
+                match v {
+                    Json::Num(n) => Some((n, String::new())),
+                    Json::Bool(b) => Some((b as u8 as f64, String::new())),
+                    Json::Str(s) if !s.is_empty() => Some((0.0, options.iter().find(|o| o.s("id") == s).map(|o| o.s("name")).unwrap_or(s).to_lowercase())),
+                    _ => None,
+                }
+            };
+            rows.sort_by(|a, b| match (key(a), key(b)) {
+                (Some(x), Some(y)) => {
+                    let o = x.partial_cmp(&y).unwrap_or(std::cmp::Ordering::Equal);
+                    if sort.b("desc") { o.reverse() } else { o }
+                }
+                (x, y) => x.is_none().cmp(&y.is_none()),
+            });
+        }
         let total = rows.len();
         if let Some(l) = limit {
             rows.truncate(l as usize);
