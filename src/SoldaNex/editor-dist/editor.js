@@ -108,7 +108,25 @@ function blockToDom(n) {
     case 'paragraph': d = el('p'); break;
     case 'heading': d = el('h' + Math.min(6, Math.max(1, a.level | 0 || 1))); break;
     case 'taskItem': d = el('p', { className: 'task' }); d.dataset.checked = a.checked ? 'true' : 'false'; break;
-    case 'image': return atom(n, 'div', el('img', { src: a.src || '', alt: a.alt || '' }));
+    case 'callout': d = el('aside', { className: 'callout' }); break;
+    case 'caption': d = el('p', { className: 'caption' }); break;
+    case 'codeBlock': d = el('pre'); break;
+    case 'blockquote': {
+      const flat = flatInline(n.content);
+      if (!flat) return atom(n, 'div', el('span', { className: 'raw' }, plainText(n) || n.type));
+      d = el('blockquote');
+      n = { content: flat };
+      break;
+    }
+    case 'bulletList': case 'orderedList': {
+      const items = (n.content || []).map(li => li.type === 'listItem' ? flatInline(li.content) : null);
+      if (items.some(i => !i)) return atom(n, 'div', el('span', { className: 'raw' }, plainText(n) || n.type));
+      d = el(n.type === 'bulletList' ? 'ul' : 'ol');
+      for (const inline of items) d.append(retag(blockToDom({ type: 'paragraph', content: inline }), 'li'));
+      n = {};
+      break;
+    }
+    case 'image': return withTools(atom(n, 'div', el('img', { src: a.src || '', alt: a.alt || '' })), assetIdOf(a.src), a.alt);
     case 'vaultFile': {
       const link = el('a', {}, '📎 ' + (a.name || a.id || ''));
       link.setAttribute('href', 'quanotro-asset://' + (a.id || ''));
@@ -116,13 +134,14 @@ function blockToDom(n) {
       d2.classList.add('file');
       if (/\.(png|jpe?g|gif|webp|bmp|svg)$/i.test(a.name || '')) d2.append(el('br'), el('img', { src: 'quanotro-asset://' + a.id }));
       if (E.transcribe && AUDIO.test(a.name || '')) d2.append(' ', transcribeBar(a.id));
-      return d2;
+      return withTools(d2, a.id, a.name);
     }
     default: return atom(n, 'div', el('span', { className: 'raw' }, plainText(n) || n.type));
   }
   const rest = Object.assign({}, a);
   delete rest.level; delete rest.checked;
   if (Object.keys(rest).length) d.dataset.attrs = JSON.stringify(rest);
+  if (rest.textAlign) d.style.textAlign = rest.textAlign;
   for (const c of n.content || []) inlineToDom(c, d);
   if (!d.firstChild) d.append(el('br'));
   return d;
@@ -180,25 +199,51 @@ function inlineFromDom(node, marks, out) {
   if (node.nodeType !== Node.ELEMENT_NODE) return;
   if (node.dataset.json) { out.push(JSON.parse(node.dataset.json)); return; }
   if (node.tagName === 'BR') { out.push({ type: 'hardBreak' }); return; }
+  if (isBlock(node) && out.length && out[out.length - 1].type !== 'hardBreak') out.push({ type: 'hardBreak' });
   const m = markOf(node);
   const inner = m ? marks.concat([m]) : marks;
   for (const c of node.childNodes) inlineFromDom(c, inner, out);
 }
 
-const isBlock = n => n.nodeType === Node.ELEMENT_NODE && /^(P|DIV|H[1-6]|UL|OL|LI|BLOCKQUOTE|PRE)$/.test(n.tagName);
+// The block nodes the editor shortcuts make, by the element that shows each (README "Note content format").
+const BLOCK_TAGS = { ASIDE: 'callout', BLOCKQUOTE: 'blockquote', PRE: 'codeBlock', UL: 'bulletList', OL: 'orderedList' };
+
+// The inline content of paragraphs, one line each, or null when another kind of block is among them.
+function flatInline(blocks) {
+  const out = [];
+  for (const [i, b] of (blocks || []).entries()) {
+    if (b.type !== 'paragraph') return null;
+    if (i) out.push({ type: 'hardBreak' });
+    out.push(...(b.content || []));
+  }
+  return out;
+}
+
+const isBlock = n => n.nodeType === Node.ELEMENT_NODE && /^(P|DIV|H[1-6]|UL|OL|LI|BLOCKQUOTE|PRE|ASIDE)$/.test(n.tagName);
 
 function blockFromDom(e) {
   if (e.dataset.json) return JSON.parse(e.dataset.json);
   const attrs = e.dataset.attrs ? JSON.parse(e.dataset.attrs) : {};
+  delete attrs.textAlign;
+  if (e.style.textAlign) attrs.textAlign = e.style.textAlign;
   let node;
+  const type = BLOCK_TAGS[e.tagName] || (e.classList.contains('caption') ? 'caption' : 'paragraph');
   if (/^H[1-6]$/.test(e.tagName)) node = { type: 'heading', attrs: Object.assign(attrs, { level: +e.tagName[1] }) };
   else if (e.classList.contains('task')) node = { type: 'taskItem', attrs: Object.assign(attrs, { checked: e.dataset.checked === 'true' }) };
-  else node = Object.keys(attrs).length ? { type: 'paragraph', attrs } : { type: 'paragraph' };
+  else node = Object.keys(attrs).length ? { type, attrs } : { type };
+  if (type === 'bulletList' || type === 'orderedList') {
+    node.content = [...e.children].map(li => ({ type: 'listItem', content: [blockFromDom(li)] }));
+    return node;
+  }
   const content = [];
   for (const c of e.childNodes) inlineFromDom(c, [], content);
   // The browser keeps a <br> at the end of a block so it has a line to show.
   if (content.length && content[content.length - 1].type === 'hardBreak') content.pop();
-  if (content.length) node.content = content;
+  if (type === 'codeBlock') {
+    const text = content.map(c => c.type === 'text' ? c.text : c.type === 'hardBreak' ? '\n' : plainText(c)).join('');
+    if (text) node.content = [{ type: 'text', text }];
+  } else if (type === 'blockquote') node.content = [content.length ? { type: 'paragraph', content } : { type: 'paragraph' }];
+  else if (content.length) node.content = content;
   return node;
 }
 
@@ -221,7 +266,9 @@ function sendDoc() {
   clearTimeout(E.timer);
   if (!E.dirty || !E.docId) return;
   E.dirty = false;
-  post({ type: 'docChanged', docId: E.docId, rev: E.rev, content: domToDoc() });
+  const content = domToDoc();
+  post({ type: 'docChanged', docId: E.docId, rev: E.rev, content });
+  showTags(content, true);
 }
 
 function sendTitle() {
@@ -305,6 +352,7 @@ body.addEventListener('keydown', e => {
 
 body.addEventListener('paste', e => {
   e.preventDefault();
+  if (pasteSpecial(e.clipboardData)) return;
   document.execCommand('insertText', false, e.clipboardData.getData('text/plain'));
 });
 
@@ -415,13 +463,14 @@ function addLink() {
 }
 document.addEventListener('mousedown', e => { if (!e.target.closest('#picker')) $('picker').hidden = true; });
 
-for (const b of document.querySelectorAll('#toolbar button')) {
+for (const b of document.querySelectorAll('#toolbar button[data-cmd]')) {
   b.addEventListener('mousedown', e => e.preventDefault());
   b.addEventListener('click', () => {
     if (!E.editable || E.sheet) return;
     const cmd = b.dataset.cmd;
     if (cmd === 'link') return addLink();
     if (cmd === 'attach') return post({ type: 'requestAttachmentPick' });
+    if (cmd === 'subnote') return createSubnote();
     if (!body.contains(getSelection().anchorNode)) body.focus();
     if (cmd === 'task') {
       let blk = currentBlock();
@@ -446,7 +495,7 @@ function applyEditable() {
   body.contentEditable = on ? 'true' : 'false';
   // A spreadsheet's own session saves it; a title save would write its body the note way.
   title.readOnly = !on || !!E.sheet;
-  for (const b of document.querySelectorAll('#toolbar button')) b.disabled = !on || !!E.sheet;
+  for (const b of document.querySelectorAll('#toolbar button[data-cmd]')) b.disabled = !on || !!E.sheet;
   if (E.sheet) renderSheet();
 }
 
@@ -465,13 +514,15 @@ const editorHandlers = {
     if (body.hidden) openSheet(m.docId, doc);
     else renderDoc(doc);
     applyEditable();
+    afterOpen(doc);
   },
   setDocProperties(m) {
     if (m.docId !== E.docId) return;
     if (!E.titleDirty) title.value = m.title || '';
     $('daily-date').hidden = !m.isDaily;
     const p = m.properties && typeof m.properties === 'object' ? m.properties : {};
-    $('props').textContent = Object.entries(p)
+    applyLook(p, m.tagLinePosition);
+    $('props').textContent = Object.entries(p).filter(([k]) => !LOOK_KEYS.test(k))
       .map(([k, v]) => k + ': ' + (typeof v === 'string' ? v : JSON.stringify(v))).join('  ·  ');
   },
   setEditable(m) { E.editable = !!m.editable; applyEditable(); },
@@ -482,6 +533,8 @@ const editorHandlers = {
     body.replaceChildren();
     title.value = '';
     $('props').textContent = '';
+    afterOpen(null);
+    applyLook({}, '');
     showDoc(false);
   },
   flushEdits(m) {
@@ -502,7 +555,7 @@ const editorHandlers = {
     document.execCommand('insertText', false, m.text || '');
   },
   insertAttachment(m) {
-    if (!E.docId || E.sheet) return;
+    if (!takesFiles()) return;
     const url = m.assetUrl || '';
     const id = url.replace(/^quanotro-asset:\/\//, '');
     const node = /image/i.test(m.kind || '')
@@ -553,6 +606,369 @@ const editorHandlers = {
     loadSheet(s);
   },
 };
+
+// ── the note editor: what PanelHost offers beside the text ───────────────
+// Backlinks and note cards, sub-notes, files and links brought into the body with an attachment's
+// replace and save-as, the search and AI buttons, the AI focus (selectionChanged), the tag line,
+// the page's look from setDocProperties and the editor shortcuts. Live co-editing stays out: the
+// page never sends coeditReady, so the host keeps every note on the plain save path.
+
+const LOOK_KEYS = /^(icon|width|title_align|align|bg_color|note_bg_color|text_color|background_image|cover_image|cover_height|cover_align|cover_spacing|locked|visible|custom|order|noteStyles)$/;
+const IMAGE_NAME = /\.(png|jpe?g|gif|webp|bmp|svg)$/i;
+const assetIdOf = src => { const m = /^quanotro-asset:\/\/([^?#/]+)/.exec(src || ''); return m ? decodeURIComponent(m[1]) : null; };
+const noteIdOf = href => { const m = /^quanotro:\/\/note\/([^?#]+)/.exec(href || ''); return m ? decodeURIComponent(m[1]) : null; };
+const untitled = () => t('editor.untitled', 'Untitled');
+
+function linkEl(href, text) {
+  const a = el('a', {}, text);
+  a.setAttribute('href', href);
+  return a;
+}
+
+// The body's top-level block holding a node.
+function topBlock(n) {
+  while (n && n.parentNode !== body) n = n.parentNode;
+  return n;
+}
+
+// An inline node at a range (or in a new last paragraph), the caret after it.
+function insertInline(node, range) {
+  if (range && body.contains(range.startContainer)) {
+    range.deleteContents();
+    range.collapse(true);
+    range.insertNode(node);
+  } else body.append(el('p', {}, node));
+  caretAt(node.parentNode, Array.prototype.indexOf.call(node.parentNode.childNodes, node) + 1);
+  changed();
+}
+
+// A block after another (or at the end), the caret after it; returns it.
+function insertBlockAfter(d, blk) {
+  if (blk && blk.parentNode === body) blk.after(d); else body.append(d);
+  caretAt(body, Array.prototype.indexOf.call(body.childNodes, d) + 1);
+  changed();
+  return d;
+}
+
+// Backlinks under the body; note links get their card as a tooltip, or show as gone.
+function afterOpen(doc) {
+  $('backlinks').replaceChildren();
+  E.selection = '';
+  if (!E.docId || E.sheet) return showTags(null, false);
+  showTags(doc, false);
+  const docId = E.docId;
+  request({ type: 'getBacklinks', docId }, 'backlinksResult', r => {
+    const links = r.backlinks || [];
+    if (E.docId !== docId || !links.length) return;
+    $('backlinks').replaceChildren(el('h4', {}, t('editor.backlinks', 'Linked from')), ...links.map(l =>
+      el('button', { onclick: () => post({ type: 'openNoteLink', docId: l.srcId }) }, l.title || untitled())));
+  });
+  loadNoteCards();
+}
+
+function loadNoteCards() {
+  const ids = [...new Set([...body.querySelectorAll('a[href^="quanotro://note/"]')].map(a => noteIdOf(a.getAttribute('href'))))];
+  if (!ids.length) return;
+  request({ type: 'getNoteCards', docIds: ids }, 'noteCardsResult', r => {
+    let cards = null;
+    try { cards = JSON.parse(r.cards); } catch { cards = null; }
+    if (!Array.isArray(cards)) return;
+    const byId = new Map(cards.map(c => [c.id, c]));
+    for (const a of body.querySelectorAll('a[href^="quanotro://note/"]')) {
+      const c = byId.get(noteIdOf(a.getAttribute('href')));
+      a.classList.toggle('missing', !c);
+      a.title = c ? [c.title || untitled(), c.snippet].filter(Boolean).join('\n') : t('editor.link_missing', 'This note is gone.');
+    }
+  });
+}
+
+// A sub-note of the open note: linked at the caret, then opened (the window focuses its title).
+function createSubnote() {
+  const docId = E.docId, sel = getSelection();
+  const range = sel.rangeCount && body.contains(sel.anchorNode) ? sel.getRangeAt(0).cloneRange() : null;
+  request({ type: 'createSubnote' }, 'createSubnoteResult', r => {
+    if (!r.id) return notice(t('editor.subnote_failed', 'The sub-note could not be made.'));
+    if (E.docId === docId && E.editable) {
+      insertInline(linkEl('quanotro://note/' + r.id, r.title || untitled()), range);
+      sendDoc();
+    }
+    post({ type: 'openNoteLink', docId: r.id });
+  });
+}
+
+// ── files and links into the body ──
+
+// Whether the open note takes an attachment now: a locked or reading-mode note takes none.
+function takesFiles() {
+  if (!E.docId || E.sheet) return false;
+  if (!E.editable) notice(t('editor.attach_locked', 'This note cannot be edited now, so it takes no attachment.'));
+  return E.editable;
+}
+
+const fileNode = item => /image/i.test(item.kind || '') || IMAGE_NAME.test(item.name || '')
+  ? { type: 'image', attrs: { src: 'quanotro-asset://' + item.id } }
+  : { type: 'vaultFile', attrs: { id: item.id, name: item.name || item.id } };
+
+function readBase64(file, done) {
+  const r = new FileReader();
+  r.onload = () => done(String(r.result).replace(/^data:[^,]*,/, ''));
+  r.onerror = () => notice(t('editor.attach_failed', 'The file could not be added.'));
+  r.readAsDataURL(file);
+}
+
+// Each file goes to the core (importAttachment) and in after the given block, in order.
+function importFiles(files, blk) {
+  const docId = E.docId;
+  let at = blk;
+  for (const file of files) readBase64(file, base64 =>
+    request({ type: 'importAttachment', name: file.name || 'attachment', base64 }, 'importAttachmentResult', r => {
+      if (!r.id) return notice(t('editor.attach_failed', 'The file could not be added.'));
+      if (E.docId === docId && takesFiles()) at = insertBlockAfter(blockToDom(fileNode({ id: r.id, name: file.name, kind: file.type })), at);
+    }));
+}
+
+// A file from the system, or an attachments-view row (text "attachment:<id>"), lands where it is dropped.
+body.addEventListener('drop', e => {
+  const dt = e.dataTransfer;
+  const ref = /^attachment:(\S+)$/.exec((dt.getData('text/plain') || '').trim());
+  if (!dt.files.length && !ref) return;
+  e.preventDefault();
+  if (!E.fileDrop || !takesFiles()) return;
+  const r = document.caretRangeFromPoint && document.caretRangeFromPoint(e.clientX, e.clientY);
+  const blk = r && body.contains(r.startContainer) ? topBlock(r.startContainer) : currentBlock();
+  if (!ref) return importFiles(dt.files, blk);
+  const docId = E.docId;
+  request({ type: 'importDroppedFiles' }, 'importDroppedFilesResult', res => {
+    const item = (res.items || []).find(i => i && i.id === ref[1]) || { id: ref[1] };
+    if (E.docId === docId && takesFiles()) insertBlockAfter(blockToDom(fileNode(item)), blk);
+  });
+});
+
+// Pasted files go in as dropped ones; a pasted URL becomes a link that takes the page's title
+// (fetchUrlText), or, for a remote image, the image itself (fetchImage). No answer leaves the link.
+function pasteSpecial(cd) {
+  if (cd.files && cd.files.length) {
+    if (E.fileDrop && takesFiles()) importFiles(cd.files, currentBlock());
+    return true;
+  }
+  const url = (cd.getData('text/plain') || '').trim();
+  if (!/^https?:\/\/\S+$/i.test(url)) return false;
+  const sel = getSelection(), a = linkEl(url, url);
+  insertInline(a, sel.rangeCount ? sel.getRangeAt(0) : null);
+  if (E.imageFetch && /^[^?#]+\.(png|jpe?g|gif|webp|bmp|svg)([?#]|$)/i.test(url)) {
+    request({ type: 'fetchImage', url }, 'bookmarkImageResult', r => {
+      if (!r.id || !a.isConnected) return;
+      const blk = topBlock(a);
+      a.remove();
+      insertBlockAfter(blockToDom({ type: 'image', attrs: { src: 'quanotro-asset://' + r.id } }), blk);
+    });
+  } else {
+    request({ type: 'fetchUrlText', url }, 'urlTextResult', r => {
+      const line = (r.text || '').split('\n').map(l => l.trim()).find(Boolean);
+      if (!line || !a.isConnected || a.textContent !== url) return;
+      a.textContent = line.slice(0, 120);
+      changed();
+    });
+  }
+  return true;
+}
+
+// An attachment shown in the note offers replace (replaceAttachment) and save-as (exportAttachment).
+function withTools(d, id, name) {
+  if (!id) return d;
+  const pick = el('input', { type: 'file', hidden: true });
+  pick.addEventListener('change', () => {
+    const file = pick.files[0];
+    pick.value = '';
+    if (file) readBase64(file, base64 => request({ type: 'replaceAttachment', id, base64 }, 'replaceAttachmentResult', r => {
+      if (!r.ok) return notice(t('editor.attachment.replace_failed', 'The attachment could not be replaced.'));
+      for (const img of body.querySelectorAll('img'))
+        if (assetIdOf(img.getAttribute('src')) === id) img.src = 'quanotro-asset://' + id + '?v=' + Date.now();
+    }));
+  });
+  const replace = el('button', { onclick: () => { if (takesFiles()) pick.click(); } }, t('editor.attachment.replace', 'Replace'));
+  const save = el('button', { onclick: () => post({ type: 'exportAttachment', id, name: name || id }) },
+    t('editor.attachment.download', 'Save as…'));
+  d.append(el('span', { className: 'tools' }, replace, save, pick));
+  return d;
+}
+
+// ── the AI focus: the selected text, as it changes ──
+
+document.addEventListener('selectionchange', () => {
+  clearTimeout(E.selTimer);
+  E.selTimer = setTimeout(() => {
+    if (!E.docId || E.sheet) return;
+    const sel = getSelection();
+    const text = sel.rangeCount && body.contains(sel.anchorNode) ? sel.toString() : '';
+    if (text === E.selection) return;
+    E.selection = text;
+    post({ type: 'selectionChanged', docId: E.docId, slice: text ? { text } : null });
+  }, 250);
+});
+
+// ── the tag line: the note's #tags, reported as they change ──
+
+// The same rule as the core's: letters, digits, _, - and /, not all digits, after no word character.
+function tagsOf(doc) {
+  const text = (doc && Array.isArray(doc.content) ? doc.content : []).map(plainText).join('\n'), tags = [];
+  for (const m of text.matchAll(/(^|[^\p{L}\p{N}&#])#([\p{L}\p{N}_/-]+)/gu)) {
+    const tag = m[2].replace(/[-/]+$/, '');
+    if (tag && !/^\d+$/.test(tag) && !tags.some(x => x.toLowerCase() === tag.toLowerCase())) tags.push(tag);
+  }
+  return tags;
+}
+
+function showTags(doc, report) {
+  const tags = tagsOf(doc), json = JSON.stringify(tags);
+  if (report && json !== E.tags) post({ type: 'wordTagsChanged', docId: E.docId, tags });
+  E.tags = json;
+  $('tagline').replaceChildren(...tags.map(tag => el('span', { className: 'tag' }, '#' + tag)));
+}
+
+// ── the page's look (page info > appearance) ──
+
+const clampCover = h => Math.min(1000, Math.max(60, Math.round(h)));
+
+function applyLook(p, tagLinePosition) {
+  const str = k => (typeof p[k] === 'string' ? p[k] : '');
+  const doc = $('doc'), page = document.body;
+  if (tagLinePosition === 'doc_end') body.after($('tagline')); else body.before($('tagline'));
+  doc.style.maxWidth = { wide: '64rem', full: 'none' }[str('width')] || '';
+  title.style.textAlign = str('title_align');
+  body.style.textAlign = str('align');
+  page.style.backgroundColor = str('bg_color');
+  doc.style.backgroundColor = str('note_bg_color');
+  doc.style.color = str('text_color');
+  page.style.backgroundImage = str('background_image') ? 'url("quanotro-asset://' + str('background_image') + '")' : '';
+  const cover = $('cover'), img = cover.querySelector('img');
+  cover.hidden = !str('cover_image');
+  img.src = cover.hidden ? '' : 'quanotro-asset://' + str('cover_image');
+  cover.style.height = clampCover(typeof p.cover_height === 'number' ? p.cover_height : 180) + 'px';
+  cover.style.marginBottom = (typeof p.cover_spacing === 'number' ? p.cover_spacing : 8) + 'px';
+  img.style.objectPosition = 'center ' + (str('cover_align') || 'center');
+}
+
+// Dragging the cover's lower edge sets its height; the host stores it (coverHeightChanged).
+$('cover-edge').addEventListener('pointerdown', e => {
+  if (!E.editable || !E.docId) return;
+  e.preventDefault();
+  const cover = $('cover'), y0 = e.clientY, h0 = parseFloat(cover.style.height) || 180, docId = E.docId;
+  const move = ev => { cover.style.height = clampCover(h0 + ev.clientY - y0) + 'px'; };
+  const up = ev => {
+    document.removeEventListener('pointermove', move);
+    document.removeEventListener('pointerup', up);
+    move(ev);
+    if (E.docId === docId) post({ type: 'coverHeightChanged', docId, height: parseFloat(cover.style.height) });
+  };
+  document.addEventListener('pointermove', move);
+  document.addEventListener('pointerup', up);
+});
+
+// ── editor shortcuts (ShortcutCatalog's editor actions; setShortcuts overrides the keys) ──
+
+const EDITOR_KEYS = {
+  moveBlockUp: 'Mod-Shift-ArrowUp', moveBlockDown: 'Mod-Shift-ArrowDown', deleteBlock: 'Mod-Shift-X',
+  heading1: 'Mod-1', heading2: 'Mod-2', heading3: 'Mod-3', blockCallout: 'Mod-4', blockQuote: 'Mod-5',
+  blockCodeBlock: 'Mod-6', blockCaption: 'Mod-7', bulletList: 'Mod-8', orderedList: 'Mod-9', blockParagraph: 'Mod-0',
+  alignLeft: 'Mod-Shift-[', alignCenter: 'Mod-Shift-\\', alignRight: 'Mod-Shift-]',
+};
+const BLOCK_KINDS = {
+  heading1: 'h1', heading2: 'h2', heading3: 'h3', blockCallout: 'aside', blockQuote: 'blockquote', blockCodeBlock: 'pre',
+  blockCaption: 'caption', bulletList: 'ul', orderedList: 'ol', blockParagraph: 'p',
+};
+const CODE_KEYS = { BracketLeft: '[', BracketRight: ']', Backslash: '\\', IntlBackslash: '\\', Space: 'Space' };
+
+// A key press in the host's form (Mod-Alt-Shift-Key), by the physical key as the window reads it.
+function comboOf(e) {
+  const c = e.code || '';
+  const key = /^Key[A-Z]$/.test(c) ? c[3] : /^(Digit|Numpad)\d$/.test(c) ? c.slice(-1)
+    : CODE_KEYS[c] || (e.key.length === 1 ? e.key.toUpperCase() : e.key);
+  return [(e.ctrlKey || e.metaKey) && 'Mod', e.altKey && 'Alt', e.shiftKey && 'Shift', key].filter(Boolean).join('-');
+}
+
+body.addEventListener('keydown', e => {
+  if (e.isComposing || !E.editable || !E.docId || E.sheet) return;
+  const combo = comboOf(e);
+  const action = Object.keys(EDITOR_KEYS).find(k => (shortcutOverrides[k] || EDITOR_KEYS[k]) === combo);
+  if (!action) return;
+  e.preventDefault();
+  blockAction(action);
+});
+
+// A block of another kind holding the same line.
+function retag(e, kind) {
+  const d = kind === 'caption' ? el('p', { className: 'caption' }) : kind === 'aside' ? el('aside', { className: 'callout' }) : el(kind);
+  d.style.textAlign = e.style.textAlign;
+  d.append(...e.childNodes);
+  if (!d.firstChild) d.append(el('br'));
+  e.replaceWith(d);
+  return d;
+}
+
+// A list's item leaves it as a block of its own; the items after it go on in a list of their own.
+function unlist(list, li, kind) {
+  const rest = [...list.children].slice([...list.children].indexOf(li) + 1);
+  if (rest.length) list.after(el(list.tagName.toLowerCase(), {}, ...rest));
+  list.after(li);
+  if (!list.children.length) list.remove();
+  return retag(li, kind);
+}
+
+function blockAction(action) {
+  const blk = currentBlock();
+  if (!blk || blk.dataset.json && !/^(move|delete)/.test(action)) return;
+  const sel = getSelection(), at = [sel.anchorNode, sel.anchorOffset];
+  const list = /^(UL|OL)$/.test(blk.tagName) ? blk : null;
+  let item = blk, d = null;
+  if (list) {
+    item = at[0];
+    while (item && item.parentNode !== list) item = item.parentNode;
+    if (!item || item.nodeType !== Node.ELEMENT_NODE) item = list.lastElementChild;
+  }
+  const kind = BLOCK_KINDS[action];
+  if (/^align/.test(action)) blk.style.textAlign = action.slice(5).toLowerCase();
+  else if (action === 'moveBlockUp' && item.previousElementSibling) item.previousElementSibling.before(item);
+  else if (action === 'moveBlockDown' && item.nextElementSibling) item.nextElementSibling.after(item);
+  else if (action === 'deleteBlock') {
+    const next = item.nextElementSibling || item.previousElementSibling || (list && (list.nextElementSibling || list.previousElementSibling));
+    item.remove();
+    if (list && !list.children.length) list.remove();
+    if (!body.firstChild) body.append(el('p', {}, el('br')));
+    caretAt(next || body.firstChild, 0);
+    return changed();
+  } else if (kind && list) {
+    d = kind === list.tagName.toLowerCase() ? unlist(list, item, 'p') : /^(ul|ol)$/.test(kind) ? retag(list, kind) : unlist(list, item, kind);
+  } else if (kind === 'ul' || kind === 'ol') {
+    const prev = blk.previousElementSibling, next = blk.nextElementSibling, tag = kind.toUpperCase();
+    const li = retag(blk, 'li'), l = el(kind);
+    li.replaceWith(l);
+    l.append(li);
+    if (prev && prev.tagName === tag) { prev.append(...l.children); l.remove(); }
+    const whole = li.parentNode;
+    if (next && next.tagName === tag) { whole.append(...next.children); next.remove(); }
+    d = li;
+  } else if (kind) d = retag(blk, kind);
+  if (at[0] && body.contains(at[0])) caretAt(at[0], at[1]);
+  else if (d) caretAt(d, 0);
+  changed();
+}
+
+Object.assign(editorHandlers, {
+  setFileDropImport(m) { E.fileDrop = !!m.enabled; },
+  setImageFetch(m) { E.imageFetch = !!m.enabled; },
+  setSubnoteSupport(m) { $('subnote').hidden = !m.enabled; },
+  setGlobalSearch(m) { $('global-search').hidden = !m.enabled; },
+  setAICommand(m) { $('ai-command').hidden = !m.enabled; },
+  // The host's own batch of attachments (the same items importDroppedFilesResult carries).
+  insertAttachments(m) {
+    if (!takesFiles()) return;
+    let at = m.at === 'end' ? body.lastElementChild : currentBlock();
+    for (const item of m.items || []) if (item && item.id) at = insertBlockAfter(blockToDom(fileNode(item)), at);
+  },
+});
+$('global-search').addEventListener('click', () => post({ type: 'openGlobalSearch' }));
+$('ai-command').addEventListener('click', () => { if (E.docId) post({ type: 'openAICommand', docId: E.docId }); });
 
 // ── speech: an audio attachment's transcribe action ──────────────────────
 // Offered on audio files once the host says transcription is available. The host answers with
