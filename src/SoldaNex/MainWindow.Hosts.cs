@@ -57,12 +57,18 @@ public partial class MainWindow : Window
             DocumentRenaming = SetOpenNoteTitle,
             DocumentRenamed = (docId, title) => OnDatabaseDocRenamed(docId, title, null),
             InlineSpreadsheetCreated = OnInlineSpreadsheetCreated,
+            DroppedAttachment = () => _draggedAttachment,
+            // A tag typed in the note: its save lands first, then the tree and the tags view are read again.
+            WordTagsChanged = (docId, _) => { host.FlushQueuedSave(docId); RefreshTree(); },
         };
         WireAttachmentTranscribe(host);
         host.ApplyShortcuts(_settings.GetStringMap("shortcuts"));
         if (_themeCss != null) host.ApplyTheme(_themeCss);
         return host;
     }
+
+    /// <summary>The attachments view's row in a drag (id and name), for the note page it is dropped on.</summary>
+    private System.Text.Json.Nodes.JsonObject? _draggedAttachment;
 
     /// <summary>
     /// A host leaves the pane list at once; its page hands over what was typed before the host is

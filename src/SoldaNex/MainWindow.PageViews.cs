@@ -163,6 +163,8 @@ public partial class MainWindow : Window
         AttachmentsPanel.FolderOfNote = docId => ResolveDocMeta(docId) is { } m ? (true, m.folderId) : (false, null);
         AttachmentsPanel.OpenNote = OpenNoteById;
         AttachmentsPanel.OpenFolder = folderId => ShowFiles(folderId);
+        // The row being dragged, which a note page that takes the drop asks for (importDroppedFiles).
+        AttachmentsPanel.AttachmentDragged = (id, name) => _draggedAttachment = id == null ? null : new JsonObject { ["id"] = id, ["name"] = name };
         if (!ReferenceEquals(AttachmentsPanel.Strings, Strings)) AttachmentsPanel.Strings = Strings;
     }
 }
