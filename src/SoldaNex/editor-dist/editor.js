@@ -449,6 +449,7 @@ function addLink() {
       caretAt(a.parentNode, Array.prototype.indexOf.call(a.parentNode.childNodes, a) + 1);
     }
     changed();
+    loadNoteCards();
   };
   if (/^(https?:|mailto:)/i.test(query)) return apply(query, query);
   request({ type: 'searchDocuments', query }, 'documentsResult', r => {
@@ -889,6 +890,12 @@ function comboOf(e) {
 
 body.addEventListener('keydown', e => {
   if (e.isComposing || !E.editable || !E.docId || E.sheet) return;
+  // Enter in a code block stays in it, as a new line.
+  const blk = currentBlock();
+  if (e.key === 'Enter' && !e.shiftKey && blk && blk.tagName === 'PRE') {
+    e.preventDefault();
+    return document.execCommand('insertLineBreak');
+  }
   const combo = comboOf(e);
   const action = Object.keys(EDITOR_KEYS).find(k => (shortcutOverrides[k] || EDITOR_KEYS[k]) === combo);
   if (!action) return;
