@@ -947,7 +947,21 @@ impl AppApi for App {
         .unwrap_or_default()
     }
     fn get_doc_properties(&self, doc_id: String) -> String {
-        self.with(|_, d| d.doc(&doc_id).map(|x| if x.props.is_empty() { "{}".to_string() } else { x.props.clone() }).unwrap_or_else(|| "{}".into()))
+        // With page info's created, modified and accessed rows: the note's own times (accessed is
+        // its content file's last read, or its last change if later), as ISO UTC.
+        self.with(|v, d| {
+            d.doc(&doc_id)
+                .map(|x| {
+                    let mut p = Json::parse(&x.props).unwrap_or_default();
+                    let read = std::fs::metadata(v.body_path(&x.id)).and_then(|m| m.accessed()).ok().and_then(|t| t.duration_since(std::time::UNIX_EPOCH).ok());
+                    let accessed = read.map_or(0, |t| t.as_millis() as i64).max(x.updated_at);
+                    for (k, ms) in [("created", x.created_at), ("modified", x.updated_at), ("accessed", accessed)] {
+                        p.set(k, iso_time(ms).into());
+                    }
+                    p.dump()
+                })
+                .unwrap_or_else(|| "{}".into())
+        })
     }
     fn set_doc_properties(&self, doc_id: String, properties_json: String) {
         let Ok(p) = Json::parse(&properties_json) else { return };
@@ -1065,9 +1079,6 @@ impl AppApi for App {
                 return Ok(false);
             };
             let body = read_string(&v.version_path(version_id)).ok_or(QErr::NotFound)?;
-            let doc = d.live_doc(&doc_id)?.clone();
-            let now_body = v.read_body(&doc_id);
-            self.add_version(v, d, &doc, &now_body, "restore")?;
             self.store_body(v, d, &doc_id, &body, Some(&ver.title), "restore")?;
             Ok(true)
         })
@@ -1483,7 +1494,7 @@ impl AppApi for App {
                 return Err(QErr::NotFound);
             }
             let now = now_ms();
-            let f = store::FileEntry { id: new_id(), folder_id: folder, attachment_id, name, created_at: now, updated_at: now, ..Default::default() };
+            let f = store::FileEntry { id: attachment_id.clone(), folder_id: folder, attachment_id, name, created_at: now, updated_at: now, ..Default::default() };
             let m = file_meta(&f);
             d.idx.files.push(f);
             Ok(m)
@@ -1777,6 +1788,15 @@ impl AppApi for App {
                 samples: missing.iter().take(5).map(|x| IntegritySample { id: x.id.clone(), title: x.title.clone(), detail: String::new() }).collect(),
             });
         }
+        let stray = stray_note_files(&v, &d);
+        if !stray.is_empty() {
+            issues.push(IntegrityIssue {
+                kind: "file_without_entry".into(),
+                serious: false,
+                count: stray.len() as u64,
+                samples: stray.iter().take(5).map(|(id, _)| IntegritySample { id: id.clone(), title: String::new(), detail: String::new() }).collect(),
+            });
+        }
         let entries = (d.idx.docs.len() + d.idx.folders.len()) as u64;
         let live = (d.idx.docs.iter().filter(|x| x.trashed_at == 0).count() + d.idx.folders.iter().filter(|x| x.trashed_at == 0).count()) as u64;
         Ok(SpaceIntegrityReport {
@@ -1793,17 +1813,21 @@ impl AppApi for App {
         })
     }
     fn clean_up_stray_note_files(&self) -> R<u32> {
-        let v = self.v()?;
-        let d = v.lock();
-        let known: HashSet<String> = d.idx.docs.iter().map(|x| format!("{}.json", x.id)).collect();
-        let mut n = 0;
-        for e in std::fs::read_dir(v.path.join("notes"))?.flatten() {
-            let name = e.file_name().to_string_lossy().to_string();
-            if !known.contains(&name) && std::fs::remove_file(e.path()).is_ok() {
+        // As the window's confirmation says: a stray note file unchanged for over a day goes to the
+        // trash as a deleted note (restorable there); a newer one stays.
+        let day_ago = now_ms() - 86_400_000;
+        self.write(|v, d| {
+            let mut n = 0;
+            for (id, changed) in stray_note_files(v, d).into_iter().filter(|(_, t)| *t < day_ago) {
+                let der = content::analyze(&v.read_body(&id));
+                let title = der.text.lines().next().unwrap_or_default().chars().take(80).collect();
+                let (now, by) = (now_ms(), d.author());
+                d.idx.docs.push(Doc { id: id.clone(), kind: "note".into(), title, created_at: changed, updated_at: changed, trashed_at: now, trash_batch: id.clone(), trashed_by: by, ..Default::default() });
+                d.derived.insert(id, der);
                 n += 1;
             }
-        }
-        Ok(n)
+            Ok(n)
+        })
     }
 
     // ---- local backups (under a destination folder) ---------------------------------------------
@@ -2204,6 +2228,24 @@ impl AppApi for App {
 
 fn default_ignores() -> Vec<String> {
     [".DS_Store", "Thumbs.db", "desktop.ini", "~$*", "*.tmp"].iter().map(|s| s.to_string()).collect()
+}
+
+/// The note files under `notes/` that no note entry names, with when each was last changed (ms).
+fn stray_note_files(v: &Vault, d: &Data) -> Vec<(String, i64)> {
+    let Ok(rd) = std::fs::read_dir(v.path.join("notes")) else { return vec![] };
+    rd.flatten()
+        .filter_map(|e| {
+            let changed = e.metadata().ok()?.modified().ok()?.duration_since(std::time::UNIX_EPOCH).ok()?.as_millis() as i64;
+            Some((e.file_name().to_string_lossy().strip_suffix(".json")?.to_string(), changed))
+        })
+        .filter(|(id, _)| d.doc(id).is_none())
+        .collect()
+}
+
+/// "YYYY-MM-DDTHH:MM:SSZ" of a time in ms (the digits of a backup point's name).
+fn iso_time(ms: i64) -> String {
+    let p = crate::backup::point_name(ms);
+    format!("{}-{}-{}T{}:{}:{}Z", &p[0..4], &p[4..6], &p[6..8], &p[9..11], &p[11..13], &p[13..15])
 }
 
 pub fn file_meta(f: &store::FileEntry) -> FileMeta {

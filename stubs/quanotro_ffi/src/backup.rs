@@ -40,21 +40,21 @@ pub fn set_prefs(cfg: &Path, enabled: bool, dest: &str, retention_days: u32) -> 
     store::save_config_json(cfg, PREFS, &j)
 }
 
-/// None when `dest` can hold backups; else what is wrong with it.
+/// None when `dest` can hold backups; else the string table's key of what is wrong with it.
 pub fn check_destination(dest: &str, spaces: &[VaultPathFfi]) -> Option<String> {
     if dest.trim().is_empty() {
-        return Some("empty".into());
+        return Some("error.backup_dest_empty".into());
     }
     let d = store::norm_path(Path::new(dest));
     for s in spaces {
         let sp = store::norm_path(Path::new(&s.path));
         if d.starts_with(&sp) {
-            return Some("inside_space".into());
+            return Some("error.backup_dest_inside_space".into());
         }
     }
     let probe = if Path::new(dest).exists() { PathBuf::from(dest) } else { Path::new(dest).parent().map(|p| p.to_path_buf()).unwrap_or_default() };
     if !probe.is_dir() {
-        return Some("missing".into());
+        return Some("error.backup_dest_missing".into());
     }
     let test = probe.join(format!(".write-test-{}", hex(&random_bytes())));
     match std::fs::write(&test, b"") {
@@ -62,7 +62,7 @@ pub fn check_destination(dest: &str, spaces: &[VaultPathFfi]) -> Option<String> 
             let _ = std::fs::remove_file(&test);
             None
         }
-        Err(_) => Some("not_writable".into()),
+        Err(_) => Some("error.backup_dest_not_writable".into()),
     }
 }
 
@@ -365,7 +365,6 @@ pub fn copy_folder(src: &App, folder_id: &str, dest: &App) -> R<VaultCopySummary
     }
     for f in &files {
         let mut n = f.clone();
-        n.id = new_id();
         n.folder_id = map(&f.folder_id);
         d.idx.files.push(n);
         sum.files += 1;
@@ -457,6 +456,11 @@ pub fn snapshot_create(cfg: &Path, out_path: &str, password: &str, spaces: &[Vau
         let p = Path::new(&s.path);
         if store::read_head(p).is_none() {
             res.skipped_not_eligible.push(s.vault_id.clone());
+            continue;
+        }
+        // As the dialog has told the user: a locked space is left out.
+        if !store::is_open(p) {
+            res.skipped_locked.push(s.vault_id.clone());
             continue;
         }
         let (files, bytes) = add_tree(&mut entries, p, p, &format!("spaces/{}/", s.vault_id))?;

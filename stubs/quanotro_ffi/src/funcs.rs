@@ -248,7 +248,10 @@ impl VaultsApi for Vaults {
 
     // ---- snapshots -------------------------------------------------------------------------
     fn snapshot_check_destination(&self, out_path: String, base_dir: String, spaces: Vec<VaultPathFfi>) -> Option<String> {
-        crate::backup::check_destination(&out_path, &spaces)
+        // The save dialog has already asked about overwriting an existing file: its folder is checked.
+        let file = Path::new(&out_path);
+        let dest = if file.is_file() { file.parent().map(|p| p.to_string_lossy().to_string()).unwrap_or_default() } else { out_path.clone() };
+        crate::backup::check_destination(&dest, &spaces)
     }
     fn snapshot_create(&self, out_path: String, password: String, base_dir: String, spaces: Vec<VaultPathFfi>, app_version: String) -> R<SnapshotCreatedFfi> {
         crate::backup::snapshot_create(&self.core.config_dir, &out_path, &password, &spaces, &app_version)

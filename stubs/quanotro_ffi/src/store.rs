@@ -441,6 +441,12 @@ pub fn body_file(path: &Path, doc_id: &str) -> PathBuf {
 
 static OPEN: Mutex<Vec<(PathBuf, Weak<Vault>)>> = Mutex::new(Vec::new());
 
+/// Whether a handle on this device has the vault at `path` open (unlocked).
+pub fn is_open(path: &Path) -> bool {
+    let key = norm_path(path);
+    OPEN.lock().unwrap_or_else(|e| e.into_inner()).iter().any(|(p, w)| *p == key && w.strong_count() > 0)
+}
+
 pub fn norm_path(p: &Path) -> PathBuf {
     std::fs::canonicalize(p).unwrap_or_else(|_| p.to_path_buf())
 }

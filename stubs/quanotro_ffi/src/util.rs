@@ -200,7 +200,6 @@ pub fn key_phrase() -> String {
         "timber", "umber", "valley", "willow", "xenon", "yonder", "zephyr", "anchor", "beacon",
         "canyon", "dune", "echo", "falcon",
     ];
-    let mut b = random_bytes().to_vec();
-    b.extend_from_slice(&random_bytes());
-    b.iter().take(12).map(|x| WORDS[(*x as usize) % WORDS.len()]).collect::<Vec<_>>().join(" ")
+    // Five words, as the window's texts say.
+    random_bytes().iter().take(5).map(|x| WORDS[(*x as usize) % WORDS.len()]).collect::<Vec<_>>().join(" ")
 }
