@@ -103,7 +103,7 @@ pub fn run_now(cfg: &Path, device_label: &str, spaces: &[VaultPathFfi]) -> R<Bac
         return Err(QErr::Io("no backup folder is set".into()));
     }
     if let Some(problem) = check_destination(&dest, spaces) {
-        return Err(QErr::Io(format!("backup folder not usable: {problem}")));
+        return Err(QErr::Other(problem));
     }
     let now = now_ms();
     let point = point_name(now);
