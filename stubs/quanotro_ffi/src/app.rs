@@ -409,6 +409,34 @@ impl App {
     pub fn live_notes<'a>(d: &'a Data) -> impl Iterator<Item = &'a Doc> {
         d.idx.docs.iter().filter(|x| x.trashed_at == 0)
     }
+
+    /// A dashboard widget's notes (README "Dashboard widgets"): each live note that has the spec's
+    /// tag, with its created or updated time and what it counts for (1, or its open or done tasks).
+    fn dashboard_rows<'a>(d: &'a Data, spec: &str) -> R<Vec<(&'a Doc, i64, i64)>> {
+        let spec = Json::parse(spec).map_err(QErr::InvalidJson)?;
+        let tag = spec.s("tag").trim_start_matches('#').to_lowercase();
+        let count = spec.str("count").unwrap_or("notes");
+        if !matches!(count, "notes" | "open_tasks" | "done_tasks") {
+            return Err(QErr::Other(format!("unknown dashboard count: {count}")));
+        }
+        let updated = spec.str("date") == Some("updated");
+        let mut rows = Vec::new();
+        for x in Self::live_notes(d).filter(|x| x.kind == "note") {
+            let der = d.derived.get(&x.id);
+            if !tag.is_empty() && !der.map(|z| z.tags.iter().any(|t| t.to_lowercase() == tag)).unwrap_or(false) {
+                continue;
+            }
+            let tasks = der.map(|z| z.tasks.as_slice()).unwrap_or(&[]);
+            let n = match count {
+                "notes" => 1,
+                c => tasks.iter().filter(|t| t.checked == (c == "done_tasks")).count() as i64,
+            };
+            if n > 0 {
+                rows.push((x, if updated { x.updated_at } else { x.created_at }, n));
+            }
+        }
+        Ok(rows)
+    }
 }
 
 /// Matches a search query: plain words, or the FTS form the window builds
@@ -1758,6 +1786,44 @@ impl AppApi for App {
             d.idx.dashboard = Some(Json::Arr(list).dump());
             Ok(())
         })
+    }
+    fn dashboard_query(&self, spec: String, edges: Vec<i64>, days: Vec<String>) -> R<String> {
+        let v = self.v()?;
+        let d = v.lock();
+        let rows = Self::dashboard_rows(&d, &spec)?;
+        let mut out = Json::obj();
+        out.set("total", rows.iter().map(|r| r.2).sum::<i64>().into());
+        let buckets = edges.windows(2).enumerate().map(|(i, w)| {
+            let mut b = Json::obj();
+            b.set("day", days.get(i).cloned().unwrap_or_default().into());
+            b.set("start", w[0].into());
+            b.set("end", w[1].into());
+            b.set("count", rows.iter().filter(|r| r.1 >= w[0] && r.1 < w[1]).map(|r| r.2).sum::<i64>().into());
+            b
+        });
+        out.set("buckets", Json::Arr(buckets.collect()));
+        Ok(out.dump())
+    }
+    fn dashboard_query_bucket(&self, spec: String, edges: Vec<i64>, days: Vec<String>) -> R<String> {
+        let v = self.v()?;
+        let d = v.lock();
+        let mut rows = Self::dashboard_rows(&d, &spec)?;
+        if let [start, end, ..] = edges[..] {
+            rows.retain(|r| r.1 >= start && r.1 < end);
+        }
+        rows.sort_by_key(|r| std::cmp::Reverse(r.1));
+        let items = rows.iter().take(100).map(|(x, at, n)| {
+            let mut j = Json::obj();
+            j.set("id", x.id.clone().into());
+            j.set("title", x.title.clone().into());
+            j.set("count", (*n).into());
+            j.set("at", (*at).into());
+            j
+        });
+        let mut out = Json::obj();
+        out.set("day", days.first().cloned().unwrap_or_default().into());
+        out.set("items", Json::Arr(items.collect()));
+        Ok(out.dump())
     }
 
     // ---- integrity, stats ---------------------------------------------------------------------
