@@ -656,6 +656,8 @@ function saveSheet(done) {
     });
 }
 
+const SHEET_MIN = { rows: 20, cols: 8 };
+
 function renderSheet() {
   const s = E.sheet;
   if (!s) return;
@@ -667,23 +669,51 @@ function renderSheet() {
     return b;
   }));
   const rows = sheet.rows;
-  const width = Math.max(0, ...rows.map(r => (Array.isArray(r) ? r.length : 0))) + 1;
-  const head = el('tr', {}, el('th'), ...Array.from({ length: width }, (_, c) => el('th', {}, colName(c))));
-  const trs = Array.from({ length: rows.length + 1 }, (_, r) => el('tr', {}, el('th', {}, String(r + 1)),
-    ...Array.from({ length: width }, (_, c) => {
-      const td = el('td', { contentEditable: editable ? 'plaintext-only' : 'false' }, cellText((rows[r] || [])[c]));
-      td.addEventListener('input', () => {
-        while (rows.length <= r) rows.push([]);
-        if (!Array.isArray(rows[r])) rows[r] = [];
-        while (rows[r].length < c) rows[r].push('');
-        rows[r][c] = td.textContent;
-        s.dirty = true;
-        clearTimeout(s.timer);
-        s.timer = setTimeout(() => saveSheet(), 600);
-      });
-      return td;
-    })));
-  $('sheet').replaceChildren(tabs, el('table', {}, el('thead', {}, head), el('tbody', {}, ...trs)));
+  // The grid shows the data with a spare row and column, and at least SHEET_MIN; typing in (or
+  // moving to) the last row or column adds another, so the grid grows past its edge.
+  const width = Math.max(SHEET_MIN.cols, Math.max(0, ...rows.map(r => (Array.isArray(r) ? r.length : 0))) + 1);
+  const height = Math.max(SHEET_MIN.rows, rows.length + 1);
+  const head = el('tr', {}, el('th')), tb = el('tbody');
+  const grow = (r, c) => {
+    while (r >= tb.rows.length - 1) addRow();
+    while (c >= head.cells.length - 2) addCol();
+  };
+  const cell = (r, c) => {
+    const td = el('td', { contentEditable: editable ? 'plaintext-only' : 'false' }, cellText((rows[r] || [])[c]));
+    td.addEventListener('input', () => {
+      while (rows.length <= r) rows.push([]);
+      if (!Array.isArray(rows[r])) rows[r] = [];
+      while (rows[r].length < c) rows[r].push('');
+      rows[r][c] = td.textContent;
+      grow(r, c);
+      s.dirty = true;
+      clearTimeout(s.timer);
+      s.timer = setTimeout(() => saveSheet(), 600);
+    });
+    // Enter and Tab move down and right (with Shift back), as in a spreadsheet.
+    td.addEventListener('keydown', e => {
+      const step = e.isComposing ? null : e.key === 'Enter' ? [1, 0] : e.key === 'Tab' ? [0, 1] : null;
+      if (!step) return;
+      e.preventDefault();
+      const r2 = r + (e.shiftKey ? -step[0] : step[0]), c2 = c + (e.shiftKey ? -step[1] : step[1]);
+      if (r2 < 0 || c2 < 0) return;
+      grow(r2, c2);
+      tb.rows[r2].cells[c2 + 1].focus();
+    });
+    return td;
+  };
+  function addCol() {
+    head.append(el('th', {}, colName(head.cells.length - 1)));
+    for (const [r, tr] of [...tb.rows].entries()) tr.append(cell(r, tr.cells.length - 1));
+  }
+  function addRow() {
+    const r = tb.rows.length, tr = el('tr', {}, el('th', {}, String(r + 1)));
+    for (let c = 0; c < head.cells.length - 1; c++) tr.append(cell(r, c));
+    tb.append(tr);
+  }
+  while (head.cells.length <= width) addCol();
+  while (tb.rows.length < height) addRow();
+  $('sheet').replaceChildren(tabs, el('table', {}, el('thead', {}, head), tb));
 }
 
 // ── #graph ────────────────────────────────────────────────────────────────
