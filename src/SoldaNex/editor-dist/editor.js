@@ -752,18 +752,102 @@ function loadGraph() {
 }
 
 // ── #dashboard ────────────────────────────────────────────────────────────
+// Each widget is a spec in the README's "Dashboard widgets" form: {"title","count","date","tag",
+// "span"}. The list is saved whole with dashboardSave (base: the list as dashboardGet gave it);
+// a widget is filled by dashboardQuery over its last `span` local days, and a day (or, for a
+// widget without days, the whole count) lists its notes through dashboardBucket.
+
+const D = { edit: false, widgets: null, base: null };
+const pad2 = n => String(n).padStart(2, '0');
+
+// The local midnights from span - 1 days ago to tomorrow, and each day's label.
+function dashDays(span) {
+  const d = new Date(), edges = [], days = [];
+  d.setHours(0, 0, 0, 0);
+  d.setDate(d.getDate() - span + 1);
+  for (let i = 0; i <= span; i++, d.setDate(d.getDate() + 1)) {
+    edges.push(d.getTime());
+    if (i < span) days.push(`${d.getFullYear()}-${pad2(d.getMonth() + 1)}-${pad2(d.getDate())}`);
+  }
+  return span > 0 ? { edges, days } : { edges: [], days: [] };
+}
+
+const dashParse = r => { try { return JSON.parse(r.data); } catch { return null; } };
+const dashMuted = (key, text) => el('p', { className: 'muted' }, t(key, text));
 
 function loadDashboard() {
   request({ type: 'dashboardGet', spec: '', edges: [], days: [] }, 'dashboardResult', r => {
-    const view = $('dashboard');
     let data = null;
     try { data = r.data == null ? null : JSON.parse(r.data); } catch { data = r.data; }
-    if (data == null || data.kind === 'unavailable')
-      return view.replaceChildren(el('p', { className: 'muted' }, t('dashboard.unavailable', 'The dashboard is unavailable.')));
-    const widgets = Array.isArray(data) ? data : Array.isArray(data.widgets) ? data.widgets : null;
-    const show = v => el('pre', {}, typeof v === 'string' ? v : JSON.stringify(v, null, 2));
-    view.replaceChildren(...(widgets ? widgets.map(show) : [show(data)]));
+    D.widgets = data == null || data.kind === 'unavailable' ? null
+      : Array.isArray(data) ? data : Array.isArray(data.widgets) ? data.widgets : [data];
+    D.base = typeof r.data === 'string' ? r.data : null;
+    showDashboard();
   });
+}
+
+function saveDashboard(widgets) {
+  request({ type: 'dashboardSave', widgets: widgets.map(w => (typeof w === 'string' ? w : JSON.stringify(w))), base: D.base },
+    'dashboardAck', r => {
+      if (!r.ok) notice(t('dashboard.save_failed', 'The dashboard could not be saved.'));
+      loadDashboard();
+    });
+}
+
+function showDashboard() {
+  const view = $('dash-view');
+  $('dash-add').hidden = !D.edit || D.widgets == null;
+  if (D.widgets == null) return view.replaceChildren(dashMuted('dashboard.unavailable', 'The dashboard is unavailable.'));
+  if (!D.widgets.length) return view.replaceChildren(dashMuted('dashboard.empty', 'The dashboard is empty.'),
+    ...(D.edit ? [dashMuted('dashboard.empty_hint', 'Add a widget to count notes or tasks by day.')] : []));
+  view.replaceChildren(...D.widgets.map((w, i) => {
+    const box = el('div', { className: 'widget-body' });
+    const remove = el('button', { title: t('dashboard.remove', 'Remove'), onclick: () => saveDashboard(D.widgets.filter((_, j) => j !== i)) }, '✕');
+    remove.hidden = !D.edit;
+    const known = w && typeof w === 'object' && !Array.isArray(w);
+    // A widget without a title is named by what it counts, as the add form's list says it.
+    const counted = known && [...$('dash-count').options].find(o => o.value === (w.count || 'notes'));
+    const name = known ? w.title || (counted ? counted.textContent : w.count) + (w.tag ? ' #' + w.tag : '') : '';
+    if (known) fillWidget(w, box);
+    else box.append(el('pre', {}, typeof w === 'string' ? w : JSON.stringify(w)));
+    return el('section', { className: 'widget' }, el('div', { className: 'widget-head' }, el('h3', {}, name), remove), box);
+  }));
+}
+
+function fillWidget(w, box) {
+  const spec = JSON.stringify(w), { edges, days } = dashDays(Math.max(0, w.span | 0));
+  request({ type: 'dashboardQuery', spec, edges, days }, 'dashboardData', r => {
+    const data = dashParse(r);
+    if (!data || data.kind === 'unavailable') return box.replaceChildren(dashMuted('dashboard.unavailable', 'The dashboard is unavailable.'));
+    const list = el('div', { className: 'widget-items' });
+    const open = (label, e, d) => el('button', { onclick: () => showBucket(spec, list, e, d) }, label);
+    const buckets = data.buckets || [];
+    const max = Math.max(1, ...buckets.map(b => b.count || 0));
+    box.replaceChildren(el('div', { className: 'widget-total' }, open(String(data.total || 0), [], [])),
+      ...buckets.map(b => el('div', { className: 'widget-day' }, open(b.day, [b.start, b.end], [b.day]),
+        el('span', { className: 'widget-track' }, el('span', { className: 'widget-bar', style: `width:${(100 * (b.count || 0)) / max}%` })), String(b.count || 0))),
+      list);
+  });
+}
+
+function showBucket(spec, list, edges, days) {
+  request({ type: 'dashboardBucket', spec, edges, days }, 'dashboardItems', r => {
+    const data = dashParse(r);
+    const items = (data && data.items) || [];
+    if (!items.length) return list.replaceChildren(dashMuted('dashboard.bucket_empty', 'No notes here.'));
+    list.replaceChildren(...items.map(x => el('button', { onclick: () => post({ type: 'openNoteLink', docId: x.id }) },
+      (x.title || t('editor.title_placeholder', 'Untitled')) + (x.count > 1 ? ' (' + x.count + ')' : ''))));
+  });
+}
+
+function addWidget(e) {
+  e.preventDefault();
+  const w = { title: $('dash-title').value.trim(), count: $('dash-count').value, date: $('dash-date').value,
+    tag: $('dash-tag').value.trim().replace(/^#/, ''), span: +$('dash-span').value };
+  for (const k of ['title', 'tag']) if (!w[k]) delete w[k];
+  $('dash-form').hidden = true;
+  $('dash-form').reset();
+  saveDashboard((D.widgets || []).concat([w]));
 }
 
 // ── #database:<id> ────────────────────────────────────────────────────────
@@ -922,6 +1006,9 @@ if (route === 'sheet-convert') {
   loadGraph();
 } else if (route === 'dashboard') {
   $('dashboard').hidden = false;
+  $('dash-add').onclick = () => { $('dash-form').hidden = !$('dash-form').hidden; };
+  $('dash-form').onsubmit = addWidget;
+  handlers.setDashboardSupport = m => { D.edit = !!m.edit; showDashboard(); };
   handlers.dashboardChanged = loadDashboard;
   loadDashboard();
 } else if (route.startsWith('database:')) {
