@@ -5,8 +5,8 @@ using Xunit;
 namespace SoldaNex.Tests;
 
 /// <summary>
-/// The dashboard's widget queries (README "Dashboard widgets") as PanelHost's dashboardQuery and
-/// dashboardBucket call them: a spec, the page's day edges and day labels.
+/// The dashboard's widget queries (the README's dashboard paragraph) as PanelHost's dashboardQuery
+/// and dashboardBucket call them: a spec, the page's day edges and day labels.
 /// </summary>
 public sealed class DashboardTests : VaultFixture
 {

@@ -752,10 +752,10 @@ function loadGraph() {
 }
 
 // ── #dashboard ────────────────────────────────────────────────────────────
-// Each widget is a spec in the README's "Dashboard widgets" form: {"title","count","date","tag",
-// "span"}. The list is saved whole with dashboardSave (base: the list as dashboardGet gave it);
-// a widget is filled by dashboardQuery over its last `span` local days, and a day (or, for a
-// widget without days, the whole count) lists its notes through dashboardBucket.
+// Each widget is the spec of the README's dashboard paragraph: {"title","count","date","tag","span"}.
+// The list is saved whole with dashboardSave (base: the list as dashboardGet gave it); a widget is
+// filled by dashboardQuery over its last `span` local days, and a day (or the total) lists its
+// notes through dashboardBucket.
 
 const D = { edit: false, widgets: null, base: null };
 const pad2 = n => String(n).padStart(2, '0');

@@ -410,8 +410,9 @@ impl App {
         d.idx.docs.iter().filter(|x| x.trashed_at == 0)
     }
 
-    /// A dashboard widget's notes (README "Dashboard widgets"): each live note that has the spec's
-    /// tag, with its created or updated time and what it counts for (1, or its open or done tasks).
+    /// A dashboard widget's notes (the spec of the README's dashboard paragraph): each live note
+    /// with the spec's tag, its created or updated time and what it counts for (1, or its open or
+    /// done tasks).
     fn dashboard_rows<'a>(d: &'a Data, spec: &str) -> R<Vec<(&'a Doc, i64, i64)>> {
         let spec = Json::parse(spec).map_err(QErr::InvalidJson)?;
         let tag = spec.s("tag").trim_start_matches('#').to_lowercase();
