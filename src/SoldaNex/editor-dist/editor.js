@@ -434,9 +434,9 @@ $('daily-date').addEventListener('click', e => {
 // Links: a note title is looked up with searchDocuments; a URL is linked as it is.
 function addLink() {
   const sel = getSelection();
-  if (!sel.rangeCount || !body.contains(sel.anchorNode)) return notice(t('editor.link_place', 'Put the cursor in the note first.'));
+  if (!sel.rangeCount || !body.contains(sel.anchorNode)) return notice(t('editor.link_place', '먼저 노트에 커서를 두세요.'));
   const range = sel.getRangeAt(0).cloneRange();
-  const query = prompt(t('editor.link_prompt', 'Note title or URL'));
+  const query = prompt(t('editor.link_prompt', '노트 제목 또는 URL'));
   if (!query) return;
   const apply = (href, text) => {
     body.focus();
@@ -455,7 +455,7 @@ function addLink() {
   if (/^(https?:|mailto:)/i.test(query)) return apply(query, query);
   request({ type: 'searchDocuments', query }, 'documentsResult', r => {
     const docs = (r.docs || []).filter(d => d.id !== E.docId);
-    if (!docs.length) return notice(t('editor.no_match', 'No note found.'));
+    if (!docs.length) return notice(t('editor.no_match', '노트를 찾지 못했습니다.'));
     const picker = $('picker');
     picker.replaceChildren(...docs.map(d => el('button', {
       onclick: () => { picker.hidden = true; apply('quanotro://note/' + d.id, d.title || d.id); },
@@ -581,7 +581,7 @@ const editorHandlers = {
       }
     }
   },
-  notePending() { notice(t('editor.note_pending', 'That note has not arrived on this device yet.')); },
+  notePending() { notice(t('editor.note_pending', '그 노트는 아직 이 기기에 도착하지 않았습니다.')); },
   // A spreadsheet document shown here answers the host's sheet requests.
   spreadsheetActiveSheet(m) {
     const s = E.sheet && E.sheet.docId === m.docId ? E.sheet : null;
@@ -619,7 +619,7 @@ const LOOK_KEYS = /^(icon|width|title_align|align|bg_color|note_bg_color|text_co
 const IMAGE_NAME = /\.(png|jpe?g|gif|webp|bmp|svg)$/i;
 const assetIdOf = src => { const m = /^quanotro-asset:\/\/([^?#/]+)/.exec(src || ''); return m ? decodeURIComponent(m[1]) : null; };
 const noteIdOf = href => { const m = /^quanotro:\/\/note\/([^?#]+)/.exec(href || ''); return m ? decodeURIComponent(m[1]) : null; };
-const untitled = () => t('editor.untitled', 'Untitled');
+const untitled = () => t('editor.untitled', '제목 없음');
 
 function linkEl(href, text) {
   const a = el('a', {}, text);
@@ -662,7 +662,7 @@ function afterOpen(doc) {
   request({ type: 'getBacklinks', docId }, 'backlinksResult', r => {
     const links = r.backlinks || [];
     if (E.docId !== docId || !links.length) return;
-    $('backlinks').replaceChildren(el('h4', {}, t('editor.backlinks', 'Linked from')), ...links.map(l =>
+    $('backlinks').replaceChildren(el('h4', {}, t('editor.backlinks', '이 노트를 링크한 노트')), ...links.map(l =>
       el('button', { onclick: () => post({ type: 'openNoteLink', docId: l.srcId }) }, l.title || untitled())));
   });
   loadNoteCards();
@@ -679,7 +679,7 @@ function loadNoteCards() {
     for (const a of body.querySelectorAll('a[href^="quanotro://note/"]')) {
       const c = byId.get(noteIdOf(a.getAttribute('href')));
       a.classList.toggle('missing', !c);
-      a.title = c ? [c.title || untitled(), c.snippet].filter(Boolean).join('\n') : t('editor.link_missing', 'This note is gone.');
+      a.title = c ? [c.title || untitled(), c.snippet].filter(Boolean).join('\n') : t('editor.link_missing', '이 노트는 없어졌습니다.');
     }
   });
 }
@@ -689,7 +689,7 @@ function createSubnote() {
   const docId = E.docId, sel = getSelection();
   const range = sel.rangeCount && body.contains(sel.anchorNode) ? sel.getRangeAt(0).cloneRange() : null;
   request({ type: 'createSubnote' }, 'createSubnoteResult', r => {
-    if (!r.id) return notice(t('editor.subnote_failed', 'The sub-note could not be made.'));
+    if (!r.id) return notice(t('editor.subnote_failed', '하위 노트를 만들지 못했습니다.'));
     if (E.docId === docId && E.editable) {
       insertInline(linkEl('quanotro://note/' + r.id, r.title || untitled()), range);
       sendDoc();
@@ -703,7 +703,7 @@ function createSubnote() {
 // Whether the open note takes an attachment now: a locked or reading-mode note takes none.
 function takesFiles() {
   if (!E.docId || E.sheet) return false;
-  if (!E.editable) notice(t('editor.attach_locked', 'This note cannot be edited now, so it takes no attachment.'));
+  if (!E.editable) notice(t('editor.attach_locked', '지금은 이 노트를 편집할 수 없어 첨부 파일을 넣을 수 없습니다.'));
   return E.editable;
 }
 
@@ -714,7 +714,7 @@ const fileNode = item => /image/i.test(item.kind || '') || IMAGE_NAME.test(item.
 function readBase64(file, done) {
   const r = new FileReader();
   r.onload = () => done(String(r.result).replace(/^data:[^,]*,/, ''));
-  r.onerror = () => notice(t('editor.attach_failed', 'The file could not be added.'));
+  r.onerror = () => notice(t('editor.attach_failed', '파일을 추가하지 못했습니다.'));
   r.readAsDataURL(file);
 }
 
@@ -724,7 +724,7 @@ function importFiles(files, blk) {
   let at = blk;
   for (const file of files) readBase64(file, base64 =>
     request({ type: 'importAttachment', name: file.name || 'attachment', base64 }, 'importAttachmentResult', r => {
-      if (!r.id) return notice(t('editor.attach_failed', 'The file could not be added.'));
+      if (!r.id) return notice(t('editor.attach_failed', '파일을 추가하지 못했습니다.'));
       if (E.docId === docId && takesFiles()) at = insertBlockAfter(blockToDom(fileNode({ id: r.id, name: file.name, kind: file.type })), at);
     }));
 }
@@ -783,14 +783,14 @@ function withTools(d, id, name) {
     const file = pick.files[0];
     pick.value = '';
     if (file) readBase64(file, base64 => request({ type: 'replaceAttachment', id, base64 }, 'replaceAttachmentResult', r => {
-      if (!r.ok) return notice(t('editor.attachment.replace_failed', 'The attachment could not be replaced.'));
+      if (!r.ok) return notice(t('editor.attachment.replace_failed', '첨부 파일을 바꾸지 못했습니다.'));
       for (const img of body.querySelectorAll('img'))
         if (assetIdOf(img.getAttribute('src')) === id) img.src = 'quanotro-asset://' + id + '?v=' + Date.now();
     }));
   });
-  const replace = el('button', { onclick: () => { if (takesFiles()) pick.click(); } }, t('editor.attachment.replace', 'Replace'));
+  const replace = el('button', { onclick: () => { if (takesFiles()) pick.click(); } }, t('editor.attachment.replace', '바꾸기'));
   const save = el('button', { onclick: () => post({ type: 'exportAttachment', id, name: name || id }) },
-    t('editor.attachment.download', 'Save as…'));
+    t('editor.attachment.download', '다른 이름으로 저장…'));
   d.append(el('span', { className: 'tools' }, replace, save, pick));
   return d;
 }
@@ -997,14 +997,14 @@ function showTranscribe(bar, m) {
   const button = (label, msg) => el('button', { onclick: () => post(Object.assign({ attachmentId: id }, msg)) }, label);
   if (m.state === 'running') {
     const pct = typeof m.progress === 'number' ? ' ' + Math.floor(m.progress * 100) + '%' : '';
-    bar.replaceChildren(el('span', { className: 'muted' }, t('ai.transcribe_running', 'Transcribing…') + pct), ' ',
-      button(t('common.cancel', 'Cancel'), { type: 'cancelAttachmentTranscribe' }));
+    bar.replaceChildren(el('span', { className: 'muted' }, t('ai.transcribe_running', '받아쓰는 중…') + pct), ' ',
+      button(t('common.cancel', '취소'), { type: 'cancelAttachmentTranscribe' }));
     return;
   }
-  bar.replaceChildren(button(t('ai.transcribe', 'Transcribe'), { type: 'transcribeAttachment' }));
+  bar.replaceChildren(button(t('ai.transcribe', '받아쓰기'), { type: 'transcribeAttachment' }));
   if (m.state !== 'failed') return;
   bar.append(' ', el('span', { className: 'muted' }, m.message || ''));
-  if (m.settings) bar.append(' ', button(t('ai.record_open_settings', 'Open settings'), { type: 'openSpeechSettings' }));
+  if (m.settings) bar.append(' ', button(t('ai.record_open_settings', '설정 열기'), { type: 'openSpeechSettings' }));
 }
 
 editorHandlers.setAttachmentTranscribe = m => { E.transcribe = !!m.available; };
@@ -1053,7 +1053,7 @@ function loadSheet(s) {
       s.content = parseSheet(r.content) || s.content;
       s.active = Math.min(s.active, s.content.sheets.length - 1);
     } else {
-      notice(t('spreadsheet.load_' + r.status, 'The spreadsheet is read-only now (' + r.status + ').'));
+      notice(t('spreadsheet.load_' + r.status, '스프레드시트는 지금 읽기 전용입니다 (' + r.status + ').'));
     }
     renderSheet();
   });
@@ -1075,7 +1075,7 @@ function saveSheet(done) {
   request({ type: 'spreadsheetSave', docId: s.docId, sessionId: s.sessionId, content: s.content, base: s.base },
     'spreadsheetSaveResult', r => {
       if (r.ok && r.base) s.base = r.base;
-      if (!r.ok && !done) notice(t('spreadsheet.save_failed', 'The spreadsheet could not be saved.'));
+      if (!r.ok && !done) notice(t('spreadsheet.save_failed', '스프레드시트를 저장하지 못했습니다.'));
       if (done) done(!!r.ok, r.ok ? undefined : r.error || 'save_failed');
     });
 }
@@ -1147,12 +1147,12 @@ function renderSheet() {
 // node with attrs.id and attrs.title; clicking it opens that document.
 
 const EMBEDS = {
-  spreadsheetBlock: { glyph: '▦', label: ['editor.insert_spreadsheet', 'Spreadsheet'], create: false,
+  spreadsheetBlock: { glyph: '▦', label: ['editor.insert_spreadsheet', '스프레드시트'], create: false,
     list: ['listSpreadsheets', 'spreadsheetsResult', 'docs'] },
-  databaseBlock: { glyph: '🗃', label: ['editor.insert_database', 'Database'], create: false,
+  databaseBlock: { glyph: '🗃', label: ['editor.insert_database', '데이터베이스'], create: false,
     list: ['listDatabases', 'databasesResult', 'databases'] },
 };
-const embedLabel = (type, title) => EMBEDS[type].glyph + ' ' + (title || t('editor.untitled', 'Untitled'));
+const embedLabel = (type, title) => EMBEDS[type].glyph + ' ' + (title || t('editor.untitled', '제목 없음'));
 let embedTitlesTimer = 0;
 
 function embedBlock(n) {
@@ -1206,7 +1206,7 @@ function pickEmbed(type) {
   if (!E.editable || !E.docId || E.sheet) return;
   const spec = EMBEDS[type], docId = E.docId, at = currentBlock();
   const place = (id, title) => {
-    if (E.docId !== docId || !id) return notice(t('editor.insert_failed', 'It could not be inserted.'));
+    if (E.docId !== docId || !id) return notice(t('editor.insert_failed', '넣지 못했습니다.'));
     const d = blockToDom({ type, attrs: { id, title: title || '' } });
     if (at && at.parentNode === body) at.after(d); else body.append(d);
     caretAt(body, Array.prototype.indexOf.call(body.childNodes, d) + 1);
@@ -1220,8 +1220,8 @@ function pickEmbed(type) {
     const picker = $('picker');
     const choice = (label, go) => el('button', { onclick: () => { picker.hidden = true; go(); } }, label);
     const items = (r[field] || []).map(d => choice(embedLabel(type, d.title) + (d.path ? ' · ' + d.path : ''), () => place(d.id, d.title)));
-    if (spec.create) items.unshift(choice('+ ' + t('editor.insert_new', 'New'), create));
-    if (!items.length) return notice(t('editor.insert_none', 'There is none to insert yet.'));
+    if (spec.create) items.unshift(choice('+ ' + t('editor.insert_new', '새로 만들기'), create));
+    if (!items.length) return notice(t('editor.insert_none', '아직 넣을 것이 없습니다.'));
     picker.replaceChildren(...items);
     picker.hidden = false;
   });
@@ -1240,7 +1240,7 @@ function loadGraph() {
   request({ type: 'getGraph' }, 'graphResult', r => {
     const nodes = r.nodes || [], edges = r.edges || [];
     const view = $('graph-view');
-    if (!nodes.length) return view.replaceChildren(el('p', { className: 'muted' }, t('graph.empty', 'No notes yet.')));
+    if (!nodes.length) return view.replaceChildren(el('p', { className: 'muted' }, t('graph.empty', '아직 노트가 없습니다.')));
     // The nodes sit on one circle; every edge is a straight line between two of them.
     const radius = Math.max(120, nodes.length * 12), size = 2 * radius + 260, mid = size / 2;
     const at = new Map(nodes.map((n, i) => {
@@ -1300,7 +1300,7 @@ function loadDashboard() {
 function saveDashboard(widgets) {
   request({ type: 'dashboardSave', widgets: widgets.map(w => (typeof w === 'string' ? w : JSON.stringify(w))), base: D.base },
     'dashboardAck', r => {
-      if (!r.ok) notice(t('dashboard.save_failed', 'The dashboard could not be saved.'));
+      if (!r.ok) notice(t('dashboard.save_failed', '대시보드를 저장하지 못했습니다.'));
       loadDashboard();
     });
 }
@@ -1308,12 +1308,12 @@ function saveDashboard(widgets) {
 function showDashboard() {
   const view = $('dash-view');
   $('dash-add').hidden = !D.edit || D.widgets == null;
-  if (D.widgets == null) return view.replaceChildren(dashMuted('dashboard.unavailable', 'The dashboard is unavailable.'));
-  if (!D.widgets.length) return view.replaceChildren(dashMuted('dashboard.empty', 'The dashboard is empty.'),
-    ...(D.edit ? [dashMuted('dashboard.empty_hint', 'Add a widget to count notes or tasks by day.')] : []));
+  if (D.widgets == null) return view.replaceChildren(dashMuted('dashboard.unavailable', '대시보드를 쓸 수 없습니다.'));
+  if (!D.widgets.length) return view.replaceChildren(dashMuted('dashboard.empty', '대시보드가 비어 있습니다.'),
+    ...(D.edit ? [dashMuted('dashboard.empty_hint', '위젯을 추가하면 노트나 할 일을 날짜별로 셉니다.')] : []));
   view.replaceChildren(...D.widgets.map((w, i) => {
     const box = el('div', { className: 'widget-body' });
-    const remove = el('button', { title: t('dashboard.remove', 'Remove'), onclick: () => saveDashboard(D.widgets.filter((_, j) => j !== i)) }, '✕');
+    const remove = el('button', { title: t('dashboard.remove', '제거'), onclick: () => saveDashboard(D.widgets.filter((_, j) => j !== i)) }, '✕');
     remove.hidden = !D.edit;
     const known = w && typeof w === 'object' && !Array.isArray(w);
     // A widget without a title is named by what it counts, as the add form's list says it.
@@ -1329,7 +1329,7 @@ function fillWidget(w, box) {
   const spec = JSON.stringify(w), { edges, days } = dashDays(Math.max(0, w.span | 0));
   request({ type: 'dashboardQuery', spec, edges, days }, 'dashboardData', r => {
     const data = dashParse(r);
-    if (!data || data.kind === 'unavailable') return box.replaceChildren(dashMuted('dashboard.unavailable', 'The dashboard is unavailable.'));
+    if (!data || data.kind === 'unavailable') return box.replaceChildren(dashMuted('dashboard.unavailable', '대시보드를 쓸 수 없습니다.'));
     const list = el('div', { className: 'widget-items' });
     const open = (label, e, d) => el('button', { onclick: () => showBucket(spec, list, e, d) }, label);
     const buckets = data.buckets || [];
@@ -1345,9 +1345,9 @@ function showBucket(spec, list, edges, days) {
   request({ type: 'dashboardBucket', spec, edges, days }, 'dashboardItems', r => {
     const data = dashParse(r);
     const items = (data && data.items) || [];
-    if (!items.length) return list.replaceChildren(dashMuted('dashboard.bucket_empty', 'No notes here.'));
+    if (!items.length) return list.replaceChildren(dashMuted('dashboard.bucket_empty', '노트가 없습니다.'));
     list.replaceChildren(...items.map(x => el('button', { onclick: () => post({ type: 'openNoteLink', docId: x.id }) },
-      (x.title || t('editor.title_placeholder', 'Untitled')) + (x.count > 1 ? ' (' + x.count + ')' : ''))));
+      (x.title || t('editor.title_placeholder', '제목 없음')) + (x.count > 1 ? ' (' + x.count + ')' : ''))));
   });
 }
 
@@ -1373,7 +1373,7 @@ let dbRetry = 0;
 let dbPayload = null;
 let dbSupport = {};
 let dbViewId = '';
-const DB_TYPES = { text: 'Text', number: 'Number', checkbox: 'Checkbox', select: 'Choice' };
+const DB_TYPES = { text: '텍스트', number: '숫자', checkbox: '체크박스', select: '선택' };
 const dbNewId = () => Date.now().toString(36) + Math.random().toString(36).slice(2, 8);
 const dbWrite = msg => request(Object.assign({ databaseId }, msg), 'databaseAck', dbAcked);
 
@@ -1414,21 +1414,21 @@ const dbEditColumn = (id, edit) => dbSetSchema(cols => cols.map(c => (c.id === i
 function dbHead(c) {
   const name = el('input', { type: 'text', value: c.name || c.title || c.id, onchange: () => dbEditColumn(c.id, x => { x.name = name.value; }) });
   name.dataset.key = 'col|' + c.id;
-  const type = el('select', { title: t('database.column_type', 'Type'), onchange: () => dbEditColumn(c.id, x => {
+  const type = el('select', { title: t('database.column_type', '종류'), onchange: () => dbEditColumn(c.id, x => {
     x.type = type.value;
     if (x.type === 'select') x.options = x.options || [];
     else delete x.options;
   }) }, ...Object.entries(DB_TYPES).map(([k, name]) => el('option', { value: k }, t('database.type_' + k, name))));
   type.value = c.type;
-  const del = el('button', { title: t('database.delete_column', 'Delete column'), onclick: () => {
-    if (confirm(t('database.delete_column_confirm', 'Delete this column and its values?'))) dbWrite({ type: 'databaseDeleteColumn', colId: c.id });
+  const del = el('button', { title: t('database.delete_column', '열 삭제'), onclick: () => {
+    if (confirm(t('database.delete_column_confirm', '이 열과 그 값을 삭제할까요?'))) dbWrite({ type: 'databaseDeleteColumn', colId: c.id });
   } }, '×');
   const head = el('th', {}, el('div', { className: 'db-col' }, name, type, del));
   if (Array.isArray(c.options)) {
     head.append(el('div', { className: 'db-opts' }, ...c.options.map(o => el('span', { className: 'db-opt' }, o.name || o.id,
-      el('button', { title: t('database.delete_option', 'Delete option'), onclick: () => dbWrite({ type: 'databaseDeleteOption', colId: c.id, optionId: o.id }) }, '×'))),
-    el('button', { title: t('database.add_option', 'Add option'), onclick: () => {
-      const label = prompt(t('database.option_prompt', 'Option name'));
+      el('button', { title: t('database.delete_option', '선택지 삭제'), onclick: () => dbWrite({ type: 'databaseDeleteOption', colId: c.id, optionId: o.id }) }, '×'))),
+    el('button', { title: t('database.add_option', '선택지 추가'), onclick: () => {
+      const label = prompt(t('database.option_prompt', '선택지 이름'));
       if (label) dbEditColumn(c.id, x => { x.options = (x.options || []).concat({ id: dbNewId(), name: label }); });
     } }, '+')));
   }
@@ -1441,29 +1441,29 @@ function dbViews(payload) {
   const cur = views.find(w => w.id === dbViewId);
   const ids = views.map(w => w.id);
   const tab = (id, name) => el('button', { className: (cur ? cur.id : '') === id ? 'on' : '', onclick: () => { dbPickView(id); loadDatabase(); } }, name);
-  const bar = [tab('', t('database.all_rows', 'All rows')), ...views.map(w => tab(w.id, w.name || w.id)),
+  const bar = [tab('', t('database.all_rows', '모든 행')), ...views.map(w => tab(w.id, w.name || w.id)),
     el('button', { onclick: () => {
-      const name = prompt(t('database.view_prompt', 'View name'));
+      const name = prompt(t('database.view_prompt', '보기 이름'));
       if (!name) return;
       const id = dbNewId();
       dbPickView(id);
       dbWrite({ type: 'databaseSaveView', viewJson: JSON.stringify({ id, name }) });
-    } }, t('database.add_view', '+ View'))];
+    } }, t('database.add_view', '+ 보기'))];
   if (cur) {
     const i = ids.indexOf(cur.id);
     const move = d => { ids.splice(i, 1); ids.splice(i + d, 0, cur.id); dbWrite({ type: 'databaseReorderViews', ids }); };
     const cols = (payload.schema && payload.schema.columns) || [];
     const save = () => dbWrite({ type: 'databaseSaveView', viewJson: JSON.stringify(Object.assign({}, cur,
       { sort: sort.value ? { colId: sort.value, desc: desc.checked } : null })) });
-    const sort = el('select', { onchange: save }, el('option', { value: '' }, t('database.no_sort', 'Unsorted')),
-      el('option', { value: 'title' }, t('database.title', 'Title')), ...cols.map(c => el('option', { value: c.id }, c.name || c.id)));
+    const sort = el('select', { onchange: save }, el('option', { value: '' }, t('database.no_sort', '정렬 없음')),
+      el('option', { value: 'title' }, t('database.title', '제목')), ...cols.map(c => el('option', { value: c.id }, c.name || c.id)));
     const desc = el('input', { type: 'checkbox', checked: !!(cur.sort && cur.sort.desc), onchange: save });
     sort.value = (cur.sort && cur.sort.colId) || '';
     bar.push(el('span', { className: 'db-view-edit' },
       el('button', { disabled: i === 0, onclick: () => move(-1) }, '←'),
       el('button', { disabled: i === ids.length - 1, onclick: () => move(1) }, '→'),
-      sort, el('label', {}, desc, t('database.descending', 'Descending')),
-      el('button', { onclick: () => { dbPickView(''); dbWrite({ type: 'databaseDeleteView', viewId: cur.id }); } }, t('database.delete_view', 'Delete view'))));
+      sort, el('label', {}, desc, t('database.descending', '내림차순')),
+      el('button', { onclick: () => { dbPickView(''); dbWrite({ type: 'databaseDeleteView', viewId: cur.id }); } }, t('database.delete_view', '보기 삭제'))));
   }
   $('db-views').replaceChildren(...bar);
   return cur;
@@ -1486,8 +1486,8 @@ function dbRowActions(rows, i, sorted) {
   return el('td', { className: 'db-actions' },
     ...(sorted ? [] : [el('button', { disabled: i === 0, onclick: () => move(-1) }, '↑'),
       el('button', { disabled: i === rows.length - 1, onclick: () => move(1) }, '↓')]),
-    el('button', { title: t('database.duplicate_row', 'Duplicate'), onclick: () => dbWrite({ type: 'databaseDuplicateRow', docId: row.id }) }, '⧉'),
-    el('button', { title: t('database.delete_row', 'Delete row'), onclick: () => dbWrite({ type: 'databaseDeleteRow', docId: row.id }) }, '×'));
+    el('button', { title: t('database.duplicate_row', '복제'), onclick: () => dbWrite({ type: 'databaseDuplicateRow', docId: row.id }) }, '⧉'),
+    el('button', { title: t('database.delete_row', '행 삭제'), onclick: () => dbWrite({ type: 'databaseDeleteRow', docId: row.id }) }, '×'));
 }
 
 function showDatabase(payload) {
@@ -1498,9 +1498,9 @@ function showDatabase(payload) {
   $('db-views').replaceChildren();
   if (payload && payload.pending) {
     dbRetry = setTimeout(loadDatabase, 1500);
-    return view.replaceChildren(el('p', { className: 'muted' }, t('database.pending', 'Waiting for this database to arrive…')));
+    return view.replaceChildren(el('p', { className: 'muted' }, t('database.pending', '이 데이터베이스가 도착하기를 기다리는 중…')));
   }
-  if (!payload) return view.replaceChildren(el('p', { className: 'muted' }, t('database.missing', 'This database is empty or was removed.')));
+  if (!payload) return view.replaceChildren(el('p', { className: 'muted' }, t('database.missing', '이 데이터베이스는 비어 있거나 삭제되었습니다.')));
   dbPayload = payload;
   $('db-tools').hidden = false;
   for (const id of ['db-add', 'db-template', 'db-adopt']) $(id).hidden = !dbSupport.create;
@@ -1508,7 +1508,7 @@ function showDatabase(payload) {
   const cols = (payload.schema && payload.schema.columns) || payload.columns || [];
   const rows = payload.rows || [];
   const focused = document.activeElement && document.activeElement.dataset.key;
-  const head = el('tr', {}, el('th', {}, t('database.title', 'Title')), ...cols.map(dbHead), ...(dbSupport.rowActions ? [el('th')] : []));
+  const head = el('tr', {}, el('th', {}, t('database.title', '제목')), ...cols.map(dbHead), ...(dbSupport.rowActions ? [el('th')] : []));
   const trs = rows.map((row, i) => {
     const name = el('input', { type: 'text', value: row.title || '', onchange: () =>
       request({ type: 'renameDocument', docId: row.id, title: name.value }, 'databaseAck', dbAcked) });
@@ -1523,7 +1523,7 @@ function showDatabase(payload) {
 }
 
 function dbAcked(r) {
-  if (!r.ok) notice(t('database.write_failed', 'The change could not be saved.'));
+  if (!r.ok) notice(t('database.write_failed', '변경을 저장하지 못했습니다.'));
   loadDatabase();
 }
 
@@ -1533,20 +1533,20 @@ function loadDatabase() {
 
 // Notes found by title (or the newest, for an empty search) are offered to become rows.
 function dbAdopt() {
-  const query = prompt(t('database.adopt_prompt', 'Find notes to add (empty: the newest notes)'));
+  const query = prompt(t('database.adopt_prompt', '추가할 노트 찾기 (비우면 최근 노트)'));
   if (query === null) return;
   request(query.trim() ? { type: 'searchDocuments', query } : { type: 'listDocuments' }, 'documentsResult', r => {
     const picker = $('db-picker');
     const taken = new Set(((dbPayload && dbPayload.rows) || []).map(x => x.id));
     const docs = (r.docs || []).filter(d => d.id !== databaseId && !taken.has(d.id));
-    if (!docs.length) return notice(t('database.no_match', 'No note found.'));
+    if (!docs.length) return notice(t('database.no_match', '노트를 찾지 못했습니다.'));
     const boxes = docs.map(d => el('input', { type: 'checkbox', value: d.id }));
     picker.replaceChildren(...docs.map((d, i) => el('label', {}, boxes[i], d.title || d.id)),
       el('button', { onclick: () => {
         picker.hidden = true;
         dbWrite({ type: 'databaseAdoptNotes', docIds: boxes.filter(b => b.checked).map(b => b.value) });
-      } }, t('database.adopt', 'Add as rows')),
-      el('button', { onclick: () => { picker.hidden = true; } }, t('database.cancel', 'Cancel')));
+      } }, t('database.adopt', '행으로 추가')),
+      el('button', { onclick: () => { picker.hidden = true; } }, t('database.cancel', '취소')));
     picker.hidden = false;
   });
 }
@@ -1556,7 +1556,7 @@ function startDatabase() {
   try { dbViewId = sessionStorage.getItem('db-view:' + databaseId) || ''; } catch { /* the default view */ }
   $('db-add-column').onclick = () => {
     const cols = (dbPayload.schema && dbPayload.schema.columns) || [];
-    dbSetSchema(all => all.concat({ id: dbNewId(), name: t('database.new_column', 'Column') + ' ' + (cols.length + 1), type: 'text' }));
+    dbSetSchema(all => all.concat({ id: dbNewId(), name: t('database.new_column', '열') + ' ' + (cols.length + 1), type: 'text' }));
   };
   // The template opens in the editor; new rows start from its body.
   $('db-template').onclick = () => request({ type: 'databaseCreateTemplate', databaseId }, 'databaseAck', r => {
