@@ -537,9 +537,6 @@ impl AppApi for App {
         }
         Ok(())
     }
-    fn change_password(&self, old: String, new: String) -> R<()> {
-        self.space_password_change(old, new)
-    }
     fn space_password_change(&self, old: String, new: String) -> R<()> {
         let v = self.v()?;
         let mut d = v.lock();
@@ -610,7 +607,6 @@ impl AppApi for App {
         j.opt_s("locale")
             .filter(|s| !s.is_empty())
             .or_else(|| self.pref("locale").and_then(|x| x.as_str().map(|s| s.to_string())))
-            .or_else(|| self.pref("system_locale").and_then(|x| x.as_str().map(|s| s.to_string())))
             .unwrap_or_else(|| "ko".into())
     }
     fn available_locales(&self) -> Vec<String> {
@@ -622,24 +618,8 @@ impl AppApi for App {
         j.set("locale", tag.into());
         self.set_settings_json(j.dump());
     }
-    fn set_system_locale(&self, tag: String) {
-        self.set_pref("system_locale", tag.into());
-    }
     fn set_index_base_dir(&self, base_dir: String) {
         self.set_pref("index_base_dir", base_dir.into());
-    }
-    fn relocate_index(&self, base_dir: String) {
-        self.set_pref("index_base_dir", base_dir.into());
-    }
-    fn rebuild_index(&self) -> R<()> {
-        let v = self.v()?;
-        let mut d = v.lock();
-        let ids: Vec<String> = d.idx.docs.iter().map(|x| x.id.clone()).collect();
-        for id in ids {
-            let body = v.read_body(&id);
-            d.derived.insert(id, content::analyze(&body));
-        }
-        Ok(())
     }
     fn bootstrap_index_if_needed(&self) -> R<()> {
         self.v().map(|_| ())
@@ -784,12 +764,6 @@ impl AppApi for App {
     fn delete_section(&self, section_id: String) -> R<()> {
         self.write(|_, d| self.trash_folder(d, &section_id))
     }
-    fn reorder_folders(&self, parent_id: String, ids: Vec<String>) {
-        self.write_quiet(|_, d| Ok(Self::set_orders(d, &ids)))
-    }
-    fn reorder_sections(&self, ids: Vec<String>) {
-        self.reorder_sidebar_blocks(ids)
-    }
     fn reorder_sidebar_blocks(&self, ids: Vec<String>) {
         self.write_quiet(|_, d| {
             d.idx.blocks = ids;
@@ -922,9 +896,6 @@ impl AppApi for App {
     fn delete_document(&self, doc_id: String) -> R<()> {
         self.write(|_, d| self.trash_docs(d, &[doc_id]))
     }
-    fn delete_documents(&self, doc_ids: Vec<String>) -> R<()> {
-        self.write(|_, d| self.trash_docs(d, &doc_ids))
-    }
     fn delete_document_with_attachments(&self, doc_id: String) -> u32 {
         let only: Vec<String> = self.doc_exclusive_attachments(doc_id.clone()).into_iter().map(|a| a.id).collect();
         if self.delete_document(doc_id).is_err() {
@@ -989,12 +960,6 @@ impl AppApi for App {
             Ok(())
         })
     }
-    fn remove_favorite(&self, id: String) {
-        self.write_quiet(|_, d| {
-            d.idx.favorites.retain(|f| f.1 != id);
-            Ok(())
-        })
-    }
 
     // ---- content ----------------------------------------------------------------------------
 
@@ -1010,14 +975,8 @@ impl AppApi for App {
     fn doc_disk_stamp(&self, doc_id: String) -> String {
         self.with(|v, d| d.doc(&doc_id).map(|x| stamp_of(v, x)).unwrap_or_default())
     }
-    fn save_document(&self, doc_id: String, folder_id: String, title: String, content_json: String) {
-        let _ = self.save_edit(&doc_id, &content_json, None, Some(&title), Some(nonempty(Some(folder_id))));
-    }
     fn save_document_edit(&self, doc_id: String, folder_id: Option<String>, title: String, content_json: String, base: Option<String>) -> R<EditSavedFfi> {
         self.save_edit(&doc_id, &content_json, base, Some(&title), Some(nonempty(folder_id)))
-    }
-    fn save_document_body_edit(&self, doc_id: String, content_json: String, base: String) -> R<EditSavedFfi> {
-        self.save_edit(&doc_id, &content_json, Some(base), None, None)
     }
     fn save_document_body_edit_after_live(&self, doc_id: String, content_json: String, base: Option<String>, lineage: Bytes, snapshot: Bytes) -> R<EditSavedFfi> {
         self.save_edit(&doc_id, &content_json, base, None, None)
@@ -1071,16 +1030,6 @@ impl AppApi for App {
             self.store_body(v, d, &doc_id, &body, Some(&ver.title), "restore")?;
             Ok(true)
         })
-    }
-    fn export_note(&self, doc_id: String, dest_path: String) -> R<()> {
-        let v = self.v()?;
-        let (title, text) = {
-            let d = v.lock();
-            let x = d.live_doc(&doc_id)?;
-            (x.title.clone(), d.derived.get(&doc_id).map(|t| t.text.clone()).unwrap_or_default())
-        };
-        write_atomic(Path::new(&dest_path), format!("# {title}\n\n{text}").as_bytes())?;
-        Ok(())
     }
     fn note_cards(&self, doc_ids: Vec<String>) -> String {
         self.with(|_, d| {
@@ -1220,12 +1169,6 @@ impl AppApi for App {
         hits.sort_by_key(|x| (!q.matches(&x.title, ""), std::cmp::Reverse(x.updated_at)));
         Ok(hits.into_iter().map(meta).collect())
     }
-    fn search_with_attachments(&self, fts_query: String, note_limit: u32, attachment_limit: u32) -> R<AttachmentSearchResults> {
-        let mut notes = self.search(fts_query.clone())?;
-        notes.truncate(note_limit as usize);
-        let attachments = self.search_attachments(fts_query, attachment_limit, AttachmentSearchScope::default())?;
-        Ok(AttachmentSearchResults { notes, attachments, attachments_state: "ready".into() })
-    }
 
     // ---- trash ----------------------------------------------------------------------------------
 
@@ -1292,9 +1235,6 @@ impl AppApi for App {
     fn attachment_pending(&self, attachment_id: String) -> R<bool> {
         // Pending means "not yet arrived from another device"; every attachment here is local.
         self.attachment_path(attachment_id).map(|_| false)
-    }
-    fn read_attachment(&self, attachment_id: String) -> R<Bytes> {
-        Ok(Bytes(std::fs::read(self.attachment_path(attachment_id)?)?))
     }
     fn export_attachment(&self, attachment_id: String, dest_path: String) -> R<()> {
         std::fs::copy(self.attachment_path(attachment_id)?, &dest_path)?;
@@ -1368,9 +1308,6 @@ impl AppApi for App {
             .map(|a| OrphanAttachment { id: a.id.clone(), name: a.name.clone(), kind: a.kind.clone(), size: a.size })
             .collect())
     }
-    fn attachment_live_ref_count(&self, att_id: String) -> u32 {
-        self.with(|_, d| d.referenced_attachments().get(&att_id).map(|v| v.len() as u32).unwrap_or(0))
-    }
     fn doc_exclusive_attachments(&self, doc_id: String) -> Vec<OrphanAttachment> {
         self.with(|_, d| {
             let refs = d.referenced_attachments();
@@ -1422,58 +1359,6 @@ impl AppApi for App {
             }
         }
         Ok(out)
-    }
-    fn attachment_text(&self, att_id: String, offset: u64, max_chars: u32) -> R<AttachmentTextPage> {
-        let v = self.v()?;
-        let d = v.lock();
-        let a = d.idx.attachments.iter().find(|a| a.id == att_id).ok_or(QErr::NotFound)?;
-        match attachment_text_of(&v, a) {
-            Some(text) => {
-                let chars: Vec<char> = text.chars().collect();
-                let total = chars.len() as u64;
-                let start = offset.min(total) as usize;
-                let end = (start + max_chars.max(1) as usize).min(chars.len());
-                Ok(AttachmentTextPage {
-                    id: att_id,
-                    status: "ready".into(),
-                    text: chars[start..end].iter().collect(),
-                    offset: start as u64,
-                    total_chars: total,
-                    next_offset: if (end as u64) < total { Some(end as u64) } else { None },
-                    truncated: (end as u64) < total,
-                })
-            }
-            None => Ok(AttachmentTextPage { id: att_id, status: "unsupported".into(), ..Default::default() }),
-        }
-    }
-    fn attachment_text_info(&self, att_id: String) -> R<AttachmentTextInfo> {
-        self.attachment_text_list()?.into_iter().find(|a| a.id == att_id).ok_or(QErr::NotFound)
-    }
-    fn attachment_text_list(&self) -> R<Vec<AttachmentTextInfo>> {
-        let v = self.v()?;
-        let d = v.lock();
-        Ok(d.idx
-            .attachments
-            .iter()
-            .map(|a| {
-                let t = attachment_text_of(&v, a);
-                AttachmentTextInfo {
-                    id: a.id.clone(),
-                    name: a.name.clone(),
-                    kind: a.kind.clone(),
-                    size: a.size,
-                    holders: vec![],
-                    status: if t.is_some() { "ready" } else { "unsupported" }.into(),
-                    chars: t.map(|s| s.chars().count() as u64).unwrap_or(0),
-                }
-            })
-            .collect())
-    }
-    fn restore_severed_attachments(&self, doc_id: String, since_epoch_ms: i64) -> R<u32> {
-        self.v().map(|_| 0)
-    }
-    fn migrate_attachments_to_plaintext(&self) -> R<()> {
-        self.v().map(|_| ())
     }
     fn add_folder_file(&self, folder_id: Option<String>, attachment_id: String, name: String) -> R<FileMeta> {
         let folder = nonempty(folder_id);
@@ -1891,9 +1776,6 @@ impl AppApi for App {
             callback_free("synclistener", o.0);
         }
     }
-    fn sync_stop_finish(&self, budget_ms: u64) {
-        self.sync_stop()
-    }
     fn sync_status(&self) -> String {
         "off:no-peers".into()
     }
@@ -2012,9 +1894,6 @@ impl AppApi for App {
     fn pro_status(&self) -> String {
         r#"{"signedIn":false,"entitled":false}"#.into()
     }
-    fn pro_clear(&self) -> R<()> {
-        Ok(())
-    }
     fn account_add_as_owner(&self, email: String, owner_password: String, name: String, device_name: String, platform: String) -> R<()> {
         Err(no_account())
     }
@@ -2033,21 +1912,6 @@ impl AppApi for App {
     fn account_device_status(&self, email: String) -> R<String> {
         Err(no_account())
     }
-    fn account_iap_context(&self, email: String) -> R<String> {
-        Err(QErr::Other("in-app purchase: unpaid (no store in this stand-in)".into()))
-    }
-    fn account_iap_submit(&self, email: String, transactions: Vec<String>) -> R<String> {
-        Err(QErr::Other("in-app purchase: unpaid (no store in this stand-in)".into()))
-    }
-    fn iap_apple_context(&self) -> R<String> {
-        Err(QErr::Other("in-app purchase: unpaid (no store in this stand-in)".into()))
-    }
-    fn iap_apple_submit(&self, transactions: Vec<String>) -> String {
-        r#"{"ok":false,"entitled":false,"error":"unpaid"}"#.into()
-    }
-    fn account_org_password(&self, email: String) -> R<String> {
-        Err(no_org())
-    }
     fn account_org_refresh(&self, email: String) -> R<String> {
         Err(no_org())
     }
@@ -2063,9 +1927,6 @@ impl AppApi for App {
     fn account_remove(&self, email: String) -> R<()> {
         Err(no_account())
     }
-    fn account_set_org_password(&self, email: String, password: String) -> R<()> {
-        Err(no_org())
-    }
     fn pro_claim_host(&self) -> R<()> {
         Err(no_account())
     }
@@ -2078,18 +1939,6 @@ impl AppApi for App {
     fn pro_pair_start(&self) -> R<String> {
         Err(no_account())
     }
-    fn pro_pair_start_fresh(&self) -> R<String> {
-        Err(no_account())
-    }
-    fn pro_refresh(&self) -> R<String> {
-        Err(no_account())
-    }
-    fn pro_release_host(&self) -> R<()> {
-        Err(no_account())
-    }
-    fn pro_verify(&self, email: String, token: String) -> R<String> {
-        Err(no_account())
-    }
     fn vault_account(&self, vault_id: String) -> R<String> {
         Ok(String::new())
     }
@@ -2100,12 +1949,6 @@ impl AppApi for App {
         Ok(String::new())
     }
     fn vault_set_account(&self, vault_id: String, email: String) -> R<()> {
-        Err(no_account())
-    }
-    fn vault_clear_account(&self, vault_id: String) -> R<()> {
-        Ok(())
-    }
-    fn vault_add_account_as_owner(&self, owner_password: String, name: String, device_name: String, platform: String) -> R<()> {
         Err(no_account())
     }
     fn vault_backup_eligibility(&self, paths: Vec<VaultPathFfi>) -> R<Vec<VaultBackupStatusFfi>> {
@@ -2126,17 +1969,11 @@ impl AppApi for App {
     fn org_forget_share(&self) -> R<()> {
         Ok(())
     }
-    fn org_password(&self) -> R<Option<String>> {
-        Ok(None)
-    }
     fn org_push_share(&self, members: Vec<String>) -> R<String> {
         Err(no_org())
     }
     fn org_refresh(&self) -> R<String> {
         Err(no_org())
-    }
-    fn org_status(&self) -> String {
-        "null".into()
     }
     fn join_send(&self, phrase: String, owner_password: String, email: String, name: String, device_name: String, discovery: Cb) -> R<()> {
         callback_free("discoveryprovider", discovery.0);
@@ -2150,9 +1987,6 @@ impl AppApi for App {
     }
     fn join_status(&self) -> JoinStatusFfi {
         JoinStatusFfi { state: "idle".into(), ..Default::default() }
-    }
-    fn join_request_respond(&self, req_id: String, approve: bool) -> R<()> {
-        Err(QErr::NotFound)
     }
     fn join_request_respond_signed(&self, req_id: String, approve: bool, password: String) -> R<()> {
         Err(QErr::NotFound)
@@ -2188,14 +2022,6 @@ impl AppApi for App {
                 *n += 1;
             } else if *n > 0 {
                 *n -= 1;
-            }
-            Ok(())
-        })
-    }
-    fn reset_editing(&self, doc_ids: Vec<String>) {
-        self.write_quiet(|_, d| {
-            for id in &doc_ids {
-                d.editing.remove(id);
             }
             Ok(())
         })

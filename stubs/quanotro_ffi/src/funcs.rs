@@ -55,13 +55,6 @@ impl FuncsApi for Funcs {
         // The platform could recognise speech; no model is installed (the catalogue is empty).
         true
     }
-    fn install_credential_store(&self, store: Cb) {
-        // Unlock tokens live in the config dir; the OS credential store is not used.
-        callback_free("credentialstore", store.0);
-    }
-    fn remove_empty_default_vault_dir(&self, path: String) {
-        let _ = std::fs::remove_dir(&path);
-    }
     fn vault_cloud_folder_kind(&self, path: String) -> String {
         let lower = path.to_lowercase().replace('\\', "/");
         for (needle, kind) in [("onedrive", "onedrive"), ("dropbox", "dropbox"), ("icloud", "icloud"), ("google drive", "google_drive"), ("googledrive", "google_drive")] {
@@ -236,9 +229,6 @@ impl VaultsApi for Vaults {
         e.ios_bookmark = ios_bookmark;
         reg.save()
     }
-    fn has_cached_password(&self, vault_id: String) -> bool {
-        store::device_token(&self.core.config_dir, &vault_id).is_some()
-    }
     fn stop_all_sync(&self) {
         let apps: Vec<Arc<App>> = self.core.sessions().values().cloned().collect();
         for a in apps {
@@ -297,16 +287,6 @@ impl VaultsApi for Vaults {
     fn mcp_start(&self, listener: Cb) -> R<()> {
         callback_free("mcplistener", listener.0);
         Err(QErr::Other("AI clients (MCP) are not configured in this stand-in of the core".into()))
-    }
-    fn set_semantic_enabled(&self, enabled: bool) -> R<()> {
-        if enabled {
-            Err(QErr::Other("no embedding model installed in this stand-in of the core".into()))
-        } else {
-            Ok(())
-        }
-    }
-    fn delete_semantic_index(&self) -> R<u32> {
-        Ok(0)
     }
 }
 
