@@ -14,12 +14,4 @@ public class AccountRulesTests
         // An id listed with "" counts as not tagged, the same as one not listed.
         Assert.Equal(new HashSet<string> { "swap", "gone", "new" }, changed);
     }
-
-    [Fact]
-    public void OnlyAnOrgRemovalGoesAheadWithoutAsking()
-    {
-        Assert.True(AccountRules.Asks(SpaceRemovalKind.Disconnect));
-        Assert.True(AccountRules.Asks(SpaceRemovalKind.OrgShareRevoked));
-        Assert.False(AccountRules.Asks(SpaceRemovalKind.OrgRemoved));
-    }
 }

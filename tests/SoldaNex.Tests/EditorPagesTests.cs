@@ -15,22 +15,38 @@ public sealed class EditorPagesTests : VaultFixture
     public void EditorSavesComeBackAsThePageWroteThem()
     {
         using var app = CreateVault();
+        app.RememberPassword(Password);
         var target = app.CreateDocument(null);
         var doc = app.CreateDocument(null);
+        var before = app.LoadDocumentForEdit(doc.id).@base;
         var picture = app.ImportAttachment("map.png", new byte[] { 1, 2, 3 });
         // editor.js domToDoc: a task is a top-level taskItem with inline text, an image keeps its
         // asset src, a link to a note is a link mark.
         var body = Doc("{\"type\":\"taskItem\",\"attrs\":{\"checked\":false},\"content\":[{\"type\":\"text\",\"text\":\"water the #roses\"}]}",
                        "{\"type\":\"image\",\"attrs\":{\"src\":\"quanotro-asset://" + picture + "\"}}", Link("see", target.id));
-        Save(app, doc, "Garden", body);
+        var saved = Save(app, doc, "Garden", body);
+        Assert.False(saved.merged);
+        Assert.NotEqual(before.token, saved.@base.token);
+        Assert.Equal(saved.@base.stamp, app.DocDiskStamp(doc.id));
 
-        Assert.Equal(body, app.LoadDocumentForEdit(doc.id).contentJson);
+        // A second handle on the same vault reads what the first one wrote.
+        using var again = QuanotroVaults.New(ConfigDir).Session(app.VaultId()!);
+        Assert.Equal(body, again.LoadDocumentForEdit(doc.id).contentJson);
+        Assert.Equal("Garden", again.DocumentMeta(doc.id)!.title);
         Assert.Equal("water the #roses", Assert.Single(app.ListTasks(false)).text);
         Assert.Equal("roses", Assert.Single(app.ListTags(null, "alpha", null)).tag);
         Assert.Equal(doc.id, Assert.Single(app.AttachmentIndex().Single(a => a.id == picture).owners).id);
         Assert.Equal(doc.id, Assert.Single(app.GetBacklinks(target.id)).srcId);
 
-        // A title typed before any edit is saved with the stored body (a job with no content).
+        // Saving over an older base still lands, keeps what it replaced and flags the note.
+        var stale = app.SaveDocumentEdit(doc.id, null, "Garden", Doc(Para("second")), before.token);
+        Assert.Equal(1u, stale.conflicts);
+        Assert.Contains(app.ListConflictedDocs(), d => d.id == doc.id);
+        var kept = app.ListDocVersions(doc.id).First(v => v.source == "conflict");
+        Assert.Equal(body, app.DocVersionContent(kept.id));
+        Assert.True(app.RestoreDocVersion(doc.id, kept.id));
+
+        // A title typed before any edit is saved with the stored (restored) body, a job with no content.
         Save(app, doc, "Rose garden", null);
         Assert.Equal("Rose garden", app.DocumentMeta(doc.id)!.title);
         Assert.Equal(body, app.LoadDocument(doc.id));
@@ -102,5 +118,7 @@ public sealed class EditorPagesTests : VaultFixture
         Assert.Equal("900", (string)JsonNode.Parse(app.LoadSpreadsheetForEdit(sheet.id).contentJson!)!["sheets"]![0]!["rows"]![0]![1]!);
         // A note is not a spreadsheet: the tile shows the load as failed.
         Assert.Equal("error", app.LoadSpreadsheetForEdit(app.CreateDocument(null).id).status);
+        // A refused save keeps the core's code for the page to show.
+        Assert.Equal("org.read_only", SheetSessions.ErrorKey(new QuanotroException.Other("org.read_only")));
     }
 }

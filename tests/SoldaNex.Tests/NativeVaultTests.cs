@@ -151,34 +151,6 @@ public sealed class NativeVaultTests : VaultFixture
     }
 
     [Fact]
-    public void ContentIsSavedAndReloadedWithANewRevision()
-    {
-        using var app = CreateVault();
-        var doc = app.CreateDocument(null);
-        var before = app.LoadDocumentForEdit(doc.id).@base;
-        var body = Doc(Para("first draft"));
-        var saved = Save(app, doc, "Draft", body);
-        Assert.False(saved.merged);
-        Assert.NotEqual(before.token, saved.@base.token);
-        Assert.Equal(saved.@base.stamp, app.DocDiskStamp(doc.id));
-
-        // A second handle on the same vault reads what the first one wrote.
-        using var again = QuanotroVaults.New(ConfigDir).Session(app.VaultId()!);
-        var loaded = again.LoadDocumentForEdit(doc.id);
-        Assert.Equal(body, loaded.contentJson);
-        Assert.Equal("Draft", again.DocumentMeta(doc.id)!.title);
-
-        // Saving over an older base still lands, keeps what it replaced and flags the note.
-        var stale = app.SaveDocumentEdit(doc.id, null, "Draft", Doc(Para("second")), before.token);
-        Assert.Equal(1u, stale.conflicts);
-        Assert.Contains(app.ListConflictedDocs(), d => d.id == doc.id);
-        var kept = app.ListDocVersions(doc.id).First(v => v.source == "conflict");
-        Assert.Equal(body, app.DocVersionContent(kept.id));
-        Assert.True(app.RestoreDocVersion(doc.id, kept.id));
-        Assert.Equal(body, app.LoadDocument(doc.id));
-    }
-
-    [Fact]
     public void SearchFindsTitlesAndText()
     {
         using var app = CreateVault();
@@ -190,25 +162,6 @@ public sealed class NativeVaultTests : VaultFixture
         Assert.Equal(new[] { a.id, b.id }.OrderBy(x => x), app.Search("\"grav\"*").Select(d => d.id).OrderBy(x => x));
         Assert.Equal(a.id, Assert.Single(app.Search("title:(\"gravel\"*)")).id);
         Assert.Empty(app.Search("\"asphalt\"*"));
-    }
-
-    [Fact]
-    public void TagsTasksAndBacklinksComeFromContent()
-    {
-        using var app = CreateVault();
-        var target = app.CreateDocument(null);
-        var doc = app.CreateDocument(null);
-        Save(app, doc, "Weekend", Doc(Para("plans #home"), Task("call the #garden-club", false), Link("see", target.id)));
-
-        Assert.Equal(new[] { "garden-club", "home" }, app.ListTags(null, "alpha", null).Select(t => t.tag));
-        Assert.Equal(doc.id, Assert.Single(app.DocsWithTag("home")).id);
-        var open = Assert.Single(app.ListTasks(false));
-        Assert.Equal("call the #garden-club", open.text);
-        Assert.False(app.SetTaskChecked(doc.id, open.taskKey, "something else", true));
-        Assert.True(app.SetTaskChecked(doc.id, open.taskKey, open.text, true));
-        Assert.Empty(app.ListTasks(false));
-        Assert.True(Assert.Single(app.ListTasks(true)).@checked);
-        Assert.Equal(doc.id, Assert.Single(app.GetBacklinks(target.id)).srcId);
     }
 
     [Fact]
@@ -229,29 +182,6 @@ public sealed class NativeVaultTests : VaultFixture
         app.EmptyTrash();
         Assert.Empty(app.ListTrash());
         Assert.Null(app.DocumentMeta(loose.id));
-    }
-
-    [Fact]
-    public void AttachmentsAreImportedIndexedExportedAndDeleted()
-    {
-        using var app = CreateVault();
-        var bytes = Encoding.UTF8.GetBytes("meeting minutes");
-        var used = app.ImportAttachment("minutes.txt", bytes);
-        var unused = app.ImportAttachment("scratch.txt", bytes);
-        Assert.Equal(bytes, File.ReadAllBytes(app.AttachmentPath(used)));
-
-        var doc = app.CreateDocument(null);
-        Save(app, doc, "Meeting", Doc(VaultFile(used, "minutes.txt")));
-        var index = app.AttachmentIndex();
-        Assert.Equal(doc.id, Assert.Single(index.Single(r => r.id == used).owners).id);
-        Assert.Equal(0u, index.Single(r => r.id == unused).refCount);
-
-        var export = Path.Combine(Root, "out.txt");
-        app.ExportAttachment(used, export);
-        Assert.Equal(bytes, File.ReadAllBytes(export));
-        Assert.Equal(1u, app.DeleteUnusedAttachments());
-        Assert.Equal(used, Assert.Single(app.AttachmentIndex()).id);
-        Assert.Throws<QuanotroException.NotFound>(() => app.AttachmentPath(unused));
     }
 
     /// <summary>The backup settings take a folder when the check answers null; any answer is an error key.</summary>

@@ -1,6 +1,7 @@
 using System.Text;
 using System.Text.Json.Nodes;
 using SoldaNex;
+using uniffi.quanotro_ffi;
 using Xunit;
 
 namespace SoldaNex.Tests;
@@ -42,6 +43,8 @@ public sealed class PageViewsTests : VaultFixture
 
         var open = Assert.Single(app.ListTasks(false));
         Assert.Equal(("Weekend", folder.id, "task"), (open.docTitle, open.folderId, open.kind));
+        // A tick for a task whose text is no longer the listed one is refused.
+        Assert.False(app.SetTaskChecked(open.docId, open.taskKey, "something else", true));
         Assert.True(app.SetTaskChecked(open.docId, open.taskKey, open.text, !open.@checked));
         Assert.Empty(app.ListTasks(false));
 
@@ -80,20 +83,31 @@ public sealed class PageViewsTests : VaultFixture
     }
 
     [Fact]
-    public void AnUnusedAttachmentIsDeletedAndAUsedOneStays()
+    public void AttachmentsAreImportedIndexedExportedAndOnlyUnusedOnesDeleted()
     {
         using var app = CreateVault();
-        var bytes = Encoding.UTF8.GetBytes("x");
+        var bytes = Encoding.UTF8.GetBytes("meeting minutes");
         var used = app.ImportAttachment("plan.html", bytes);
         var unused = app.ImportAttachment("old.txt", bytes);
+        var scratch = app.ImportAttachment("scratch.txt", bytes);
+        Assert.EndsWith("plan.html", app.AttachmentPath(used));
+        Assert.Equal(bytes, File.ReadAllBytes(app.AttachmentPath(used)));
         var doc = app.CreateDocument(null);
         Save(app, doc, "Plan", Doc(VaultFile(used, "plan.html")));
 
+        var index = app.AttachmentIndex();
+        var row = index.Single(r => r.id == used);
+        Assert.Equal((1u, "note", doc.id), (row.refCount, Assert.Single(row.owners).kind, row.owners[0].id));
+        Assert.Equal(0u, index.Single(r => r.id == unused).refCount);
+        var export = Path.Combine(Root, "out.txt");
+        app.ExportAttachment(used, export);
+        Assert.Equal(bytes, File.ReadAllBytes(export));
+
+        // The view's delete of one attachment keeps a used one; the clean-up takes every unused one.
         Assert.False(app.DeleteUnusedAttachment(used));
         Assert.True(app.DeleteUnusedAttachment(unused));
-        var row = Assert.Single(app.AttachmentIndex());
-        Assert.Equal((used, 1u, "note", doc.id), (row.id, row.refCount, row.owners[0].kind, row.owners[0].id));
-        Assert.EndsWith("plan.html", app.AttachmentPath(used));
-        Assert.Equal(0u, app.DeleteUnusedAttachments());
+        Assert.Equal(1u, app.DeleteUnusedAttachments());
+        Assert.Equal(used, Assert.Single(app.AttachmentIndex()).id);
+        Assert.Throws<QuanotroException.NotFound>(() => app.AttachmentPath(scratch));
     }
 }
