@@ -150,11 +150,10 @@ public partial class MainWindow : Window
         session.Listener ??= new ShellSyncListener(this, session.VaultId);
         var listener = session.Listener;
         var deviceName = DeviceDisplayName;
-        var peers = SettingsFor(session).GetStringArray("sync_manual_peers").ToArray();
         _ = Task.Run(() =>
         {
             string error = "";
-            try { session.App.SyncStart(deviceName, peers, listener, new NoDiscovery()); }
+            try { session.App.SyncStart(deviceName, [], listener, new NoDiscovery()); }
             catch (Exception ex) { error = ErrorText(ex); }
             Dispatcher.BeginInvoke(new Action(() =>
             {
