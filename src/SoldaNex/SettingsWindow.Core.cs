@@ -338,24 +338,22 @@ internal partial class SettingsWindow : Window
         _onChanged();
     }
 
-    static string Num(double v) => v.ToString("0.##", CultureInfo.InvariantCulture);
-
     void UpdateFontLabels()
     {
         var s = _strings;
         SidebarSizeLabel.Text = s["settings.sidebar_font_size", "사이드바 글꼴 크기 (px)"];
-        SidebarWeightLabel.Text = s["settings.sidebar_font_weight", "사이드바 글꼴 굵기"] + ": " + Num(SidebarWeightSlider.Value);
-        SidebarLineLabel.Text = s["settings.sidebar_line_height", "사이드바 줄 간격"] + ": " + Num(SidebarLineSlider.Value);
+        SidebarWeightLabel.Text = s["settings.sidebar_font_weight", "사이드바 글꼴 굵기"] + ": " + Px(SidebarWeightSlider.Value);
+        SidebarLineLabel.Text = s["settings.sidebar_line_height", "사이드바 줄 간격"] + ": " + Px(SidebarLineSlider.Value);
         NoteSizeLabel.Text = s["settings.note_font_size", "노트 글꼴 크기 (px)"];
-        NoteWeightLabel.Text = s["settings.note_font_weight", "노트 글꼴 굵기"] + ": " + Num(NoteWeightSlider.Value);
-        NoteBoldWeightLabel.Text = s["settings.note_bold_font_weight", "굵은 글씨 굵기"] + ": " + Num(NoteBoldWeightSlider.Value);
-        NoteLineLabel.Text = s["settings.note_line_height", "노트 줄 간격"] + ": " + Num(NoteLineSlider.Value);
-        NoteSpacingLabel.Text = s["settings.note_block_spacing", "블록 간격"] + ": " + Num(NoteSpacingSlider.Value);
-        DbRowHeightLabel.Text = s["settings.database_row_height", "데이터베이스 행 높이"] + ": " + Num(DbRowHeightSlider.Value) + "px";
+        NoteWeightLabel.Text = s["settings.note_font_weight", "노트 글꼴 굵기"] + ": " + Px(NoteWeightSlider.Value);
+        NoteBoldWeightLabel.Text = s["settings.note_bold_font_weight", "굵은 글씨 굵기"] + ": " + Px(NoteBoldWeightSlider.Value);
+        NoteLineLabel.Text = s["settings.note_line_height", "노트 줄 간격"] + ": " + Px(NoteLineSlider.Value);
+        NoteSpacingLabel.Text = s["settings.note_block_spacing", "블록 간격"] + ": " + Px(NoteSpacingSlider.Value);
+        DbRowHeightLabel.Text = s["settings.database_row_height", "데이터베이스 행 높이"] + ": " + Px(DbRowHeightSlider.Value) + "px";
     }
 
     void UpdateIndentLabel() =>
-        IndentLabel.Text = _strings["settings.indent_width", "들여쓰기 너비"] + ": " + Num(IndentSlider.Value);
+        IndentLabel.Text = _strings["settings.indent_width", "들여쓰기 너비"] + ": " + Px(IndentSlider.Value);
 
     void BgColor_Commit(object sender, RoutedEventArgs e) => SetBgColor(BgColorBox.Text.Trim());
 
