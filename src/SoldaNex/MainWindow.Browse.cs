@@ -133,20 +133,16 @@ public partial class MainWindow : Window
         if (FileList.ItemsSource != null) return;
         ColCreated.Width = ColModified.Width = 120;
         PreviewSplitter.Width = 5;
-        FileList.ItemTemplate = RowTemplate("""
-            <Grid>
-              <Grid.Style><Style TargetType="Grid"><Setter Property="Background" Value="Transparent"/><Style.Triggers>
-                <DataTrigger Binding="{Binding IsDropTarget}" Value="True"><Setter Property="Background" Value="#333B82F6"/></DataTrigger>
-              </Style.Triggers></Style></Grid.Style>
-              <Grid.ColumnDefinitions><ColumnDefinition Width="120"/><ColumnDefinition Width="120"/><ColumnDefinition Width="*"/></Grid.ColumnDefinitions>
-              <TextBlock Text="{Binding Created}" Foreground="Gray" VerticalAlignment="Center"/>
-              <TextBlock Grid.Column="1" Text="{Binding Modified}" Foreground="Gray" VerticalAlignment="Center"/>
-              <StackPanel Grid.Column="2" Orientation="Horizontal">
-                <TextBlock Text="{Binding Glyph}" Margin="0,0,5,0" VerticalAlignment="Center"/>
-                <TextBlock Text="{Binding Display}" TextTrimming="CharacterEllipsis" VerticalAlignment="Center"/>
-              </StackPanel>
-            </Grid>
-            """);
+        // The created and modified columns, each as wide as its column head, then the name with its icon.
+        var row = RowPart<DockPanel>((FrameworkElement.StyleProperty, DropTargetStyle<DockPanel>()));
+        row.AppendChild(RowText(nameof(FolderItemRow.Created), (TextBlock.ForegroundProperty, Brushes.Gray), (FrameworkElement.WidthProperty, 120.0)));
+        row.AppendChild(RowText(nameof(FolderItemRow.Modified), (TextBlock.ForegroundProperty, Brushes.Gray), (FrameworkElement.WidthProperty, 120.0)));
+        var name = RowPart<StackPanel>((StackPanel.OrientationProperty, Orientation.Horizontal));
+        name.AppendChild(RowIcon());
+        name.AppendChild(RowGlyph());
+        name.AppendChild(RowText(nameof(FolderItemRow.Display), (TextBlock.TextTrimmingProperty, TextTrimming.CharacterEllipsis)));
+        row.AppendChild(name);
+        FileList.ItemTemplate = RowTemplate(row);
         FileList.HorizontalContentAlignment = HorizontalAlignment.Stretch;
         FileList.ItemsSource = _folderItems;
     }

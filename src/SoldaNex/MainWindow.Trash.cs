@@ -6,7 +6,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Media;
 using System.Windows.Threading;
 using uniffi.quanotro_ffi;
 
@@ -72,22 +74,28 @@ public partial class MainWindow : Window
     private void EnsureTrashView()
     {
         if (TrashList.ItemTemplate != null) return;
-        TrashList.ItemTemplate = RowTemplate("""
-            <DockPanel>
-              <TextBlock DockPanel.Dock="Right" Text="{Binding When}" Foreground="Gray" Margin="12,0,0,0" VerticalAlignment="Center"/>
-              <TextBlock DockPanel.Dock="Right" Text="{Binding By}" Foreground="Gray" Margin="12,0,0,0" VerticalAlignment="Center"/>
-              <TextBlock Text="{Binding Glyph}" Margin="0,0,5,0" VerticalAlignment="Center"/>
-              <TextBlock Text="{Binding Title}" TextTrimming="CharacterEllipsis" VerticalAlignment="Center"/>
-            </DockPanel>
-            """);
-        KeptList.ItemTemplate = RowTemplate("""
-            <DockPanel>
-              <Button DockPanel.Dock="Right" Tag="purge" Content="{Binding PurgeLabel}" Padding="8,1" Margin="6,0,0,0"/>
-              <Button DockPanel.Dock="Right" Tag="restore" Content="{Binding RestoreLabel}" Padding="8,1" Margin="6,0,0,0"/>
-              <TextBlock DockPanel.Dock="Right" Text="{Binding When}" Foreground="Gray" Margin="12,0,0,0" VerticalAlignment="Center"/>
-              <TextBlock Text="{Binding Title}" TextTrimming="CharacterEllipsis" VerticalAlignment="Center"/>
-            </DockPanel>
-            """);
+        // Grey text at the row's right end (when, by whom), the glyph, then the title.
+        static FrameworkElementFactory Aside(string path) => RowText(path, (TextBlock.ForegroundProperty, Brushes.Gray),
+            (FrameworkElement.MarginProperty, new Thickness(12, 0, 0, 0)), (DockPanel.DockProperty, Dock.Right));
+        static FrameworkElementFactory KeptButton(string tag, string labelPath)
+        {
+            var button = RowPart<Button>((FrameworkElement.TagProperty, tag), (DockPanel.DockProperty, Dock.Right),
+                (Control.PaddingProperty, new Thickness(8, 1, 8, 1)), (FrameworkElement.MarginProperty, new Thickness(6, 0, 0, 0)));
+            button.SetBinding(ContentControl.ContentProperty, new Binding(labelPath));
+            return button;
+        }
+        var trashed = RowPart<DockPanel>();
+        trashed.AppendChild(Aside(nameof(TrashRow.When)));
+        trashed.AppendChild(Aside(nameof(TrashRow.By)));
+        trashed.AppendChild(RowText(nameof(TrashRow.Glyph), (FrameworkElement.MarginProperty, new Thickness(0, 0, 5, 0))));
+        trashed.AppendChild(RowText(nameof(TrashRow.Title), (TextBlock.TextTrimmingProperty, TextTrimming.CharacterEllipsis)));
+        TrashList.ItemTemplate = RowTemplate(trashed);
+        var kept = RowPart<DockPanel>();
+        kept.AppendChild(KeptButton("purge", nameof(KeptRow.PurgeLabel)));
+        kept.AppendChild(KeptButton("restore", nameof(KeptRow.RestoreLabel)));
+        kept.AppendChild(Aside(nameof(KeptRow.When)));
+        kept.AppendChild(RowText(nameof(KeptRow.Title), (TextBlock.TextTrimmingProperty, TextTrimming.CharacterEllipsis)));
+        KeptList.ItemTemplate = RowTemplate(kept);
         TrashList.HorizontalContentAlignment = KeptList.HorizontalContentAlignment = HorizontalAlignment.Stretch;
         KeptList.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((_, e) =>
         {
