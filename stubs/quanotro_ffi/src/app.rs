@@ -1853,8 +1853,8 @@ impl AppApi for App {
     }
     fn notion_plan(&self, src_path: String) -> NotionPlan {
         // What an export holds, by the names of its files (a folder's, a zip's directory, or the
-        // one file): Notion names them "<title> <32 hex>". Rows are not counted, and the import
-        // itself (ImportNotion) is not done by this stand-in.
+        // one file): Notion names them "<title> <32 hex>". Rows are not counted; the import
+        // itself is import_notion (import.rs).
         let mut plan = NotionPlan::default();
         for (name, size) in crate::util::listed_files(Path::new(&src_path)) {
             let path = Path::new(&name);
@@ -1870,6 +1870,18 @@ impl AppApi for App {
             }
         }
         plan
+    }
+    fn import_plan(&self, src_path: String) -> R<ImportPlan> {
+        crate::import::plan(self, &src_path)
+    }
+    fn import_path(&self, src_path: String, folder_id: Option<String>, html_choice: HtmlChoice) -> R<ImportSummary> {
+        crate::import::import_path(self, &src_path, folder_id, html_choice)
+    }
+    fn import_notion(&self, src_path: String, folder_id: Option<String>, include_images: bool, include_files: bool, include_unlinked: bool, tz_offset_minutes: i32) -> R<NotionSummary> {
+        crate::import::import_notion(self, &src_path, folder_id, include_images, include_files, include_unlinked)
+    }
+    fn notion_import_progress(&self) -> NotionProgress {
+        crate::import::progress(self)
     }
     fn copy_folder_to_vault(&self, folder_id: String, dest: Arc<App>, home_section_name: String) -> R<VaultCopySummary> {
         crate::backup::copy_folder(self, &folder_id, &dest)

@@ -18,6 +18,7 @@ mod content;
 mod ffi;
 mod funcs;
 mod gen;
+mod import;
 mod json;
 mod objects;
 mod store;
