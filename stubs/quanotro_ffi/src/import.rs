@@ -300,14 +300,16 @@ impl<'a> Job<'a> {
 pub fn import_path(app: &App, src_path: &str, folder_id: Option<String>, choice: HtmlChoice) -> R<ImportSummary> {
     let p = Path::new(src_path);
     let folder = folder_id.filter(|f| !f.is_empty());
-    let mut job = Job::new(app, folder.clone(), false);
+    let kind = plan(app, src_path)?.kind;
+    // A Notion export folder (dropped on a folder) is read as Notion's, bringing everything.
+    let mut job = Job::new(app, folder.clone(), kind == ImportKind::Notion && p.is_dir());
     if p.is_dir() {
-        job.html_notes = choice == HtmlChoice::Note;
+        job.html_notes = choice == HtmlChoice::Note || job.notion;
         job.collect(p, None)?;
         job.run();
-        return Ok(ImportSummary { notes: job.notes, files: job.kept_files, folders: job.folders, skipped: job.skipped, doc_id: String::new() });
+        let files = job.kept_files + job.kept_images;
+        return Ok(ImportSummary { notes: job.notes, files, folders: job.folders, skipped: job.skipped + job.databases, doc_id: String::new() });
     }
-    let kind = plan(app, src_path)?.kind;
     let html_file = kind == ImportKind::Html && choice == HtmlChoice::File;
     match kind {
         ImportKind::Epub | ImportKind::Pptx | ImportKind::Jwpub | ImportKind::Notion => return Err(zip_refusal(p)),
@@ -452,6 +454,7 @@ fn md_blocks(src: &str, resolve: &mut Resolve) -> Vec<Json> {
         }
         let hashes = t.bytes().take_while(|&c| c == b'#').count();
         let item = ["- ", "* ", "+ "].iter().find_map(|m| t.strip_prefix(m));
+        let numbered = t.split_once(". ").is_some_and(|(n, _)| !n.is_empty() && n.bytes().all(|c| c.is_ascii_digit()));
         let task = item.and_then(|i| i.strip_prefix("[ ] ").map(|r| (false, r)).or(i.strip_prefix("[x] ").or(i.strip_prefix("[X] ")).map(|r| (true, r))));
         if t.starts_with("```") {
             flush(&mut para, &mut out);
@@ -469,9 +472,10 @@ fn md_blocks(src: &str, resolve: &mut Resolve) -> Vec<Json> {
             let src = src.trim_end_matches(')');
             let src = resolve(src).unwrap_or(src.to_string());
             out.push(node("image", Some(attrs(&[("src", src.into()), ("alt", alt.trim_start_matches('[').into())])), vec![]));
-        } else if let Some(rest) = item {
+        } else if item.is_some() || numbered {
             flush(&mut para, &mut out);
-            out.push(node("paragraph", None, md_inline(&format!("• {rest}"), &[], resolve)));
+            let line = item.map_or(t.to_string(), |rest| format!("• {rest}"));
+            out.push(node("paragraph", None, md_inline(&line, &[], resolve)));
         } else {
             if !para.is_empty() {
                 para.push(node("hardBreak", None, vec![]));
@@ -637,8 +641,13 @@ fn html_blocks(src: &str, resolve: &mut Resolve) -> Vec<Json> {
                 false => t.push(c),
             }
         }
-        if !t.is_empty() {
-            cur.push(text(&t, &marks));
+        for (n, line) in t.split('\n').enumerate() {
+            if n > 0 {
+                cur.push(node("hardBreak", None, vec![]));
+            }
+            if !line.is_empty() {
+                cur.push(text(line, &marks));
+            }
         }
     }
     flush(&mut cur, &mut kind, &mut out);
