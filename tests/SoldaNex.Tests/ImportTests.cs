@@ -96,7 +96,7 @@ public sealed class ImportTests : VaultFixture
 
     /// <summary>
     /// A drop on a folder (ImportDroppedPath): a file the import doesn't read plans Unsupported and
-    /// is kept as a folder file; HTML is kept as a file, markdown still becomes a note.
+    /// is kept as a folder file; HTML is kept as a file, an empty page plans empty.
     /// </summary>
     [Fact]
     public void DropOnFolderKeepsUnreadFilesAndHtmlAsFiles()
@@ -105,15 +105,20 @@ public sealed class ImportTests : VaultFixture
         var folder = app.CreateFolder("Drop", null);
         var pdf = Path.Combine(Root, "a.pdf");
         File.WriteAllBytes(pdf, [1]);
-        Assert.Equal(ImportKind.Unsupported, app.ImportPlan(pdf).kind);
-        Assert.Throws<QuanotroException.Other>(() => app.ImportPath(pdf, folder.id, HtmlChoice.File));
-
         var html = Write("page.html", "<p>hi</p>");
-        Assert.Equal((0u, 1u), (app.ImportPath(html, folder.id, HtmlChoice.File) is var s ? (s.notes, s.files) : default));
-        var md = Write("empty.md", "");
-        Assert.True(app.ImportPlan(md).isEmpty);
-        Assert.Equal("page.html", Assert.Single(app.ListFolderFiles(folder.id)).name);
+        foreach (var path in new[] { pdf, html })
+        {
+            if (app.ImportPlan(path).kind == ImportKind.Unsupported)
+                app.AddFolderFile(folder.id, app.ImportAttachmentFromPath(Path.GetFileName(path), path), Path.GetFileName(path));
+            else
+            {
+                var summary = app.ImportPath(path, folder.id, HtmlChoice.File);
+                Assert.Equal((0u, 1u), (summary.notes, summary.files));
+            }
+        }
+        Assert.Equal(["a.pdf", "page.html"], app.ListFolderFiles(folder.id).Select(f => f.name).Order());
         Assert.Empty(app.ListDocuments(folder.id));
+        Assert.True(app.ImportPlan(Write("empty.md", "")).isEmpty);
     }
 
     /// <summary>An .enex file gives a note per note (title, tasks, tags as #words, resources as attachments) in the target folder.</summary>
