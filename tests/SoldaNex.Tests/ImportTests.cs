@@ -32,7 +32,7 @@ public sealed class ImportTests : VaultFixture
     {
         using var app = CreateVault();
         var folder = app.CreateFolder("Inbox", null);
-        var md = Write("Trip.md", "# Trip\n\nPack **light** and see [the map](https://example.com/map)\nsecond line\n\n## Days\n- [x] book #travel\n- [ ] pack\n- socks\n");
+        var md = Write("Trip.md", "# Trip\n\nPack **light** and see [the map](https://example.com/map)\nsecond line\n\n한글 *문단*\n\n## Days\n- [x] book #travel\n- [ ] pack\n- socks\n");
 
         var plan = app.ImportPlan(md);
         Assert.Equal((ImportKind.Markdown, 1u, false, false), (plan.kind, plan.fileCount, plan.hasHtml, plan.isEmpty));
@@ -43,14 +43,15 @@ public sealed class ImportTests : VaultFixture
         Assert.Equal(("Trip", folder.id), (doc.title, doc.folderId));
         var blocks = Blocks(app, doc.id);
         // The first heading repeats the title, so it is left out.
-        Assert.Equal(["paragraph", "heading", "taskItem", "taskItem", "paragraph"], blocks.Select(b => (string)b!["type"]!));
+        Assert.Equal(["paragraph", "paragraph", "heading", "taskItem", "taskItem", "paragraph"], blocks.Select(b => (string)b!["type"]!));
         var para = blocks[0]!["content"]!.AsArray();
         Assert.Equal("bold", (string)para[1]!["marks"]![0]!["type"]!);
         Assert.Equal("https://example.com/map", (string)para[3]!["marks"]![0]!["attrs"]!["href"]!);
         Assert.Equal("hardBreak", (string)para[4]!["type"]!);
         Assert.Equal("Pack light and see the mapsecond line", Text(blocks[0]));
-        Assert.Equal(2, (int)blocks[1]!["attrs"]!["level"]!);
-        Assert.Equal("• socks", Text(blocks[4]));
+        Assert.Equal("한글 문단", Text(blocks[1]));
+        Assert.Equal(2, (int)blocks[2]!["attrs"]!["level"]!);
+        Assert.Equal("• socks", Text(blocks[5]));
         var tasks = app.ListTasks(true).Where(t => t.docId == doc.id).ToArray();
         Assert.Equal([("book #travel", true), ("pack", false)], tasks.Select(t => (t.text, t.@checked)));
     }
@@ -64,7 +65,7 @@ public sealed class ImportTests : VaultFixture
     {
         using var app = CreateVault();
         Write("Notes/Home.md", "See [the plan](Sub/Plan%20A.html)\n![pic](pic.png)\n");
-        Write("Notes/Sub/Plan A.html", "<html><head><title>x</title><style>p{}</style></head><body><h1>Plan</h1><p>Step <b>one</b><br>and <a href=\"../Home.md\">home</a></p><ul><li><input type=\"checkbox\" checked> done</li></ul></body></html>");
+        Write("Notes/Sub/Plan A.html", "<html><head><title>x</title><style>p{}</style></head><body><h1>Plan</h1><p>단계 <b>one</b><br>and <a href=\"../Home.md\">home</a></p><ul><li><input type=\"checkbox\" checked> done</li></ul></body></html>");
         File.WriteAllBytes(Path.Combine(Root, "src", "Notes", "pic.png"), [1, 2, 3]);
         File.WriteAllBytes(Path.Combine(Root, "src", "Notes", "Sub", "report.pdf"), [4, 5]);
         File.WriteAllText(Path.Combine(Root, "src", "Notes", ".DS_Store"), "x");
@@ -89,7 +90,7 @@ public sealed class ImportTests : VaultFixture
         Assert.Equal("pic.png", app.AttachmentIndex().Single(a => image == "quanotro-asset://" + a.id).name);
         var planBlocks = Blocks(app, planDoc.id);
         Assert.Equal(["heading", "paragraph", "taskItem"], planBlocks.Select(b => (string)b!["type"]!));
-        Assert.Equal("Step oneand home", Text(planBlocks[1]));
+        Assert.Equal("단계 oneand home", Text(planBlocks[1]));
         Assert.True((bool)planBlocks[2]!["attrs"]!["checked"]!);
         Assert.Equal(home.id, Assert.Single(app.GetBacklinks(planDoc.id)).srcId);
     }

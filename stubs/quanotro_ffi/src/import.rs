@@ -467,11 +467,11 @@ fn md_blocks(src: &str, resolve: &mut Resolve) -> Vec<Json> {
         } else if let Some((checked, rest)) = task {
             flush(&mut para, &mut out);
             out.push(node("taskItem", Some(attrs(&[("checked", checked.into())])), md_inline(rest, &[], resolve)));
-        } else if let (true, Some((alt, src))) = (t.starts_with("![") && t.ends_with(')'), t[1..].split_once("](")) {
+        } else if let Some((alt, src)) = t.strip_prefix("![").filter(|_| t.ends_with(')')).and_then(|x| x.split_once("](")) {
             flush(&mut para, &mut out);
             let src = src.trim_end_matches(')');
             let src = resolve(src).unwrap_or(src.to_string());
-            out.push(node("image", Some(attrs(&[("src", src.into()), ("alt", alt.trim_start_matches('[').into())])), vec![]));
+            out.push(node("image", Some(attrs(&[("src", src.into()), ("alt", alt.into())])), vec![]));
         } else if item.is_some() || numbered {
             flush(&mut para, &mut out);
             let line = item.map_or(t.to_string(), |rest| format!("• {rest}"));
@@ -570,8 +570,7 @@ fn html_blocks(src: &str, resolve: &mut Resolve) -> Vec<Json> {
             i += rest.find("-->").map_or(rest.len(), |e| e + 3);
             continue;
         }
-        if rest.starts_with('<') {
-            let end = rest.find('>').unwrap_or(rest.len() - 1);
+        if let (true, Some(end)) = (rest.starts_with('<'), rest.find('>')) {
             let tag = &rest[1..end];
             i += end + 1;
             let closing = tag.starts_with('/');
@@ -627,7 +626,8 @@ fn html_blocks(src: &str, resolve: &mut Resolve) -> Vec<Json> {
             }
             continue;
         }
-        let end = rest.find('<').unwrap_or(rest.len());
+        let first = rest.chars().next().map_or(1, char::len_utf8);
+        let end = rest[first..].find('<').map_or(rest.len(), |e| e + first);
         i += end;
         if skip.is_some() {
             continue;
@@ -656,7 +656,7 @@ fn html_blocks(src: &str, resolve: &mut Resolve) -> Vec<Json> {
 
 /// An attribute's value in a tag's source (quoted or bare); a bare attribute is "".
 fn attr(tag: &str, name: &str) -> Option<String> {
-    let lower = tag.to_lowercase();
+    let lower = tag.to_ascii_lowercase();
     let at = lower.match_indices(name).map(|(i, _)| i).find(|&i| {
         lower[..i].ends_with(char::is_whitespace) && !lower[i + name.len()..].starts_with(|c: char| c.is_ascii_alphanumeric() || c == '-')
     })?;
