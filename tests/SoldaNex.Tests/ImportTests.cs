@@ -147,7 +147,7 @@ public sealed class ImportTests : VaultFixture
         var blocks = Blocks(app, docs.Single(d => d.title == "Shop & cook").id);
         Assert.Equal(["taskItem", "taskItem", "paragraph", "vaultFile", "paragraph"], blocks.Select(b => (string)b!["type"]!));
         Assert.Equal(("milk", true, "Tom <3", "#home_life"), (Text(blocks[0]), (bool)blocks[0]!["attrs"]!["checked"]!, Text(blocks[2]), Text(blocks[4])));
-        Assert.Equal("hello", System.Text.Encoding.UTF8.GetString(app.ReadAttachment((string)blocks[3]!["attrs"]!["id"]!)));
+        Assert.Equal("hello", File.ReadAllText(app.AttachmentPath((string)blocks[3]!["attrs"]!["id"]!)));
         Assert.Contains("home_life", app.ListTags(null, "name", null).Select(t => t.tag));
     }
 
