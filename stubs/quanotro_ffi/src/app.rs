@@ -588,14 +588,6 @@ impl AppApi for App {
     fn vault_key_phrase(&self) -> Option<String> {
         self.with(|_, d| d.head.opt_s("phrase"))
     }
-    fn regenerate_key_phrase(&self) -> R<String> {
-        let v = self.v()?;
-        let mut d = v.lock();
-        let p = key_phrase();
-        d.head.set("phrase", p.clone().into());
-        v.save_head(&d)?;
-        Ok(p)
-    }
     fn vault_restore_apply_defaults(&self, vault_id: String) -> R<()> {
         self.v().map(|_| ())
     }
@@ -1456,9 +1448,6 @@ impl AppApi for App {
     fn create_database(&self, folder_id: Option<String>, name: String) -> R<DocMeta> {
         self.new_database(nonempty(folder_id), None, &name)
     }
-    fn create_inline_database(&self, host_doc_id: String, name: String) -> R<DocMeta> {
-        self.new_database(None, Some(host_doc_id), &name)
-    }
     fn list_database_ids(&self) -> R<Vec<String>> {
         let v = self.v()?;
         let d = v.lock();
@@ -1473,11 +1462,6 @@ impl AppApi for App {
         let v = self.v()?;
         let d = v.lock();
         d.live_doc(&doc_id)?.db_id.clone().ok_or(QErr::NotFound)
-    }
-    fn inline_database_hosts(&self) -> R<BTreeMap<String, String>> {
-        let v = self.v()?;
-        let d = v.lock();
-        Ok(Self::live_notes(&d).filter(|x| x.kind == "database").filter_map(|x| x.host_id.clone().map(|h| (x.id.clone(), h))).collect())
     }
     fn database_get(&self, doc_id: String, view_id: String) -> R<String> {
         self.database_json(&doc_id, &view_id, None)
@@ -1591,10 +1575,6 @@ impl AppApi for App {
             _ => None,
         };
         self.new_row(&db_id, value, true, false)
-    }
-    fn database_create_row_with_value(&self, db_id: String, col_id: String, value_json: String) -> R<DocMeta> {
-        let v = Json::parse(&value_json).map_err(QErr::InvalidJson)?;
-        self.new_row(&db_id, Some((col_id, v)), false, false)
     }
     fn database_create_template(&self, db_id: String) -> R<DocMeta> {
         // A database has one template (database_template names it): asked again, it is handed back.
@@ -2060,18 +2040,6 @@ impl AppApi for App {
         Ok(String::new())
     }
     fn vault_set_account(&self, vault_id: String, email: String) -> R<()> {
-        Err(no_account())
-    }
-    fn vault_backup_eligibility(&self, paths: Vec<VaultPathFfi>) -> R<Vec<VaultBackupStatusFfi>> {
-        Err(no_account())
-    }
-    fn vault_backup_forget(&self, vault_id: String) -> R<()> {
-        Err(no_account())
-    }
-    fn vault_backup_list(&self) -> R<String> {
-        Err(no_account())
-    }
-    fn vault_backup_push(&self, paths: Vec<VaultPathFfi>) -> R<u32> {
         Err(no_account())
     }
     fn org_enforce(&self) -> R<Vec<String>> {
