@@ -4,6 +4,18 @@ using Xunit;
 public class PanelPageTests
 {
     [Fact]
+    public void PanelPageLoadsOnlyItsOwnOriginAssetsAndInlineData()
+    {
+        Assert.True(EditorNetworkGuard.Allowed("https://quanotro-editor/index.html#database:a%20b"));
+        Assert.True(EditorNetworkGuard.Allowed("quanotro-asset://a1?v=2"));
+        Assert.True(EditorNetworkGuard.Allowed("data:image/png;base64,AA=="));
+        Assert.False(EditorNetworkGuard.Allowed("https://example.com/pixel.gif"));
+        Assert.False(EditorNetworkGuard.Allowed("https://quanotro-editor.example.com/x.js"));
+        Assert.False(EditorNetworkGuard.Allowed("wss://example.com/socket"));
+        Assert.False(EditorNetworkGuard.Allowed("index.html"));
+    }
+
+    [Fact]
     public void DroppedFilesPreviewByKindAndFileLinksAreShortcuts()
     {
         Assert.True(FolderPreview.IsImage("photo.JPG"));
