@@ -370,16 +370,16 @@ public partial class MainWindow
             }
         }
 
-        // Marks the chosen tab as selected and refills the shared grid. The icon tab is always
-        // rebuilt, while an emoji fill starts only when the grid was empty before clearing.
+        // Marks the chosen tab as selected and refills the shared grid with that tab's list. A new
+        // generation stops an emoji fill still pending from the other tab.
         void ShowTab(string which)
         {
             iconTab.Selected = which == "icon";
             emojiTab.Selected = which == "emoji";
-            var wasEmpty = grid.Children.Count == 0;
+            generation++;
             grid.Children.Clear();
             if (which == "icon") FillGrid();
-            else if (wasEmpty) FillEmojis();
+            else FillEmojis();
         }
         iconTab.Click = () => ShowTab("icon");
         emojiTab.Click = () => ShowTab("emoji");
