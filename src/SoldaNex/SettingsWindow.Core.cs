@@ -61,8 +61,10 @@ internal partial class SettingsWindow : Window
 
     ComboBox? _retentionBox;
 
-    /// <summary>The Backup tab's last message (a string key), kept across its redraws.</summary>
+    /// <summary>The Backup tab's last message (a string key), kept across its redraws, and the
+    /// text block of the build on screen that shows it.</summary>
     string? _backupMessage;
+    TextBlock _backupMessageText = null!;
 
     /// <summary>The sizes a scale of 1 means: the sidebar's text and the editor's 17px body.</summary>
     internal const double SidebarPxBase = 13;
@@ -749,12 +751,14 @@ internal partial class SettingsWindow : Window
         var prefs = mw.BackupPrefsNow;
         panel.Children.Add(Heading(s["backup.title", "자동 백업"], 15));
 
-        var message = Caption("", AiError, 6);
+        // The handlers below show their message after awaiting the main window, whose refresh
+        // redraws the tab meanwhile: the message goes to the build on screen.
+        _backupMessageText = Caption("", AiError, 6);
         void Show(string? key)
         {
             _backupMessage = key;
-            message.Text = key is null ? "" : T(key);
-            message.Visibility = key is null ? Visibility.Collapsed : Visibility.Visible;
+            _backupMessageText.Text = key is null ? "" : T(key);
+            _backupMessageText.Visibility = key is null ? Visibility.Collapsed : Visibility.Visible;
         }
         Show(_backupMessage);
 
@@ -808,7 +812,7 @@ internal partial class SettingsWindow : Window
             Show(mw.BackupRunMessage);
         };
         panel.Children.Add(run);
-        panel.Children.Add(message);
+        panel.Children.Add(_backupMessageText);
 
         var now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         foreach (var st in mw.BackupStatusesNow)
