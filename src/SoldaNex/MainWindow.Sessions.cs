@@ -127,9 +127,9 @@ public partial class MainWindow : Window
         WorkspacePanel.Visibility = Visibility.Visible;
         MenuBtn.Visibility = SidebarToggleBtn.Visibility = WorkspaceToolbar.Visibility =
             SidebarDivider.Visibility = AppNameLabel.Visibility = Visibility.Visible;
-        TitleSidebarCol.Width = new GridLength(_settings.GetNum("sidebar_width", 260));
         // The sidebar comes back shown or hidden as the toggle left it (sidebar_hidden).
         if (_settings.GetBool("sidebar_hidden", false) == (SideBar.Visibility == Visibility.Visible)) SidebarToggle_Click(SidebarToggleBtn, new RoutedEventArgs());
+        TitleSidebarCol.Width = new GridLength(SideBar.Visibility == Visibility.Visible ? _settings.GetNum("sidebar_width", 260) : 0);
         ResetStartScreenSecrets();
         _panels = PanelState.Restore(_settings.GetString("panel_state"), ResolveDocMeta);
         BuildLayout();
