@@ -765,7 +765,7 @@ internal sealed partial class PanelHost
         // runs.
         var app = _app;
         var sessions = _sheetSessions;
-        int gen = PageGeneration;
+        int gen = PageGeneration, rev = _openRev;
         // Marked before queueing, so the session is already saving while the work waits.
         sessions.BeginSave(sessionId);
         CoreWrites.RunAsync(() =>
@@ -784,6 +784,8 @@ internal sealed partial class PanelHost
                 var saved = app.SaveSpreadsheetEdit(docId, json, chainBase);
                 // The session advances to the new base before its failure record is cleared.
                 sessions.EndSave(sessionId, saved.@base);
+                // The shown document's base follows too, so this host's reload checks see no change.
+                SetBase(rev, docId, saved.@base);
                 SheetSessions.SetFailed(sessionId, null);
                 landed = true;
                 reply["ok"] = true;
