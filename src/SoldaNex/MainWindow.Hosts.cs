@@ -57,7 +57,7 @@ public partial class MainWindow : Window
             DocumentRenaming = SetOpenNoteTitle,
             DocumentRenamed = (docId, title) => OnDatabaseDocRenamed(docId, title, null),
             InlineSpreadsheetCreated = OnInlineSpreadsheetCreated,
-            DroppedAttachment = () => _draggedAttachment,
+            DroppedAttachment = () => (System.Text.Json.Nodes.JsonObject?)_draggedAttachment?.DeepClone(),
             // A tag typed in the note: its save lands first, then the tree and the tags view are read again.
             WordTagsChanged = (docId, _) => { host.FlushQueuedSave(docId); RefreshTree(); },
         };
