@@ -61,16 +61,20 @@ internal sealed partial class PanelHost {
         JsonElement queryEl;
         // A missing or JSON-null query becomes an empty string.
         string query = root.TryGetProperty("query", out queryEl) ? queryEl.GetString() ?? "" : "";
+        // The database page's picker asks for notes only: a spreadsheet or a database can't become a row.
+        bool notesOnly = root.TryGetProperty("notesOnly", out JsonElement notesEl) && notesEl.ValueKind == JsonValueKind.True;
         string json;
         try {
             // Serialization also runs on the worker, so the lazy Search, ListDocuments and Select
             // enumerations execute off the UI thread.
             json = await Task.Run(() => {
+                HashSet<string> skip = notesOnly ? _app.ListSpreadsheetIds().Concat(_app.ListDatabaseIds()).ToHashSet() : new();
+                bool Listed(uniffi.quanotro_ffi.DocMeta d) => !skip.Contains(d.id);
                 IEnumerable<uniffi.quanotro_ffi.DocMeta> docs = kind == "searchDocuments"
-                    ? _app.Search(query).Take(MaxPickerDocs)
+                    ? _app.Search(query).Where(Listed).Take(MaxPickerDocs)
                     : folderId != null
-                        ? _app.ListDocuments(folderId)
-                        : _app.ListDocuments(null).OrderByDescending(d => d.updatedAt).Take(MaxPickerDocs);
+                        ? _app.ListDocuments(folderId).Where(Listed)
+                        : _app.ListDocuments(null).Where(Listed).OrderByDescending(d => d.updatedAt).Take(MaxPickerDocs);
                 return JsonSerializer.Serialize(new {
                     type = "documentsResult",
                     requestId,

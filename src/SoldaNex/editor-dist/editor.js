@@ -1535,7 +1535,7 @@ function loadDatabase() {
 function dbAdopt() {
   const query = prompt(t('database.adopt_prompt', '추가할 노트 찾기 (비우면 최근 노트)'));
   if (query === null) return;
-  request(query.trim() ? { type: 'searchDocuments', query } : { type: 'listDocuments' }, 'documentsResult', r => {
+  request(query.trim() ? { type: 'searchDocuments', query, notesOnly: true } : { type: 'listDocuments', notesOnly: true }, 'documentsResult', r => {
     const picker = $('db-picker');
     const taken = new Set(((dbPayload && dbPayload.rows) || []).map(x => x.id));
     const docs = (r.docs || []).filter(d => d.id !== databaseId && !taken.has(d.id));
