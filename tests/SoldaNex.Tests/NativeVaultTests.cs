@@ -326,4 +326,27 @@ public sealed class NativeVaultTests : VaultFixture
         var message = new ShellStrings(app)["settings.vaultinfo_remove_confirm", "", ("name", "Notes")];
         Assert.Contains("‘Notes’", message);
     }
+
+    [Fact]
+    public void FolderCopiedTwiceToAnotherSpaceGivesEachCopyItsOwnFile()
+    {
+        using var app = CreateVault();
+        var folder = app.CreateFolder("Projects", app.EnsureHomeSection("Home").id);
+        app.CreateDocument(folder.id);
+        // The folder list's "파일 추가…" (AddFileBtn_Click).
+        app.AddFolderFile(folder.id, app.ImportAttachment("plan.pdf", [1, 2, 3]), "plan.pdf");
+        using var other = new QuanotroApp(ConfigDir);
+        var otherPath = Path.Combine(Root, "vaults", "Other");
+        Directory.CreateDirectory(otherPath);
+        other.CreateVaultLocal(otherPath, Password);
+        // CopyFolderToVault, twice; each copy's folder list shows its file.
+        var files = Enumerable.Range(0, 2)
+            .Select(_ => Assert.Single(other.ListFolderFiles(app.CopyFolderToVault(folder.id, other, "홈").rootFolderId)))
+            .ToArray();
+        // The folder list's rename and delete on the second copy's file leave the first's, which still opens.
+        other.RenameFolderFile(files[1].id, "old.pdf");
+        other.DeleteFolderFile(files[1].id);
+        Assert.Equal("plan.pdf", Assert.Single(other.ListFolderFiles(files[0].folderId)).name);
+        Assert.Equal([1, 2, 3], File.ReadAllBytes(other.AttachmentPath(files[0].id)));
+    }
 }

@@ -237,15 +237,17 @@ pub fn check_point_password(dest: &str, device_dir: &str, vault_id: &str, point:
     Ok(store::copy_opens_with(&head, password))
 }
 
-/// Copies into an open vault the attachments it lacks, from another vault folder; a file that is
-/// not there counts as missing.
-fn copy_attachments(src: &Path, v: &Vault, d: &mut Data, atts: Vec<store::Attachment>, sum: &mut VaultCopySummary) -> R<()> {
-    for a in atts {
+/// Copies into an open vault the attachments it lacks, from another vault folder, each under the id
+/// `id` gives it; a file that is not there counts as missing.
+fn copy_attachments(src: &Path, v: &Vault, d: &mut Data, atts: Vec<store::Attachment>, sum: &mut VaultCopySummary, id: impl Fn(&str) -> String) -> R<()> {
+    for mut a in atts {
+        let from = src.join("attachments").join(safe_name(&a.id)).join(safe_name(&a.name));
+        a.id = id(&a.id);
         if d.idx.attachments.iter().any(|x| x.id == a.id) {
             continue;
         }
         std::fs::create_dir_all(v.att_dir(&a.id))?;
-        match std::fs::copy(src.join("attachments").join(safe_name(&a.id)).join(safe_name(&a.name)), v.att_dir(&a.id).join(safe_name(&a.name))) {
+        match std::fs::copy(from, v.att_dir(&a.id).join(safe_name(&a.name))) {
             Ok(_) => {
                 d.idx.attachments.push(a);
                 sum.attachments += 1;
@@ -271,7 +273,7 @@ pub fn restore_into(src: &Path, v: &Vault) -> R<VaultCopySummary> {
             sum.folders += 1;
         }
     }
-    copy_attachments(src, v, &mut d, from.attachments, &mut sum)?;
+    copy_attachments(src, v, &mut d, from.attachments, &mut sum, str::to_string)?;
     for doc in from.docs.into_iter().filter(|x| x.trashed_at == 0) {
         if d.doc(&doc.id).is_some() {
             sum.skipped_notes += 1;
@@ -330,6 +332,10 @@ pub fn copy_folder(src: &App, folder_id: &str, dest: &App) -> R<VaultCopySummary
     for x in &docs {
         ids.insert(x.id.clone(), new_id());
     }
+    // Attachments too, so that each copy's folder files are its own: a folder file carries its attachment's id.
+    for x in atts.iter().map(|a| &a.id).chain(files.iter().map(|f| &f.attachment_id)) {
+        ids.entry(x.clone()).or_insert_with(new_id);
+    }
     let map = |s: &Option<String>| s.as_ref().map(|x| ids.get(x).cloned().unwrap_or_else(|| x.clone()));
     let mut sum = VaultCopySummary::default();
     let mut d = dv.lock();
@@ -345,7 +351,7 @@ pub fn copy_folder(src: &App, folder_id: &str, dest: &App) -> R<VaultCopySummary
         sum.folders += 1;
     }
     sum.root_folder_id = ids[folder_id].clone();
-    copy_attachments(&sv.path, &dv, &mut d, atts, &mut sum)?;
+    copy_attachments(&sv.path, &dv, &mut d, atts, &mut sum, |x| ids[x].clone())?;
     for x in &docs {
         let mut n = x.clone();
         n.id = ids[&x.id].clone();
@@ -365,6 +371,8 @@ pub fn copy_folder(src: &App, folder_id: &str, dest: &App) -> R<VaultCopySummary
     }
     for f in &files {
         let mut n = f.clone();
+        n.attachment_id = ids[&f.attachment_id].clone();
+        n.id = n.attachment_id.clone();
         n.folder_id = map(&f.folder_id);
         d.idx.files.push(n);
         sum.files += 1;
