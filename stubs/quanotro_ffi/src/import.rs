@@ -470,8 +470,10 @@ fn md_blocks(src: &str, resolve: &mut Resolve) -> Vec<Json> {
         } else if let Some((alt, src)) = t.strip_prefix("![").filter(|_| t.ends_with(')')).and_then(|x| x.split_once("](")) {
             flush(&mut para, &mut out);
             let src = src.trim_end_matches(')');
-            let src = resolve(src).unwrap_or(src.to_string());
-            out.push(node("image", Some(attrs(&[("src", src.into()), ("alt", alt.into())])), vec![]));
+            // A file of the page's that wasn't imported (its kind left out, or not there) leaves the image out.
+            if let Some(src) = resolve(src).or_else(|| src.contains(':').then(|| src.to_string())) {
+                out.push(node("image", Some(attrs(&[("src", src.into()), ("alt", alt.into())])), vec![]));
+            }
         } else if item.is_some() || numbered {
             flush(&mut para, &mut out);
             let line = item.map_or(t.to_string(), |rest| format!("• {rest}"));
@@ -601,8 +603,10 @@ fn html_blocks(src: &str, resolve: &mut Resolve) -> Vec<Json> {
                 "img" => {
                     flush(&mut cur, &mut kind, &mut out);
                     let src = attr(tag, "src").unwrap_or_default();
-                    let src = resolve(&src).unwrap_or(src);
-                    out.push(node("image", Some(attrs(&[("src", src.into()), ("alt", attr(tag, "alt").unwrap_or_default().into())])), vec![]));
+                    // As in md_blocks: an image not imported is left out; an address (`https:`, `data:`) stays.
+                    if let Some(src) = resolve(&src).or_else(|| src.contains(':').then(|| src.clone())) {
+                        out.push(node("image", Some(attrs(&[("src", src.into()), ("alt", attr(tag, "alt").unwrap_or_default().into())])), vec![]));
+                    }
                 }
                 "a" | "b" | "strong" | "i" | "em" | "code" | "s" | "strike" | "del" => {
                     let ty = match name.as_str() {
