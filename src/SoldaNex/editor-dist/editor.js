@@ -755,6 +755,7 @@ function pasteSpecial(cd) {
   }
   const url = (cd.getData('text/plain') || '').trim();
   if (!/^https?:\/\/\S+$/i.test(url)) return false;
+  if (!E.editable || E.sheet) return true;
   const sel = getSelection(), a = linkEl(url, url);
   insertInline(a, sel.rangeCount ? sel.getRangeAt(0) : null);
   if (E.imageFetch && /^[^?#]+\.(png|jpe?g|gif|webp|bmp|svg)([?#]|$)/i.test(url)) {
