@@ -83,7 +83,7 @@ document.addEventListener('drop', e => { if (e.dataTransfer.types.includes('File
 
 // ── the note editor (no hash) ─────────────────────────────────────────────
 
-const E = { docId: null, rev: 0, editable: true, dirty: false, timer: 0, titleDirty: false, titleTimer: 0, sheet: null };
+const E = { docId: null, rev: 0, editable: true, dirty: false, timer: 0, titleDirty: false, titleTimer: 0, sheet: null, subnotes: true, subnoteSupport: false };
 const body = $('body'), title = $('title');
 
 const MARK_TAGS = { link: 'a', bold: 'strong', italic: 'em', code: 'code', strike: 's' };
@@ -516,6 +516,8 @@ const editorHandlers = {
     if (body.hidden) openSheet(m.docId, doc);
     else renderDoc(doc);
     applyEditable();
+    E.subnotes = m.subnotes !== false;
+    $('subnote').hidden = !E.subnoteSupport || !E.subnotes;
     afterOpen(doc);
   },
   setDocProperties(m) {
@@ -966,7 +968,7 @@ function blockAction(action) {
 Object.assign(editorHandlers, {
   setFileDropImport(m) { E.fileDrop = !!m.enabled; },
   setImageFetch(m) { E.imageFetch = !!m.enabled; },
-  setSubnoteSupport(m) { $('subnote').hidden = !m.enabled; },
+  setSubnoteSupport(m) { E.subnoteSupport = !!m.enabled; $('subnote').hidden = !E.subnoteSupport || !E.subnotes; },
   setGlobalSearch(m) { $('global-search').hidden = !m.enabled; },
   setAICommand(m) { $('ai-command').hidden = !m.enabled; },
   // The host's own batch of attachments (the same items importDroppedFilesResult carries).
