@@ -1653,7 +1653,7 @@ impl AppApi for App {
         self.with(|v, d| match d.live_doc(&doc_id) {
             Ok(x) if x.kind == "spreadsheet" => SheetLoadFfi { status: "ok".into(), reason: None, content_json: Some(v.read_body(&doc_id)), base: Some(base_of(v, x)), can_edit: true },
             Ok(_) => SheetLoadFfi { status: "error".into(), reason: Some("not a spreadsheet".into()), ..Default::default() },
-            Err(_) => SheetLoadFfi { status: "missing".into(), reason: Some("not found".into()), ..Default::default() },
+            Err(_) => SheetLoadFfi { status: "missing".into(), reason: Some("not_found".into()), ..Default::default() },
         })
     }
     fn save_spreadsheet_edit(&self, doc_id: String, content_json: String, base: String) -> R<EditSavedFfi> {
