@@ -801,9 +801,6 @@ impl AppApi for App {
     fn reorder_note_children(&self, parent_id: String, ids: Vec<String>) {
         self.write_quiet(|_, d| Ok(Self::set_orders(d, &ids)))
     }
-    fn folder_access(&self, folder_id: String) -> String {
-        "full".into()
-    }
     fn folder_access_levels(&self) -> R<BTreeMap<String, String>> {
         // One local owner: every folder is "full", the window's default for a missing entry.
         self.v().map(|_| BTreeMap::new())
