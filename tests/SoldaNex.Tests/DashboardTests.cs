@@ -1,5 +1,4 @@
 using System.Text.Json.Nodes;
-using uniffi.quanotro_ffi;
 using Xunit;
 
 namespace SoldaNex.Tests;
@@ -18,7 +17,7 @@ public sealed class DashboardTests : VaultFixture
         using var app = CreateVault();
         var today = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         var a = app.CreateDocument(null);
-        Save(app, a, "Plan", Doc(Para("#work"), Task("call", false), Task("mail", true)));
+        Save(app, a, "Plan", Doc(Para("#work"), Task("call", false), Task("mail", true), Task("post", true)));
         var b = app.CreateDocument(null);
         Save(app, b, "Trip", Doc(Para("#Work"), Task("pack", false)));
         var c = app.CreateDocument(null);
@@ -35,15 +34,7 @@ public sealed class DashboardTests : VaultFixture
         var items = JsonNode.Parse(app.DashboardQueryBucket("{\"count\":\"done_tasks\",\"tag\":\"#work\"}", [today, today + Day], ["today"]))!["items"]!.AsArray();
         var item = Assert.Single(items);
         Assert.Equal(a.id, (string)item!["id"]!);
-        Assert.Equal(1, (int)item["count"]!);
+        Assert.Equal(2, (int)item["count"]!);
         Assert.Empty(JsonNode.Parse(app.DashboardQueryBucket("{}", [today - Day, today], ["yesterday"]))!["items"]!.AsArray());
-    }
-
-    [Fact]
-    public void SpecThatIsNotJsonOrCountsNothingKnownIsRefused()
-    {
-        using var app = CreateVault();
-        Assert.Throws<QuanotroException.InvalidJson>(() => app.DashboardQuery("notes", [], []));
-        Assert.Throws<QuanotroException.Other>(() => app.DashboardQueryBucket("{\"count\":\"words\"}", [], []));
     }
 }

@@ -5,38 +5,50 @@ using Xunit;
 namespace SoldaNex.Tests;
 
 /// <summary>
-/// The database page's edits (editor.js #database:&lt;id&gt;), made as PanelHost.HandleDatabaseMessage
-/// makes them: schema edits merged against the schema the page last read, columns and options
-/// deleted with their values, rows reordered, duplicated and deleted, views, the template and
-/// adopted notes.
+/// The database page (editor.js #database:&lt;id&gt;), its calls made as PanelHost.HandleDatabaseMessage
+/// makes them: what it reads back, schema edits merged against the schema the page last read,
+/// columns and options deleted with their values, rows reordered, duplicated and deleted, views,
+/// the template and adopted notes.
 /// </summary>
 public sealed class DatabaseTests : VaultFixture
 {
+    /// <summary>
+    /// The page reads back the schema and the row values it wrote (databaseSetRowValue passes raw
+    /// JSON; renameDocument names the row); opening a note (PanelHost.LoadDoc) finds a row's database,
+    /// and a plain note answers NotFound.
+    /// </summary>
     [Fact]
-    public void ANewDatabaseGetsColumnsAddedRenamedAndRetyped()
+    public void DatabasePageReadsTheSchemaAndRowsItWrites()
     {
         using var app = CreateVault();
         var db = app.CreateDatabase(null, "Books");
         Assert.Empty(Columns(app, db.id));
+        app.DatabaseSetSchema(db.id, "{\"columns\":[{\"id\":\"genre\",\"name\":\"Genre\",\"type\":\"select\",\"options\":[{\"id\":\"o1\",\"name\":\"Poetry\"}]}," +
+                                     "{\"id\":\"pages\",\"name\":\"Pages\",\"type\":\"number\"},{\"id\":\"read\",\"name\":\"Read\",\"type\":\"checkbox\"}]}");
+        var row = app.DatabaseCreateRow(db.id);
+        app.DatabaseSetRowValue(row.id, "pages", "320");
+        app.DatabaseSetRowValue(row.id, "read", "true");
+        app.RenameDocument(row.id, "Dune");
 
-        // + Column, then the head's name and type; the page sends the whole schema each time.
-        var read = Schema(app, db.id);
-        SetSchema(app, db.id, read, "{\"columns\":[{\"id\":\"c1\",\"name\":\"Column 1\",\"type\":\"text\"}]}");
-        read = Schema(app, db.id);
-        SetSchema(app, db.id, read, "{\"columns\":[{\"id\":\"c1\",\"name\":\"Genre\",\"type\":\"select\",\"options\":[{\"id\":\"o1\",\"name\":\"Poetry\"}]}]}");
-        var genre = Assert.Single(Columns(app, db.id))!;
+        var genre = Columns(app, db.id)[0]!;
         Assert.Equal(("Genre", "select", "Poetry"), ((string)genre["name"]!, (string)genre["type"]!, (string)genre["options"]![0]!["name"]!));
+        var shown = Assert.Single(Rows(app, db.id, ""))!;
+        Assert.Equal((row.id, "Dune", 320, true), ((string)shown["id"]!, (string)shown["title"]!, (int)shown["values"]!["pages"]!, (bool)shown["values"]!["read"]!));
+        Assert.Equal(db.id, app.RowDatabaseId(row.id));
+        Assert.Throws<QuanotroException.NotFound>(() => app.RowDatabaseId(app.CreateDocument(null).id));
+    }
 
-        // Another window adds a column after this page read the schema: this page's next edit,
-        // made on what it read, keeps it; a column deleted since is not brought back.
-        read = Schema(app, db.id);
-        app.DatabaseSetSchema(db.id, "{\"columns\":[{\"id\":\"c1\",\"name\":\"Genre\",\"type\":\"select\",\"options\":[]},{\"id\":\"c2\",\"name\":\"Pages\",\"type\":\"number\"}]}");
-        SetSchema(app, db.id, read, "{\"columns\":[{\"id\":\"c1\",\"name\":\"Kind\",\"type\":\"text\"}]}");
-        Assert.Equal(new[] { "Kind", "Pages" }, Columns(app, db.id).Select(c => (string)c!["name"]!));
-        read = Schema(app, db.id);
-        app.DatabaseDeleteColumn(db.id, "c2");
-        SetSchema(app, db.id, read, "{\"columns\":[{\"id\":\"c1\",\"name\":\"Kind\",\"type\":\"checkbox\"},{\"id\":\"c2\",\"name\":\"Pages\",\"type\":\"number\"}]}");
-        Assert.Equal("checkbox", (string)Assert.Single(Columns(app, db.id))!["type"]!);
+    /// <summary>
+    /// databaseSetSchema merges the page's schema with the one it read and the one stored now
+    /// (DatabaseSchemaMerge): a column another window added since is kept, one it deleted since is
+    /// not brought back.
+    /// </summary>
+    [Fact]
+    public void ASchemaEditKeepsWhatAnotherWindowChangedSinceThePageRead()
+    {
+        Assert.Equal("{\"columns\":[{\"id\":\"c1\",\"name\":\"Kind\"},{\"id\":\"c3\"}]}", DatabaseSchemaMerge.Merge(
+            "{\"columns\":[{\"id\":\"c1\"},{\"id\":\"c2\"}]}", "{\"columns\":[{\"id\":\"c1\"},{\"id\":\"c3\"}]}",
+            "{\"columns\":[{\"id\":\"c1\",\"name\":\"Kind\"},{\"id\":\"c2\"}]}"));
     }
 
     [Fact]
@@ -84,7 +96,6 @@ public sealed class DatabaseTests : VaultFixture
         var copy = app.DatabaseDuplicateRow(a.id);
         Assert.Equal(new[] { b.id, a.id, copy.id, c.id }, Ids(app, db.id, ""));
         Assert.Equal("Dune", (string)Rows(app, db.id, "")[2]!["title"]!);
-        Assert.Equal(db.id, app.RowDatabaseId(copy.id));
 
         app.DeleteDocument(b.id);
         Assert.Equal(new[] { a.id, copy.id, c.id }, Ids(app, db.id, ""));
@@ -128,8 +139,10 @@ public sealed class DatabaseTests : VaultFixture
         var template = app.DatabaseCreateTemplate(db.id);
         Save(app, template, "", Doc(Para("Agenda")));
 
-        // The page's template button asks again each time: the same note comes back to edit.
+        // The page's template button asks again each time: the same note comes back to edit, the
+        // one the database names (PanelHost.LoadDoc marks it as the template).
         Assert.Equal(template.id, app.DatabaseCreateTemplate(db.id).id);
+        Assert.Equal(template.id, app.DatabaseTemplate(db.id));
         var row = app.DatabaseCreateRow(db.id);
         Assert.Equal(Doc(Para("Agenda")), app.LoadDocument(row.id));
         Assert.Equal(new[] { row.id }, Ids(app, db.id, ""));
@@ -148,17 +161,7 @@ public sealed class DatabaseTests : VaultFixture
         Assert.False(app.DatabaseAdoptNote(db.id, other.id));
         Assert.False(app.DatabaseAdoptNote(db.id, db.id));
         Assert.Equal(new[] { row.id, note.id }, Ids(app, db.id, ""));
-        Assert.Equal(db.id, app.RowDatabaseId(note.id));
     }
-
-    // PanelHost's databaseSetSchema: the page's schema merged with the one it read (its base) and
-    // the one stored now.
-    private static void SetSchema(QuanotroApp app, string dbId, string? read, string incoming) =>
-        app.DatabaseSetSchema(dbId, DatabaseSchemaMerge.Merge(read,
-            DatabaseSchemaMerge.SchemaOfPayload(app.DatabaseGet(dbId, "")), incoming)!);
-
-    private static string? Schema(QuanotroApp app, string dbId) =>
-        DatabaseSchemaMerge.SchemaOfPayload(app.DatabaseGetLimited(dbId, "", null));
 
     private static JsonNode Payload(QuanotroApp app, string dbId, string viewId, uint? limit = null) =>
         JsonNode.Parse(app.DatabaseGetLimited(dbId, viewId, limit))!;

@@ -7,10 +7,15 @@ namespace SoldaNex.Tests;
 /// <summary>
 /// The core calls behind the panel pages (PanelHost and editor-dist), made the way PanelHost makes
 /// them, with content in the form the editor page saves: the note editor's save queue and open, the
-/// database page, the graph and dashboard pages and a spreadsheet's edit session.
+/// graph and dashboard pages and a spreadsheet's edit session.
 /// </summary>
 public sealed class EditorPagesTests : VaultFixture
 {
+    private static string Block(string type, string inline) =>
+        "{\"type\":\"" + type + "\",\"attrs\":{\"textAlign\":\"center\"},\"content\":[" + inline + "]}";
+
+    private static string Text(string text) => "{\"type\":\"text\",\"text\":\"" + text + "\"}";
+
     [Fact]
     public void EditorSavesComeBackAsThePageWroteThem()
     {
@@ -21,9 +26,13 @@ public sealed class EditorPagesTests : VaultFixture
         var before = app.LoadDocumentForEdit(doc.id).@base;
         var picture = app.ImportAttachment("map.png", new byte[] { 1, 2, 3 });
         // editor.js domToDoc: a task is a top-level taskItem with inline text, an image keeps its
-        // asset src, a link to a note is a link mark.
+        // asset src, a link to a note is a link mark; the shortcuts' blocks (README "Note content
+        // format") hold text that is searched, carries tags and fills the note cards.
         var body = Doc("{\"type\":\"taskItem\",\"attrs\":{\"checked\":false},\"content\":[{\"type\":\"text\",\"text\":\"water the #roses\"}]}",
-                       "{\"type\":\"image\",\"attrs\":{\"src\":\"quanotro-asset://" + picture + "\"}}", Link("see", target.id));
+                       "{\"type\":\"image\",\"attrs\":{\"src\":\"quanotro-asset://" + picture + "\"}}", Link("see", target.id),
+                       Block("callout", Text("mind the #kiln")), Block("blockquote", Para("quoted basalt")),
+                       Block("codeBlock", Text("let x = 1;\\nlet granite = 2;")), Block("caption", Text("figure of #clay")),
+                       Block("bulletList", Block("listItem", Para("buy obsidian"))), Block("orderedList", Block("listItem", Para("then #glaze"))));
         var saved = Save(app, doc, "Garden", body);
         Assert.False(saved.merged);
         Assert.NotEqual(before.token, saved.@base.token);
@@ -34,7 +43,10 @@ public sealed class EditorPagesTests : VaultFixture
         Assert.Equal(body, again.LoadDocumentForEdit(doc.id).contentJson);
         Assert.Equal("Garden", again.DocumentMeta(doc.id)!.title);
         Assert.Equal("water the #roses", Assert.Single(app.ListTasks(false)).text);
-        Assert.Equal("roses", Assert.Single(app.ListTags(null, "alpha", null)).tag);
+        Assert.Equal(["clay", "glaze", "kiln", "roses"], app.ListTags(null, "alpha", null).Select(t => t.tag));
+        foreach (var word in new[] { "basalt", "granite", "obsidian" })
+            Assert.Equal(doc.id, Assert.Single(app.Search("\"" + word + "\"*")).id);
+        Assert.Contains("quoted basalt", app.NoteCards([doc.id]));
         Assert.Equal(doc.id, Assert.Single(app.AttachmentIndex().Single(a => a.id == picture).owners).id);
         Assert.Equal(doc.id, Assert.Single(app.GetBacklinks(target.id)).srcId);
 
@@ -45,41 +57,15 @@ public sealed class EditorPagesTests : VaultFixture
         var kept = app.ListDocVersions(doc.id).First(v => v.source == "conflict");
         Assert.Equal(body, app.DocVersionContent(kept.id));
         Assert.True(app.RestoreDocVersion(doc.id, kept.id));
+        // The restore keeps the body it replaced, once.
+        var versions = app.ListDocVersions(doc.id);
+        Assert.Equal(["conflict", "restore"], versions.Select(v => v.source).Order());
+        Assert.Equal(Doc(Para("second")), app.DocVersionContent(versions.Single(v => v.source == "restore").id));
 
         // A title typed before any edit is saved with the stored (restored) body, a job with no content.
         Save(app, doc, "Rose garden", null);
         Assert.Equal("Rose garden", app.DocumentMeta(doc.id)!.title);
         Assert.Equal(body, app.LoadDocument(doc.id));
-    }
-
-    [Fact]
-    public void DatabasePageReadsTheRowsItWrites()
-    {
-        using var app = CreateVault();
-        var db = app.CreateDatabase(null, "Books");
-        app.DatabaseSetSchema(db.id, "{\"columns\":[{\"id\":\"pages\",\"name\":\"Pages\",\"type\":\"number\"}," +
-                                     "{\"id\":\"read\",\"name\":\"Read\",\"type\":\"checkbox\"}]}");
-        var row = app.DatabaseCreateRow(db.id);
-        var template = app.DatabaseCreateTemplate(db.id);
-        // databaseSetRowValue passes the page's value as raw JSON; renameDocument names the row.
-        app.DatabaseSetRowValue(row.id, "pages", "320");
-        app.DatabaseSetRowValue(row.id, "read", "true");
-        app.RenameDocument(row.id, "Dune");
-
-        // databaseGet: the page always names a view ("" for the default one).
-        var payload = JsonNode.Parse(app.DatabaseGetLimited(db.id, "", null))!;
-        Assert.Equal(new[] { "pages", "read" }, payload["schema"]!["columns"]!.AsArray().Select(c => (string)c!["id"]!));
-        var shown = Assert.Single(payload["rows"]!.AsArray())!;
-        Assert.Equal(row.id, (string)shown["id"]!);
-        Assert.Equal("Dune", (string)shown["title"]!);
-        Assert.Equal(320, (int)shown["values"]!["pages"]!);
-        Assert.True((bool)shown["values"]!["read"]!);
-
-        // Opening a note in the editor (PanelHost.LoadDoc): a row names its database and a plain
-        // note answers NotFound; the template is the one the database names.
-        Assert.Equal(db.id, app.RowDatabaseId(row.id));
-        Assert.Equal(template.id, app.DatabaseTemplate(db.id));
-        Assert.Throws<QuanotroException.NotFound>(() => app.RowDatabaseId(app.CreateDocument(null).id));
     }
 
     [Fact]

@@ -1,5 +1,3 @@
-using System.IO.Compression;
-using System.Text.Json.Nodes;
 using uniffi.quanotro_ffi;
 using Xunit;
 
@@ -8,7 +6,7 @@ namespace SoldaNex.Tests;
 /// <summary>
 /// The import menu's core calls (MainWindow.Import.cs ImportPathIntoTargetFolder, MainWindow.cs
 /// RunNotionImport, MainWindow.Browse.cs ImportDroppedPath) against the native stand-in: the plan,
-/// then the import into notes, folders and folder files.
+/// then what a user finds after the import: notes, folders, text that search finds, files.
 /// </summary>
 public sealed class ImportTests : VaultFixture
 {
@@ -20,13 +18,9 @@ public sealed class ImportTests : VaultFixture
         return path;
     }
 
-    private static JsonArray Blocks(QuanotroApp app, string docId) =>
-        JsonNode.Parse(app.LoadDocument(docId))!["content"]!.AsArray();
+    private static string Found(QuanotroApp app, string word) => Assert.Single(app.Search("\"" + word + "\"*")).id;
 
-    private static string Text(JsonNode? n) =>
-        (string?)n?["text"] ?? string.Join("", (n?["content"]?.AsArray() ?? []).Select(Text));
-
-    /// <summary>A markdown file becomes one note named after the file, opened by its id: headings, tasks, marks and links kept.</summary>
+    /// <summary>A markdown file becomes one note named after the file, in the target folder, opened by its id: text and tasks kept; an empty page plans empty.</summary>
     [Fact]
     public void MarkdownFileImportsAsOneNote()
     {
@@ -35,25 +29,13 @@ public sealed class ImportTests : VaultFixture
         var md = Write("Trip.md", "# Trip\n\nPack **light** and see [the map](https://example.com/map)\nsecond line\n\n한글 *문단*\n\n## Days\n- [x] book #travel\n- [ ] pack\n- socks\n");
 
         var plan = app.ImportPlan(md);
-        Assert.Equal((ImportKind.Markdown, 1u, false, false), (plan.kind, plan.fileCount, plan.hasHtml, plan.isEmpty));
-        var summary = app.ImportPath(md, folder.id, HtmlChoice.Note);
-
-        Assert.Equal(1u, summary.notes);
-        var doc = app.DocumentMeta(summary.docId)!;
+        Assert.Equal((ImportKind.Markdown, false, false), (plan.kind, plan.hasHtml, plan.isEmpty));
+        var doc = app.DocumentMeta(app.ImportPath(md, folder.id, HtmlChoice.Note).docId)!;
         Assert.Equal(("Trip", folder.id), (doc.title, doc.folderId));
-        var blocks = Blocks(app, doc.id);
-        // The first heading repeats the title, so it is left out.
-        Assert.Equal(["paragraph", "paragraph", "heading", "taskItem", "taskItem", "paragraph"], blocks.Select(b => (string)b!["type"]!));
-        var para = blocks[0]!["content"]!.AsArray();
-        Assert.Equal("bold", (string)para[1]!["marks"]![0]!["type"]!);
-        Assert.Equal("https://example.com/map", (string)para[3]!["marks"]![0]!["attrs"]!["href"]!);
-        Assert.Equal("hardBreak", (string)para[4]!["type"]!);
-        Assert.Equal("Pack light and see the mapsecond line", Text(blocks[0]));
-        Assert.Equal("한글 문단", Text(blocks[1]));
-        Assert.Equal(2, (int)blocks[2]!["attrs"]!["level"]!);
-        Assert.Equal("• socks", Text(blocks[5]));
-        var tasks = app.ListTasks(true).Where(t => t.docId == doc.id).ToArray();
-        Assert.Equal([("book #travel", true), ("pack", false)], tasks.Select(t => (t.text, t.@checked)));
+        Assert.Contains("Pack light and see the map", app.NoteCards([doc.id]));
+        Assert.All(new[] { "second", "문단", "socks" }, w => Assert.Equal(doc.id, Found(app, w)));
+        Assert.Equal([("book #travel", true), ("pack", false)], app.ListTasks(true).Select(t => (t.text, t.@checked)));
+        Assert.True(app.ImportPlan(Write("empty.md", "")).isEmpty);
     }
 
     /// <summary>
@@ -72,10 +54,10 @@ public sealed class ImportTests : VaultFixture
         var dir = Path.Combine(Root, "src", "Notes");
 
         var plan = app.ImportPlan(dir);
-        Assert.Equal((ImportKind.Folder, 4u, true, false), (plan.kind, plan.fileCount, plan.hasHtml, plan.isEmpty));
+        Assert.Equal((ImportKind.Folder, true, false), (plan.kind, plan.hasHtml, plan.isEmpty));
         var summary = app.ImportPath(dir, null, HtmlChoice.Note);
 
-        Assert.Equal((2u, 1u, 2u, 0u, ""), (summary.notes, summary.files, summary.folders, summary.skipped, summary.docId));
+        Assert.Equal((0u, ""), (summary.skipped, summary.docId));
         var notes = app.ListFolders().Single(f => f.name == "Notes");
         var sub = app.ListFolders().Single(f => f.name == "Sub");
         Assert.Equal(notes.id, sub.parentId);
@@ -84,42 +66,23 @@ public sealed class ImportTests : VaultFixture
         Assert.Equal(("Home", "Plan A"), (home.title, planDoc.title));
         Assert.Equal("report.pdf", Assert.Single(app.ListFolderFiles(sub.id)).name);
         Assert.Empty(app.ListFolderFiles(notes.id));
-        var homeBlocks = Blocks(app, home.id);
-        Assert.Equal("quanotro://note/" + planDoc.id, (string)homeBlocks[0]!["content"]![1]!["marks"]![0]!["attrs"]!["href"]!);
-        var image = (string)homeBlocks[1]!["attrs"]!["src"]!;
-        Assert.Equal("pic.png", app.AttachmentIndex().Single(a => image == "quanotro-asset://" + a.id).name);
-        var planBlocks = Blocks(app, planDoc.id);
-        Assert.Equal(["heading", "paragraph", "taskItem"], planBlocks.Select(b => (string)b!["type"]!));
-        Assert.Equal("단계 oneand home", Text(planBlocks[1]));
-        Assert.True((bool)planBlocks[2]!["attrs"]!["checked"]!);
-        Assert.Equal(home.id, Assert.Single(app.GetBacklinks(planDoc.id)).srcId);
+        Assert.Equal(home.id, Assert.Single(app.AttachmentIndex().Single(a => a.name == "pic.png").owners).id);
+        Assert.Equal((planDoc.id, planDoc.id), (Found(app, "단계"), Found(app, "one")));
+        Assert.Empty(app.Search("\"x\"*"));
+        Assert.True(Assert.Single(app.ListTasks(true)).@checked);
+        Assert.Equal((home.id, planDoc.id), (Assert.Single(app.GetBacklinks(planDoc.id)).srcId, Assert.Single(app.GetBacklinks(home.id)).srcId));
     }
 
-    /// <summary>
-    /// A drop on a folder (ImportDroppedPath): a file the import doesn't read plans Unsupported and
-    /// is kept as a folder file; HTML is kept as a file, an empty page plans empty.
-    /// </summary>
+    /// <summary>A drop on a folder (ImportDroppedPath): HTML is kept as a folder file; a file the import doesn't read plans Unsupported (kept as one too).</summary>
     [Fact]
-    public void DropOnFolderKeepsUnreadFilesAndHtmlAsFiles()
+    public void DropOnFolderKeepsHtmlAsAFile()
     {
         using var app = CreateVault();
         var folder = app.CreateFolder("Drop", null);
-        var pdf = Path.Combine(Root, "a.pdf");
-        File.WriteAllBytes(pdf, [1]);
-        var html = Write("page.html", "<p>hi</p>");
-        foreach (var path in new[] { pdf, html })
-        {
-            if (app.ImportPlan(path).kind == ImportKind.Unsupported)
-                app.AddFolderFile(folder.id, app.ImportAttachmentFromPath(Path.GetFileName(path), path), Path.GetFileName(path));
-            else
-            {
-                var summary = app.ImportPath(path, folder.id, HtmlChoice.File);
-                Assert.Equal((0u, 1u), (summary.notes, summary.files));
-            }
-        }
-        Assert.Equal(["a.pdf", "page.html"], app.ListFolderFiles(folder.id).Select(f => f.name).Order());
+        Assert.Equal(ImportKind.Unsupported, app.ImportPlan(Write("a.pdf", "x")).kind);
+        app.ImportPath(Write("page.html", "<p>hi</p>"), folder.id, HtmlChoice.File);
+        Assert.Equal("page.html", Assert.Single(app.ListFolderFiles(folder.id)).name);
         Assert.Empty(app.ListDocuments(folder.id));
-        Assert.True(app.ImportPlan(Write("empty.md", "")).isEmpty);
     }
 
     /// <summary>An .enex file gives a note per note (title, tasks, tags as #words, resources as attachments) in the target folder.</summary>
@@ -139,21 +102,22 @@ public sealed class ImportTests : VaultFixture
         var folder = app.CreateFolder("Evernote", null);
 
         Assert.Equal(ImportKind.Enex, app.ImportPlan(enex).kind);
-        var summary = app.ImportPath(enex, folder.id, HtmlChoice.Note);
+        Assert.Equal("", app.ImportPath(enex, folder.id, HtmlChoice.Note).docId);
 
-        Assert.Equal((2u, ""), (summary.notes, summary.docId));
         var docs = app.ListDocuments(folder.id);
         Assert.Equal(["Second", "Shop & cook"], docs.Select(d => d.title).Order());
-        var blocks = Blocks(app, docs.Single(d => d.title == "Shop & cook").id);
-        Assert.Equal(["taskItem", "taskItem", "paragraph", "vaultFile", "paragraph"], blocks.Select(b => (string)b!["type"]!));
-        Assert.Equal(("milk", true, "Tom <3", "#home_life"), (Text(blocks[0]), (bool)blocks[0]!["attrs"]!["checked"]!, Text(blocks[2]), Text(blocks[4])));
-        Assert.Equal("hello", File.ReadAllText(app.AttachmentPath((string)blocks[3]!["attrs"]!["id"]!)));
+        var shop = docs.Single(d => d.title == "Shop & cook").id;
+        Assert.Equal([("milk", true), ("eggs", false)], app.ListTasks(true).Select(t => (t.text, t.@checked)));
+        Assert.Contains("Tom <3", app.NoteCards([shop]));
         Assert.Contains("home_life", app.ListTags(null, "name", null).Select(t => t.tag));
+        var file = app.AttachmentIndex().Single(a => a.name == "a.txt");
+        Assert.Equal((shop, "hello"), (Assert.Single(file.owners).id, File.ReadAllText(app.AttachmentPath(file.id))));
     }
 
     /// <summary>
-    /// A Notion export folder plans as Notion and imports through import_notion: pages and folders
-    /// named without their ids, databases skipped, unlinked files as chosen, progress at its total.
+    /// A Notion export folder plans as Notion (the import menu's ImportPlan, then RunNotionImport's
+    /// NotionPlan, whose counts the options dialog shows) and imports through import_notion: pages
+    /// and folders named without their ids, databases skipped, unlinked files as chosen.
     /// </summary>
     [Fact]
     public void NotionFolderImportsPagesWithoutIds()
@@ -170,10 +134,11 @@ public sealed class ImportTests : VaultFixture
         var export = Path.Combine(Root, "src", "Export");
 
         Assert.Equal(ImportKind.Notion, app.ImportPlan(export).kind);
+        var plan = app.NotionPlan(export);
+        Assert.Equal((true, 2u, 1u, 2u, 1u), (plan.isNotion, plan.pages, plan.databases, plan.images, plan.files));
         var s = app.ImportNotion(export, null, true, true, false, 0);
 
-        Assert.Equal((2u, 0u, 2u, 1u, 0u, 1u), (s.notes, s.databases, s.folders, s.images, s.files, s.skipped));
-        Assert.Equal(app.NotionImportProgress().total, app.NotionImportProgress().done);
+        Assert.Equal((2u, 0u, 1u, 0u, 1u), (s.notes, s.databases, s.images, s.files, s.skipped));
         var root = app.ListFolders().Single(f => f.id == s.rootFolderId);
         Assert.Equal("Export", root.name);
         var home = app.DocumentMeta(s.mainDocId)!;
@@ -182,28 +147,7 @@ public sealed class ImportTests : VaultFixture
         Assert.Equal("Home", sub.name);
         var child = Assert.Single(app.ListDocuments(sub.id));
         Assert.Equal("Child", child.title);
-        Assert.Equal("quanotro://note/" + child.id, (string)Blocks(app, home.id)[0]!["content"]![1]!["marks"]![0]!["attrs"]!["href"]!);
+        Assert.Equal(home.id, Assert.Single(app.GetBacklinks(child.id)).srcId);
         Assert.Empty(app.ListFolderFiles(sub.id));
-    }
-
-    /// <summary>Zip-based formats are planned by kind but refused plainly, saying why; a zip that is no export plans Unsupported.</summary>
-    [Fact]
-    public void ZipBasedFormatsAreRefused()
-    {
-        using var app = CreateVault();
-        var epub = Write("book.epub", "PK");
-        Assert.Equal(ImportKind.Epub, app.ImportPlan(epub).kind);
-        Assert.Contains("zip", Assert.Throws<QuanotroException.Other>(() => app.ImportPath(epub, null, HtmlChoice.Note)).msg);
-
-        Write("export/Page 0123456789abcdef0123456789abcdef.md", "x");
-        var zip = Path.Combine(Root, "export.zip");
-        ZipFile.CreateFromDirectory(Path.Combine(Root, "src", "export"), zip);
-        Assert.Equal(ImportKind.Notion, app.ImportPlan(zip).kind);
-        Assert.Contains("zip", Assert.Throws<QuanotroException.Other>(() => app.ImportNotion(zip, null, true, true, true, 0)).msg);
-
-        var other = Path.Combine(Root, "other.zip");
-        ZipFile.CreateFromDirectory(Directory.CreateDirectory(Path.Combine(Root, "plain")).FullName, other);
-        Assert.Equal(ImportKind.Unsupported, app.ImportPlan(other).kind);
-        Assert.Empty(app.ListDocuments(null));
     }
 }

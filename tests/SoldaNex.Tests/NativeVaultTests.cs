@@ -184,7 +184,7 @@ public sealed class NativeVaultTests : VaultFixture
         Assert.Null(app.DocumentMeta(loose.id));
     }
 
-    /// <summary>The backup settings take a folder when the check answers null; any answer is an error key.</summary>
+    /// <summary>The backup settings take a folder when the check answers null; a refusal is a key the settings and the snapshot dialog show through T(key).</summary>
     [Fact]
     public void BackupDestinationCheckAnswersNullForAUsableFolder()
     {
@@ -193,13 +193,29 @@ public sealed class NativeVaultTests : VaultFixture
         var baseDir = Path.Combine(Root, "vaults");
         var dest = Directory.CreateDirectory(Path.Combine(Root, "backups")).FullName;
         Assert.Null(app.BackupCheckDestination(dest, baseDir, spaces));
-        Assert.NotNull(app.BackupCheckDestination(Path.Combine(VaultPath, "backups"), baseDir, spaces));
+        var strings = new ShellStrings(app);
+        foreach (var (key, refused) in new[] { ("error.backup_dest_inside_space", Path.Combine(VaultPath, "backups")),
+                     ("error.backup_dest_empty", " "), ("error.backup_dest_missing", Path.Combine(Root, "no", "such")) })
+        {
+            Assert.Equal(key, app.BackupCheckDestination(refused, baseDir, spaces));
+            Assert.NotEqual("", strings[key, ""]);
+        }
     }
 
+    /// <summary>The snapshot dialog: an existing file chosen to overwrite is taken, a locked space left out; the snapshot is listed and restored.</summary>
     [Fact]
     public void SnapshotIsListedAndRestored()
     {
-        string id, noteId;
+        var basePath = Path.Combine(Root, "vaults");
+        var lockedPath = Path.Combine(basePath, "Locked");
+        string id, noteId, lockedId;
+        using (var other = new QuanotroApp(ConfigDir))
+        {
+            Directory.CreateDirectory(lockedPath);
+            other.CreateVaultLocal(lockedPath, Password);
+            lockedId = other.VaultId()!;
+            other.Lock();
+        }
         using (var app = CreateVault())
         {
             id = app.VaultId()!;
@@ -210,10 +226,11 @@ public sealed class NativeVaultTests : VaultFixture
         using (var spare = new QuanotroApp(ConfigDir))
             spare.SetSettingsJson("{\"theme_mode\":\"dark\"}");
         using var vaults = QuanotroVaults.New(ConfigDir);
-        var spaces = new[] { new VaultPathFfi(id, VaultPath) };
+        var spaces = new[] { new VaultPathFfi(id, VaultPath), new VaultPathFfi(lockedId, lockedPath) };
         var file = Path.Combine(Root, "backup.qsnap");
-        Assert.Null(vaults.SnapshotCheckDestination(file, Path.Combine(Root, "vaults"), spaces));
-        vaults.SnapshotCreate(file, "snap pass", Path.Combine(Root, "vaults"), spaces, "test");
+        File.WriteAllText(file, "an older snapshot");
+        Assert.Null(vaults.SnapshotCheckDestination(file, basePath, spaces));
+        Assert.Equal(lockedId, Assert.Single(vaults.SnapshotCreate(file, "snap pass", basePath, spaces, "test").skippedLocked));
 
         Assert.Equal(id, Assert.Single(vaults.SnapshotInspect(file).spaces).vaultId);
         Assert.False(vaults.SnapshotCheckSettingsPassword(file, "wrong"));

@@ -8,39 +8,29 @@ namespace SoldaNex.Tests;
 /// </summary>
 public sealed class SidebarTreeTests : VaultFixture
 {
-    /// <summary>The tree puts a row whose order is 0 (never saved) last, so saved rows never hold 0.</summary>
+    /// <summary>
+    /// The tree puts a row whose order is 0 (never saved) last, so saved rows never hold 0; a drag
+    /// inside a folder sends its folders and notes in one order (ReorderInFolder), which the tree
+    /// merges back.
+    /// </summary>
     [Fact]
     public void NewAndReorderedRowsHoldSavedOrders()
-    {
-        using var app = CreateVault();
-        var folder = app.CreateFolder("Projects", null);
-        var first = app.CreateDocument(folder.id);
-        var second = app.CreateDocument(folder.id);
-        var sub = app.CreateSubnote(first.id, "Step");
-
-        Assert.All(app.ListFolders(), f => Assert.NotEqual(0, f.sortOrder));
-        Assert.All(app.ListDocuments(folder.id), d => Assert.NotEqual(0, d.sortOrder));
-        Assert.NotEqual(0, Assert.Single(app.ListNoteChildren()).doc.sortOrder);
-
-        app.ReorderNoteChildren(first.id, [sub.id]);
-        app.ReorderDocuments(folder.id, [second.id, first.id]);
-        Assert.Equal(new[] { second.id, first.id }, app.ListDocuments(folder.id).Select(d => d.id));
-        Assert.All(app.ListDocuments(folder.id), d => Assert.NotEqual(0, d.sortOrder));
-        Assert.NotEqual(0, Assert.Single(app.ListNoteChildren()).doc.sortOrder);
-    }
-
-    /// <summary>A drag inside a folder sends its folders and notes in one order (ReorderInFolder); the tree merges them back in it.</summary>
-    [Fact]
-    public void FolderChildrenReorderedTogetherComeBackInThatOrder()
     {
         using var app = CreateVault();
         var folder = app.CreateFolder("Projects", null);
         var drafts = app.CreateFolder("Drafts", folder.id);
         var a = app.CreateDocument(folder.id);
         var b = app.CreateDocument(folder.id);
+        var sub = app.CreateSubnote(a.id, "Step");
 
+        Assert.All(app.ListFolders(), f => Assert.NotEqual(0, f.sortOrder));
+        Assert.All(app.ListDocuments(folder.id), d => Assert.NotEqual(0, d.sortOrder));
+        Assert.NotEqual(0, Assert.Single(app.ListNoteChildren()).doc.sortOrder);
+
+        app.ReorderNoteChildren(a.id, [sub.id]);
         app.ReorderSidebarChildren(folder.id,
             [SidebarOrder.Key(false, b.id), SidebarOrder.Key(true, drafts.id), SidebarOrder.Key(false, a.id)]);
+        Assert.NotEqual(0, Assert.Single(app.ListNoteChildren()).doc.sortOrder);
 
         var subfolders = app.ListFolders().Where(f => f.parentId == folder.id).ToList();
         var notes = app.ListDocuments(folder.id).ToList();
