@@ -795,9 +795,6 @@ impl AppApi for App {
     fn reorder_sidebar_children(&self, container_id: String, items: Vec<String>) {
         self.write_quiet(|_, d| Ok(Self::set_orders(d, &items)))
     }
-    fn reorder_documents(&self, folder_id: String, ids: Vec<String>) {
-        self.write_quiet(|_, d| Ok(Self::set_orders(d, &ids)))
-    }
     fn reorder_note_children(&self, parent_id: String, ids: Vec<String>) {
         self.write_quiet(|_, d| Ok(Self::set_orders(d, &ids)))
     }
@@ -1863,9 +1860,6 @@ impl AppApi for App {
         if let Some(o) = old {
             callback_free("synclistener", o.0);
         }
-    }
-    fn sync_status(&self) -> String {
-        "off:no-peers".into()
     }
     fn sync_status_full(&self) -> SyncStatusFfi {
         SyncStatusFfi { running: false, status: "off:no-peers".into(), devices: vec![], wan_status: "off".into(), wan_host_status: "off".into(), wan_peer_status: "off".into() }
