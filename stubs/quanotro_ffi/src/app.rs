@@ -596,7 +596,7 @@ impl AppApi for App {
         let d = v.lock();
         let live = |f: &&Folder| f.trashed_at == 0;
         Ok(VaultStats {
-            notes: d.idx.docs.iter().filter(|x| x.trashed_at == 0).count() as u32,
+            notes: Self::live_notes(&d).count() as u32,
             folders: d.idx.folders.iter().filter(live).filter(|f| f.kind != "section").count() as u32,
             sections: d.idx.folders.iter().filter(live).filter(|f| f.kind == "section").count() as u32,
             attachment_bytes: if include_disk_usage { Some(tree_size(&v.path.join("attachments")) as i64) } else { None },
@@ -1711,7 +1711,7 @@ impl AppApi for App {
         let started = now_ms();
         let v = self.v()?;
         let d = v.lock();
-        let missing: Vec<&Doc> = d.idx.docs.iter().filter(|x| x.trashed_at == 0 && !v.body_path(&x.id).exists()).collect();
+        let missing: Vec<&Doc> = Self::live_notes(&d).filter(|x| !v.body_path(&x.id).exists()).collect();
         let bodies = std::fs::read_dir(v.path.join("notes")).map(|r| r.flatten().count() as u64).unwrap_or(0);
         let mut issues = Vec::new();
         if !missing.is_empty() {
@@ -1732,7 +1732,7 @@ impl AppApi for App {
             });
         }
         let entries = (d.idx.docs.len() + d.idx.folders.len()) as u64;
-        let live = (d.idx.docs.iter().filter(|x| x.trashed_at == 0).count() + d.idx.folders.iter().filter(|x| x.trashed_at == 0).count()) as u64;
+        let live = (Self::live_notes(&d).count() + d.idx.folders.iter().filter(|x| x.trashed_at == 0).count()) as u64;
         Ok(SpaceIntegrityReport {
             entries,
             live,
