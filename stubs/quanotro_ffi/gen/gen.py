@@ -35,8 +35,6 @@ class Types:
     def __init__(self, model):
         self.records = {k: v for k, v in model['records'].items() if v['kind'] == 'record'}
         self.enums = {k: v for k, v in model['enums'].items() if k in model['records'] and model['records'][k]['kind'] == 'enum'}
-        if 'VaultStats' not in self.records:
-            print('warn: no VaultStats record in the bindings', file=sys.stderr)
 
     def rust(self, c):
         if c in PRIM: return PRIM[c]
@@ -76,12 +74,6 @@ class Types:
         if n in CALLBACKS: return f'{v}.0'
         if self.raw(c) == 'RustBuffer': return f'lower_buf(&{v})'
         return v
-
-def params_of(decl_text):
-    m = re.search(r'\(([^)]*)\)', decl_text or '')
-    if not m: return None
-    from parse import split_top
-    return [snake(p.split()[-1].split('=')[0]) for p in split_top(m.group(1)) if p.strip()]
 
 def main():
     model = parse()
