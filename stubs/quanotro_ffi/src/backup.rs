@@ -523,7 +523,7 @@ pub fn snapshot_inspect(cfg: &Path, path: &str) -> R<SnapshotInfoFfi> {
 
 pub fn snapshot_check_settings_password(path: &str, password: &str) -> R<bool> {
     let m = manifest(&read_archive(path)?)?;
-    Ok(password_hash(&m.s("salt"), password) == m.s("check"))
+    Ok(store::check_password(&m, password))
 }
 
 fn space_head(entries: &[(String, Vec<u8>)], vault_id: &str) -> Option<Json> {
@@ -550,7 +550,7 @@ pub fn snapshot_restore(core: &Arc<Core>, path: &str, settings_password: Option<
     let m = manifest(&entries)?;
     let mut out = SnapshotRestoredFfi::default();
     if let Some(pw) = settings_password.filter(|p| !p.is_empty()) {
-        if password_hash(&m.s("salt"), &pw) != m.s("check") {
+        if !store::check_password(&m, &pw) {
             return Err(QErr::WrongPassword);
         }
         if let Some((_, b)) = entries.iter().find(|(n, _)| n == "settings/settings.json") {
