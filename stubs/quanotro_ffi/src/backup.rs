@@ -11,7 +11,7 @@ use crate::objects::Core;
 use crate::store::{self, Data, Vault};
 use crate::util::*;
 use std::collections::HashMap;
-use std::io::{Read, Write};
+use std::io::Read;
 use std::path::{Path, PathBuf};
 use std::sync::Arc;
 
@@ -406,21 +406,14 @@ fn add_tree(out: &mut Vec<(String, Vec<u8>)>, root: &Path, dir: &Path, prefix: &
 }
 
 fn write_archive(path: &Path, entries: &[(String, Vec<u8>)]) -> std::io::Result<()> {
-    if let Some(p) = path.parent() {
-        std::fs::create_dir_all(p)?;
-    }
-    let tmp = path.with_extension("partial");
-    let mut f = std::io::BufWriter::new(std::fs::File::create(&tmp)?);
-    f.write_all(MAGIC)?;
+    let mut f = MAGIC.to_vec();
     for (name, data) in entries {
-        f.write_all(&(name.len() as u32).to_be_bytes())?;
-        f.write_all(name.as_bytes())?;
-        f.write_all(&(data.len() as u64).to_be_bytes())?;
-        f.write_all(data)?;
+        f.extend_from_slice(&(name.len() as u32).to_be_bytes());
+        f.extend_from_slice(name.as_bytes());
+        f.extend_from_slice(&(data.len() as u64).to_be_bytes());
+        f.extend_from_slice(data);
     }
-    f.flush()?;
-    drop(f);
-    std::fs::rename(&tmp, path)
+    write_atomic(path, &f)
 }
 
 fn read_archive(path: &str) -> R<Vec<(String, Vec<u8>)>> {
