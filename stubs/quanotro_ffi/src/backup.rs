@@ -11,7 +11,6 @@ use crate::objects::Core;
 use crate::store::{self, Data, Vault};
 use crate::util::*;
 use std::collections::HashMap;
-use std::io::Read;
 use std::path::{Path, PathBuf};
 use std::sync::Arc;
 
@@ -417,8 +416,7 @@ fn write_archive(path: &Path, entries: &[(String, Vec<u8>)]) -> std::io::Result<
 }
 
 fn read_archive(path: &str) -> R<Vec<(String, Vec<u8>)>> {
-    let mut b = Vec::new();
-    std::fs::File::open(path)?.read_to_end(&mut b)?;
+    let b = std::fs::read(path)?;
     if !b.starts_with(MAGIC) {
         return Err(QErr::Vault("not a snapshot file".into()));
     }
