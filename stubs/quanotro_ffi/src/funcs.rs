@@ -122,12 +122,6 @@ impl VaultsApi for Vaults {
         drop(reg);
         entries.iter().map(|e| entry_ffi(&self.core, e)).collect()
     }
-    fn entry(&self, vault_id: String) -> Option<VaultEntryFfi> {
-        let mut reg = store::Registry::open(&self.core.config_dir);
-        let e = reg.find(&vault_id).cloned();
-        drop(reg);
-        e.map(|e| entry_ffi(&self.core, &e))
-    }
     fn register(&self, path: String, kind: String, ios_bookmark: Option<String>, name: String) -> R<VaultEntryFfi> {
         let head = store::read_head(Path::new(&path)).ok_or(QErr::NotFound)?;
         let mut reg = store::Registry::open(&self.core.config_dir);
