@@ -11,7 +11,6 @@ use crate::objects::Core;
 use crate::store::{self, Data, Vault};
 use crate::util::*;
 use std::collections::HashMap;
-use std::io::{Read, Write};
 use std::path::{Path, PathBuf};
 use std::sync::Arc;
 
@@ -406,26 +405,18 @@ fn add_tree(out: &mut Vec<(String, Vec<u8>)>, root: &Path, dir: &Path, prefix: &
 }
 
 fn write_archive(path: &Path, entries: &[(String, Vec<u8>)]) -> std::io::Result<()> {
-    if let Some(p) = path.parent() {
-        std::fs::create_dir_all(p)?;
-    }
-    let tmp = path.with_extension("partial");
-    let mut f = std::io::BufWriter::new(std::fs::File::create(&tmp)?);
-    f.write_all(MAGIC)?;
+    let mut f = MAGIC.to_vec();
     for (name, data) in entries {
-        f.write_all(&(name.len() as u32).to_be_bytes())?;
-        f.write_all(name.as_bytes())?;
-        f.write_all(&(data.len() as u64).to_be_bytes())?;
-        f.write_all(data)?;
+        f.extend_from_slice(&(name.len() as u32).to_be_bytes());
+        f.extend_from_slice(name.as_bytes());
+        f.extend_from_slice(&(data.len() as u64).to_be_bytes());
+        f.extend_from_slice(data);
     }
-    f.flush()?;
-    drop(f);
-    std::fs::rename(&tmp, path)
+    write_atomic(path, &f)
 }
 
 fn read_archive(path: &str) -> R<Vec<(String, Vec<u8>)>> {
-    let mut b = Vec::new();
-    std::fs::File::open(path)?.read_to_end(&mut b)?;
+    let b = std::fs::read(path)?;
     if !b.starts_with(MAGIC) {
         return Err(QErr::Vault("not a snapshot file".into()));
     }
@@ -523,7 +514,7 @@ pub fn snapshot_inspect(cfg: &Path, path: &str) -> R<SnapshotInfoFfi> {
 
 pub fn snapshot_check_settings_password(path: &str, password: &str) -> R<bool> {
     let m = manifest(&read_archive(path)?)?;
-    Ok(password_hash(&m.s("salt"), password) == m.s("check"))
+    Ok(store::check_password(&m, password))
 }
 
 fn space_head(entries: &[(String, Vec<u8>)], vault_id: &str) -> Option<Json> {
@@ -550,7 +541,7 @@ pub fn snapshot_restore(core: &Arc<Core>, path: &str, settings_password: Option<
     let m = manifest(&entries)?;
     let mut out = SnapshotRestoredFfi::default();
     if let Some(pw) = settings_password.filter(|p| !p.is_empty()) {
-        if password_hash(&m.s("salt"), &pw) != m.s("check") {
+        if !store::check_password(&m, &pw) {
             return Err(QErr::WrongPassword);
         }
         if let Some((_, b)) = entries.iter().find(|(n, _)| n == "settings/settings.json") {
