@@ -1210,10 +1210,7 @@ function pickEmbed(type) {
   const spec = EMBEDS[type], docId = E.docId, at = currentBlock();
   const place = (id, title) => {
     if (E.docId !== docId || !id) return notice(t('editor.insert_failed', '넣지 못했습니다.'));
-    const d = blockToDom({ type, attrs: { id, title: title || '' } });
-    if (at && at.parentNode === body) at.after(d); else body.append(d);
-    caretAt(body, Array.prototype.indexOf.call(body.childNodes, d) + 1);
-    changed();
+    insertBlockAfter(blockToDom({ type, attrs: { id, title: title || '' } }), at);
   };
   const create = () => type === 'spreadsheetBlock'
     ? request({ type: 'createInlineSpreadsheet', hostDocId: docId }, 'createInlineSpreadsheetResult', r => place(r.docId, r.title))
