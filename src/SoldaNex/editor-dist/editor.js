@@ -1155,14 +1155,12 @@ const EMBEDS = {
   databaseBlock: { glyph: '🗃', label: ['editor.insert_database', '데이터베이스'], create: false,
     list: ['listDatabases', 'databasesResult', 'databases'] },
 };
-const embedLabel = (type, title) => EMBEDS[type].glyph + ' ' + (title || t('editor.untitled', '제목 없음'));
+const embedLabel = (type, title) => EMBEDS[type].glyph + ' ' + (title || untitled());
 let embedTitlesTimer = 0;
 
 function embedBlock(n) {
   const a = n.attrs || {};
-  const link = el('a', {}, embedLabel(n.type, a.title));
-  link.setAttribute('href', 'quanotro://note/' + encodeURIComponent(a.id || ''));
-  const d = atom(n, 'div', link);
+  const d = atom(n, 'div', linkEl('quanotro://note/' + encodeURIComponent(a.id || ''), embedLabel(n.type, a.title)));
   d.classList.add('file');
   d.dataset.embed = n.type;
   clearTimeout(embedTitlesTimer);
