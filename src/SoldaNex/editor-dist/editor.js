@@ -403,8 +403,7 @@ function findClose() {
 let shortcutOverrides = {};
 const FIND_KEYS = { findNext: 'Mod-G', findPrev: 'Mod-Shift-G' };
 document.addEventListener('keydown', e => {
-  const key = e.key.length === 1 ? e.key.toUpperCase() : e.key;
-  const combo = [(e.ctrlKey || e.metaKey) && 'Mod', e.altKey && 'Alt', e.shiftKey && 'Shift', key].filter(Boolean).join('-');
+  const combo = comboOf(e);
   const back = combo === (shortcutOverrides.findPrev || FIND_KEYS.findPrev);
   if (!findBox.value || !(back || combo === (shortcutOverrides.findNext || FIND_KEYS.findNext))) return;
   e.preventDefault();
