@@ -403,8 +403,7 @@ function findClose() {
 let shortcutOverrides = {};
 const FIND_KEYS = { findNext: 'Mod-G', findPrev: 'Mod-Shift-G' };
 document.addEventListener('keydown', e => {
-  const key = e.key.length === 1 ? e.key.toUpperCase() : e.key;
-  const combo = [(e.ctrlKey || e.metaKey) && 'Mod', e.altKey && 'Alt', e.shiftKey && 'Shift', key].filter(Boolean).join('-');
+  const combo = comboOf(e);
   const back = combo === (shortcutOverrides.findPrev || FIND_KEYS.findPrev);
   if (!findBox.value || !(back || combo === (shortcutOverrides.findNext || FIND_KEYS.findNext))) return;
   e.preventDefault();
@@ -1155,14 +1154,12 @@ const EMBEDS = {
   databaseBlock: { glyph: '🗃', label: ['editor.insert_database', '데이터베이스'], create: false,
     list: ['listDatabases', 'databasesResult', 'databases'] },
 };
-const embedLabel = (type, title) => EMBEDS[type].glyph + ' ' + (title || t('editor.untitled', '제목 없음'));
+const embedLabel = (type, title) => EMBEDS[type].glyph + ' ' + (title || untitled());
 let embedTitlesTimer = 0;
 
 function embedBlock(n) {
   const a = n.attrs || {};
-  const link = el('a', {}, embedLabel(n.type, a.title));
-  link.setAttribute('href', 'quanotro://note/' + encodeURIComponent(a.id || ''));
-  const d = atom(n, 'div', link);
+  const d = atom(n, 'div', linkEl('quanotro://note/' + encodeURIComponent(a.id || ''), embedLabel(n.type, a.title)));
   d.classList.add('file');
   d.dataset.embed = n.type;
   clearTimeout(embedTitlesTimer);
@@ -1210,10 +1207,7 @@ function pickEmbed(type) {
   const spec = EMBEDS[type], docId = E.docId, at = currentBlock();
   const place = (id, title) => {
     if (E.docId !== docId || !id) return notice(t('editor.insert_failed', '넣지 못했습니다.'));
-    const d = blockToDom({ type, attrs: { id, title: title || '' } });
-    if (at && at.parentNode === body) at.after(d); else body.append(d);
-    caretAt(body, Array.prototype.indexOf.call(body.childNodes, d) + 1);
-    changed();
+    insertBlockAfter(blockToDom({ type, attrs: { id, title: title || '' } }), at);
   };
   const create = () => type === 'spreadsheetBlock'
     ? request({ type: 'createInlineSpreadsheet', hostDocId: docId }, 'createInlineSpreadsheetResult', r => place(r.docId, r.title))
