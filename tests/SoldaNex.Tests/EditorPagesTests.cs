@@ -28,7 +28,7 @@ public sealed class EditorPagesTests : VaultFixture
         // editor.js domToDoc: a task is a top-level taskItem with inline text, an image keeps its
         // asset src, a link to a note is a link mark; the shortcuts' blocks (README "Note content
         // format") hold text that is searched, carries tags and fills the note cards.
-        var body = Doc("{\"type\":\"taskItem\",\"attrs\":{\"checked\":false},\"content\":[{\"type\":\"text\",\"text\":\"water the #roses\"}]}",
+        var body = Doc("{\"type\":\"taskItem\",\"attrs\":{\"checked\":false},\"content\":[" + Text("water the #roses") + "]}",
                        "{\"type\":\"image\",\"attrs\":{\"src\":\"quanotro-asset://" + picture + "\"}}", Link("see", target.id),
                        Block("callout", Text("mind the #kiln")), Block("blockquote", Para("quoted basalt")),
                        Block("codeBlock", Text("let x = 1;\\nlet granite = 2;")), Block("caption", Text("figure of #clay")),
