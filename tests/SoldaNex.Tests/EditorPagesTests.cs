@@ -20,7 +20,6 @@ public sealed class EditorPagesTests : VaultFixture
     public void EditorSavesComeBackAsThePageWroteThem()
     {
         using var app = CreateVault();
-        app.RememberPassword(Password);
         var target = app.CreateDocument(null);
         var doc = app.CreateDocument(null);
         var before = app.LoadDocumentForEdit(doc.id).@base;
