@@ -209,10 +209,8 @@ public sealed class NativeVaultTests : VaultFixture
         var basePath = Path.Combine(Root, "vaults");
         var lockedPath = Path.Combine(basePath, "Locked");
         string id, noteId, lockedId;
-        using (var other = new QuanotroApp(ConfigDir))
+        using (var other = CreateVault(lockedPath))
         {
-            Directory.CreateDirectory(lockedPath);
-            other.CreateVaultLocal(lockedPath, Password);
             lockedId = other.VaultId()!;
             other.Lock();
         }
@@ -352,10 +350,7 @@ public sealed class NativeVaultTests : VaultFixture
         app.CreateDocument(folder.id);
         // The folder list's "파일 추가…" (AddFileBtn_Click).
         app.AddFolderFile(folder.id, app.ImportAttachment("plan.pdf", [1, 2, 3]), "plan.pdf");
-        using var other = new QuanotroApp(ConfigDir);
-        var otherPath = Path.Combine(Root, "vaults", "Other");
-        Directory.CreateDirectory(otherPath);
-        other.CreateVaultLocal(otherPath, Password);
+        using var other = CreateVault(Path.Combine(Root, "vaults", "Other"));
         // CopyFolderToVault, twice; each copy's folder list shows its file.
         var files = Enumerable.Range(0, 2)
             .Select(_ => Assert.Single(other.ListFolderFiles(app.CopyFolderToVault(folder.id, other, "홈").rootFolderId)))

@@ -18,12 +18,14 @@ public abstract class VaultFixture : IDisposable
         try { Directory.Delete(Root, true); } catch { }
     }
 
+    private protected virtual QuanotroApp CreateVault() => CreateVault(VaultPath);
+
     /// <summary>The start screen's simple create: a spare app creates and opens the vault.</summary>
-    private protected virtual QuanotroApp CreateVault()
+    private protected QuanotroApp CreateVault(string path)
     {
         var app = new QuanotroApp(ConfigDir);
-        Directory.CreateDirectory(VaultPath);
-        app.CreateVaultLocal(VaultPath, Password);
+        Directory.CreateDirectory(path);
+        app.CreateVaultLocal(path, Password);
         return app;
     }
 
