@@ -48,10 +48,10 @@ public sealed class ImportTests : VaultFixture
         using var app = CreateVault();
         Write("Notes/Home.md", "See [the plan](Sub/Plan%20A.html)\n![pic](pic.png)\n");
         Write("Notes/Sub/Plan A.html", "<html><head><title>x</title><style>p{}</style></head><body><h1>Plan</h1><p>단계 <b>one</b><br>and <a href=\"../Home.md\">home</a></p><ul><li><input type=\"checkbox\" checked> done</li></ul></body></html>");
-        File.WriteAllBytes(Path.Combine(Root, "src", "Notes", "pic.png"), [1, 2, 3]);
-        File.WriteAllBytes(Path.Combine(Root, "src", "Notes", "Sub", "report.pdf"), [4, 5]);
-        File.WriteAllText(Path.Combine(Root, "src", "Notes", ".DS_Store"), "x");
         var dir = Path.Combine(Root, "src", "Notes");
+        File.WriteAllBytes(Path.Combine(dir, "pic.png"), [1, 2, 3]);
+        File.WriteAllBytes(Path.Combine(dir, "Sub", "report.pdf"), [4, 5]);
+        File.WriteAllText(Path.Combine(dir, ".DS_Store"), "x");
 
         var plan = app.ImportPlan(dir);
         Assert.Equal((ImportKind.Folder, true, false), (plan.kind, plan.hasHtml, plan.isEmpty));
@@ -128,10 +128,10 @@ public sealed class ImportTests : VaultFixture
         Write($"Export/Home {id}/Child {id}.md", "# Child\n\ntext\n");
         Write($"Export/Tasks {id}.csv", "Name\nA");
         Write($"Export/Tasks {id}_all.csv", "Name\nA");
-        File.WriteAllBytes(Path.Combine(Root, "src", "Export", $"Home {id}", "pic.png"), [1, 2]);
-        File.WriteAllBytes(Path.Combine(Root, "src", "Export", $"Home {id}", "loose.png"), [3]);
-        File.WriteAllBytes(Path.Combine(Root, "src", "Export", "notes.pdf"), [4]);
         var export = Path.Combine(Root, "src", "Export");
+        File.WriteAllBytes(Path.Combine(export, $"Home {id}", "pic.png"), [1, 2]);
+        File.WriteAllBytes(Path.Combine(export, $"Home {id}", "loose.png"), [3]);
+        File.WriteAllBytes(Path.Combine(export, "notes.pdf"), [4]);
 
         Assert.Equal(ImportKind.Notion, app.ImportPlan(export).kind);
         var plan = app.NotionPlan(export);
