@@ -571,8 +571,6 @@ public partial class MainWindow
             }
             // Flushed after every attempt, whether it succeeded or failed.
             FlushPendingApprovalRetry(vaultId);
-            // A failed write leaves the dialog open: Save writes the whole set again.
-            pendingAdmin = null;
             // The password is cleared after every attempt, so each retry must be signed with the
             // password typed again.
             pw.Clear();
