@@ -153,7 +153,6 @@ public partial class MainWindow : Window
         switch (item.Kind)
         {
             case "folder":
-                _targetFolderId = item.Id;
                 ShowFiles(item.Id);
                 break;
             case "note":
