@@ -184,8 +184,7 @@ public partial class MainWindow : Window
                 }
                 if (JoinReturnsToForm(status.state))
                 {
-                    StopJoinPoll();
-                    try { _pending.JoinCancel(); } catch { }
+                    CancelJoinRequest();
                     SetJoinPhase(JoinPhase.Form);
                     ShowJoinStatus(status.state, status.message, true);
                     return;
