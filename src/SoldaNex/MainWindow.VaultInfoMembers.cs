@@ -325,12 +325,12 @@ public partial class MainWindow
 
     // ------------------------------------------------------------------ closure holders
 
-    private sealed partial class bbz
+    // The join-request answer's state; the two holders differ only in the window's field name.
+    private abstract class JoinAnswerFields
     {
         public QuanotroApp app = null!;
         public JoinRequestFfi req = null!;
         public string? vaultId;
-        public MainWindow hth = null!;
         public Window win = null!;
         public PasswordBox pw = null!;
         public Button deny = null!;
@@ -342,21 +342,14 @@ public partial class MainWindow
         public bool refused;
     }
 
-    private sealed partial class JoinRequestPrompt
+    private sealed partial class bbz : JoinAnswerFields
     {
-        public QuanotroApp app = null!;
-        public JoinRequestFfi req = null!;
-        public string? vaultId;
+        public MainWindow hth = null!;
+    }
+
+    private sealed partial class JoinRequestPrompt : JoinAnswerFields
+    {
         public MainWindow main = null!;
-        public Window win = null!;
-        public PasswordBox pw = null!;
-        public Button deny = null!;
-        public Button approve = null!;
-        public TextBlock error = null!;
-        public TextBlock busyLine = null!;
-        public bool busy;
-        public bool answered;
-        public bool refused;
     }
 
     private sealed partial class bcs
