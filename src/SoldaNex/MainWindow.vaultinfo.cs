@@ -256,8 +256,7 @@ public partial class MainWindow
     {
         var s = Strings;
         var id = entry.vaultId;
-        // Each change sends the stored look as it is now, not as it was when the page was built.
-        VaultEntryFfi Now() => RegistryEntry(id) ?? entry;
+        // A null icon or colour keeps the stored one, not the one the page was built with.
         var section = InfoSection(root, s["settings.vaultinfo_identity", "이름과 아이콘"]);
 
         // The name is committed on LostFocus rather than per keystroke, so each edit causes a
@@ -274,7 +273,7 @@ public partial class MainWindow
             // Empty clears the override and falls back to the folder name, which is what a user
             // with no opinion expects, instead of leaving a label that can never be blanked.
             SetVaultAppearance(id, string.Equals(typed, placeholder, StringComparison.Ordinal) ? "" : typed,
-                Now().icon, Now().color, error);
+                null, null, error);
         };
         // Enter drops keyboard focus, which raises LostFocus and so commits the name.
         nameBox.KeyDown += (_, e) => { if (e.Key == Key.Enter) Keyboard.ClearFocus(); };
@@ -287,9 +286,9 @@ public partial class MainWindow
         section.Children.Add(SettingsChrome.HairlineRect());
 
         section.Children.Add(new TextBlock { Text = s["editor.icon.pick", "아이콘 선택"], Margin = new Thickness(0, 10, 0, 4) });
-        // Each appearance change sends all four fields, taking the name from the box's current
+        // Each appearance change also sends the name, taken from the box's current
         // text.
-        var picker = BuildIconPicker(entry.icon, choice => SetVaultAppearance(id, nameBox.Text, choice, Now().color, error));
+        var picker = BuildIconPicker(entry.icon, choice => SetVaultAppearance(id, nameBox.Text, choice, null, error));
         picker.MaxWidth = 460;
         picker.HorizontalAlignment = HorizontalAlignment.Left;
         section.Children.Add(picker);
@@ -301,7 +300,7 @@ public partial class MainWindow
             Margin = new Thickness(0, 4, 0, 0),
         };
         // Clearing the icon sends an empty icon and keeps the other fields.
-        clearIcon.Click += (_, _) => SetVaultAppearance(id, nameBox.Text, "", Now().color, error);
+        clearIcon.Click += (_, _) => SetVaultAppearance(id, nameBox.Text, "", null, error);
         section.Children.Add(clearIcon);
 
         var colors = new WrapPanel { MaxWidth = 460 };
@@ -338,7 +337,7 @@ public partial class MainWindow
             };
             // The loop variable is captured per iteration, so each swatch sends its own colour
             // value.
-            swatch.Click += (_, _) => SetVaultAppearance(id, nameBox.Text, Now().icon, value, error);
+            swatch.Click += (_, _) => SetVaultAppearance(id, nameBox.Text, null, value, error);
             colors.Children.Add(swatch);
         }
         section.Children.Add(SettingsChrome.HairlineRect(new Thickness(0, 10, 0, 0)));
@@ -360,12 +359,12 @@ public partial class MainWindow
         {
             var c = hexBox.Text.Trim();
             // An empty box clears the colour, the same as the ∅ swatch.
-            if (c.Length == 0) { SetVaultAppearance(id, nameBox.Text, Now().icon, "", error); return; }
+            if (c.Length == 0) { SetVaultAppearance(id, nameBox.Text, null, "", error); return; }
             // Invalid text is reported through ShowVaultIssue and nothing is saved; the box keeps
             // what was typed.
             if (!IsHexColor(c)) { ShowVaultIssue("props.color_invalid", "색은 #RRGGBB 형태여야 합니다."); return; }
             // Colours are upper-cased before saving, so "#a1b2c3" is stored as "#A1B2C3".
-            SetVaultAppearance(id, nameBox.Text, Now().icon, c.ToUpperInvariant(), error);
+            SetVaultAppearance(id, nameBox.Text, null, c.ToUpperInvariant(), error);
         };
         hexBox.KeyDown += (_, e) => { if (e.Key == Key.Enter) Keyboard.ClearFocus(); };
         hexRow.Children.Add(hexBox);
