@@ -44,7 +44,7 @@ public partial class MainWindow : Window
     private WrapPanel BuildRail(bool lockScreen)
     {
         var s = Strings;
-        var dark = EffectiveDark(_settings.GetString("theme_mode", "light"));
+        var dark = g_is_dark();
         var row = new WrapPanel
         {
             Orientation = Orientation.Horizontal,

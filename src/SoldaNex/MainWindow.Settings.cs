@@ -66,7 +66,7 @@ public partial class MainWindow : Window
             ApplyTheme();
             return;
         }
-        var dark = EffectiveDark(_settings.GetString("theme_mode", "light"));
+        var dark = g_is_dark();
         var css = EditorTheme.Compose(_settings, dark, new ThemeStore(_configDir), preview);
         foreach (var host in _hosts) host.ApplyTheme(css);
     }

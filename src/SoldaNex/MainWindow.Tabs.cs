@@ -110,7 +110,7 @@ public partial class MainWindow : Window
     /// </summary>
     private void ApplyTheme()
     {
-        var dark = EffectiveDark(_settings.GetString("theme_mode", "light"));
+        var dark = g_is_dark();
         SettingsChrome.ApplyTheme(dark);
         string css;
         try { css = EditorTheme.Compose(_settings, dark, new ThemeStore(_configDir), null); }

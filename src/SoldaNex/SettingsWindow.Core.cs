@@ -374,8 +374,7 @@ internal partial class SettingsWindow : Window
     {
         if (_loading) return;
         var stored = _settings.GetString("default_bg_color", "#ffffff");
-        if (hex.Length != 7 || hex[0] != '#'
-            || !int.TryParse(hex.AsSpan(1), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out _))
+        if (!MainWindow.IsHexColor(hex))
             hex = stored;
         else if (!hex.Equals(stored, StringComparison.OrdinalIgnoreCase))
         {
