@@ -22,7 +22,7 @@ internal static class BackupDialogParts
     /// A frozen brush can no longer be changed and may be used from any thread, which is what lets
     /// one static instance serve every dialog.
     /// </summary>
-    private static Brush Frozen(Color c)
+    internal static Brush Frozen(Color c)
     {
         var b = new SolidColorBrush(c);
         b.Freeze();
