@@ -50,17 +50,30 @@ namespace SoldaNex
 
         private void OpenInput()
         {
-            var device = new WaveInEvent
+            // Built without a synchronization context so RecordingStopped is
+            // raised on the capture thread, not posted to the calling thread.
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            WaveInEvent device;
+            try
             {
-                WaveFormat = new WaveFormat(16000, 16, 1),
-                BufferMilliseconds = 100,
-                NumberOfBuffers = 4,
-            };
+                device = new WaveInEvent
+                {
+                    WaveFormat = new WaveFormat(16000, 16, 1),
+                    BufferMilliseconds = 100,
+                    NumberOfBuffers = 4,
+                };
+            }
+            finally { SynchronizationContext.SetSynchronizationContext(context); }
             var stopped = new ManualResetEventSlim(false);
-            device.DataAvailable += (_, e) => Deliver(e.Buffer, e.BytesRecorded);
-            // Lets CloseInput know the device has stopped.
-            device.RecordingStopped += (_, _) => stopped.Set();
-            device.StartRecording();
+            try
+            {
+                device.DataAvailable += (_, e) => Deliver(e.Buffer, e.BytesRecorded);
+                // Lets CloseInput know the device has stopped.
+                device.RecordingStopped += (_, _) => stopped.Set();
+                device.StartRecording();
+            }
+            catch { device.Dispose(); stopped.Dispose(); throw; }
             _input = device;
             _stopped = stopped;
         }
