@@ -230,7 +230,7 @@ internal static class CoEditWire
 
     internal static string? RebindField(string? userJson, string? role, byte[]? lineage, byte[]? state)
     {
-        if (userJson is null || !IsJsonObject(userJson) || role is null || lineage is null || lineage.Length != 32) return null;
+        if (userJson is null || !IsJsonObject(userJson) || role is null || lineage is null || lineage.Length != 32 || state is null) return null;
         // Always builds the non-seed shape, matching what OpenField emits for a join.
         return "{\"user\":" + userJson + ",\"role\":" + Json(role) + ",\"seed\":false,\"state\":" + Json(Convert.ToBase64String(state!)) + ",\"lineage\":" + Json(ToHex(lineage)) + "}";
     }

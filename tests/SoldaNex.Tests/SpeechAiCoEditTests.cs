@@ -22,4 +22,9 @@ public sealed class SpeechAiCoEditTests : VaultFixture
         // The failure is logged by its kind; a co-edit refusal keeps its own code.
         Assert.Equal("coedit.lineage_mismatch", CoEditLog.Kind(new QuanotroException.Other("coedit.lineage_mismatch")));
     }
+
+    /// <summary>A re-bind without a whole state gives no field, so the window leaves live.</summary>
+    [Fact]
+    public void RebindWithoutStateGivesNoField() =>
+        Assert.Null(CoEditWire.RebindField("{}", "editor", new byte[32], null));
 }
