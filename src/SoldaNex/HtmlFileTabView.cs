@@ -165,6 +165,7 @@ internal sealed class HtmlFileTabView : DockPanel, IDisposable
         Changed?.Invoke();
         // Every load starts blocked, even after remote content was allowed earlier, because
         // reloading goes back through this path.
+        _remoteAllowed = false;
         await BuildAsync(blockRemote: true);
     }
 
@@ -311,7 +312,9 @@ internal sealed class HtmlFileTabView : DockPanel, IDisposable
 
     // §5.4 — one shared environment whose resolver and proxy blackhole every direct egress.
     private static Task<CoreWebView2Environment> BlockedEnvironmentAsync() =>
-        _blockedEnv ??= CreateBlockedEnvironmentAsync();
+        _blockedEnv is { IsFaulted: false, IsCanceled: false } cached
+            ? cached
+            : _blockedEnv = CreateBlockedEnvironmentAsync();
 
     /// <summary>
     /// Creates the blocked environment once for every tab.
