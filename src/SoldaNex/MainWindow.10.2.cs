@@ -63,7 +63,13 @@ public partial class MainWindow : Window
         }
         catch (Exception ex)
         {
-            await Dispatcher.InvokeAsync(() => { run.Process = null; run.State = AiRunState.Failed; run.Text = ex.Message; AiRunsChanged?.Invoke(); });
+            await Dispatcher.InvokeAsync(() => {
+                var started = run.Process;
+                run.Process = null;
+                try { started?.Kill(true); } catch {}
+                started?.Dispose();
+                run.State = AiRunState.Failed; run.Text = ex.Message; AiRunsChanged?.Invoke();
+            });
         }
     }
     async Task LoadRestoreRows(int gen)
