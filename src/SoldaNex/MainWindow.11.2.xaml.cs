@@ -95,7 +95,7 @@ public partial class MainWindow : Window
         var targetIndex = _targetFolderId == null ? 0 :
             folders.FindIndex(f => f.id == _targetFolderId) + 1;
         folderBox.SelectedIndex = Math.Max(0, targetIndex);
-        filters.FolderId = null;
+        filters.FolderId = (folderBox.SelectedItem as Dialogs.FolderChoice)?.Id;
         conditions.Children.Add(new TextBlock
         {
             Text = s["search.filters.folder", "폴더"] + " ", FontSize = 11.5, Foreground = new SolidColorBrush(sub),
