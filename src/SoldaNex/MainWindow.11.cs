@@ -621,9 +621,22 @@ public partial class MainWindow
                 SetBusy(false);
                 return;
             }
+            if (!busy)
+            {
+                try
+                {
+                    owner._pending.JoinCancel();
+                }
+                catch
+                {
+                }
+                knocked = false;
+                return;
+            }
             // Ticks keep firing while an awaited tick is still running. This flag makes
             // overlapping ticks return, and the finally block clears it again.
             var polling = false;
+            StopPolling();
             poll = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
             poll.Tick += async (_, _) =>
             {
