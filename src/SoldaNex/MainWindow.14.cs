@@ -714,16 +714,17 @@ public partial class MainWindow : Window
 
         internal void OnClosed(object a, EventArgs b)
         {
-            // A decision is forwarded to the core, and any exception from that call is ignored, so
-            // the flag below is always reset.
+            // A decision is forwarded to the core, and any exception from that call is shown to the
+            // user, so the flag below is always reset.
             if (this.decision != null)
             {
                 try
                 {
                     this.owner._vaults.McpDecideClient(this.client.id, this.decision);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    System.Windows.MessageBox.Show(this.owner, this.owner.ErrorText(ex));
                 }
             }
             // _aiApproving is cleared on every close. Approvals are shown again only after a real
