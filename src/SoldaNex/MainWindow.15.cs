@@ -397,6 +397,7 @@ public partial class MainWindow : Window
     async Task RunNotionImport(string path, string folderId)
     {
         if (_notionImportRunning) return;
+        _notionImportRunning = true;
         var strings = Strings;
         var app = _app;
         NotionPlan plan;
@@ -410,10 +411,11 @@ public partial class MainWindow : Window
         {
             MessageBox.Show(this, strings["notion.not_export"],
                             strings["notion.import_title", "노션 가져오기"]);
+            _notionImportRunning = false;
             return;
         }
         var options = AskNotionOptions(plan);
-        if (options == null) return;
+        if (options == null) { _notionImportRunning = false; return; }
 
         // The vault id is saved so the code can tell afterwards whether the user is still in the
         // same vault.
