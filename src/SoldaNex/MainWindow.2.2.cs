@@ -408,10 +408,17 @@ public partial class MainWindow
                 {
                     result = await Task.Run(() => app.AddAccountSignedIn(_loginEmail, password));
                 }
-                catch (FfiException ex) when (ex is not FfiException.Sidecar)
+                catch (FfiException ex) when (ex is FfiException.Sidecar)
                 {
                     _loginBusy = false;
                     _restoreError = Strings["login.sidecar", "로그인 연결에 실패했어요. 다시 시도해 주세요."];
+                    BuildRestoreScreen();
+                    return;
+                }
+                catch (FfiException ex)
+                {
+                    _loginBusy = false;
+                    _restoreError = ErrorText(ex);
                     BuildRestoreScreen();
                     return;
                 }
