@@ -287,7 +287,7 @@ public partial class MainWindow : Window
         var days = StaleDays.ToString();
         StaleDeviceFfi[] list;
         try { list = await Task.Run(() => app.VaultStaleDevices(StaleDays)); }
-        catch { list = Array.Empty<StaleDeviceFfi>(); }
+        catch (Exception ex) { say(ErrorText(ex)); return; }
         if (list.Length == 0)
         {
             say(s["security.stale_none", "{days}일 넘게 보이지 않은 서명 전 기기가 없습니다."]
