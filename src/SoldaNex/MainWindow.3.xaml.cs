@@ -117,6 +117,8 @@ public partial class MainWindow : Window
             {
                 var fp = await Task.Run(() => app.VaultOwnerKeyFingerprint());
                 CommitFingerprintPair(prints, fp, app.DeviceFingerprint());
+                compared.IsEnabled = true;
+                pw.IsEnabled = true;
             }
             catch { }
         };
@@ -135,6 +137,7 @@ public partial class MainWindow : Window
             try
             {
                 await SecurityAction(vaultId, a => a.VaultOverrideWithDevicePassword(pw.Password));
+                isBusy = false;
                 win.Close();
                 // LockErrorText is asked with no exception. A non-null answer sends the flow
                 // through agent detach and PerformUnlock instead of the ordinary reset below.
@@ -259,6 +262,7 @@ public partial class MainWindow : Window
                 var repinResult = await Task.Run(() => app.VaultRepinOwnerKey(pinned));
                 // Drop any earlier control state unconditionally (§10.8).
                 ClearPinControlState(vaultId);
+                busy = false;
                 win.Close();
                 // When the core reports it did not attempt the re-pin, only the control-state
                 // clear and the close above take effect.
