@@ -365,7 +365,10 @@ namespace SoldaNex
                                 catch { }
                             });
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(this, ErrorText(ex));
+                        }
                     }
                     NotifyAccountsChanged();
                 }
