@@ -531,7 +531,7 @@ public partial class MainWindow
                             try { app.AccountBackupPush(account, paths); } catch { }
                         });
                     }
-                    catch { }
+                    catch (Exception backupErr) { MessageBox.Show(this, ErrorText(backupErr)); }
                 }
                 NotifyAccountsChanged();
             }
