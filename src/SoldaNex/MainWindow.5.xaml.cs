@@ -493,6 +493,7 @@ public partial class MainWindow : Window
             else
                 LeaveWorkspace();
         }
+        var marked = _spacesBeingRemoved.Add(vaultId);
         _securityByVault.Remove(vaultId);
         _recorder?.StopForLock(vaultId);
         _transcriber?.CancelForLock(vaultId);
@@ -521,6 +522,7 @@ public partial class MainWindow : Window
             MessageBox.Show(this, Strings["error.vault_remove_failed", "목록에서 지우지 못했습니다: {error}", ("error", ErrorText(ex))], Strings["sidebar.vault_remove", "이 기기에서 제거"]);
         }
         ReloadRegistry();
+        if (marked) _spacesBeingRemoved.Remove(vaultId);
         CloseVaultInfoIfShowing(vaultId);
         // Only when the removed space is still active, because there was no other to switch to,
         // does the window fall back to the lock screen with the engine's new active id.
