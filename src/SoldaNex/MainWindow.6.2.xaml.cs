@@ -250,6 +250,7 @@ public partial class MainWindow : Window
 		cancel.Click += (_, _) => win.Close();
 		save.Click += async (_, _) =>
 		{
+			if (wrote) { return; }
 			busy = true;
 			save.IsEnabled = false;
 			cancel.IsEnabled = false;
