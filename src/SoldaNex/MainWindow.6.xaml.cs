@@ -279,19 +279,20 @@ public partial class MainWindow : Window
         // Example: if the first host's wait takes 1.5 s, the second gets at most 0.5 s, and any
         // after that get none.
         var deadline = DateTime.UtcNow.AddSeconds(2);
+        var drained = true;
         foreach (var h in _hosts)
         {
             var left = deadline - DateTime.UtcNow;
-            if (left <= TimeSpan.Zero) break;
+            if (left <= TimeSpan.Zero) { drained = false; break; }
             // A host whose wait fails or times out stops the loop, so later hosts are not waited
             // on at all.
-            if (!h.WaitForSaves(left)) break;
+            if (!h.WaitForSaves(left)) { drained = false; break; }
         }
         // Every queued workspace-DB write drains before the caller runs.
         CoreWrites.Drain(TimeSpan.FromSeconds(2));
         // The sheet sessions' unsaved / save-failed ledgers are settled by
         // now, so a failure here is reported instead of closing silently.
-        try { return SheetSessions.FlushFailures(_app); }
+        try { return SheetSessions.FlushFailures(_app) && drained; }
         catch { return false; }
     }
 
