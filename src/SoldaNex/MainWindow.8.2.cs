@@ -370,7 +370,7 @@ public partial class MainWindow : Window
         // AI saved prompts drive this path. They are configured shortcuts, not fixed
         // function keys, so match the exact chord before the native shortcut
         // dispatcher gets a chance to treat the key as ordinary text.
-        if (AiSavedPromptFor(e) is { } savedPrompt)
+        if (!_readingMode && AiSavedPromptFor(e) is { } savedPrompt)
         {
             if (!e.IsRepeat) SendSavedPrompt(savedPrompt.Text);
             e.Handled = true;
