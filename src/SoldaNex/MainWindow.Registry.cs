@@ -264,7 +264,11 @@ namespace SoldaNex
                     // Confirming acts on the pinned vault id, never on
                     // whatever is current now.
                     try { await SecurityAction(vaultId, a => a.VaultConfirmOwnerFingerprint(fingerprint)); }
-                    catch { }
+                    catch (Exception e)
+                    {
+                        MessageBox.Show(this, ErrorText(e),
+                            s["security.owner_key_fingerprint", "소유자 키 지문"]);
+                    }
                 }
             }
             finally { _userModalUp = modalWas; }
