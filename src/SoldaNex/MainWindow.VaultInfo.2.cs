@@ -133,7 +133,7 @@ public partial class MainWindow
         if (_viWanStatus != null)
             _viWanStatus.Text = s[WanStatusKey(target.WanPeerStatus), target.WanPeerStatus];
         if (_viHostLinkStatus != null)
-            _viHostLinkStatus.Text = s[WanStatusKey(target.WanHostStatus), target.WanHostStatus];
+            _viHostLinkStatus.Text = s[HostStatusKey(target.WanHostStatus), target.WanHostStatus];
         var status = sync?.status ?? "";
         // With no snapshot, running falls back to the session's LAN or WAN flags.
         var running = sync?.running ?? (target.SyncLanOn || target.SyncWanOn);
