@@ -170,6 +170,8 @@ internal static class SettingsChrome
       // Loaded can fire again when a control is reloaded, so this path also runs then. Resetting
       // Text raises TextChanged, which restores every tab and runs cleared.
       if (!Wired.Add(tabs)) { box.Text = ""; return; }   // attach once per control
+      Window? owner = Window.GetWindow(tabs);
+      if (owner != null) owner.Closed += (_, _) => Wired.Remove(tabs);
       if (tabs.Template.FindName("PART_SearchPrompt", tabs) is TextBlock ph)
         ph.Text = prompt;
       box.TextChanged += (_, _) =>
@@ -216,7 +218,7 @@ internal static class SettingsChrome
     }
   }
   /// <summary>
-  /// Holds each tab control wired by AttachSearch; entries are never removed.
+  /// Holds each tab control wired by AttachSearch; an entry is removed when its window closes.
   /// </summary>
   private static readonly HashSet<TabControl> Wired = new();
 
