@@ -334,7 +334,7 @@ partial class SettingsWindow : Window
         SyncCoEditDesc.Text = s["settings.sync_co_edit_interval_desc", ""];
         SyncIntervalsNote.Text = s["settings.sync_intervals_note", ""];
         HostAccountLabel.Text = s["accounts.host", "호스트를 맡는 계정"];
-        HostAccountDesc.Text = s["settings.host_mode_desc", ""];
+        HostAccountDesc.Text = s["accounts.host_desc", ""];
         HostModeChk.Content = s["settings.host_mode", "이 기기를 호스트로"];
         HostModeDesc.Text = s["settings.host_mode_desc", ""];
         HostSessionsLabel.Text = s["settings.host_max_sessions", "병렬 세션"];

@@ -10,6 +10,7 @@ const STRINGS: &[(&str, &str)] = &[
     ("accounts.disconnect_body", "연결을 해제하면 이 계정의 다음 스페이스를 이 기기에서 지웁니다."),
     ("accounts.disconnect_keep_hint", "개인 스페이스에 아직 보내지 않은 변경이 있으면, 지우기 전에 남길지 묻습니다."),
     ("accounts.disconnect_none", "이 기기에는 이 계정에 연결된 스페이스가 없습니다."),
+    ("accounts.host_desc", "이 기기가 호스트를 맡는 계정입니다. 그 계정의 다른 기기는 인터넷으로 이 기기와 동기화합니다."),
     ("accounts.org_fixed", "조직 스페이스는 조직 계정에 연결되어 있어 바꿀 수 없습니다."),
     ("accounts.org_removed", "{account} 계정이 조직에서 빠져, 조직 스페이스를 이 기기에서 지웠습니다."),
     ("accounts.resume_body", "{account} 계정의 연결 해제를 마치지 못했습니다. 이어서 할까요?"),
