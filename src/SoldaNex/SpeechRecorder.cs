@@ -280,7 +280,7 @@ internal sealed class SpeechRecorder
         var name = Path.ChangeExtension(rec.Name, ".wav");
         RunNow(() =>
         {
-            AppendNodes(rec.Batch.Take(), rec.DocId, rec.AttachmentId, rec.App);
+            try { AppendNodes(rec.Batch.Take(), rec.DocId, rec.AttachmentId, rec.App); } catch { }
             if (storeFile && ImportRecording(rec.App, rec.AttachmentId, name, rec.Wav) is null)
                 RemoveStaging(rec.Wav, rec.Json);
         });
@@ -467,7 +467,18 @@ internal sealed class SpeechRecorder
         if (rec.RefusalsOpen > 0) { rec.Held.Add(node); return; }
         // Only the first node of a batch schedules the drain.
         if (!rec.Batch.Add(node)) return;
-        Enqueue(() => AppendNodes(rec.Batch.Take(), rec.DocId, rec.AttachmentId, rec.App));
+        Enqueue(() =>
+        {
+            try { AppendNodes(rec.Batch.Take(), rec.DocId, rec.AttachmentId, rec.App); }
+            catch (Exception e)
+            {
+                _ui.BeginInvoke(() =>
+                {
+                    rec.Error ??= ErrorText(e);
+                    Changed?.Invoke();
+                });
+            }
+        });
     }
 
     /// <summary>Turns drained paragraph nodes into valid transcript runs. A recording proposes a
@@ -477,11 +488,12 @@ internal sealed class SpeechRecorder
     private static void AppendNodes(List<JsonObject> nodes, string docId, string attachmentId, QuanotroApp app)
     {
         var run = new JsonArray();
+        Exception? failure = null;
         void Flush()
         {
             if (run.Count == 0) return;
             try { app.AppendTranscriptParagraphs(docId, attachmentId, run.ToJsonString()); }
-            catch { }
+            catch (Exception e) { failure ??= e; }
             run = new JsonArray();
         }
         foreach (var node in nodes)
@@ -503,6 +515,7 @@ internal sealed class SpeechRecorder
             catch { }
         }
         Flush();
+        if (failure is not null) throw failure;
     }
 
     /// One serial queue for every call this class makes into Core: recording imports and
