@@ -91,6 +91,7 @@ public partial class TagsView : UserControl
         var docsWithTag = DocsWithTag;
         TagRec[] tags = [];
         DocMeta[] docs = [];
+        Exception? error = null;
         try
         {
             if (tag is not null)
@@ -103,11 +104,25 @@ public partial class TagsView : UserControl
                 tags = await Task.Run(() => listTags(query!, sort));
             }
         }
-        catch { }
+        catch (Exception ex) { error = ex; }
         if (generation != _renderGeneration) return;
         BackBtn.Visibility = tag is null ? Visibility.Collapsed : Visibility.Visible;
         Body.Children.Clear();
         Body.RowDefinitions.Clear();
+
+        if (error is not null)
+        {
+            Body.Children.Add(new TextBlock
+            {
+                Text = S("tags.load_failed", "태그를 불러오지 못했습니다.") + " "
+                    + (_strings is { } s ? ShellErrors.Text(s, error) : error.Message),
+                Foreground = Muted,
+                TextWrapping = TextWrapping.Wrap,
+                HorizontalAlignment = HorizontalAlignment.Center,
+                VerticalAlignment = VerticalAlignment.Center
+            });
+            return;
+        }
 
         if (tag is not null)
             RenderDocs(tag, docs);
