@@ -93,7 +93,7 @@ internal sealed class ThemeStore
     {
         if (name == "default") throw new ThemeStoreException(ThemeError.DefaultReadOnly);
         if (!IsValidName(name)) throw new ThemeStoreException(ThemeError.InvalidName);
-        try { Directory.Delete(Dir(name), true); } catch { }
+        try { Directory.Delete(Dir(name), true); } catch (DirectoryNotFoundException) { }
     }
 
     private void WriteBlocks(string name, ThemeCssBlocks b)
