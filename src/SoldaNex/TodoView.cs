@@ -58,7 +58,23 @@ public partial class TodoView : UserControl
         TaskRec[] rows = [];
         if (list != null)
         {
-            try { rows = await Task.Run(() => list(includeDone)); } catch { }
+            try { rows = await Task.Run(() => list(includeDone)); }
+            catch
+            {
+                if (generation == _refreshGeneration)
+                {
+                    CountText.Text = "";
+                    Body.Children.Clear();
+                    Body.Children.Add(new TextBlock
+                    {
+                        Text = S("todo.load_failed", "할 일을 불러오지 못했습니다"),
+                        Foreground = Muted,
+                        HorizontalAlignment = HorizontalAlignment.Center,
+                        VerticalAlignment = VerticalAlignment.Center,
+                    });
+                }
+                return;
+            }
         }
         if (generation != _refreshGeneration)
         {
