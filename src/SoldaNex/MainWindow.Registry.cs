@@ -120,6 +120,7 @@ namespace SoldaNex
                 try
                 {
                     await SecurityAction(vaultId, a => a.VaultOverrideOwnerKey(typed));
+                    busy = false;
                     win.Close();
                 }
                 catch (Exception e) { error.Text = ErrorText(e); busy = false; pw.IsEnabled = true; compared.IsEnabled = true; go.IsEnabled = compared.IsChecked == true; cancel.IsEnabled = true; busyLine.Visibility = Visibility.Hidden; }
@@ -200,6 +201,7 @@ namespace SoldaNex
                 try
                 {
                     await SecurityAction(vaultId, a => a.VaultConfirmOwnerFingerprint(picked));
+                    busy = false;
                     win.Close();
                 }
                 catch (Exception e) { error.Text = ErrorText(e); busy = false; ok.IsEnabled = true; cancel.IsEnabled = true; }
