@@ -528,7 +528,14 @@ public partial class MainWindow : Window
                 SetBusy(false);
                 return;
             }
+            if (!busy)
+            {
+                try { _pending.JoinCancel(); } catch { }
+                knocked = false;
+                return;
+            }
             var polling = false;
+            StopPoll();
             poll = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
             poll.Tick += async (_, _) =>
             {
