@@ -509,6 +509,7 @@ public partial class MainWindow
     private async Task RunNotionImport(string path, string? folderId)
     {
         if (_notionImportRunning) return;
+        _notionImportRunning = true;
         var strings = Strings;
         var app = _app;
         NotionPlan? plan;
@@ -521,12 +522,12 @@ public partial class MainWindow
         if (plan is null || (!plan.isNotion && plan.pages + plan.databases <= 0))
         {
             MessageBox.Show(this, strings["notion.not_export", "…"], strings["notion.import_title", "노션 가져오기"]);
+            _notionImportRunning = false;
             return;
         }
-        // Null means the options dialog was cancelled; no state has changed yet, so returning here
-        // leaves nothing to undo.
+        // Null means the options dialog was cancelled; only the running flag is undone.
         var options = AskNotionOptions(plan);
-        if (options is null) return;
+        if (options is null) { _notionImportRunning = false; return; }
         // A different vault unlocked meanwhile must not get its tree refreshed or its folder
         // changed by this import.
         var vaultId = _activeVaultId;
