@@ -57,18 +57,40 @@ internal sealed class AudioCapture : IDisposable
 
     private void OpenInput()
     {
-        WaveInEvent input = new()
+        // Built without a synchronization context so RecordingStopped is raised on the capture
+        // thread, not posted to the calling thread.
+        SynchronizationContext? context = SynchronizationContext.Current;
+        SynchronizationContext.SetSynchronizationContext(null);
+        WaveInEvent input;
+        try
         {
-            WaveFormat = new WaveFormat(16000, 16, 1),
-            BufferMilliseconds = 100,
-            NumberOfBuffers = 4,
-        };
+            input = new()
+            {
+                WaveFormat = new WaveFormat(16000, 16, 1),
+                BufferMilliseconds = 100,
+                NumberOfBuffers = 4,
+            };
+        }
+        finally
+        {
+            SynchronizationContext.SetSynchronizationContext(context);
+        }
+
         // CloseInput waits on this event so the device is disposed only after recording has
         // stopped.
         ManualResetEventSlim stopped = new(false);
-        input.DataAvailable += (_, e) => Deliver(e.Buffer, e.BytesRecorded);
-        input.RecordingStopped += (_, _) => stopped.Set();
-        input.StartRecording();
+        try
+        {
+            input.DataAvailable += (_, e) => Deliver(e.Buffer, e.BytesRecorded);
+            input.RecordingStopped += (_, _) => stopped.Set();
+            input.StartRecording();
+        }
+        catch
+        {
+            input.Dispose();
+            stopped.Dispose();
+            throw;
+        }
         _input = input;
         _stopped = stopped;
     }
