@@ -109,7 +109,7 @@ def parse(files=None):
                 print(f'warn: {name} differs: {entries[name]} vs {e}', file=sys.stderr)
             entries.setdefault(name, e)
     checks = {}
-    t = texts.get('_UniFFILib.2.cs') or strip_comments(open(os.path.join(BIND, '_UniFFILib.2.cs')).read())
+    t = texts.get('_UniFFILib.Checksums.cs') or strip_comments(open(os.path.join(BIND, '_UniFFILib.Checksums.cs')).read())
     for m in re.finditer(r'checksum = (uniffi_quanotro_ffi_checksum_\w+)\(\);\s*if \(checksum != (\d+)\)', t):
         checks[m.group(1)] = int(m.group(2))
     for n, e in entries.items():

@@ -2,7 +2,7 @@
 //!
 //! It is not the product's core: no sync, no end-to-end keys, no co-editing, no speech
 //! recognition, no AI. It exports the C ABI that the C# bindings in src/uniffi/quanotro_ffi
-//! declare (UniFFI shape, contract version 29, the checksums `_UniFFILib.2.cs` checks) so that the
+//! declare (UniFFI shape, contract version 29, the checksums `_UniFFILib.Checksums.cs` checks) so that the
 //! project's own code can run: local jobs (vault registry, create/unlock/lock, folders and notes,
 //! content with revisions, tags, tasks, backlinks, search, trash, attachments, databases and
 //! spreadsheets, version history, backups and snapshots) do real work in plain files under the
