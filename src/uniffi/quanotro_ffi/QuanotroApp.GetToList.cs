@@ -483,7 +483,7 @@ internal partial class QuanotroApp: IQuanotroApp, IDisposable {
     }
     
     
-    public void JoinSendAddAsOwner(
+    public void AccountAddAsOwner(
         string @email, 
         string @ownerPassword, 
         string @name, 
