@@ -183,7 +183,7 @@ internal partial class SettingsWindow : Window
         ApplyProState();
     }
 
-    // ──────────────── 조직 (#220) ────────────────────────────────
+    // ──────────────── 조직 ───────────────────────────────────────
 
     private void BuildOrgSection()
     {
@@ -471,7 +471,7 @@ internal partial class SettingsWindow : Window
         }
     }
 
-    // ──────────────── 동기화 (#222) ──────────────────────────────
+    // ──────────────── 동기화 ─────────────────────────────────────
 
     private (uint Quiet, uint Compose) StoredSyncIntervals()
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace SoldaNex.Tests;
 
 /// <summary>
-/// Local jobs of the native stand-in as the window reads their answers (issue 14): folder files,
+/// Local jobs of the native stand-in as the window reads their answers: folder files,
 /// page info, integrity and tidy.
 /// </summary>
 public sealed class StandInLocalTests : VaultFixture

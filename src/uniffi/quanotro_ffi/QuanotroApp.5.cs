@@ -562,11 +562,11 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
 
     /// <summary>
     /// Non-note (<c>quanotro/*</c>) child text of every page - the tier-1 cheap
-    /// index (quanotro-lww#131). Reads the leaves already in the sync map (NO git
+    /// index. Reads the leaves already in the sync map (NO git
     /// checkouts, NO vault unlock); consumers join these lines onto titles via
     /// each entry's root tip (<c>headVersionId</c>, whose id prefix matches
     /// [file_head]'s record ids). Used for search daemon lines. The Windows
-    /// host also consumes it for its own search index (quanotro-lww#133): FTS5
+    /// host also consumes it for its own search index: FTS5
     /// over one indexable text per page - lines joined with spaces, backslash
     /// escapes and <c>quanotro/*</c> lines excluded.
     /// </summary>
@@ -776,7 +776,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
     }
 
     /// <summary>
-    /// Account-backup board diagnostic (quanotro-lww#134): `"<true|false>"`
+    /// Account-backup board diagnostic: `"<true|false>"`
     /// for whether the current vault holds an `AccountBackupGrant`, or
     /// `"none"` when the account has no vault. Read-only. The host logs
     /// this at vault load so a user-reported missing 'Account backed up'
