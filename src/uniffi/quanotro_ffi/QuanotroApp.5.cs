@@ -157,7 +157,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
 
     /// <summary>
     /// Database doc ids inline-embedded in docs (type=database). Drives the hosted-
-    /// Bases feature on every platform (quanotro-lww#122 phase 2): a host is an db whose
+    /// Bases feature on every platform: a host is an db whose
     /// query targets a hosted db. Resolved rows render through the same local query engine,
     /// so this list need NOT be indexed. Empty if the sidecar is absent.
     /// </summary>
@@ -797,7 +797,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
     /// <summary>
     /// True iff the unlocked vault's root head is a post-mount fold
     /// blocked on an unexported inbound sibling chain (the mounted-
-    /// invitee case per quanotro-lww.119; advice rule v1: FOLD
+    /// invitee case; advice rule v1: FOLD
     /// BEFORE REMOUNT). The host/app advises the user to connect to the
     /// target host; the client also warn-logs. False when locked.
     /// </summary>
@@ -816,7 +816,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
     /// Re-check the folder's workbook summary now: a peer's Permanently Remove writes the
     /// doc's logs-tree tombstone out of band, which raises no change frame here.
     /// The next foreground transition runs this anyway; hosts call it after
-    /// manual sync (quanotro-lww#122: a remote deletion refresh that needs an app
+    /// manual sync (a remote deletion refresh that needs an app
     /// restart is a bug).
     /// </summary>
     public void MarkSyncDeletedSeen() {
