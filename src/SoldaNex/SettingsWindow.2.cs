@@ -85,11 +85,7 @@ internal partial class SettingsWindow : Window
                     Padding = new Thickness(8, 2, 8, 2),
                     IsEnabled = !_proBusy
                 };
-                var vid = vaultId;
-                var vname = name;
-                // Each row's handler uses its own copies of id and name, so a click acts on that
-                // row's vault.
-                btn.Click += (_, _) => AddCoOwner(vid, vname);
+                btn.Click += (_, _) => AddCoOwner(vaultId, name);
                 _addOwnerButtons.Add(btn);
                 trailing = btn;
             }
