@@ -411,18 +411,18 @@ namespace SoldaNex {
                         FileShare.ReadWrite | FileShare.Delete);
                     stream.Seek(from, SeekOrigin.Begin);
                     var buf = new byte[length];
-                    int got2 = 0;
+                    int filled = 0;
                     // Read may return fewer bytes than asked, so it loops until the buffer is full
                     // or end of file. If the file shrank, only the bytes read are sent.
-                    while (got2 < length) {
-                        int n = stream.Read(buf, got2, (int)(length - got2));
+                    while (filled < length) {
+                        int n = stream.Read(buf, filled, (int)(length - filled));
                         if (n == 0) break;
-                        got2 += n;
+                        filled += n;
                     }
-                    return new AssetAnswer(ranged ? AssetAnswerKind.Status : AssetAnswerKind.Status,
+                    return new AssetAnswer(AssetAnswerKind.Status,
                         ranged ? 206 : 200,
                         MimeFor(asset.name), asset.name,
-                        got2 == buf.Length ? buf : buf[..got2], from, size);
+                        filled == buf.Length ? buf : buf[..filled], from, size);
                 } catch {
                     // Any failure while opening or reading gives 500 with an empty body.
                     return new AssetAnswer(AssetAnswerKind.Status, 500, null, null,
