@@ -271,13 +271,13 @@ internal sealed class AttachmentTranscriber
                 {
                     // Back-pressure wait. Waiting on the token's handle instead of sleeping lets a
                     // cancel wake the thread immediately.
-                    token.WaitHandle.WaitOne(TimeSpan.FromMilliseconds(250));
+                    token.WaitHandle.WaitOne(TimeSpan.FromMilliseconds(AttachmentTranscribeRules.PollMs));
                     continue;
                 }
                 float[]? chunk;
                 // 16000 * 30 = 480000 samples, which is 30 seconds at the 16000-per-second rate
                 // the progress conversion below uses.
-                try { chunk = decoder.Next(16000 * 30); }
+                try { chunk = decoder.Next(AttachmentTranscribeRules.SliceFrames); }
                 catch (Exception ex)
                 {
                     // A decode error mid-file still finishes the session, so sentences already
@@ -307,7 +307,7 @@ internal sealed class AttachmentTranscriber
                 fed += (ulong)chunk.Length;
                 // For example, after two full chunks fed = 960000, which reports 960000 * 1000 /
                 // 16000 = 60000 ms.
-                progress(fed * 1000 / 16000, decoder.DurationMs);
+                progress(fed * 1000 / SpeechRules.SampleRate, decoder.DurationMs);
             }
         }
         return (FeedEnd.Cancelled, null);

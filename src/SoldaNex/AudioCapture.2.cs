@@ -52,7 +52,7 @@ namespace SoldaNex
         {
             var device = new WaveInEvent
             {
-                WaveFormat = new WaveFormat(16000, 16, 1),
+                WaveFormat = new WaveFormat(SpeechRules.SampleRate, 16, 1),
                 BufferMilliseconds = 100,
                 NumberOfBuffers = 4,
             };

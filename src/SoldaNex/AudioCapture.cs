@@ -59,7 +59,7 @@ internal sealed class AudioCapture : IDisposable
     {
         WaveInEvent input = new()
         {
-            WaveFormat = new WaveFormat(16000, 16, 1),
+            WaveFormat = new WaveFormat(SpeechRules.SampleRate, 16, 1),
             BufferMilliseconds = 100,
             NumberOfBuffers = 4,
         };

@@ -34,7 +34,7 @@ internal sealed class AudioFileDecoder : IDisposable
             // A format with no channels or no sample rate is rejected before any reading.
             if (format.Channels <= 0 || format.SampleRate <= 0) throw new InvalidDataException("no audio");
             _channels = format.Channels;
-            if (format.SampleRate == 16000
+            if (format.SampleRate == SpeechRules.SampleRate
                 && format.Encoding == WaveFormatEncoding.IeeeFloat)
             {
                 _source = _reader;
@@ -43,7 +43,7 @@ internal sealed class AudioFileDecoder : IDisposable
             {
                 // The resampler keeps the source channel count, so Next must still pass channel
                 // count to Downmix.
-                _source = _resampler = new MediaFoundationResampler(_reader, WaveFormat.CreateIeeeFloatWaveFormat(16000, _channels));
+                _source = _resampler = new MediaFoundationResampler(_reader, WaveFormat.CreateIeeeFloatWaveFormat(SpeechRules.SampleRate, _channels));
                 // disposed with the reader in Dispose()
             }
             var total = _reader.TotalTime.TotalMilliseconds;
