@@ -27,7 +27,7 @@ internal static class AttachmentTranscribeRules
     /// </summary>
     public static bool MayPush(ulong unsegmentedSamples, uint queued)
     {
-        return unsegmentedSamples < (ulong)SliceFrames && queued <= MaxQueued;
+        return unsegmentedSamples < SliceFrames && queued <= MaxQueued;
     }
 
     // Max(last finalized end, audio fed less the supervisor buffer).
