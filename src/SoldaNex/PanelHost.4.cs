@@ -504,7 +504,7 @@ internal sealed partial class PanelHost {
                 _bases[rev] = editBase;
             // Keeps the last eight revisions. At rev 12, entries 4 and below are dropped, leaving
             // 5 through 12.
-            foreach (int old in _showDoc.Keys.Where(k => k <= rev - 8).ToList()) {
+            foreach (int old in _showDoc.Keys.Where(k => k <= rev - ShowingsKept).ToList()) {
                 _showDoc.Remove(old);
                 _bases.Remove(old);
             }
