@@ -83,7 +83,7 @@ document.addEventListener('drop', e => { if (e.dataTransfer.types.includes('File
 
 // ── the note editor (no hash) ─────────────────────────────────────────────
 
-const E = { docId: null, rev: 0, editable: true, dirty: false, timer: 0, titleDirty: false, titleTimer: 0, sheet: null, subnotes: true, subnoteSupport: false };
+const editorState = { docId: null, rev: 0, editable: true, dirty: false, timer: 0, titleDirty: false, titleTimer: 0, sheet: null, subnotes: true, subnoteSupport: false };
 const body = $('body'), title = $('title');
 
 const MARK_TAGS = { link: 'a', bold: 'strong', italic: 'em', code: 'code', strike: 's' };
@@ -134,7 +134,7 @@ function blockToDom(n) {
       const d2 = atom(n, 'div', link);
       d2.classList.add('file');
       if (/\.(png|jpe?g|gif|webp|bmp|svg)$/i.test(a.name || '')) d2.append(el('br'), el('img', { src: 'quanotro-asset://' + a.id }));
-      if (E.transcribe && AUDIO.test(a.name || '')) d2.append(' ', transcribeBar(a.id));
+      if (editorState.transcribe && AUDIO.test(a.name || '')) d2.append(' ', transcribeBar(a.id));
       return withTools(d2, a.id, a.name);
     }
     default: return atom(n, 'div', el('span', { className: 'raw' }, plainText(n) || n.type));
@@ -264,32 +264,32 @@ function domToDoc() {
 }
 
 function sendDoc() {
-  clearTimeout(E.timer);
-  if (!E.dirty || !E.docId) return;
-  E.dirty = false;
+  clearTimeout(editorState.timer);
+  if (!editorState.dirty || !editorState.docId) return;
+  editorState.dirty = false;
   const content = domToDoc();
-  post({ type: 'docChanged', docId: E.docId, rev: E.rev, content });
+  post({ type: 'docChanged', docId: editorState.docId, rev: editorState.rev, content });
   showTags(content, true);
 }
 
 function sendTitle() {
-  clearTimeout(E.titleTimer);
-  if (!E.titleDirty || !E.docId) return;
-  E.titleDirty = false;
-  post({ type: 'titleChanged', docId: E.docId, title: title.value });
+  clearTimeout(editorState.titleTimer);
+  if (!editorState.titleDirty || !editorState.docId) return;
+  editorState.titleDirty = false;
+  post({ type: 'titleChanged', docId: editorState.docId, title: title.value });
 }
 
 function changed() {
-  if (!E.docId || E.sheet) return;
-  E.dirty = true;
-  clearTimeout(E.timer);
-  E.timer = setTimeout(sendDoc, 400);
+  if (!editorState.docId || editorState.sheet) return;
+  editorState.dirty = true;
+  clearTimeout(editorState.timer);
+  editorState.timer = setTimeout(sendDoc, 400);
 }
 
 function flushAll() {
   sendTitle();
   sendDoc();
-  if (E.sheet && E.sheet.dirty) saveSheet();
+  if (editorState.sheet && editorState.sheet.dirty) saveSheet();
 }
 
 function currentBlock() {
@@ -367,7 +367,7 @@ body.addEventListener('click', e => {
   const task = e.target.closest('.task');
   if (task && task.parentNode === body && e.clientX - task.getBoundingClientRect().left < parseFloat(getComputedStyle(task).paddingLeft)) {
     e.preventDefault();
-    if (E.editable) { setTask(task, true, task.dataset.checked !== 'true'); changed(); }
+    if (editorState.editable) { setTask(task, true, task.dataset.checked !== 'true'); changed(); }
     return;
   }
   const a = e.target.closest('a');
@@ -416,9 +416,9 @@ findBox.addEventListener('keydown', e => {
 });
 
 title.addEventListener('input', () => {
-  E.titleDirty = true;
-  clearTimeout(E.titleTimer);
-  E.titleTimer = setTimeout(sendTitle, 400);
+  editorState.titleDirty = true;
+  clearTimeout(editorState.titleTimer);
+  editorState.titleTimer = setTimeout(sendTitle, 400);
 });
 title.addEventListener('keydown', e => {
   if (e.key === 'Enter') { e.preventDefault(); sendTitle(); body.focus(); }
@@ -427,7 +427,7 @@ title.addEventListener('keydown', e => {
 // A daily note's date button: the host opens its date picker under the button's rect.
 $('daily-date').addEventListener('click', e => {
   const r = e.currentTarget.getBoundingClientRect();
-  post({ type: 'pickDailyDate', docId: E.docId, x: r.left, y: r.top, width: r.width, height: r.height });
+  post({ type: 'pickDailyDate', docId: editorState.docId, x: r.left, y: r.top, width: r.width, height: r.height });
 });
 
 // Links: a note title is looked up with searchDocuments; a URL is linked as it is.
@@ -453,7 +453,7 @@ function addLink() {
   };
   if (/^(https?:|mailto:)/i.test(query)) return apply(query, query);
   request({ type: 'searchDocuments', query }, 'documentsResult', r => {
-    const docs = (r.docs || []).filter(d => d.id !== E.docId);
+    const docs = (r.docs || []).filter(d => d.id !== editorState.docId);
     if (!docs.length) return notice(t('editor.no_match', '노트를 찾지 못했습니다.'));
     const picker = $('picker');
     picker.replaceChildren(...docs.map(d => el('button', {
@@ -467,7 +467,7 @@ document.addEventListener('mousedown', e => { if (!e.target.closest('#picker')) 
 for (const b of document.querySelectorAll('#toolbar button[data-cmd]')) {
   b.addEventListener('mousedown', e => e.preventDefault());
   b.addEventListener('click', () => {
-    if (!E.editable || E.sheet) return;
+    if (!editorState.editable || editorState.sheet) return;
     const cmd = b.dataset.cmd;
     if (cmd === 'link') return addLink();
     if (cmd === 'attach') return post({ type: 'requestAttachmentPick' });
@@ -492,21 +492,21 @@ function showDoc(open) {
 }
 
 function applyEditable() {
-  const on = E.editable && !!E.docId;
+  const on = editorState.editable && !!editorState.docId;
   body.contentEditable = on ? 'true' : 'false';
   // A spreadsheet's own session saves it; a title save would write its body the note way.
-  title.readOnly = !on || !!E.sheet;
-  for (const b of document.querySelectorAll('#toolbar button[data-cmd]')) b.disabled = !on || !!E.sheet;
-  if (E.sheet) renderSheet();
+  title.readOnly = !on || !!editorState.sheet;
+  for (const b of document.querySelectorAll('#toolbar button[data-cmd]')) b.disabled = !on || !!editorState.sheet;
+  if (editorState.sheet) renderSheet();
 }
 
 const editorHandlers = {
   openDoc(m) {
     flushAll();
     releaseSheet();
-    E.docId = m.docId;
-    E.rev = m.rev;
-    E.dirty = E.titleDirty = false;
+    editorState.docId = m.docId;
+    editorState.rev = m.rev;
+    editorState.dirty = editorState.titleDirty = false;
     let doc = null;
     try { doc = JSON.parse(m.content || 'null'); } catch { doc = null; }
     showDoc(true);
@@ -515,24 +515,24 @@ const editorHandlers = {
     if (body.hidden) openSheet(m.docId, doc);
     else renderDoc(doc);
     applyEditable();
-    E.subnotes = m.subnotes !== false;
-    $('subnote').hidden = !E.subnoteSupport || !E.subnotes;
+    editorState.subnotes = m.subnotes !== false;
+    $('subnote').hidden = !editorState.subnoteSupport || !editorState.subnotes;
     afterOpen(doc);
   },
   setDocProperties(m) {
-    if (m.docId !== E.docId) return;
-    if (!E.titleDirty) title.value = m.title || '';
+    if (m.docId !== editorState.docId) return;
+    if (!editorState.titleDirty) title.value = m.title || '';
     $('daily-date').hidden = !m.isDaily;
     const p = m.properties && typeof m.properties === 'object' ? m.properties : {};
     applyLook(p, m.tagLinePosition);
     $('props').textContent = Object.entries(p).filter(([k]) => !LOOK_KEYS.test(k))
       .map(([k, v]) => k + ': ' + (typeof v === 'string' ? v : JSON.stringify(v))).join('  ·  ');
   },
-  setEditable(m) { E.editable = !!m.editable; applyEditable(); },
+  setEditable(m) { editorState.editable = !!m.editable; applyEditable(); },
   clearDoc() {
     flushAll();
     releaseSheet();
-    E.docId = null;
+    editorState.docId = null;
     body.replaceChildren();
     title.value = '';
     $('props').textContent = '';
@@ -553,7 +553,7 @@ const editorHandlers = {
     post({ type: 'findBarOpen', open: true });
   },
   pastePlainText(m) {
-    if (!E.editable || E.sheet) return;
+    if (!editorState.editable || editorState.sheet) return;
     if (!body.contains(getSelection().anchorNode)) body.focus();
     document.execCommand('insertText', false, m.text || '');
   },
@@ -571,7 +571,7 @@ const editorHandlers = {
     changed();
   },
   revealAttachment(m) {
-    if (m.docId !== E.docId) return;
+    if (m.docId !== editorState.docId) return;
     for (const a of body.querySelectorAll('.atom')) {
       const attrs = JSON.parse(a.dataset.json).attrs || {};
       if (attrs.id === m.attachmentId || attrs.src === 'quanotro-asset://' + m.attachmentId) {
@@ -585,15 +585,15 @@ const editorHandlers = {
   notePending() { notice(t('editor.note_pending', '그 노트는 아직 이 기기에 도착하지 않았습니다.')); },
   // A spreadsheet document shown here answers the host's sheet requests.
   spreadsheetActiveSheet(m) {
-    const s = E.sheet && E.sheet.docId === m.docId ? E.sheet : null;
+    const s = editorState.sheet && editorState.sheet.docId === m.docId ? editorState.sheet : null;
     const sheet = s && s.content.sheets[s.active];
     post({ type: 'spreadsheetActiveSheetResult', requestId: m.requestId, docId: m.docId, sheetId: sheet ? sheet.id : null });
   },
   applySpreadsheetReplace(m) {
     const reply = (ok, error) => post({ type: 'spreadsheetReplaceApplied', requestId: m.requestId, docId: m.docId, ok, error });
-    const s = E.sheet;
+    const s = editorState.sheet;
     if (!s || s.docId !== m.docId || !s.sessionId) return reply(false, 'target_changed');
-    if (!s.canEdit || !E.editable) return reply(false, 'org.no_permission');
+    if (!s.canEdit || !editorState.editable) return reply(false, 'org.no_permission');
     const content = parseSheet(m.contentJson);
     if (!content) return reply(false, 'unreadable');
     s.content = content;
@@ -602,7 +602,7 @@ const editorHandlers = {
     saveSheet(reply);
   },
   spreadsheetInvalidated(m) {
-    const s = E.sheet;
+    const s = editorState.sheet;
     if (!s || s.docId !== m.docId || s.sessionId !== m.sessionId) return;
     post({ type: 'spreadsheetRelease', sessionId: s.sessionId });
     s.sessionId = null;
@@ -656,13 +656,13 @@ function insertBlockAfter(d, blk) {
 // Backlinks under the body; note links get their card as a tooltip, or show as gone.
 function afterOpen(doc) {
   $('backlinks').replaceChildren();
-  E.selection = '';
-  if (!E.docId || E.sheet) return showTags(null, false);
+  editorState.selection = '';
+  if (!editorState.docId || editorState.sheet) return showTags(null, false);
   showTags(doc, false);
-  const docId = E.docId;
+  const docId = editorState.docId;
   request({ type: 'getBacklinks', docId }, 'backlinksResult', r => {
     const links = r.backlinks || [];
-    if (E.docId !== docId || !links.length) return;
+    if (editorState.docId !== docId || !links.length) return;
     $('backlinks').replaceChildren(el('h4', {}, t('editor.backlinks', '이 노트를 링크한 노트')), ...links.map(l =>
       el('button', { onclick: () => post({ type: 'openNoteLink', docId: l.srcId }) }, l.title || untitled())));
   });
@@ -687,11 +687,11 @@ function loadNoteCards() {
 
 // A sub-note of the open note: linked at the caret, then opened (the window focuses its title).
 function createSubnote() {
-  const docId = E.docId, sel = getSelection();
+  const docId = editorState.docId, sel = getSelection();
   const range = sel.rangeCount && body.contains(sel.anchorNode) ? sel.getRangeAt(0).cloneRange() : null;
   request({ type: 'createSubnote' }, 'createSubnoteResult', r => {
     if (!r.id) return notice(t('editor.subnote_failed', '하위 노트를 만들지 못했습니다.'));
-    if (E.docId === docId && E.editable) {
+    if (editorState.docId === docId && editorState.editable) {
       insertInline(linkEl('quanotro://note/' + r.id, r.title || untitled()), range);
       sendDoc();
     }
@@ -703,9 +703,9 @@ function createSubnote() {
 
 // Whether the open note takes an attachment now: a locked or reading-mode note takes none.
 function takesFiles() {
-  if (!E.docId || E.sheet) return false;
-  if (!E.editable) notice(t('editor.attach_locked', '지금은 이 노트를 편집할 수 없어 첨부 파일을 넣을 수 없습니다.'));
-  return E.editable;
+  if (!editorState.docId || editorState.sheet) return false;
+  if (!editorState.editable) notice(t('editor.attach_locked', '지금은 이 노트를 편집할 수 없어 첨부 파일을 넣을 수 없습니다.'));
+  return editorState.editable;
 }
 
 const fileNode = item => /image/i.test(item.kind || '') || IMAGE_NAME.test(item.name || '')
@@ -721,12 +721,12 @@ function readBase64(file, done) {
 
 // Each file goes to the core (importAttachment) and in after the given block, in order.
 function importFiles(files, blk) {
-  const docId = E.docId;
+  const docId = editorState.docId;
   let at = blk;
   for (const file of files) readBase64(file, base64 =>
     request({ type: 'importAttachment', name: file.name || 'attachment', base64 }, 'importAttachmentResult', r => {
       if (!r.id) return notice(t('editor.attach_failed', '파일을 추가하지 못했습니다.'));
-      if (E.docId === docId && takesFiles()) at = insertBlockAfter(blockToDom(fileNode({ id: r.id, name: file.name, kind: file.type })), at);
+      if (editorState.docId === docId && takesFiles()) at = insertBlockAfter(blockToDom(fileNode({ id: r.id, name: file.name, kind: file.type })), at);
     }));
 }
 
@@ -736,14 +736,14 @@ body.addEventListener('drop', e => {
   const ref = /^attachment:(\S+)$/.exec((dt.getData('text/plain') || '').trim());
   if (!dt.files.length && !ref) return;
   e.preventDefault();
-  if (!E.fileDrop || !takesFiles()) return;
+  if (!editorState.fileDrop || !takesFiles()) return;
   const r = document.caretRangeFromPoint && document.caretRangeFromPoint(e.clientX, e.clientY);
   const blk = r && body.contains(r.startContainer) ? topBlock(r.startContainer) : currentBlock();
   if (!ref) return importFiles(dt.files, blk);
-  const docId = E.docId;
+  const docId = editorState.docId;
   request({ type: 'importDroppedFiles' }, 'importDroppedFilesResult', res => {
     const item = (res.items || []).find(i => i && i.id === ref[1]) || { id: ref[1] };
-    if (E.docId === docId && takesFiles()) insertBlockAfter(blockToDom(fileNode(item)), blk);
+    if (editorState.docId === docId && takesFiles()) insertBlockAfter(blockToDom(fileNode(item)), blk);
   });
 });
 
@@ -751,15 +751,15 @@ body.addEventListener('drop', e => {
 // (fetchUrlText), or, for a remote image, the image itself (fetchImage). No answer leaves the link.
 function pasteSpecial(cd) {
   if (cd.files && cd.files.length) {
-    if (E.fileDrop && takesFiles()) importFiles(cd.files, currentBlock());
+    if (editorState.fileDrop && takesFiles()) importFiles(cd.files, currentBlock());
     return true;
   }
   const url = (cd.getData('text/plain') || '').trim();
   if (!/^https?:\/\/\S+$/i.test(url)) return false;
-  if (!E.editable || E.sheet) return true;
+  if (!editorState.editable || editorState.sheet) return true;
   const sel = getSelection(), a = linkEl(url, url);
   insertInline(a, sel.rangeCount ? sel.getRangeAt(0) : null);
-  if (E.imageFetch && /^[^?#]+\.(png|jpe?g|gif|webp|bmp|svg)([?#]|$)/i.test(url)) {
+  if (editorState.imageFetch && /^[^?#]+\.(png|jpe?g|gif|webp|bmp|svg)([?#]|$)/i.test(url)) {
     request({ type: 'fetchImage', url }, 'bookmarkImageResult', r => {
       if (!r.id || !a.isConnected) return;
       const blk = topBlock(a);
@@ -800,14 +800,14 @@ function withTools(d, id, name) {
 // ── the AI focus: the selected text, as it changes ──
 
 document.addEventListener('selectionchange', () => {
-  clearTimeout(E.selTimer);
-  E.selTimer = setTimeout(() => {
-    if (!E.docId || E.sheet) return;
+  clearTimeout(editorState.selTimer);
+  editorState.selTimer = setTimeout(() => {
+    if (!editorState.docId || editorState.sheet) return;
     const sel = getSelection();
     const text = sel.rangeCount && body.contains(sel.anchorNode) ? sel.toString() : '';
-    if (text === E.selection) return;
-    E.selection = text;
-    post({ type: 'selectionChanged', docId: E.docId, slice: text ? { text } : null });
+    if (text === editorState.selection) return;
+    editorState.selection = text;
+    post({ type: 'selectionChanged', docId: editorState.docId, slice: text ? { text } : null });
   }, 250);
 });
 
@@ -825,8 +825,8 @@ function tagsOf(doc) {
 
 function showTags(doc, report) {
   const tags = tagsOf(doc), json = JSON.stringify(tags);
-  if (report && json !== E.tags) post({ type: 'wordTagsChanged', docId: E.docId, tags });
-  E.tags = json;
+  if (report && json !== editorState.tags) post({ type: 'wordTagsChanged', docId: editorState.docId, tags });
+  editorState.tags = json;
   $('tagline').replaceChildren(...tags.map(tag => el('span', { className: 'tag' }, '#' + tag)));
 }
 
@@ -855,15 +855,15 @@ function applyLook(p, tagLinePosition) {
 
 // Dragging the cover's lower edge sets its height; the host stores it (coverHeightChanged).
 $('cover-edge').addEventListener('pointerdown', e => {
-  if (!E.editable || !E.docId) return;
+  if (!editorState.editable || !editorState.docId) return;
   e.preventDefault();
-  const cover = $('cover'), y0 = e.clientY, h0 = parseFloat(cover.style.height) || 180, docId = E.docId;
+  const cover = $('cover'), y0 = e.clientY, h0 = parseFloat(cover.style.height) || 180, docId = editorState.docId;
   const move = ev => { cover.style.height = clampCover(h0 + ev.clientY - y0) + 'px'; };
   const up = ev => {
     document.removeEventListener('pointermove', move);
     document.removeEventListener('pointerup', up);
     move(ev);
-    if (E.docId === docId) post({ type: 'coverHeightChanged', docId, height: parseFloat(cover.style.height) });
+    if (editorState.docId === docId) post({ type: 'coverHeightChanged', docId, height: parseFloat(cover.style.height) });
   };
   document.addEventListener('pointermove', move);
   document.addEventListener('pointerup', up);
@@ -892,7 +892,7 @@ function comboOf(e) {
 }
 
 body.addEventListener('keydown', e => {
-  if (e.isComposing || !E.editable || !E.docId || E.sheet) return;
+  if (e.isComposing || !editorState.editable || !editorState.docId || editorState.sheet) return;
   // Enter in a code block stays in it, as a new line.
   const blk = currentBlock();
   if (e.key === 'Enter' && !e.shiftKey && blk && blk.tagName === 'PRE') {
@@ -965,9 +965,9 @@ function blockAction(action) {
 }
 
 Object.assign(editorHandlers, {
-  setFileDropImport(m) { E.fileDrop = !!m.enabled; },
-  setImageFetch(m) { E.imageFetch = !!m.enabled; },
-  setSubnoteSupport(m) { E.subnoteSupport = !!m.enabled; $('subnote').hidden = !E.subnoteSupport || !E.subnotes; },
+  setFileDropImport(m) { editorState.fileDrop = !!m.enabled; },
+  setImageFetch(m) { editorState.imageFetch = !!m.enabled; },
+  setSubnoteSupport(m) { editorState.subnoteSupport = !!m.enabled; $('subnote').hidden = !editorState.subnoteSupport || !editorState.subnotes; },
   setGlobalSearch(m) { $('global-search').hidden = !m.enabled; },
   setAICommand(m) { $('ai-command').hidden = !m.enabled; },
   // The host's own batch of attachments (the same items importDroppedFilesResult carries).
@@ -978,7 +978,7 @@ Object.assign(editorHandlers, {
   },
 });
 $('global-search').addEventListener('click', () => post({ type: 'openGlobalSearch' }));
-$('ai-command').addEventListener('click', () => { if (E.docId) post({ type: 'openAICommand', docId: E.docId }); });
+$('ai-command').addEventListener('click', () => { if (editorState.docId) post({ type: 'openAICommand', docId: editorState.docId }); });
 
 // ── speech: an audio attachment's transcribe action ──────────────────────
 // Offered on audio files once the host says transcription is available. The host answers with
@@ -1009,7 +1009,7 @@ function showTranscribe(bar, m) {
   if (m.settings) bar.append(' ', button(t('ai.record_open_settings', '설정 열기'), { type: 'openSpeechSettings' }));
 }
 
-editorHandlers.setAttachmentTranscribe = m => { E.transcribe = !!m.available; };
+editorHandlers.setAttachmentTranscribe = m => { editorState.transcribe = !!m.available; };
 editorHandlers.attachmentTranscribeState = m => {
   for (const bar of body.querySelectorAll('.transcribe'))
     if (bar.dataset.attachment === m.attachmentId) showTranscribe(bar, m);
@@ -1037,14 +1037,14 @@ const colName = i => (i >= 26 ? colName(Math.floor(i / 26) - 1) : '') + String.f
 function openSheet(docId, content) {
   const s = { docId, content: parseSheet(content) || { sheets: [{ id: 'sheet1', name: 'Sheet1', rows: [] }] },
     sessionId: null, base: '', canEdit: false, active: 0, dirty: false, timer: 0 };
-  E.sheet = s;
+  editorState.sheet = s;
   renderSheet();
   loadSheet(s);
 }
 
 function loadSheet(s) {
   request({ type: 'spreadsheetLoad', docId: s.docId }, 'spreadsheetLoadResult', r => {
-    if (E.sheet !== s) {
+    if (editorState.sheet !== s) {
       if (r.sessionId) post({ type: 'spreadsheetRelease', sessionId: r.sessionId });
       return;
     }
@@ -1062,15 +1062,15 @@ function loadSheet(s) {
 }
 
 function releaseSheet() {
-  const s = E.sheet;
-  E.sheet = null;
+  const s = editorState.sheet;
+  editorState.sheet = null;
   if (!s) return;
   clearTimeout(s.timer);
   if (s.sessionId) post({ type: 'spreadsheetRelease', sessionId: s.sessionId });
 }
 
 function saveSheet(done) {
-  const s = E.sheet;
+  const s = editorState.sheet;
   if (!s || !s.sessionId) { if (done) done(false, 'target_changed'); return; }
   clearTimeout(s.timer);
   s.dirty = false;
@@ -1085,10 +1085,10 @@ function saveSheet(done) {
 const SHEET_MIN = { rows: 20, cols: 8 };
 
 function renderSheet() {
-  const s = E.sheet;
+  const s = editorState.sheet;
   if (!s) return;
   const sheet = s.content.sheets[s.active];
-  const editable = s.canEdit && E.editable && !!s.sessionId;
+  const editable = s.canEdit && editorState.editable && !!s.sessionId;
   const tabs = el('div', { className: 'tabs bar' }, ...s.content.sheets.map((sh, i) => {
     const b = el('button', { onclick: () => { s.active = i; renderSheet(); } }, sh.name || sh.id);
     b.setAttribute('aria-pressed', i === s.active);
@@ -1194,7 +1194,7 @@ function offerEmbed(type, enabled, create) {
     $('toolbar').append(b);
   }
   b.hidden = !enabled;
-  b.disabled = !E.editable || !E.docId || !!E.sheet;
+  b.disabled = !editorState.editable || !editorState.docId || !!editorState.sheet;
   spec.create = !!create;
 }
 editorHandlers.setSpreadsheetSupport = m => offerEmbed('spreadsheetBlock', m.enabled, m.edit);
@@ -1203,10 +1203,10 @@ editorHandlers.setDatabaseSupport = m => offerEmbed('databaseBlock', m.enabled, 
 // The picker lists the existing ones, after "new" where the host allows making one; the block goes
 // below the line the cursor was on.
 function pickEmbed(type) {
-  if (!E.editable || !E.docId || E.sheet) return;
-  const spec = EMBEDS[type], docId = E.docId, at = currentBlock();
+  if (!editorState.editable || !editorState.docId || editorState.sheet) return;
+  const spec = EMBEDS[type], docId = editorState.docId, at = currentBlock();
   const place = (id, title) => {
-    if (E.docId !== docId || !id) return notice(t('editor.insert_failed', '넣지 못했습니다.'));
+    if (editorState.docId !== docId || !id) return notice(t('editor.insert_failed', '넣지 못했습니다.'));
     insertBlockAfter(blockToDom({ type, attrs: { id, title: title || '' } }), at);
   };
   const create = () => type === 'spreadsheetBlock'
@@ -1265,7 +1265,7 @@ function loadGraph() {
 // filled by dashboardQuery over its last `span` local days, and a day (or the total) lists its
 // notes through dashboardBucket.
 
-const D = { edit: false, widgets: null, base: null };
+const dashboardState = { edit: false, widgets: null, base: null };
 const pad2 = n => String(n).padStart(2, '0');
 
 // The local midnights from span - 1 days ago to tomorrow, and each day's label.
@@ -1287,15 +1287,15 @@ function loadDashboard() {
   request({ type: 'dashboardGet', spec: '', edges: [], days: [] }, 'dashboardResult', r => {
     let data = null;
     try { data = r.data == null ? null : JSON.parse(r.data); } catch { data = r.data; }
-    D.widgets = data == null || data.kind === 'unavailable' ? null
+    dashboardState.widgets = data == null || data.kind === 'unavailable' ? null
       : Array.isArray(data) ? data : Array.isArray(data.widgets) ? data.widgets : [data];
-    D.base = typeof r.data === 'string' ? r.data : null;
+    dashboardState.base = typeof r.data === 'string' ? r.data : null;
     showDashboard();
   });
 }
 
 function saveDashboard(widgets) {
-  request({ type: 'dashboardSave', widgets: widgets.map(w => (typeof w === 'string' ? w : JSON.stringify(w))), base: D.base },
+  request({ type: 'dashboardSave', widgets: widgets.map(w => (typeof w === 'string' ? w : JSON.stringify(w))), base: dashboardState.base },
     'dashboardAck', r => {
       if (!r.ok) notice(t('dashboard.save_failed', '대시보드를 저장하지 못했습니다.'));
       loadDashboard();
@@ -1304,14 +1304,14 @@ function saveDashboard(widgets) {
 
 function showDashboard() {
   const view = $('dash-view');
-  $('dash-add').hidden = !D.edit || D.widgets == null;
-  if (D.widgets == null) return view.replaceChildren(dashMuted('dashboard.unavailable', '대시보드를 쓸 수 없습니다.'));
-  if (!D.widgets.length) return view.replaceChildren(dashMuted('dashboard.empty', '대시보드가 비어 있습니다.'),
-    ...(D.edit ? [dashMuted('dashboard.empty_hint', '위젯을 추가하면 노트나 할 일을 날짜별로 셉니다.')] : []));
-  view.replaceChildren(...D.widgets.map((w, i) => {
+  $('dash-add').hidden = !dashboardState.edit || dashboardState.widgets == null;
+  if (dashboardState.widgets == null) return view.replaceChildren(dashMuted('dashboard.unavailable', '대시보드를 쓸 수 없습니다.'));
+  if (!dashboardState.widgets.length) return view.replaceChildren(dashMuted('dashboard.empty', '대시보드가 비어 있습니다.'),
+    ...(dashboardState.edit ? [dashMuted('dashboard.empty_hint', '위젯을 추가하면 노트나 할 일을 날짜별로 셉니다.')] : []));
+  view.replaceChildren(...dashboardState.widgets.map((w, i) => {
     const box = el('div', { className: 'widget-body' });
-    const remove = el('button', { title: t('dashboard.remove', '제거'), onclick: () => saveDashboard(D.widgets.filter((_, j) => j !== i)) }, '✕');
-    remove.hidden = !D.edit;
+    const remove = el('button', { title: t('dashboard.remove', '제거'), onclick: () => saveDashboard(dashboardState.widgets.filter((_, j) => j !== i)) }, '✕');
+    remove.hidden = !dashboardState.edit;
     const known = w && typeof w === 'object' && !Array.isArray(w);
     // A widget without a title is named by what it counts, as the add form's list says it.
     const counted = known && [...$('dash-count').options].find(o => o.value === (w.count || 'notes'));
@@ -1355,7 +1355,7 @@ function addWidget(e) {
   for (const k of ['title', 'tag']) if (!w[k]) delete w[k];
   $('dash-form').hidden = true;
   $('dash-form').reset();
-  saveDashboard((D.widgets || []).concat([w]));
+  saveDashboard((dashboardState.widgets || []).concat([w]));
 }
 
 // ── #database:<id> ────────────────────────────────────────────────────────
@@ -1731,7 +1731,7 @@ if (route === 'sheet-convert') {
   $('dashboard').hidden = false;
   $('dash-add').onclick = () => { $('dash-form').hidden = !$('dash-form').hidden; };
   $('dash-form').onsubmit = addWidget;
-  handlers.setDashboardSupport = m => { D.edit = !!m.edit; showDashboard(); };
+  handlers.setDashboardSupport = m => { dashboardState.edit = !!m.edit; showDashboard(); };
   handlers.dashboardChanged = loadDashboard;
   loadDashboard();
 } else if (route.startsWith('database:')) {
