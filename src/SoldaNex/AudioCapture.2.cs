@@ -59,7 +59,7 @@ namespace SoldaNex
             {
                 device = new WaveInEvent
                 {
-                    WaveFormat = new WaveFormat(16000, 16, 1),
+                    WaveFormat = new WaveFormat(SpeechRules.SampleRate, 16, 1),
                     BufferMilliseconds = 100,
                     NumberOfBuffers = 4,
                 };

@@ -157,7 +157,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
 
     /// <summary>
     /// Database doc ids inline-embedded in docs (type=database). Drives the hosted-
-    /// Bases feature on every platform (quanotro-lww#122 phase 2): a host is an db whose
+    /// Bases feature on every platform: a host is an db whose
     /// query targets a hosted db. Resolved rows render through the same local query engine,
     /// so this list need NOT be indexed. Empty if the sidecar is absent.
     /// </summary>
@@ -562,11 +562,11 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
 
     /// <summary>
     /// Non-note (<c>quanotro/*</c>) child text of every page - the tier-1 cheap
-    /// index (quanotro-lww#131). Reads the leaves already in the sync map (NO git
+    /// index. Reads the leaves already in the sync map (NO git
     /// checkouts, NO vault unlock); consumers join these lines onto titles via
     /// each entry's root tip (<c>headVersionId</c>, whose id prefix matches
     /// [file_head]'s record ids). Used for search daemon lines. The Windows
-    /// host also consumes it for its own search index (quanotro-lww#133): FTS5
+    /// host also consumes it for its own search index: FTS5
     /// over one indexable text per page - lines joined with spaces, backslash
     /// escapes and <c>quanotro/*</c> lines excluded.
     /// </summary>
@@ -776,7 +776,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
     }
 
     /// <summary>
-    /// Account-backup board diagnostic (quanotro-lww#134): `"<true|false>"`
+    /// Account-backup board diagnostic: `"<true|false>"`
     /// for whether the current vault holds an `AccountBackupGrant`, or
     /// `"none"` when the account has no vault. Read-only. The host logs
     /// this at vault load so a user-reported missing 'Account backed up'
@@ -797,7 +797,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
     /// <summary>
     /// True iff the unlocked vault's root head is a post-mount fold
     /// blocked on an unexported inbound sibling chain (the mounted-
-    /// invitee case per quanotro-lww.119; advice rule v1: FOLD
+    /// invitee case; advice rule v1: FOLD
     /// BEFORE REMOUNT). The host/app advises the user to connect to the
     /// target host; the client also warn-logs. False when locked.
     /// </summary>
@@ -816,7 +816,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
     /// Re-check the folder's workbook summary now: a peer's Permanently Remove writes the
     /// doc's logs-tree tombstone out of band, which raises no change frame here.
     /// The next foreground transition runs this anyway; hosts call it after
-    /// manual sync (quanotro-lww#122: a remote deletion refresh that needs an app
+    /// manual sync (a remote deletion refresh that needs an app
     /// restart is a bug).
     /// </summary>
     public void MarkSyncDeletedSeen() {
