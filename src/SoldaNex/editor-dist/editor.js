@@ -1,6 +1,6 @@
 /*
  * The panel page: plain DOM, no framework, no network. It speaks the message protocol of
- * PanelHost (PanelHost.3.cs OnMessage and the handlers it hands on to) and of
+ * PanelHost (PanelHost.Messages.cs OnMessage and the handlers it hands on to) and of
  * SpreadsheetConverter over window.chrome.webview. The route comes from location.hash:
  * none (the note editor), #graph, #dashboard, #database:<id>, #sheet-convert.
  *
