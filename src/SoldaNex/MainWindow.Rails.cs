@@ -1,6 +1,6 @@
 /*
  * The vault rails: one row of round tiles in the sidebar over the workspace and one on the lock
- * screen, rebuilt together from the registry. A tile (RailTile in MainWindow.14.cs) switches to
+ * screen, rebuilt together from the registry. A tile (RailTile in MainWindow.VaultInfoSecurityHelpers.cs) switches to
  * its space on a click, or on the lock screen points the unlock form at it; a drag over the row
  * reorders the spaces (SetOrder); its menu offers the vault info, a new vault, removal and
  * deleting the folder. Queued restores from an account follow as dashed tiles (BuildPendingTile).

@@ -1,9 +1,9 @@
 /*
- * The vault information page's Members section, beside MainWindow.6.cs: what waits for an
+ * The vault information page's Members section, beside MainWindow.VaultInfoUsers.cs: what waits for an
  * owner's answer (devices to confirm, people asking to join), the folders grants are given on, the
  * grant editor, the signed writes of one member's role and grants, and the organisation roster
  * whose boxes share the space with org members. Also the fields of the closure holders in
- * MainWindow.13.cs and MainWindow.9.2.cs.
+ * MainWindow.VaultInfoHelpers.cs and MainWindow.VaultInfoPanels.cs.
  */
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,6 @@
 /*
- * The vault information page's Sync, Share and Security pieces beside MainWindow.6.cs and
- * MainWindow.VaultInfo.2.cs: the LAN and internet switches applied to the space's sync engine,
+ * The vault information page's Sync, Share and Security pieces beside MainWindow.VaultInfoUsers.cs and
+ * MainWindow.VaultInfoSections.cs: the LAN and internet switches applied to the space's sync engine,
  * the share section's identity and first sync, and the space password change's fields.
  */
 using System.Windows;
