@@ -1,5 +1,5 @@
 /*
- * What the title bar's and the sidebar's buttons show: InitializeComponent (MainWindow.9.2.xaml.cs)
+ * What the title bar's and the sidebar's buttons show: InitializeComponent (MainWindow.Controls.cs)
  * builds them empty, so each gets its glyph (Segoe MDL2 Assets) and the tip that names it.
  */
 using System.Windows;

@@ -2,7 +2,7 @@
  * The page-info panel on the right: for the focused note, either its information (lock,
  * type, author, description, dates and counts, tags, version history) or its appearance
  * (icon, width, alignment, colours, images, cover). The rows come from DocProps; the editors
- * are in MainWindow.PageInfo.cs and MainWindow.9.cs and write through SetProp.
+ * are in MainWindow.PageInfo.cs and MainWindow.PropEditors.cs and write through SetProp.
  */
 using System.Text.Json.Nodes;
 using System.Windows;

@@ -1,5 +1,5 @@
 /*
- * State the picker helpers of MainWindow.11.cs read: the hex colour field's parts and which tab
+ * State the picker helpers of MainWindow.PickerAndRestoreHelpers.cs read: the hex colour field's parts and which tab
  * the icon picker last showed.
  */
 using System.Windows;
