@@ -1,7 +1,7 @@
 /*
  * The vault information page's frame: its sections become tabs (PaginateVaultInfo), the page's
  * helpers for rows, fields and messages, the AI section, and the page-wide refresh. The sections
- * themselves are built in MainWindow.vaultinfo.cs, MainWindow.VaultInfoSections.cs and MainWindow.VaultInfoUsers.cs.
+ * themselves are built in MainWindow.VaultInfoBuild.cs, MainWindow.VaultInfoSections.cs and MainWindow.VaultInfoUsers.cs.
  */
 using System.ComponentModel;
 using System.Windows;
