@@ -31,9 +31,8 @@ using Brushes = System.Windows.Media.Brushes;
 namespace SoldaNex;
 
 /// <summary>
-/// designs/plans/08-stage4-html-tabs.md §2 — a file tab that runs an HTML attachment in WebView2
-/// with every pixel, packet, permission, download, and window pinned to this one file;
-/// Spec/html-viewer.md §5 and §6 are the checklist this class answers to.
+/// A file tab that runs an HTML attachment in WebView2
+/// with every pixel, packet, permission, download, and window pinned to this one file.
 /// </summary>
 internal sealed class HtmlFileTabView : DockPanel, IDisposable
 {
@@ -310,7 +309,7 @@ internal sealed class HtmlFileTabView : DockPanel, IDisposable
         Redraw();
     }
 
-    // §5.4 — one shared environment whose resolver and proxy blackhole every direct egress.
+    // One shared environment whose resolver and proxy blackhole every direct egress.
     private static Task<CoreWebView2Environment> BlockedEnvironmentAsync() =>
         _blockedEnv is { IsFaulted: false, IsCanceled: false } cached
             ? cached
@@ -369,7 +368,7 @@ internal sealed class HtmlFileTabView : DockPanel, IDisposable
         }
         if (HtmlTabRules.IsOwnUrl(e.Request.Uri))
         {
-            // §4.3 — only attachments THIS note has already presented can answer here; any
+            // Only attachments THIS note has already presented can answer here; any
             // other id has no path in the map, so it can neither read the disk nor
             // learn whether it exists.
             string path = HtmlTabRules.AssetPath(e.Request.Uri, _served);
@@ -459,7 +458,7 @@ internal sealed class HtmlFileTabView : DockPanel, IDisposable
         });
     }
 
-    // §5.5 — confirm, then rebuild this tab on the shared environment without the block.
+    // Confirm, then rebuild this tab on the shared environment without the block.
     private async Task AllowRemoteAsync()
     {
         // Does nothing if remote content is already allowed, or if no document has loaded.
@@ -609,8 +608,8 @@ internal sealed class HtmlFileTabView : DockPanel, IDisposable
     private enum State { Loading, Missing, Failed, Ready }
 
     // What the background read hands back: the file's path and bytes, whether the document
-    // references anything off-disk (§5.5), its own charset, the extra attachments it may serve
-    // (§4.3), the source it records (§3.1), and the folder file that names it, or null.
+    // references anything off-disk, its own charset, the extra attachments it may serve,
+    // the source it records, and the folder file that names it, or null.
     private sealed record LoadedFile(string Path, byte[] Data, bool Remote, string Encoding,
         Dictionary<string, string> Served, string Source, FileMeta Placed);
 

@@ -11,7 +11,7 @@ namespace SoldaNex;
 
 public partial class MainWindow : Window
 {
-    // Which security sheet, if any, should open now (settings.md 2.10a).
+    // Which security sheet, if any, should open now.
     // Nothing opens while a modal, teardown, space removal, vault adding or
     // a restore prompt owns the window, or before the start pass is done;
     // only the active space is considered.
@@ -147,7 +147,7 @@ public partial class MainWindow : Window
         return done;
     }
 
-    // MARK: owner-key review and signing (settings.md 2.10a / §11.3.1)
+    // MARK: owner-key review and signing
 
     // The owner-signing review: the roster, the space password, and
     // Later / Sign.
@@ -215,7 +215,7 @@ public partial class MainWindow : Window
         win.ShowDialog();
     }
 
-    // One review row (settings.md 2.10a): name or email, role, a removed
+    // One review row: name or email, role, a removed
     // mark, the grants and the devices.
     private UIElement ReviewUserRow(
         RosterReviewFfi u, Dictionary<string, string> folders)
@@ -366,7 +366,7 @@ public partial class MainWindow : Window
     }
 
     // The actionable list behind the pending-devices dialog
-    // (settings.md 2.10a). One password field covers the whole list.
+    // One password field covers the whole list.
     internal Action BuildPendingDevicesList(
         StackPanel list, string vaultId, Action? afterAnswer = null)
     {
