@@ -832,7 +832,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
 
     /// <summary>
     /// Rewrite every encrypted-envelope attachment file in the vault to plaintext
-    /// (quanotro-lww: pre-RULE-23 vaults and tmpdir-leak back-migration). Idempotent.
+    /// (older vaults and tmpdir-leak back-migration). Idempotent.
     /// </summary>
     public void MigrateAttachmentsToPlaintext() {
         
@@ -846,7 +846,7 @@ internal partial class QuanotroApp : IQuanotroApp, IDisposable
     }
 
     /// <summary>
-    /// IMP-42 cut-over: move an existing doc to a different folder (or to the vault
+    /// Move an existing doc to a different folder (or to the vault
     /// root when `folder_id` is null) without changing `origin`. This replaces the
     /// previous position node for that origin line and keeps the origin line intact
     /// for The open editor watching the file via folder watcher will re-resolve the head
