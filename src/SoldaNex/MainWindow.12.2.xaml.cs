@@ -17,9 +17,9 @@ namespace SoldaNex;
 
 public partial class MainWindow : Window
 {
-    private sealed partial class ams
+    private sealed partial class QuickSearchState
     {
-        public MainWindow fob;
+        public MainWindow owner;
         public TextBox box;
         public ListBox list;
         public List<object> rows;
@@ -31,44 +31,44 @@ public partial class MainWindow : Window
         public TextBlock previewBody;
         public DispatcherTimer refreshTimer;
         public int previewToken;
-        public Action foc;
-        public Action<object?> foe;
+        public Action updateFilterIndicators;
+        public Action<object?> showPreview;
 
-        internal void foq()
+        internal void ApplyToggles()
         {
             var previewOn = previewToggle.IsChecked == true;
             preview.Visibility = previewOn ? Visibility.Visible : Visibility.Collapsed;
             split.ColumnDefinitions[1].Width = previewOn ? new GridLength(320.0) : new GridLength(0.0);
             conditions.Visibility = filtersToggle.IsChecked == true ? Visibility.Visible : Visibility.Collapsed;
-            foc();
+            updateFilterIndicators();
         }
 
-        internal void fos(object sender, RoutedEventArgs e)
+        internal void OnPreviewToggleClick(object sender, RoutedEventArgs e)
         {
-            fob._settings.Set("search_show_preview", JsonValue.Create(previewToggle.IsChecked == true));
-            foq();
+            owner._settings.Set("search_show_preview", JsonValue.Create(previewToggle.IsChecked == true));
+            ApplyToggles();
             if (previewToggle.IsChecked == true)
             {
-                foe(list.SelectedIndex >= 0 && list.SelectedIndex < rows.Count ? rows[list.SelectedIndex] : null);
+                showPreview(list.SelectedIndex >= 0 && list.SelectedIndex < rows.Count ? rows[list.SelectedIndex] : null);
             }
 
             box.Focus();
         }
 
-        internal void fot(object sender, RoutedEventArgs e)
+        internal void OnFiltersToggleClick(object sender, RoutedEventArgs e)
         {
-            fob._settings.Set("search_show_filters", JsonValue.Create(filtersToggle.IsChecked == true));
-            foq();
+            owner._settings.Set("search_show_filters", JsonValue.Create(filtersToggle.IsChecked == true));
+            ApplyToggles();
             box.Focus();
         }
 
-        internal void fou(object sender, EventArgs e)
+        internal void OnClosed(object sender, EventArgs e)
         {
             refreshTimer.Stop();
             previewToken++;
         }
 
-        internal void fov(object sender, RoutedEventArgs e)
+        internal void OnLoaded(object sender, RoutedEventArgs e)
         {
             box.Focus();
         }
@@ -77,11 +77,11 @@ public partial class MainWindow : Window
     private sealed class PreviewLoad
     {
         public int token;
-        public ams search;
+        public QuickSearchState search;
 
         internal DispatcherOperation ShowWhenLoaded(Task<string> t)
         {
-            return search.fob.Dispatcher.BeginInvoke(new Action(() =>
+            return search.owner.Dispatcher.BeginInvoke(new Action(() =>
             {
                 if (token != search.previewToken)
                 {
@@ -91,7 +91,7 @@ public partial class MainWindow : Window
                 JsonNode jsonNode;
                 string json = t.Result;
                 jsonNode = json != null ? JsonNode.Parse(json) : null;
-                search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(search.fob.Strings), 1200);
+                search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(search.owner.Strings), 1200);
             }));
         }
     }
@@ -147,7 +147,7 @@ public partial class MainWindow : Window
             JsonNode jsonNode;
             string json = t.Result;
             jsonNode = json != null ? JsonNode.Parse(json) : null;
-            previewLoad.search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(previewLoad.search.fob.Strings), 1200);
+            previewLoad.search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(previewLoad.search.owner.Strings), 1200);
         }
     }
 
