@@ -512,7 +512,7 @@ public partial class MainWindow : Window
         }
     }
 
-    private sealed partial class aob
+    private sealed partial class OwnerKeyOverride
     {
         public PasswordBox pw;
         public CheckBox compared;
@@ -525,25 +525,25 @@ public partial class MainWindow : Window
         public Button cancel;
         public TextBlock error;
         public TextBlock busyLine;
-        public MainWindow frz;
+        public MainWindow owner;
         public string vaultId;
         public Func<(string[], string)> fsa;
 
-        internal void fsb()
+        internal void UpdateInputs()
         {
             bool isChecked = compared.IsChecked == true;
             pw.IsEnabled = isChecked && !busy;
             go.IsEnabled = SecurityRules.OverrideReady(isChecked, pw.Password, busy);
         }
 
-        internal void fsc(object sender, RoutedEventArgs e)
+        internal void OnComparedToggled(object sender, RoutedEventArgs e)
         {
-            fsb();
+            UpdateInputs();
         }
 
-        internal void fsd(object sender, RoutedEventArgs e)
+        internal void OnPasswordChanged(object sender, RoutedEventArgs e)
         {
-            fsb();
+            UpdateInputs();
         }
     }
 }
