@@ -2,7 +2,7 @@
  * The window's side of the AI command: handing a prompt to the assistant the user picked (a link,
  * a terminal, or a background run the AI button's dot and the recent-runs list follow), the
  * context line that names the space and the note, the saved prompts with their Ctrl+Alt
- * shortcuts, and the fields of the per-space AI panel (asn) that renders through the window.
+ * shortcuts, and the fields of the per-space AI panel (SpaceAiPanel) that renders through the window.
  */
 using System.Diagnostics;
 using System.IO;
@@ -267,11 +267,11 @@ public partial class MainWindow : Window
     internal static void OnToggled(CheckBox box, Action<bool> changed)
         => box.Click += (_, _) => changed(box.IsChecked == true);
 
-    private sealed partial class asn
+    private sealed partial class SpaceAiPanel
     {
         public StackPanel body;
         public ShellStrings s;
-        public MainWindow gfr;
+        public MainWindow owner;
         public string vaultId;
     }
 }

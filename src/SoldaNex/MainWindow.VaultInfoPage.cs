@@ -216,6 +216,6 @@ public partial class MainWindow
         var section = InfoSection(root, s["ai.space_title", "AI"]);
         var body = new StackPanel();
         section.Children.Add(body);
-        new asn { body = body, gfr = this, s = s, vaultId = vaultId }.Render();
+        new SpaceAiPanel { body = body, owner = this, s = s, vaultId = vaultId }.Render();
     }
 }

@@ -10,17 +10,17 @@ namespace SoldaNex;
 
 public partial class MainWindow
 {
-    private sealed partial class asn
+    private sealed partial class SpaceAiPanel
     {
         internal void Render()
         {
             body.Children.Clear();
-            if (!gfr.AiEnabled)
+            if (!owner.AiEnabled)
             {
                 body.Children.Add(InfoCaption(s["ai.space_off_hint", ""], null));
                 return;
             }
-            AiSpaceSettingsFfi? settings = gfr.AiSpaceSettings(vaultId);
+            AiSpaceSettingsFfi? settings = owner.AiSpaceSettings(vaultId);
             if (settings == null) return;
             if (settings.blockedByOrg)
             {
@@ -36,8 +36,8 @@ public partial class MainWindow
             };
             on.Click += (_, _) =>
             {
-                gfr.AiSetSpaceSettings(vaultId, on.IsChecked.GetValueOrDefault(), level);
-                gfr.Dispatcher.BeginInvoke(new Action(Render));
+                owner.AiSetSpaceSettings(vaultId, on.IsChecked.GetValueOrDefault(), level);
+                owner.Dispatcher.BeginInvoke(new Action(Render));
             };
             body.Children.Add(on);
             if (!settings.enabled) return;
@@ -58,14 +58,14 @@ public partial class MainWindow
             pick.SelectedIndex = level == "read" ? 0 : 1;
             pick.SelectionChanged += (_, _) =>
             {
-                gfr.AiSetSpaceSettings(vaultId, true, pick.SelectedIndex == 0 ? "read" : "edit");
-                gfr.Dispatcher.BeginInvoke(new Action(Render));
+                owner.AiSetSpaceSettings(vaultId, true, pick.SelectedIndex == 0 ? "read" : "edit");
+                owner.Dispatcher.BeginInvoke(new Action(Render));
             };
             levelRow.Children.Add(pick);
             body.Children.Add(levelRow);
             body.Children.Add(InfoCaption(s["ai.disclosure", ""], null));
 
-            McpActivityFfi[] activity = gfr.AiActivity(vaultId);
+            McpActivityFfi[] activity = owner.AiActivity(vaultId);
             if (activity.Length == 0) return;
             body.Children.Add(new TextBlock
             {
