@@ -26,25 +26,25 @@ namespace SoldaNex;
 public partial class MainWindow
 {
     /// <summary>A hex colour field: normalises what was typed and offers the system colour dialog.</summary>
-    private sealed partial class ava
+    private sealed partial class HexColorField
     {
         /// <summary>
-        /// Does nothing while hbg._buildingInfo is set. Otherwise it writes the normalised text
-        /// back into the box and hands the same value to hbh.
+        /// Does nothing while owner._buildingInfo is set. Otherwise it writes the normalised text
+        /// back into the box and hands the same value to apply.
         /// </summary>
         internal void OnHexLostFocus(object sender, RoutedEventArgs e)
         {
-            if (hbg._buildingInfo)
+            if (owner._buildingInfo)
             {
                 return;
             }
             var normalized = NormalizeHexOrEmpty(hex.Text);
             hex.Text = normalized;
-            hbh(normalized);
+            apply(normalized);
         }
 
         /// <summary>
-        /// Seeds the dialog with the box's colour when that parses. On OK it passes hbh a lowercase
+        /// Seeds the dialog with the box's colour when that parses. On OK it passes apply a lowercase
         /// #rrggbb built from the picked channels, so R=255, G=128, B=0 gives "#ff8000".
         /// </summary>
         internal void OnPickColorClick(object sender, RoutedEventArgs e)
@@ -71,7 +71,7 @@ public partial class MainWindow
             {
                 return;
             }
-            hbh($"#{dialog.Color.R:x2}{dialog.Color.G:x2}{dialog.Color.B:x2}");
+            apply($"#{dialog.Color.R:x2}{dialog.Color.G:x2}{dialog.Color.B:x2}");
         }
     }
 
@@ -79,13 +79,13 @@ public partial class MainWindow
     private sealed class SwatchClick
     {
         public string value;
-        public ava field;
+        public HexColorField field;
 
         internal void OnSwatchMouseUp(object sender, MouseButtonEventArgs e)
         {
             // Each swatch carries its own value, so releasing the mouse over it sends that fixed
-            // string to the field's hbh.
-            field.hbh(value);
+            // string to the field's apply.
+            field.apply(value);
         }
     }
 

@@ -12,11 +12,11 @@ public partial class MainWindow : Window
     // The icon picker reopens on the tab it last showed: emoji or Lucide icons.
     private bool _iconPickerEmojiTab;
 
-    private sealed partial class ava
+    private sealed partial class HexColorField
     {
         // The window whose info panel the field sits in, the field's box, and what a value goes to.
-        public MainWindow hbg;
+        public MainWindow owner;
         public TextBox hex;
-        public Action<string> hbh;
+        public Action<string> apply;
     }
 }
