@@ -759,7 +759,7 @@ public partial class MainWindow
     }
 
     /// <summary>The search dialog's state.</summary>
-    private sealed partial class ayp
+    private sealed partial class SearchPopupState
     {
         public ToggleButton filtersToggle;
         public ShellStrings s;

@@ -25,7 +25,7 @@ public partial class MainWindow
         public QuanotroApp app;
         public string query;
         public SearchFilters filterNow;
-        public ayp hku;
+        public SearchPopupState state;
 
         /// <summary>
         /// Runs three independent lookups, each in its own try block, so a failure in one never
@@ -39,14 +39,14 @@ public partial class MainWindow
             catch { all = []; }
             // Note results are filtered against the current filter and the folder list, then
             // capped at 200.
-            var list = SearchFiltering.Filter(all, filterNow, hku.folders).Take(200).ToList();
+            var list = SearchFiltering.Filter(all, filterNow, state.folders).Take(200).ToList();
             var files = new List<AttachmentHit>();
             try
             {
                 // With a folder filter, attachment search covers that folder and all of its
                 // descendants; with no folder the scope is null.
                 var scope = filterNow.FolderId is { } scopedFolder
-                    ? SearchFiltering.FolderAndDescendants(hku.folders, scopedFolder).ToArray()
+                    ? SearchFiltering.FolderAndDescendants(state.folders, scopedFolder).ToArray()
                     : null;
                 long? from = null, to = null;
                 // The date bounds stay null unless a date mode is chosen; otherwise both come from
@@ -76,12 +76,12 @@ public partial class MainWindow
                 // "3/10". The waiting text appears only when nothing has been indexed yet and done
                 // already equals total, for example 0 of 0.
                 if (progress.done < progress.total)
-                    note = hku.s["search.attachments_indexing",
+                    note = state.s["search.attachments_indexing",
                         "첨부 파일 내용 색인 중 · {done}/{total}",
                         ("done", progress.done.ToString()),
                         ("total", progress.total.ToString())];
                 else if (progress.waiting && progress.done == 0)
-                    note = hku.s["search.attachments_indexing_waiting", "첨부 파일 내용 색인 준비 중"];
+                    note = state.s["search.attachments_indexing_waiting", "첨부 파일 내용 색인 준비 중"];
             }
             catch
             {
@@ -114,8 +114,8 @@ public partial class MainWindow
         /// </summary>
         internal void OnClick(object sender, RoutedEventArgs e)
         {
-            popup.hku.win.Close();
-            popup.hku.owner.OpenAttachmentFile(hit.id);
+            popup.state.win.Close();
+            popup.state.owner.OpenAttachmentFile(hit.id);
         }
     }
 
@@ -123,7 +123,7 @@ public partial class MainWindow
     private sealed class PreviewRequest
     {
         public int token;
-        public ayp popup;
+        public SearchPopupState popup;
 
         /// <summary>
         /// Wraps the task in a result object and queues its Apply on the dispatcher, so the preview
