@@ -22,7 +22,7 @@ namespace SoldaNex;
 
 public partial class MainWindow : Window
 {
-    private sealed partial class bbz
+    private sealed partial class JoinRequestAnswer
     {
         /// <summary>Approve (with the typed password) or deny a pending join request.</summary>
         internal async void Respond(bool ok)
@@ -51,14 +51,14 @@ public partial class MainWindow : Window
                 // The security refresh is skipped when no vault id was captured.
                 if (vaultId != null)
                 {
-                    hth.RefreshSecurity(vaultId);
+                    main.RefreshSecurity(vaultId);
                 }
             }
             catch (Exception ex)
             {
                 // On failure the dialog stays open. Deny is re-enabled, and approve only while a
                 // password is still typed, which matches the guard at the top.
-                MainWindow.ShowError(error, hth.ErrorText(ex));
+                MainWindow.ShowError(error, main.ErrorText(ex));
                 refused = true;
                 busy = false;
                 deny.IsEnabled = true;

@@ -342,9 +342,9 @@ public partial class MainWindow
         public bool refused;
     }
 
-    private sealed partial class bbz : JoinAnswerFields
+    private sealed partial class JoinRequestAnswer : JoinAnswerFields
     {
-        public MainWindow hth = null!;
+        public MainWindow main = null!;
     }
 
     private sealed partial class JoinRequestPrompt : JoinAnswerFields
