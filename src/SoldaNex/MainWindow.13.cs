@@ -415,7 +415,7 @@ public partial class MainWindow : Window
         }
     }
 
-    private sealed partial class bcs
+    private sealed partial class UsersSection
     {
         public StackPanel body;
         public QuanotroApp app;
@@ -472,7 +472,7 @@ public partial class MainWindow : Window
             // appear below the list.
             TextBlock status = MainWindow.InfoCaption("", MainWindow.InfoError);
             status.Visibility = Visibility.Collapsed;
-            hvv();
+            RenderOrg();
             if (!isOwner)
             {
                 body.Children.Add(MainWindow.InfoCaption(s["users.read_only", "사용자 목록은 소유자만 바꿀 수 있습니다.", System.Array.Empty<(string, string)>()], null));
@@ -483,7 +483,7 @@ public partial class MainWindow : Window
             foreach (UserFfi user in users)
             {
                 // Passing RenderUsers lets a row trigger a full redraw after it changes something.
-                body.Children.Add(window.UserRow(session.VaultId, user, isOwner, grant, devices, status, RenderUsers, hvy));
+                body.Children.Add(window.UserRow(session.VaultId, user, isOwner, grant, devices, status, RenderUsers, ReloadAll));
             }
 
             if (isOwner)

@@ -352,10 +352,10 @@ public partial class MainWindow
         public MainWindow main = null!;
     }
 
-    private sealed partial class bcs
+    private sealed partial class UsersSection
     {
         /// <summary>The organisation roster, for an owner whose space belongs to an org account.</summary>
-        internal void hvv()
+        internal void RenderOrg()
         {
             orgBody.Children.Clear();
             var org = window.OrgInfoForVault(vaultId);
@@ -365,7 +365,7 @@ public partial class MainWindow
         }
 
         /// <summary>After a grant write: the organisation and the list are read again.</summary>
-        internal void hvy()
+        internal void ReloadAll()
         {
             window.OrgReload();
             RenderUsers();
