@@ -3,7 +3,7 @@
  * binding them to data. AiCommandDialog holds one prompt window's controls and state in public fields:
  * FillTargets fills the target picker, UpdateState keeps buttons in step with the selection and
  * text, Send dispatches, and the saved-prompt rows handle drag reordering and shortcut recording.
- * bfs turns sidebar context-menu choices into owner calls, passing the clicked row's Id, or null
+ * SidebarRowActions turns sidebar context-menu choices into owner calls, passing the clicked row's Id, or null
  * for the root variants.
  */
 using System;
@@ -447,7 +447,7 @@ namespace SoldaNex
 
         // ===== 사이드바 줄 메뉴 =====
 
-        private sealed partial class bfs
+        private sealed partial class SidebarRowActions
         {
             public ShellStrings s;
             public MainWindow owner;
