@@ -585,8 +585,8 @@ public partial class MainWindow
         win.Loaded += (_, _) => box.Focus();
         win.StateChanged += (_, _) => RelayoutPopup();
         System.Windows.Media.Animation.Storyboard sb = new();
-        // Fades in over a third of KTime.FadeMs.
-        System.Windows.Media.Animation.DoubleAnimation a = new() { From = 0, To = 1, Duration = new Duration(TimeSpan.FromMilliseconds(KTime.FadeMs / 3)) };
+        // Fades in over a third of PopupTimes.FadeMs.
+        System.Windows.Media.Animation.DoubleAnimation a = new() { From = 0, To = 1, Duration = new Duration(TimeSpan.FromMilliseconds(PopupTimes.FadeMs / 3)) };
         System.Windows.Media.Animation.Storyboard.SetTarget(a, win); System.Windows.Media.Animation.Storyboard.SetTargetProperty(a, new PropertyPath("Opacity"));
         // Opacity is set to zero before Show, so the window appears only through the fade.
         sb.Children.Add(a); win.Opacity = 0; win.Show(); sb.Begin(win);

@@ -147,7 +147,7 @@ public partial class MainWindow : Window
     }
 
     /// <summary>Animation times of the pop-ups.</summary>
-    private static class KTime
+    private static class PopupTimes
     {
         internal const double FadeMs = 360;
     }
