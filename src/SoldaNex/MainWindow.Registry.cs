@@ -404,13 +404,13 @@ namespace SoldaNex
             var s = Strings;
             string docId = _panels.Focused.ActiveDocId;
             bool isSheet = docId != null && IsSpreadsheet(docId);
-            yield return cck(s["menu.import_spreadsheet", "Excel/CSV를 스프레드시트로 가져오기…"],
+            yield return SheetMenuItem(s["menu.import_spreadsheet", "Excel/CSV를 스프레드시트로 가져오기…"],
                 true, () => ImportSpreadsheetInto(_targetFolderId));
-            yield return cck(s["menu.export_xlsx", "Excel로 내보내기…"],
+            yield return SheetMenuItem(s["menu.export_xlsx", "Excel로 내보내기…"],
                 isSheet, () => ExportSpreadsheet("xlsx", docId));
-            yield return cck(s["menu.export_csv", "CSV로 내보내기…"],
+            yield return SheetMenuItem(s["menu.export_csv", "CSV로 내보내기…"],
                 isSheet, () => ExportSpreadsheet("csv", docId));
-            yield return cck(s["menu.replace_spreadsheet", "Excel/CSV 내용으로 바꾸기…"],
+            yield return SheetMenuItem(s["menu.replace_spreadsheet", "Excel/CSV 내용으로 바꾸기…"],
                 isSheet && !_readingMode, () => ReplaceSpreadsheet(docId));
         }
 

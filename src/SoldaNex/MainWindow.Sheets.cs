@@ -14,7 +14,7 @@ namespace SoldaNex;
 public partial class MainWindow : Window
 {
     /// <summary>One item of the spreadsheet file menu.</summary>
-    private static MenuItem cck(string header, bool enabled, Action click)
+    private static MenuItem SheetMenuItem(string header, bool enabled, Action click)
     {
         var item = MakeMenuItem(header, click);
         item.IsEnabled = enabled;
