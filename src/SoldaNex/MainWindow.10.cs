@@ -17,20 +17,20 @@ public partial class MainWindow : Window
 {
     private sealed partial record BackupRow
     {
-        private string gbk = "", gbl = "", gbm = "", gbn = "", gbo = "";
-        private long gbp;
+        private string _vaultId = "", _name = "", _phrase = "", _icon = "", _color = "";
+        private long _order;
 
         public BackupRow(string vaultId, string name, string phrase, string icon, string color, long order)
         {
-            gbk = vaultId; gbl = name; gbm = phrase; gbn = icon; gbo = color; gbp = order;
+            _vaultId = vaultId; _name = name; _phrase = phrase; _icon = icon; _color = color; _order = order;
         }
 
-        public string VaultId { get => gbk; init => gbk = value; }
-        public string Name { get => gbl; init => gbl = value; }
-        public string Phrase { get => gbm; init => gbm = value; }
-        public string Icon { get => gbn; init => gbn = value; }
-        public string Color { get => gbo; init => gbo = value; }
-        public long Order { get => gbp; init => gbp = value; }
+        public string VaultId { get => _vaultId; init => _vaultId = value; }
+        public string Name { get => _name; init => _name = value; }
+        public string Phrase { get => _phrase; init => _phrase = value; }
+        public string Icon { get => _icon; init => _icon = value; }
+        public string Color { get => _color; init => _color = value; }
+        public long Order { get => _order; init => _order = value; }
     }
 
     private sealed class RestoreRefused : Exception
