@@ -141,8 +141,8 @@ public partial class MainWindow : Window
                 win.Close();
                 // LockErrorText is asked with no exception. A non-null answer sends the flow
                 // through agent detach and PerformUnlock instead of the ordinary reset below.
-                var err2 = LockErrorText(null);
-                if (err2 != null)
+                var lockError = LockErrorText(null);
+                if (lockError != null)
                 {
                     // §1.4 + AGENT_CONTROL_INTEGRATION.md §7.7: repin +
                     // override both overwrote the signing key, so the
@@ -150,7 +150,7 @@ public partial class MainWindow : Window
                     // control/lease/outcome publication can land (same
                     // rule as the chooser's repin pass).
                     await DetachLocalAgentAfterPinSuccess(vaultId);
-                    await PerformUnlock(err2, s["common.ok", "확인"]);
+                    await PerformUnlock(lockError, s["common.ok", "확인"]);
                     return;
                 }
                 pw.Clear();
@@ -283,19 +283,18 @@ public partial class MainWindow : Window
                 var refreshed = SessionFor(vaultId);
                 if (refreshed != null)
                 {
-                    var session2 = refreshed;
-                    var app2 = session2.App;
+                    var refreshedApp = refreshed.App;
                     // The cached unlock password is read and forgotten before the unlock call. The
                     // cache is therefore empty even when VaultUnlockWithPassword throws.
                     var rebuilt = await Task.Run(() =>
                     {
-                        var p = session2.UnlockPassword;
-                        session2.ForgetUnlockPassword();
-                        return app2.VaultUnlockWithPassword(p);
+                        var p = refreshed.UnlockPassword;
+                        refreshed.ForgetUnlockPassword();
+                        return refreshedApp.VaultUnlockWithPassword(p);
                     });
                     // The unlock result is cached for later switching, and only then does any
                     // pending chat continue.
-                    session2.CacheLockForSwitching(rebuilt);
+                    refreshed.CacheLockForSwitching(rebuilt);
                     await ContinuePinSuccessThenPendingChat(vaultId);
                 }
             }
