@@ -147,7 +147,7 @@ public partial class MainWindow : Window
         return done;
     }
 
-    // MARK: owner-key review and signing (settings.md 2.10a / §11.3.1)
+    // MARK: owner-key review and signing
 
     // The owner-signing review: the roster, the space password, and
     // Later / Sign.

@@ -144,7 +144,7 @@ public partial class MainWindow : Window
                 var lockError = LockErrorText(null);
                 if (lockError != null)
                 {
-                    // §1.4 + AGENT_CONTROL_INTEGRATION.md §7.7: repin +
+                    // Repin +
                     // override both overwrote the signing key, so the
                     // detached Agent must stop before its late
                     // control/lease/outcome publication can land (same
@@ -260,7 +260,7 @@ public partial class MainWindow : Window
                 // was current at the moment of the click.
                 var pinned = picked;
                 var repinResult = await Task.Run(() => app.VaultRepinOwnerKey(pinned));
-                // Drop any earlier control state unconditionally (§10.8).
+                // Drop any earlier control state unconditionally.
                 ClearPinControlState(vaultId);
                 busy = false;
                 win.Close();
@@ -269,7 +269,7 @@ public partial class MainWindow : Window
                 if (!repinResult.attempted)
                     return;
                 await GateRepinSuccess(vaultId);
-                // §7.7 + AGENT_CONTROL_INTEGRATION.md §7.7: stop the detached
+                // Stop the detached
                 // Agent before app-level occupancy is released and the detached
                 // session is rebuilt -- so its late control/result publication
                 // cannot land afterward, and its holder can never be treated as
@@ -640,7 +640,7 @@ public partial class MainWindow : Window
             "• " + Strings["spreadsheet.io.unsupported." + k, k]));
     }
 
-    //  Import Spreadsheet (shell-boundary.md §1.1)  ---------------------------
+    //  Import Spreadsheet  ---------------------------
     //
     // One job at a time (a shared cancellation slot). Every exit of the
     // pick-convert-write sequence — target_changed, cancel, fail, success —
@@ -659,7 +659,7 @@ public partial class MainWindow : Window
         return true;
     }
 
-    /// The picker for Excel/CSV input (shell-boundary.md §1.1): the two
+    /// The picker for Excel/CSV input: the two
     /// formats the core can convert, nothing else — an unknown extension is
     /// rejected before the file's bytes are ever read.
     private string? PickSheetFile()
@@ -676,7 +676,7 @@ public partial class MainWindow : Window
     }
 
     /// Read off the UI thread with the shell's input caps checked on the
-    /// size before the read and again after it (shell-boundary.md §1.2),
+    /// size before the read and again after it,
     /// then convert the base64 strings again off the UI thread.
     private async Task<(SpreadsheetConverter.Converted? Converted, string? Error)>
         ReadAndConvert(string path, SheetPin pin, SpreadsheetConverter converter)
@@ -703,7 +703,7 @@ public partial class MainWindow : Window
         {
             return (null, SheetErrorText("unreadable"));
         }
-        // Jobs are space-local (§11.3): a readback on the stale local must
+        // Jobs are space-local: a readback on the stale local must
         // not start the core off a stale space id.
         if (!Live(pin)) return (null, null);
         var outcome = await converter.Convert(
@@ -765,7 +765,7 @@ public partial class MainWindow : Window
                     Strings["spreadsheet.io.import_button", "가져오기"],
                     MessageBoxButton.OKCancel) != MessageBoxResult.OK)
                 return;
-            // Jobs are space-local (§11.3): never write a converted
+            // Jobs are space-local: never write a converted
             // body into the wrong space after a switch.
             if (!Live(pin)) return;
             // The target folder may have gone while the confirm was up.

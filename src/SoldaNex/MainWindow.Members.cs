@@ -10,7 +10,7 @@ namespace SoldaNex;
 public partial class MainWindow : Window
 {
     /// <summary>
-    /// The active space closes without its member named (§7): the window moves to the next open
+    /// The active space closes without its member named: the window moves to the next open
     /// space or, with none, to the lock screen, and the space's engine stops and locks. The space
     /// stays on this device.
     /// </summary>

@@ -132,7 +132,7 @@ namespace SoldaNex
             win.ShowDialog();
         }
 
-        // The seat was obtained through device authorization (§20.2.7): what was
+        // The seat was obtained through device authorization: what was
         // approved server-side must match the key in hand, compared out of band.
         internal void ShowRepinOwnerKeyDialog(string vaultId)
         {
@@ -176,7 +176,7 @@ namespace SoldaNex
                 DisplayFingerprintRows(app, choices, win, (pending, idx) =>
                 {
                     // Only an unresolved pending entry may be re-pinned; the
-                    // fingerprint identifies that entry (§20.2.6 step 3).
+                    // fingerprint identifies that entry.
                     if (pending[idx].state != "pending")
                     {
                         error.Text = s["security.banner_conflict_participant", ""];
@@ -213,7 +213,7 @@ namespace SoldaNex
             win.ShowDialog();
         }
 
-        // The owner-key fingerprint dialog (§20.2.2.1 step 3).
+        // The owner-key fingerprint dialog.
         internal async Task ShowJoinFingerprintNotice(string vaultId)
         {
             VaultSession pinned = SessionFor(vaultId);
@@ -276,7 +276,7 @@ namespace SoldaNex
             finally { _userModalUp = modalWas; }
         }
 
-        // A guest removed a now-bindingless space (§20.2.2.1): delete the
+        // A guest removed a now-bindingless space: delete the
         // registry row and move its folder to the trash.
         internal async Task AutoCleanUpRemovedSpace(string vaultId)
         {

@@ -21,7 +21,7 @@ namespace SoldaNex;
 
 public partial class MainWindow {
   // ===================================================================
-  //   이 기기의 사용자 / 참여 요청 審查 (machine policy §7·§14.3.1)
+  //   이 기기의 사용자 / 참여 요청 審查
   // ===================================================================
 
   void ShowIdentityDialog() {
@@ -59,7 +59,7 @@ public partial class MainWindow {
       busy = true; submit.IsEnabled = false; close.IsEnabled = false; error.Visibility = Visibility.Collapsed;
       try {
         // First human identity only — after that a second identity would be an
-        // administrator path, which is not modeled (§7).
+        // administrator path, which is not modeled.
         var deviceName = DeviceDisplayName;
         await Task.Run(() => _app.VaultAdoptIdentity(name, email, deviceName, PlatformTag));
         // The timer is stopped before the re-wrap prompt takes over, so no tick runs a join review
@@ -72,7 +72,7 @@ public partial class MainWindow {
       } catch (Exception e) { ShowError(error, ErrorText(e)); busy = false; close.IsEnabled = true; }
     };
     // X must not leave an unnamed nonadministrative Member behind; closing is
-    // not success, so the workspace collapses to the lock screen (§7).
+    // not success, so the workspace collapses to the lock screen.
     win.Closing += (_, _) => { if (!busy) closed = true; };
     // ShowDialog blocks until the window closes, so `closed` is final when read below.
     win.ShowDialog();
@@ -86,9 +86,9 @@ public partial class MainWindow {
     try { return _app.VaultLocalIdentity(); } catch { return null; }
   }
 
-  /// <summary>The standing better-than-nothing join-request listener
-  /// (§14.3.1): UX only, never membership. It MUST NOT call sync — polling is
-  /// passive so the delivery cursor stays under review-then-act control (§23.2).</summary>
+  /// <summary>The standing better-than-nothing join-request listener:
+  /// UX only, never membership. It MUST NOT call sync — polling is
+  /// passive so the delivery cursor stays under review-then-act control.</summary>
   void StartUsersPoll() {
     // Stopping first guarantees a single timer, so repeated starts never double the tick rate.
     StopUsersPoll();
@@ -171,17 +171,17 @@ public partial class MainWindow {
     if (ApplyRemovedStep(read.Removed) is RemovedStep.Notice or RemovedStep.RetireCopy) return;
 
     // A personal deletion its owner held for this destination presents for
-    // confirmation the way a join request does (§7, §22.6).
+    // confirmation the way a join request does.
     PollHeldDeletions();
 
     PollAtRestNotice();
 
     // Requests can only be admitted by an already-named administrator:
-    // without a local identity there is nothing to review yet (§14.3 step 8).
+    // without a local identity there is nothing to review yet.
     if (!read.HasIdentity) return;
 
-    // Re-wrap is a step of the QR join the user entered on the security sheet
-    // (§14.3.2), so the reader's prompt waits behind that sheet — a window per
+    // Re-wrap is a step of the QR join the user entered on the security sheet,
+    // so the reader's prompt waits behind that sheet — a window per
     // ~3 s tick for the whole time it is open just spams the PC. The core
     // keeps polling after the reader wrote the file, so the prompt follows as
     // soon as the sheet closes, unless the folder turned out not to be a Space
@@ -354,8 +354,8 @@ public partial class MainWindow {
 
   /// <summary>
   /// Applies one removed-notice read; returns what the caller's bootstrap
-  /// should do next. The notice is member-visible UX only, per storage format
-  /// §29 and the join plan A9: received removal takes the Space DOWN
+  /// should do next. The notice is member-visible UX only:
+  /// received removal takes the Space DOWN
   /// (auto-clean) and never re-locks and never rotates.
   /// </summary>
   RemovedStep ApplyRemovedStep(RemovedRead? read) {
@@ -366,9 +366,9 @@ public partial class MainWindow {
     var step = SecurityRules.RemovedVaultStep(key, read.ByRoster, read.Verification);
     switch (step) {
       case RemovedStep.CleanUp:
-        // Auto-clean (machine policy §7): take everything local about this
+        // Auto-clean: take everything local about this
         // Space down WITHOUT re-locking and WITHOUT rotating — the Member had
-        // no Space Key to wear out (SPEC-membership.md §16).
+        // no Space Key to wear out.
         {
           var removedId = _activeVaultId;
           if (removedId is not null) {
@@ -400,7 +400,7 @@ public partial class MainWindow {
         // Escape path only: the Space is already recorded as Register-removed
         // and this device has no cleanable workspace to finish the receipt.
         // Do NOT enter a Space Cleanup Suppression origin window here: this
-        // failed-cleanup path never promises success (§7).
+        // failed-cleanup path never promises success.
         if (_activeVaultId is not { } retiredId || !_keptRemovedIds.Contains(retiredId)) {
           // An earlier pending removed space keeps its place in the keep/move question.
           if (_removedVaultPath is null) {
@@ -417,7 +417,7 @@ public partial class MainWindow {
   }
 
   /// <summary>Locks are teardown: a removed Member keeps no current Space Key
-  /// (bridge contract; join plan A9). A collapsed Space only ASKS for the
+  /// (bridge contract). A collapsed Space only ASKS for the
   /// final step — the keep/move dialog — which moves the folder to the
   /// Recycle Bin when the human chooses so.</summary>
   void AskRetireRemovedCopy(bool overWorkspace = false) {
@@ -611,7 +611,7 @@ public partial class MainWindow {
     // An unknown space or a closing app opens nothing.
     if (RegistryEntry(vaultId) is null || TearingDown) return;
     // Info is an orientation command: a background Space is focused first and
-    // THEN takes the page, so no core session is ever torn down for it (§14.3.1).
+    // THEN takes the page, so no core session is ever torn down for it.
     if (vaultId != _activeVaultId && _sessions.ContainsKey(vaultId)) {
       // A switch failure is shown and the information window is not opened.
       try { await SwitchTo(vaultId); }
