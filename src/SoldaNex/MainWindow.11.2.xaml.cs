@@ -378,10 +378,10 @@ public partial class MainWindow : Window
         column.Children.Add(filtersToggle);
         column.Children.Add(hint);
         column.Children.Add(split);
-        var win0 = Color.FromRgb(0x16, 0x17, 0x1B);
+        var windowColor = Color.FromRgb(0x16, 0x17, 0x1B);
         win.Content = new Border
         {
-            CornerRadius = new CornerRadius(12), Background = new SolidColorBrush(win0),
+            CornerRadius = new CornerRadius(12), Background = new SolidColorBrush(windowColor),
             Effect = new DropShadowEffect { BlurRadius = 36, ShadowDepth = 14, Opacity = 0.35 },
             Child = column
         };

@@ -122,10 +122,10 @@ public partial class MainWindow
             var peeked = new List<(string Id, string PhraseNormal)>();
             foreach (var (id, path) in bound)
             {
-                string peeked1;
-                try { peeked1 = QuanotroFfiMethods.VaultPeekPhrase(path); }
-                catch { peeked1 = null; }
-                peeked.Add((id, peeked1 == null ? "" : NormalizedPhrase(peeked1)));
+                string phrase;
+                try { phrase = QuanotroFfiMethods.VaultPeekPhrase(path); }
+                catch { phrase = null; }
+                peeked.Add((id, phrase == null ? "" : NormalizedPhrase(phrase)));
             }
             return (Registered: registered, Peeked: peeked);
         });

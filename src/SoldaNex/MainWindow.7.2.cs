@@ -461,17 +461,17 @@ public partial class MainWindow : Window
     private List<(FolderMeta Folder, int Depth)> FlattenFolders()
     {
         var byParent = _folders.ToLookup(f => f.parentId);
-        var outp = new List<(FolderMeta, int)>();
+        var flattened = new List<(FolderMeta, int)>();
         void Walk(string parent, int depth)
         {
             foreach (var f in byParent[parent])
             {
-                outp.Add((f, depth));
+                flattened.Add((f, depth));
                 Walk(f.id, depth + 1);
             }
         }
         Walk(null, 0);
-        return outp;
+        return flattened;
     }
 
     /// 파일 추가 — 파일 하나를 고르면 파일 보기의 폴더로 가져온다.
