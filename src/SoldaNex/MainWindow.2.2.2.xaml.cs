@@ -12,7 +12,6 @@ using NAudio.Wave;
 using Shapes = System.Windows.Shapes;
 using Button = System.Windows.Controls.Button;
 using CheckBox = System.Windows.Controls.CheckBox;
-using ClipboardText = System.Windows.Forms.Clipboard;
 using ComboBox = System.Windows.Controls.ComboBox;
 using Path = System.IO.Path;
 using ProgressBar = System.Windows.Controls.ProgressBar;
@@ -20,7 +19,6 @@ using RadioButton = System.Windows.Controls.RadioButton;
 using RichTextBox = System.Windows.Controls.RichTextBox;
 using Separator = System.Windows.Controls.Separator;
 using TextBox = System.Windows.Controls.TextBox;
-using Window32 = System.Windows.Window;
 using uniffi.quanotro_ffi;
 
 namespace SoldaNex;

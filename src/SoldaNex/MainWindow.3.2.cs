@@ -6,7 +6,6 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Microsoft.Win32;
-using Uno = uniffi.quanotro_ffi;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
