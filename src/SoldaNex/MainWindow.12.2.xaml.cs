@@ -91,7 +91,7 @@ public partial class MainWindow : Window
                 JsonNode jsonNode;
                 string json = t.Result;
                 jsonNode = json != null ? JsonNode.Parse(json) : null;
-                search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(search.owner.Strings), 1200);
+                search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(search.owner.Strings), FolderPreview.NotePreviewLimit);
             }));
         }
     }
@@ -147,7 +147,7 @@ public partial class MainWindow : Window
             JsonNode jsonNode;
             string json = t.Result;
             jsonNode = json != null ? JsonNode.Parse(json) : null;
-            previewLoad.search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(previewLoad.search.owner.Strings), 1200);
+            previewLoad.search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(previewLoad.search.owner.Strings), FolderPreview.NotePreviewLimit);
         }
     }
 

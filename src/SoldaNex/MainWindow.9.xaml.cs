@@ -201,11 +201,11 @@ public partial class MainWindow
                 return;
             var json = t.Result;
             // Null JSON leaves the preview empty; otherwise the parsed note is rendered with the
-            // block labels and the limit 1200.
+            // block labels and the limit NotePreviewLimit (1200).
             var node = json is null ? null : JsonNode.Parse(json);
             request.popup.previewBody.Text = node is null
                 ? ""
-                : FolderPreview.NotePreview(node, FolderPreview.BlockLabels(request.popup.owner.Strings), 1200);
+                : FolderPreview.NotePreview(node, FolderPreview.BlockLabels(request.popup.owner.Strings), FolderPreview.NotePreviewLimit);
         }
     }
 
