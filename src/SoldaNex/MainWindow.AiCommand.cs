@@ -224,8 +224,8 @@ public partial class MainWindow : Window
         string? name = key switch
         {
             >= Key.A and <= Key.Z => key.ToString(),
-            >= Key.D0 and <= Key.D9 => ((int)(key - Key.D0)).ToString(),
-            >= Key.NumPad0 and <= Key.NumPad9 => ((int)(key - Key.NumPad0)).ToString(),
+            >= Key.D0 and <= Key.D9 => (key - Key.D0).ToString(),
+            >= Key.NumPad0 and <= Key.NumPad9 => (key - Key.NumPad0).ToString(),
             >= Key.F1 and <= Key.F12 => key.ToString(),
             Key.OemMinus => "-", Key.OemPlus => "=", Key.OemOpenBrackets => "[", Key.OemCloseBrackets => "]",
             Key.OemPipe or Key.OemBackslash => "\\", Key.OemSemicolon => ";", Key.OemQuotes => "'",
