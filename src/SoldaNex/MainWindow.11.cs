@@ -475,11 +475,11 @@ public partial class MainWindow
         {
             busy = on;
             bring.Content = on
-                ? s["restore.bringing", "가져오는 중…", System.Array.Empty<(string, string)>()]
-                : s["restore.bring", "가져오기", System.Array.Empty<(string, string)>()];
+                ? s["restore.bringing", "가져오는 중…"]
+                : s["restore.bring", "가져오기"];
             cancel.Content = on
-                ? s["join.cancel", "요청 취소", System.Array.Empty<(string, string)>()]
-                : s["common.cancel", "취소", System.Array.Empty<(string, string)>()];
+                ? s["join.cancel", "요청 취소"]
+                : s["common.cancel", "취소"];
             // Trimming only decides whether the button is enabled, so a whitespace-only password
             // keeps it off; the untrimmed password is what gets sent.
             bring.IsEnabled = !on && pw.Password.Trim().Length > 0;
@@ -498,7 +498,7 @@ public partial class MainWindow
         {
             // An empty key clears the text. The block collapses whenever the text is empty,
             // including when the lookup yields nothing.
-            status.Text = key.Length == 0 ? "" : s[key, "", System.Array.Empty<(string, string)>()];
+            status.Text = key.Length == 0 ? "" : s[key, ""];
             status.Foreground = failed ? Brushes.Firebrick : Brushes.Gray;
             status.Visibility = status.Text.Length > 0 ? Visibility.Visible : Visibility.Collapsed;
         }
@@ -597,7 +597,7 @@ public partial class MainWindow
             var email = NormalizedEmail(pending.Account.Length > 0 ? pending.Account : owner.AccountsNow.DefaultEmail);
             if (email == null)
             {
-                ShowError(error, s["error.bad_email", "이메일 주소를 확인하세요.", System.Array.Empty<(string, string)>()]);
+                ShowError(error, s["error.bad_email", "이메일 주소를 확인하세요."]);
                 return;
             }
             // Only entries with a non-empty vaultId count, so 8 such entries refuse the restore
@@ -797,7 +797,7 @@ public partial class MainWindow
         internal void RefreshFiltersToggle()
         {
             // Appends a dot to the label whenever filters.IsDefault is false.
-            filtersToggle.Content = s["search.filters", "검색 조건", System.Array.Empty<(string, string)>()] + (filters.IsDefault ? "" : " •");
+            filtersToggle.Content = s["search.filters", "검색 조건"] + (filters.IsDefault ? "" : " •");
         }
 
         internal void OnPreviewOpenClick(object sender, RoutedEventArgs e)

@@ -310,7 +310,7 @@ public partial class MainWindow : Window
             error.Visibility = Visibility.Collapsed;
             // The previous result and error are hidden before the dialog opens. Cancelling keeps
             // the previous source.
-            var dialog = new OpenFolderDialog { Title = s["lockscreen.choose_folder", "폴더 선택…", System.Array.Empty<(string, string)>()] };
+            var dialog = new OpenFolderDialog { Title = s["lockscreen.choose_folder", "폴더 선택…"] };
             if (dialog.ShowDialog(window) != true)
             {
                 return;
@@ -344,7 +344,7 @@ public partial class MainWindow : Window
             // The owner password fills both password arguments.
             string password = owner;
             QuanotroApp app = session.App;
-            string home = s["sidebar.section_home", "홈", System.Array.Empty<(string, string)>()];
+            string home = s["sidebar.section_home", "홈"];
             // The increment happens before try and the decrement happens in finally, so every
             // import is paired exactly once.
             window._vaultCopiesRunning++;
@@ -475,7 +475,7 @@ public partial class MainWindow : Window
             RenderOrg();
             if (!isOwner)
             {
-                body.Children.Add(MainWindow.InfoCaption(s["users.read_only", "사용자 목록은 소유자만 바꿀 수 있습니다.", System.Array.Empty<(string, string)>()], null));
+                body.Children.Add(MainWindow.InfoCaption(s["users.read_only", "사용자 목록은 소유자만 바꿀 수 있습니다."], null));
             }
 
             // With no security data for the vault, rows get an empty device array.
@@ -488,8 +488,8 @@ public partial class MainWindow : Window
 
             if (isOwner)
             {
-                body.Children.Add(MainWindow.InfoCaption(s["users.keep_two_owners", "", System.Array.Empty<(string, string)>()], null));
-                var stale = new Button { Content = s["security.stale_button", "오래된 서명 전 기기 정리…", System.Array.Empty<(string, string)>()], Padding = new Thickness(10, 3, 10, 3), HorizontalAlignment = HorizontalAlignment.Left, Margin = new Thickness(0, 6, 0, 0) };
+                body.Children.Add(MainWindow.InfoCaption(s["users.keep_two_owners", ""], null));
+                var stale = new Button { Content = s["security.stale_button", "오래된 서명 전 기기 정리…"], Padding = new Thickness(10, 3, 10, 3), HorizontalAlignment = HorizontalAlignment.Left, Margin = new Thickness(0, 6, 0, 0) };
                 stale.Click += Stale_Click;
                 body.Children.Add(stale);
                 // The cleanup message survives later redraws until the next cleanup replaces it.
