@@ -375,14 +375,12 @@ public partial class MainWindow : Window
                 reject.Padding = new Thickness(12.0, 3.0, 12.0, 3.0);
                 reject.Margin = new Thickness(0.0, 0.0, 8.0, 0.0);
                 reject.IsEnabled = busyId == null;
-                Button rejectButton = reject;
-                Button button = new Button();
-                button.Content = s["security.pending_confirm", "확인"];
-                button.Padding = new Thickness(12.0, 3.0, 12.0, 3.0);
-                button.IsEnabled = busyId == null && pw.Password.Length > 0;
-                Button okButton = button;
+                Button okButton = new Button();
+                okButton.Content = s["security.pending_confirm", "확인"];
+                okButton.Padding = new Thickness(12.0, 3.0, 12.0, 3.0);
+                okButton.IsEnabled = busyId == null && pw.Password.Length > 0;
                 confirmButtons.Add(okButton);
-                stackPanel2.Children.Add(rejectButton);
+                stackPanel2.Children.Add(reject);
                 stackPanel2.Children.Add(okButton);
                 if (busyId == pendingDeviceFfi.deviceId)
                 {
@@ -396,7 +394,7 @@ public partial class MainWindow : Window
 
                 stackPanel.Children.Add(stackPanel2);
                 string id = pendingDeviceFfi.deviceId;
-                rejectButton.Click += async (_, _) => await AnswerAsync(id, null);
+                reject.Click += async (_, _) => await AnswerAsync(id, null);
                 okButton.Click += async (_, _) =>
                 {
                     if (pw.Password.Length != 0)
@@ -457,8 +455,7 @@ public partial class MainWindow : Window
                 }
                 else
                 {
-                    string typed = password;
-                    await owner.SecurityAction(vaultId, a => a.VaultConfirmDevice(deviceId, typed));
+                    await owner.SecurityAction(vaultId, a => a.VaultConfirmDevice(deviceId, password));
                 }
             }
             catch (Exception ex)
