@@ -697,19 +697,18 @@ public partial class MainWindow : Window
                 Padding = new Thickness(12.0, 4.0, 12.0, 4.0),
                 Margin = ((dock == Dock.Left) ? new Thickness(0.0) : new Thickness(8.0, 0.0, 0.0, 0.0))
             };
-            Button button2 = button;
             if (fg != null)
             {
-                button2.Foreground = fg;
+                button.Foreground = fg;
             }
-            button2.Click += delegate
+            button.Click += delegate
             {
                 this.decision = value;
                 this.win.Close();
             };
-            DockPanel.SetDock(button2, dock);
-            this.row.Children.Add(button2);
-            return button2;
+            DockPanel.SetDock(button, dock);
+            this.row.Children.Add(button);
+            return button;
         }
 
         internal void OnClosed(object a, EventArgs b)
