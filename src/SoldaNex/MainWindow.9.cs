@@ -257,7 +257,7 @@ public partial class MainWindow
         var row = new DockPanel { Margin = new Thickness(0, 0, 0, 4) };
         // The stored height defaults to 180 when absent and is clamped before it seeds both the
         // box and the slider, whose own range is 60 to 1000.
-        var current = DocProps.ClampCoverHeight(GetNum(p, "cover_height", 180));
+        var current = DocProps.ClampCoverHeight(GetNum(p, "cover_height", DocProps.CoverHeightDefault));
         var num = new TextBox
         {
             Width = 52,
@@ -268,8 +268,8 @@ public partial class MainWindow
         var px = new TextBlock { Text = "px", VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(4, 0, 0, 0) };
         var slider = new Slider
         {
-            Minimum = 60,
-            Maximum = 1000,
+            Minimum = DocProps.CoverHeightMin,
+            Maximum = DocProps.CoverHeightMax,
             Value = current,
             VerticalAlignment = VerticalAlignment.Center,
             Margin = new Thickness(0, 0, 8, 0),
