@@ -151,7 +151,7 @@ public partial class MainWindow : Window
     // a short-bounded close would routinely go hard on exactly the session
     // worth saving. The grace close is the bounded close's silent sibling —
     // flush, then force+graceful so the worker's Drop runs its FINAL Save.
-    private void FlushHostsForTeardown(int timeoutMs = 5000, int liveCloseMs = 10_000)
+    private void FlushHostsForTeardown(int timeoutMs = 5000, int liveCloseMs = LiveCloseBoundMs)
     {
         // BeginFlushPendingSave is called exactly once per host; ToList forces that now, since a
         // lazy query would call it again each time the timer tick below reads the list.
