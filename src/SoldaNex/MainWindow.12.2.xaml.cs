@@ -88,9 +88,8 @@ public partial class MainWindow : Window
                     return;
                 }
 
-                JsonNode jsonNode;
                 string json = t.Result;
-                jsonNode = json != null ? JsonNode.Parse(json) : null;
+                JsonNode jsonNode = json != null ? JsonNode.Parse(json) : null;
                 search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(search.owner.Strings), FolderPreview.NotePreviewLimit);
             }));
         }
@@ -144,9 +143,8 @@ public partial class MainWindow : Window
                 return;
             }
 
-            JsonNode jsonNode;
             string json = t.Result;
-            jsonNode = json != null ? JsonNode.Parse(json) : null;
+            JsonNode jsonNode = json != null ? JsonNode.Parse(json) : null;
             previewLoad.search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(previewLoad.search.owner.Strings), FolderPreview.NotePreviewLimit);
         }
     }
