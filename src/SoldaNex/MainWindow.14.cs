@@ -93,13 +93,13 @@ public partial class MainWindow : Window
             {
                 return;
             }
-            a.section = MainWindow.InfoSection(this.host, this.s["security.section_title", "소유자 서명", System.Array.Empty<System.ValueTuple<string, string>>()]);
+            a.section = MainWindow.InfoSection(this.host, this.s["security.section_title", "소유자 서명"]);
             // BannerKey returns null for banners that have no message, and then no caption is
             // added; otherwise the caption uses a fixed RGB brush.
             string? c = SecurityRules.BannerKey(b.Banner);
             if (c != null)
             {
-                a.section.Children.Add(MainWindow.InfoCaption(this.s[c, "", System.Array.Empty<System.ValueTuple<string, string>>()], new SolidColorBrush(Color.FromRgb(200, 125, 42))));
+                a.section.Children.Add(MainWindow.InfoCaption(this.s[c, ""], new SolidColorBrush(Color.FromRgb(200, 125, 42))));
             }
             // Only these two banner values get action buttons. OwnerConflict offers two ways out
             // (enter the space password, or override with this device's key), and
@@ -108,13 +108,13 @@ public partial class MainWindow : Window
             {
                 case TrustBanner.OwnerConflict:
                     {
-                        MainWindow.AddSecurityButton(this.s["security.adopt_button", "스페이스 비밀번호 입력", System.Array.Empty<System.ValueTuple<string, string>>()], new Action(this.AskSpacePassword), false, ref a);
-                        MainWindow.AddSecurityButton(this.s["security.override_button", "이 기기의 비밀번호로 정하기", System.Array.Empty<System.ValueTuple<string, string>>()], new Action(this.OverrideOwnerKey), true, ref a);
+                        MainWindow.AddSecurityButton(this.s["security.adopt_button", "스페이스 비밀번호 입력"], new Action(this.AskSpacePassword), false, ref a);
+                        MainWindow.AddSecurityButton(this.s["security.override_button", "이 기기의 비밀번호로 정하기"], new Action(this.OverrideOwnerKey), true, ref a);
                         break;
                     }
                 case TrustBanner.ParticipantConflict:
                     {
-                        MainWindow.AddSecurityButton(this.s["security.repin_button", "지문으로 다시 고정", System.Array.Empty<System.ValueTuple<string, string>>()], new Action(this.RepinOwnerKey), false, ref a);
+                        MainWindow.AddSecurityButton(this.s["security.repin_button", "지문으로 다시 고정"], new Action(this.RepinOwnerKey), false, ref a);
                         break;
                     }
             }
@@ -122,22 +122,22 @@ public partial class MainWindow : Window
             // its key is still unpublished.
             if (b.IsOwnerCopy && b.OwnerKeyUnpublished)
             {
-                a.section.Children.Add(MainWindow.InfoCaption(this.s["security.unpublished_note", "", System.Array.Empty<System.ValueTuple<string, string>>()], null));
-                MainWindow.AddSecurityButton(this.s["security.review_button", "소유자 서명 시작…", System.Array.Empty<System.ValueTuple<string, string>>()], new Action(this.ReviewOwnerKey), false, ref a);
+                a.section.Children.Add(MainWindow.InfoCaption(this.s["security.unpublished_note", ""], null));
+                MainWindow.AddSecurityButton(this.s["security.review_button", "소유자 서명 시작…"], new Action(this.ReviewOwnerKey), false, ref a);
             }
             // An empty fingerprint string skips its row. Non-owner copies also get a caption about
             // comparing the owner fingerprint.
             if (b.OwnerFingerprint.Length > 0)
             {
-                MainWindow.AddSecurityFingerprint(this.s["security.owner_key_fingerprint", "소유자 키 지문", System.Array.Empty<System.ValueTuple<string, string>>()], b.OwnerFingerprint, ref a);
+                MainWindow.AddSecurityFingerprint(this.s["security.owner_key_fingerprint", "소유자 키 지문"], b.OwnerFingerprint, ref a);
                 if (!b.IsOwnerCopy)
                 {
-                    a.section.Children.Add(MainWindow.InfoCaption(this.s["security.fingerprint_compare", "", System.Array.Empty<System.ValueTuple<string, string>>()], null));
+                    a.section.Children.Add(MainWindow.InfoCaption(this.s["security.fingerprint_compare", ""], null));
                 }
             }
             if (b.DeviceFingerprint.Length > 0)
             {
-                MainWindow.AddSecurityFingerprint(this.s["security.device_key_fingerprint", "이 기기의 기기 키 지문", System.Array.Empty<System.ValueTuple<string, string>>()], b.DeviceFingerprint, ref a);
+                MainWindow.AddSecurityFingerprint(this.s["security.device_key_fingerprint", "이 기기의 기기 키 지문"], b.DeviceFingerprint, ref a);
             }
             // The pending-device list is built only for the owner's copy. The panel d is attached
             // to the section before BuildPendingDevicesList fills it.
@@ -145,15 +145,15 @@ public partial class MainWindow : Window
             {
                 a.section.Children.Add(new TextBlock
                 {
-                    Text = this.s["security.pending_title", "확인을 기다리는 기기", System.Array.Empty<System.ValueTuple<string, string>>()],
+                    Text = this.s["security.pending_title", "확인을 기다리는 기기"],
                     FontWeight = FontWeights.SemiBold,
                     Margin = new Thickness(0.0, 8.0, 0.0, 4.0)
                 });
-                a.section.Children.Add(MainWindow.InfoCaption(this.s["security.pending_body", "", System.Array.Empty<System.ValueTuple<string, string>>()], null));
+                a.section.Children.Add(MainWindow.InfoCaption(this.s["security.pending_body", ""], null));
                 var d = new StackPanel();
                 a.section.Children.Add(d);
                 this.owner.BuildPendingDevicesList(d, this.vaultId, null);
-                a.section.Children.Add(MainWindow.InfoCaption(this.s["security.pending_note", "", System.Array.Empty<System.ValueTuple<string, string>>()], null));
+                a.section.Children.Add(MainWindow.InfoCaption(this.s["security.pending_note", ""], null));
             }
         }
 
@@ -163,7 +163,7 @@ public partial class MainWindow : Window
         /// </summary>
         internal void AskSpacePassword()
         {
-            this.owner.ShowSignedActionDialog(this.s["security.space_password_title", "스페이스 비밀번호", System.Array.Empty<System.ValueTuple<string, string>>()], this.s["security.space_password_body", "", System.Array.Empty<System.ValueTuple<string, string>>()], this.s["common.ok", "확인", System.Array.Empty<System.ValueTuple<string, string>>()], new Func<string, Task>(this.AdoptSpacePassword), false, null, null);
+            this.owner.ShowSignedActionDialog(this.s["security.space_password_title", "스페이스 비밀번호"], this.s["security.space_password_body", ""], this.s["common.ok", "확인"], new Func<string, Task>(this.AdoptSpacePassword), false, null, null);
         }
 
         internal Task AdoptSpacePassword(string pw)
@@ -278,7 +278,7 @@ public partial class MainWindow : Window
             if (this.newPw.Password != this.confirmPw.Password)
             {
                 this.msg.Foreground = MainWindow.InfoError;
-                MainWindow.ShowError(this.msg, this.s["settings.password_mismatch", "새 비밀번호가 일치하지 않습니다.", System.Array.Empty<System.ValueTuple<string, string>>()]);
+                MainWindow.ShowError(this.msg, this.s["settings.password_mismatch", "새 비밀번호가 일치하지 않습니다."]);
                 return;
             }
             // Both passwords are copied into the request before the await, so edits made to the
@@ -292,7 +292,7 @@ public partial class MainWindow : Window
             this.busy = true;
             this.UpdateChangeEnabled();
             this.msg.Foreground = MainWindow.InfoMuted;
-            MainWindow.ShowError(this.msg, this.s["security.signing", "서명하는 중…", System.Array.Empty<System.ValueTuple<string, string>>()]);
+            MainWindow.ShowError(this.msg, this.s["security.signing", "서명하는 중…"]);
             try
             {
                 await this.owner.SecurityAction(this.vaultId, new Action<uniffi.quanotro_ffi.QuanotroApp>(c.Apply));
@@ -302,7 +302,7 @@ public partial class MainWindow : Window
                 this.newPw.Clear();
                 this.confirmPw.Clear();
                 this.msg.Foreground = MainWindow.InfoOk;
-                MainWindow.ShowError(this.msg, this.s["security.changed", "스페이스 비밀번호를 바꿨습니다.", System.Array.Empty<System.ValueTuple<string, string>>()]);
+                MainWindow.ShowError(this.msg, this.s["security.changed", "스페이스 비밀번호를 바꿨습니다."]);
             }
             catch (Exception ex)
             {
@@ -366,7 +366,7 @@ public partial class MainWindow : Window
         /// </summary>
         internal async void TidyStrayFiles(Button b)
         {
-            if (!Dialogs.Confirm(this.owner, this.s["integrity.tidy_confirm", "하루 넘게 바뀌지 않은 이 파일들을 휴지통의 보관함으로 옮기고 삭제로 기록합니다. 같은 파일이 있는 다른 기기에서도 함께 정리됩니다. 30일 동안 휴지통에서 되살릴 수 있습니다.", System.Array.Empty<System.ValueTuple<string, string>>()], this.s["integrity.kind.file_without_entry", "목록에 없는 노트 파일", System.Array.Empty<System.ValueTuple<string, string>>()]))
+            if (!Dialogs.Confirm(this.owner, this.s["integrity.tidy_confirm", "하루 넘게 바뀌지 않은 이 파일들을 휴지통의 보관함으로 옮기고 삭제로 기록합니다. 같은 파일이 있는 다른 기기에서도 함께 정리됩니다. 30일 동안 휴지통에서 되살릴 수 있습니다."], this.s["integrity.kind.file_without_entry", "목록에 없는 노트 파일"]))
             {
                 return;
             }
@@ -379,7 +379,7 @@ public partial class MainWindow : Window
             {
                 uint count = await CoreWrites.RunAsync<uint>(new Func<uint>(this.CleanUpStrayFiles));
                 text = count == 0u
-                    ? this.s["integrity.tidy_none", "정리할 파일이 없습니다. 하루 안에 바뀐 파일은 남겨 둡니다.", System.Array.Empty<System.ValueTuple<string, string>>()]
+                    ? this.s["integrity.tidy_none", "정리할 파일이 없습니다. 하루 안에 바뀐 파일은 남겨 둡니다."]
                     : this.s["integrity.tidy_done", "노트 파일 {count}개를 정리했습니다", new System.ValueTuple<string, string>[] { new System.ValueTuple<string, string>("count", count.ToString(CultureInfo.InvariantCulture)) }];
             }
             catch (Exception ex)
@@ -418,7 +418,7 @@ public partial class MainWindow : Window
             // The run button is disabled and relabelled, and old results are removed, before the
             // check starts.
             this.run.IsEnabled = false;
-            this.run.Content = this.s["integrity.running", "검사하는 중…", System.Array.Empty<System.ValueTuple<string, string>>()];
+            this.run.Content = this.s["integrity.running", "검사하는 중…"];
             this.results.Children.Clear();
             try
             {
@@ -448,7 +448,7 @@ public partial class MainWindow : Window
                 // The finally also runs on the early stale returns, so run always comes back
                 // enabled with its normal label.
                 this.run.IsEnabled = true;
-                this.run.Content = this.s["integrity.run", "검사", System.Array.Empty<System.ValueTuple<string, string>>()];
+                this.run.Content = this.s["integrity.run", "검사"];
             }
         }
 
@@ -644,15 +644,15 @@ public partial class MainWindow : Window
             // Info is offered only for unlocked tiles with a non-empty vaultId.
             if (!this.locked && this.entry.vaultId.Length > 0)
             {
-                contextMenu.Items.Add(MainWindow.RailMenuItem(this.s["sidebar.vault_info", "저장소 정보", System.Array.Empty<System.ValueTuple<string, string>>()], this.showInfo ?? (this.showInfo = new Action(this.ShowInfo))));
+                contextMenu.Items.Add(MainWindow.RailMenuItem(this.s["sidebar.vault_info", "저장소 정보"], this.showInfo ?? (this.showInfo = new Action(this.ShowInfo))));
             }
-            contextMenu.Items.Add(MainWindow.RailMenuItem(this.s["sidebar.vault_add", "새 저장소 추가", System.Array.Empty<System.ValueTuple<string, string>>()], new Action(this.owner.BeginAddVault)));
-            MenuItem menuItem = MainWindow.RailMenuItem(this.s["sidebar.vault_remove", "이 기기에서 제거", System.Array.Empty<System.ValueTuple<string, string>>()], this.remove ?? (this.remove = new Action(this.Remove)));
+            contextMenu.Items.Add(MainWindow.RailMenuItem(this.s["sidebar.vault_add", "새 저장소 추가"], new Action(this.owner.BeginAddVault)));
+            MenuItem menuItem = MainWindow.RailMenuItem(this.s["sidebar.vault_remove", "이 기기에서 제거"], this.remove ?? (this.remove = new Action(this.Remove)));
             // Remove is enabled only while no space copies are running and the tile has an id.
             // Delete-folder follows the same rule.
             menuItem.IsEnabled = (this.owner._vaultCopiesRunning == 0 && this.entry.vaultId.Length > 0);
             contextMenu.Items.Add(menuItem);
-            MenuItem menuItem2 = MainWindow.RailMenuItem(this.s["sidebar.vault_delete_folder", "저장소 폴더까지 삭제", System.Array.Empty<System.ValueTuple<string, string>>()], this.deleteFolder ?? (this.deleteFolder = new Action(this.DeleteFolder)));
+            MenuItem menuItem2 = MainWindow.RailMenuItem(this.s["sidebar.vault_delete_folder", "저장소 폴더까지 삭제"], this.deleteFolder ?? (this.deleteFolder = new Action(this.DeleteFolder)));
             menuItem2.IsEnabled = menuItem.IsEnabled;
             contextMenu.Items.Add(menuItem2);
         }
