@@ -283,10 +283,8 @@ public partial class MainWindow : Window
             }
             // Both passwords are copied into the request before the await, so edits made to the
             // boxes while it runs cannot change what is sent.
-            string text = this.oldPw.Password;
-            string text2 = this.newPw.Password;
-            c.newPassword = text2;
-            c.oldPassword = text;
+            c.newPassword = this.newPw.Password;
+            c.oldPassword = this.oldPw.Password;
             // Setting busy and refreshing the button before the await blocks a second click from
             // starting another change while this one is running.
             this.busy = true;
@@ -295,7 +293,7 @@ public partial class MainWindow : Window
             MainWindow.ShowError(this.msg, this.s["security.signing", "서명하는 중…"]);
             try
             {
-                await this.owner.SecurityAction(this.vaultId, new Action<uniffi.quanotro_ffi.QuanotroApp>(c.Apply));
+                await this.owner.SecurityAction(this.vaultId, c.Apply);
                 // PasswordBox.Clear raises PasswordChanged, so clearing the boxes after success
                 // also leaves the button disabled until new input arrives.
                 this.oldPw.Clear();
