@@ -645,14 +645,14 @@ public partial class MainWindow : Window
                 contextMenu.Items.Add(MainWindow.RailMenuItem(this.s["sidebar.vault_info", "저장소 정보"], this.showInfo ?? (this.showInfo = new Action(this.ShowInfo))));
             }
             contextMenu.Items.Add(MainWindow.RailMenuItem(this.s["sidebar.vault_add", "새 저장소 추가"], new Action(this.owner.BeginAddVault)));
-            MenuItem menuItem = MainWindow.RailMenuItem(this.s["sidebar.vault_remove", "이 기기에서 제거"], this.remove ?? (this.remove = new Action(this.Remove)));
+            MenuItem removeItem = MainWindow.RailMenuItem(this.s["sidebar.vault_remove", "이 기기에서 제거"], this.remove ?? (this.remove = new Action(this.Remove)));
             // Remove is enabled only while no space copies are running and the tile has an id.
             // Delete-folder follows the same rule.
-            menuItem.IsEnabled = (this.owner._vaultCopiesRunning == 0 && this.entry.vaultId.Length > 0);
-            contextMenu.Items.Add(menuItem);
-            MenuItem menuItem2 = MainWindow.RailMenuItem(this.s["sidebar.vault_delete_folder", "저장소 폴더까지 삭제"], this.deleteFolder ?? (this.deleteFolder = new Action(this.DeleteFolder)));
-            menuItem2.IsEnabled = menuItem.IsEnabled;
-            contextMenu.Items.Add(menuItem2);
+            removeItem.IsEnabled = (this.owner._vaultCopiesRunning == 0 && this.entry.vaultId.Length > 0);
+            contextMenu.Items.Add(removeItem);
+            MenuItem deleteFolderItem = MainWindow.RailMenuItem(this.s["sidebar.vault_delete_folder", "저장소 폴더까지 삭제"], this.deleteFolder ?? (this.deleteFolder = new Action(this.DeleteFolder)));
+            deleteFolderItem.IsEnabled = removeItem.IsEnabled;
+            contextMenu.Items.Add(deleteFolderItem);
         }
 
         internal void ShowInfo()
