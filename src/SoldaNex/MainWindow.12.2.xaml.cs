@@ -346,25 +346,25 @@ public partial class MainWindow : Window
             PendingDeviceFfi[] pendingDevices = owner.SecurityFor(vaultId)?.PendingDevices ?? [];
             foreach (PendingDeviceFfi pendingDeviceFfi in pendingDevices)
             {
-                StackPanel stackPanel = new StackPanel
+                StackPanel deviceCard = new StackPanel
                 {
                     Margin = new Thickness(0.0, 0.0, 0.0, 12.0)
                 };
-                stackPanel.Children.Add(new TextBlock
+                deviceCard.Children.Add(new TextBlock
                 {
                     Text = (pendingDeviceFfi.deviceName.Length == 0 ? pendingDeviceFfi.deviceId : pendingDeviceFfi.deviceName),
                     FontWeight = FontWeights.SemiBold
                 });
-                stackPanel.Children.Add(new TextBlock
+                deviceCard.Children.Add(new TextBlock
                 {
                     Text = pendingDeviceFfi.email,
                     FontSize = 11.0,
                     Foreground = Brushes.Gray
                 });
-                stackPanel.Children.Add(Caption(s["security.pending_unverified_info", ""], SecurityOrange));
-                stackPanel.Children.Add(Fingerprint(s["security.fingerprint", "지문 {fingerprint}", ("fingerprint", pendingDeviceFfi.fingerprint)]));
-                stackPanel.Children.Add(Caption(s[SecurityRules.PendingNoteKey(pendingDeviceFfi), ""], pendingDeviceFfi.rekey ? SecurityOrange : null));
-                System.Windows.Controls.StackPanel stackPanel2 = new System.Windows.Controls.StackPanel
+                deviceCard.Children.Add(Caption(s["security.pending_unverified_info", ""], SecurityOrange));
+                deviceCard.Children.Add(Fingerprint(s["security.fingerprint", "지문 {fingerprint}", ("fingerprint", pendingDeviceFfi.fingerprint)]));
+                deviceCard.Children.Add(Caption(s[SecurityRules.PendingNoteKey(pendingDeviceFfi), ""], pendingDeviceFfi.rekey ? SecurityOrange : null));
+                System.Windows.Controls.StackPanel buttonRow = new System.Windows.Controls.StackPanel
                 {
                     Orientation = Orientation.Horizontal
                 };
@@ -378,11 +378,11 @@ public partial class MainWindow : Window
                 okButton.Padding = new Thickness(12.0, 3.0, 12.0, 3.0);
                 okButton.IsEnabled = busyId == null && pw.Password.Length > 0;
                 confirmButtons.Add(okButton);
-                stackPanel2.Children.Add(reject);
-                stackPanel2.Children.Add(okButton);
+                buttonRow.Children.Add(reject);
+                buttonRow.Children.Add(okButton);
                 if (busyId == pendingDeviceFfi.deviceId)
                 {
-                    stackPanel2.Children.Add(new TextBlock
+                    buttonRow.Children.Add(new TextBlock
                     {
                         Text = " " + s["security.signing", "서명하는 중…"],
                         Foreground = Brushes.Gray,
@@ -390,7 +390,7 @@ public partial class MainWindow : Window
                     });
                 }
 
-                stackPanel.Children.Add(stackPanel2);
+                deviceCard.Children.Add(buttonRow);
                 string id = pendingDeviceFfi.deviceId;
                 reject.Click += async (_, _) => await AnswerAsync(id, null);
                 okButton.Click += async (_, _) =>
@@ -400,7 +400,7 @@ public partial class MainWindow : Window
                         await AnswerAsync(id, pw.Password);
                     }
                 };
-                list.Children.Add(stackPanel);
+                list.Children.Add(deviceCard);
             }
 
             if (pendingDevices.Length != 0)
