@@ -60,11 +60,11 @@ public partial class MainWindow : Window
     /// descendant of it (logical + visual ancestry).</summary>
     static bool IsWithin(object? node, DependencyObject root)
     {
-        for (var node2 = node as DependencyObject; node2 != null;
-             node2 = node2 is System.Windows.Media.Visual or System.Windows.Media.Media3D.Visual3D
-                 ? System.Windows.Media.VisualTreeHelper.GetParent(node2)
-                 : System.Windows.LogicalTreeHelper.GetParent(node2))
-            if (ReferenceEquals(node2, root)) return true;
+        for (var current = node as DependencyObject; current != null;
+             current = current is System.Windows.Media.Visual or System.Windows.Media.Media3D.Visual3D
+                 ? System.Windows.Media.VisualTreeHelper.GetParent(current)
+                 : System.Windows.LogicalTreeHelper.GetParent(current))
+            if (ReferenceEquals(current, root)) return true;
         return false;
     }
 
