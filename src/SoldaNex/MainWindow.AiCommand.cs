@@ -2,7 +2,7 @@
  * The window's side of the AI command: handing a prompt to the assistant the user picked (a link,
  * a terminal, or a background run the AI button's dot and the recent-runs list follow), the
  * context line that names the space and the note, the saved prompts with their Ctrl+Alt
- * shortcuts, and the fields of the per-space AI panel (asn) that renders through the window.
+ * shortcuts, and the fields of the per-space AI panel (SpaceAiPanel) that renders through the window.
  */
 using System.Diagnostics;
 using System.IO;
@@ -224,8 +224,8 @@ public partial class MainWindow : Window
         string? name = key switch
         {
             >= Key.A and <= Key.Z => key.ToString(),
-            >= Key.D0 and <= Key.D9 => ((int)(key - Key.D0)).ToString(),
-            >= Key.NumPad0 and <= Key.NumPad9 => ((int)(key - Key.NumPad0)).ToString(),
+            >= Key.D0 and <= Key.D9 => (key - Key.D0).ToString(),
+            >= Key.NumPad0 and <= Key.NumPad9 => (key - Key.NumPad0).ToString(),
             >= Key.F1 and <= Key.F12 => key.ToString(),
             Key.OemMinus => "-", Key.OemPlus => "=", Key.OemOpenBrackets => "[", Key.OemCloseBrackets => "]",
             Key.OemPipe or Key.OemBackslash => "\\", Key.OemSemicolon => ";", Key.OemQuotes => "'",
@@ -267,11 +267,11 @@ public partial class MainWindow : Window
     internal static void OnToggled(CheckBox box, Action<bool> changed)
         => box.Click += (_, _) => changed(box.IsChecked == true);
 
-    private sealed partial class asn
+    private sealed partial class SpaceAiPanel
     {
         public StackPanel body;
         public ShellStrings s;
-        public MainWindow gfr;
+        public MainWindow owner;
         public string vaultId;
     }
 }

@@ -17,9 +17,9 @@ namespace SoldaNex;
 
 public partial class MainWindow : Window
 {
-    private sealed partial class ams
+    private sealed partial class QuickSearchState
     {
-        public MainWindow fob;
+        public MainWindow owner;
         public TextBox box;
         public ListBox list;
         public List<object> rows;
@@ -31,44 +31,44 @@ public partial class MainWindow : Window
         public TextBlock previewBody;
         public DispatcherTimer refreshTimer;
         public int previewToken;
-        public Action foc;
-        public Action<object?> foe;
+        public Action updateFilterIndicators;
+        public Action<object?> showPreview;
 
-        internal void foq()
+        internal void ApplyToggles()
         {
             var previewOn = previewToggle.IsChecked == true;
             preview.Visibility = previewOn ? Visibility.Visible : Visibility.Collapsed;
             split.ColumnDefinitions[1].Width = previewOn ? new GridLength(320.0) : new GridLength(0.0);
             conditions.Visibility = filtersToggle.IsChecked == true ? Visibility.Visible : Visibility.Collapsed;
-            foc();
+            updateFilterIndicators();
         }
 
-        internal void fos(object sender, RoutedEventArgs e)
+        internal void OnPreviewToggleClick(object sender, RoutedEventArgs e)
         {
-            fob._settings.Set("search_show_preview", JsonValue.Create(previewToggle.IsChecked == true));
-            foq();
+            owner._settings.Set("search_show_preview", JsonValue.Create(previewToggle.IsChecked == true));
+            ApplyToggles();
             if (previewToggle.IsChecked == true)
             {
-                foe(list.SelectedIndex >= 0 && list.SelectedIndex < rows.Count ? rows[list.SelectedIndex] : null);
+                showPreview(list.SelectedIndex >= 0 && list.SelectedIndex < rows.Count ? rows[list.SelectedIndex] : null);
             }
 
             box.Focus();
         }
 
-        internal void fot(object sender, RoutedEventArgs e)
+        internal void OnFiltersToggleClick(object sender, RoutedEventArgs e)
         {
-            fob._settings.Set("search_show_filters", JsonValue.Create(filtersToggle.IsChecked == true));
-            foq();
+            owner._settings.Set("search_show_filters", JsonValue.Create(filtersToggle.IsChecked == true));
+            ApplyToggles();
             box.Focus();
         }
 
-        internal void fou(object sender, EventArgs e)
+        internal void OnClosed(object sender, EventArgs e)
         {
             refreshTimer.Stop();
             previewToken++;
         }
 
-        internal void fov(object sender, RoutedEventArgs e)
+        internal void OnLoaded(object sender, RoutedEventArgs e)
         {
             box.Focus();
         }
@@ -77,21 +77,20 @@ public partial class MainWindow : Window
     private sealed class PreviewLoad
     {
         public int token;
-        public ams search;
+        public QuickSearchState search;
 
         internal DispatcherOperation ShowWhenLoaded(Task<string> t)
         {
-            return search.fob.Dispatcher.BeginInvoke(new Action(() =>
+            return search.owner.Dispatcher.BeginInvoke(new Action(() =>
             {
                 if (token != search.previewToken)
                 {
                     return;
                 }
 
-                JsonNode jsonNode;
                 string json = t.Result;
-                jsonNode = json != null ? JsonNode.Parse(json) : null;
-                search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(search.fob.Strings), 1200);
+                JsonNode jsonNode = json != null ? JsonNode.Parse(json) : null;
+                search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(search.owner.Strings), FolderPreview.NotePreviewLimit);
             }));
         }
     }
@@ -144,10 +143,9 @@ public partial class MainWindow : Window
                 return;
             }
 
-            JsonNode jsonNode;
             string json = t.Result;
-            jsonNode = json != null ? JsonNode.Parse(json) : null;
-            previewLoad.search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(previewLoad.search.fob.Strings), 1200);
+            JsonNode jsonNode = json != null ? JsonNode.Parse(json) : null;
+            previewLoad.search.previewBody.Text = jsonNode == null ? "" : FolderPreview.NotePreview(jsonNode, FolderPreview.BlockLabels(previewLoad.search.owner.Strings), FolderPreview.NotePreviewLimit);
         }
     }
 
@@ -348,25 +346,25 @@ public partial class MainWindow : Window
             PendingDeviceFfi[] pendingDevices = owner.SecurityFor(vaultId)?.PendingDevices ?? [];
             foreach (PendingDeviceFfi pendingDeviceFfi in pendingDevices)
             {
-                StackPanel stackPanel = new StackPanel
+                StackPanel deviceCard = new StackPanel
                 {
                     Margin = new Thickness(0.0, 0.0, 0.0, 12.0)
                 };
-                stackPanel.Children.Add(new TextBlock
+                deviceCard.Children.Add(new TextBlock
                 {
                     Text = (pendingDeviceFfi.deviceName.Length == 0 ? pendingDeviceFfi.deviceId : pendingDeviceFfi.deviceName),
                     FontWeight = FontWeights.SemiBold
                 });
-                stackPanel.Children.Add(new TextBlock
+                deviceCard.Children.Add(new TextBlock
                 {
                     Text = pendingDeviceFfi.email,
                     FontSize = 11.0,
                     Foreground = Brushes.Gray
                 });
-                stackPanel.Children.Add(Caption(s["security.pending_unverified_info", ""], SecurityOrange));
-                stackPanel.Children.Add(Fingerprint(s["security.fingerprint", "지문 {fingerprint}", ("fingerprint", pendingDeviceFfi.fingerprint)]));
-                stackPanel.Children.Add(Caption(s[SecurityRules.PendingNoteKey(pendingDeviceFfi), ""], pendingDeviceFfi.rekey ? SecurityOrange : null));
-                System.Windows.Controls.StackPanel stackPanel2 = new System.Windows.Controls.StackPanel
+                deviceCard.Children.Add(Caption(s["security.pending_unverified_info", ""], SecurityOrange));
+                deviceCard.Children.Add(Fingerprint(s["security.fingerprint", "지문 {fingerprint}", ("fingerprint", pendingDeviceFfi.fingerprint)]));
+                deviceCard.Children.Add(Caption(s[SecurityRules.PendingNoteKey(pendingDeviceFfi), ""], pendingDeviceFfi.rekey ? SecurityOrange : null));
+                System.Windows.Controls.StackPanel buttonRow = new System.Windows.Controls.StackPanel
                 {
                     Orientation = Orientation.Horizontal
                 };
@@ -375,18 +373,16 @@ public partial class MainWindow : Window
                 reject.Padding = new Thickness(12.0, 3.0, 12.0, 3.0);
                 reject.Margin = new Thickness(0.0, 0.0, 8.0, 0.0);
                 reject.IsEnabled = busyId == null;
-                Button rejectButton = reject;
-                Button button = new Button();
-                button.Content = s["security.pending_confirm", "확인"];
-                button.Padding = new Thickness(12.0, 3.0, 12.0, 3.0);
-                button.IsEnabled = busyId == null && pw.Password.Length > 0;
-                Button okButton = button;
+                Button okButton = new Button();
+                okButton.Content = s["security.pending_confirm", "확인"];
+                okButton.Padding = new Thickness(12.0, 3.0, 12.0, 3.0);
+                okButton.IsEnabled = busyId == null && pw.Password.Length > 0;
                 confirmButtons.Add(okButton);
-                stackPanel2.Children.Add(rejectButton);
-                stackPanel2.Children.Add(okButton);
+                buttonRow.Children.Add(reject);
+                buttonRow.Children.Add(okButton);
                 if (busyId == pendingDeviceFfi.deviceId)
                 {
-                    stackPanel2.Children.Add(new TextBlock
+                    buttonRow.Children.Add(new TextBlock
                     {
                         Text = " " + s["security.signing", "서명하는 중…"],
                         Foreground = Brushes.Gray,
@@ -394,9 +390,9 @@ public partial class MainWindow : Window
                     });
                 }
 
-                stackPanel.Children.Add(stackPanel2);
+                deviceCard.Children.Add(buttonRow);
                 string id = pendingDeviceFfi.deviceId;
-                rejectButton.Click += async (_, _) => await AnswerAsync(id, null);
+                reject.Click += async (_, _) => await AnswerAsync(id, null);
                 okButton.Click += async (_, _) =>
                 {
                     if (pw.Password.Length != 0)
@@ -404,7 +400,7 @@ public partial class MainWindow : Window
                         await AnswerAsync(id, pw.Password);
                     }
                 };
-                list.Children.Add(stackPanel);
+                list.Children.Add(deviceCard);
             }
 
             if (pendingDevices.Length != 0)
@@ -457,8 +453,7 @@ public partial class MainWindow : Window
                 }
                 else
                 {
-                    string typed = password;
-                    await owner.SecurityAction(vaultId, a => a.VaultConfirmDevice(deviceId, typed));
+                    await owner.SecurityAction(vaultId, a => a.VaultConfirmDevice(deviceId, password));
                 }
             }
             catch (Exception ex)
@@ -512,7 +507,7 @@ public partial class MainWindow : Window
         }
     }
 
-    private sealed partial class aob
+    private sealed partial class OwnerKeyOverride
     {
         public PasswordBox pw;
         public CheckBox compared;
@@ -525,25 +520,25 @@ public partial class MainWindow : Window
         public Button cancel;
         public TextBlock error;
         public TextBlock busyLine;
-        public MainWindow frz;
+        public MainWindow owner;
         public string vaultId;
         public Func<(string[], string)> fsa;
 
-        internal void fsb()
+        internal void UpdateInputs()
         {
             bool isChecked = compared.IsChecked == true;
             pw.IsEnabled = isChecked && !busy;
             go.IsEnabled = SecurityRules.OverrideReady(isChecked, pw.Password, busy);
         }
 
-        internal void fsc(object sender, RoutedEventArgs e)
+        internal void OnComparedToggled(object sender, RoutedEventArgs e)
         {
-            fsb();
+            UpdateInputs();
         }
 
-        internal void fsd(object sender, RoutedEventArgs e)
+        internal void OnPasswordChanged(object sender, RoutedEventArgs e)
         {
-            fsb();
+            UpdateInputs();
         }
     }
 }

@@ -26,25 +26,25 @@ namespace SoldaNex;
 public partial class MainWindow
 {
     /// <summary>A hex colour field: normalises what was typed and offers the system colour dialog.</summary>
-    private sealed partial class ava
+    private sealed partial class HexColorField
     {
         /// <summary>
-        /// Does nothing while hbg._buildingInfo is set. Otherwise it writes the normalised text
-        /// back into the box and hands the same value to hbh.
+        /// Does nothing while owner._buildingInfo is set. Otherwise it writes the normalised text
+        /// back into the box and hands the same value to apply.
         /// </summary>
         internal void OnHexLostFocus(object sender, RoutedEventArgs e)
         {
-            if (hbg._buildingInfo)
+            if (owner._buildingInfo)
             {
                 return;
             }
             var normalized = NormalizeHexOrEmpty(hex.Text);
             hex.Text = normalized;
-            hbh(normalized);
+            apply(normalized);
         }
 
         /// <summary>
-        /// Seeds the dialog with the box's colour when that parses. On OK it passes hbh a lowercase
+        /// Seeds the dialog with the box's colour when that parses. On OK it passes apply a lowercase
         /// #rrggbb built from the picked channels, so R=255, G=128, B=0 gives "#ff8000".
         /// </summary>
         internal void OnPickColorClick(object sender, RoutedEventArgs e)
@@ -71,7 +71,7 @@ public partial class MainWindow
             {
                 return;
             }
-            hbh($"#{dialog.Color.R:x2}{dialog.Color.G:x2}{dialog.Color.B:x2}");
+            apply($"#{dialog.Color.R:x2}{dialog.Color.G:x2}{dialog.Color.B:x2}");
         }
     }
 
@@ -79,13 +79,13 @@ public partial class MainWindow
     private sealed class SwatchClick
     {
         public string value;
-        public ava field;
+        public HexColorField field;
 
         internal void OnSwatchMouseUp(object sender, MouseButtonEventArgs e)
         {
             // Each swatch carries its own value, so releasing the mouse over it sends that fixed
-            // string to the field's hbh.
-            field.hbh(value);
+            // string to the field's apply.
+            field.apply(value);
         }
     }
 
@@ -475,11 +475,11 @@ public partial class MainWindow
         {
             busy = on;
             bring.Content = on
-                ? s["restore.bringing", "가져오는 중…", System.Array.Empty<(string, string)>()]
-                : s["restore.bring", "가져오기", System.Array.Empty<(string, string)>()];
+                ? s["restore.bringing", "가져오는 중…"]
+                : s["restore.bring", "가져오기"];
             cancel.Content = on
-                ? s["join.cancel", "요청 취소", System.Array.Empty<(string, string)>()]
-                : s["common.cancel", "취소", System.Array.Empty<(string, string)>()];
+                ? s["join.cancel", "요청 취소"]
+                : s["common.cancel", "취소"];
             // Trimming only decides whether the button is enabled, so a whitespace-only password
             // keeps it off; the untrimmed password is what gets sent.
             bring.IsEnabled = !on && pw.Password.Trim().Length > 0;
@@ -498,7 +498,7 @@ public partial class MainWindow
         {
             // An empty key clears the text. The block collapses whenever the text is empty,
             // including when the lookup yields nothing.
-            status.Text = key.Length == 0 ? "" : s[key, "", System.Array.Empty<(string, string)>()];
+            status.Text = key.Length == 0 ? "" : s[key, ""];
             status.Foreground = failed ? Brushes.Firebrick : Brushes.Gray;
             status.Visibility = status.Text.Length > 0 ? Visibility.Visible : Visibility.Collapsed;
         }
@@ -597,7 +597,7 @@ public partial class MainWindow
             var email = NormalizedEmail(pending.Account.Length > 0 ? pending.Account : owner.AccountsNow.DefaultEmail);
             if (email == null)
             {
-                ShowError(error, s["error.bad_email", "이메일 주소를 확인하세요.", System.Array.Empty<(string, string)>()]);
+                ShowError(error, s["error.bad_email", "이메일 주소를 확인하세요."]);
                 return;
             }
             // Only entries with a non-empty vaultId count, so 8 such entries refuse the restore
@@ -759,7 +759,7 @@ public partial class MainWindow
     }
 
     /// <summary>The search dialog's state.</summary>
-    private sealed partial class ayp
+    private sealed partial class SearchPopupState
     {
         public ToggleButton filtersToggle;
         public ShellStrings s;
@@ -797,7 +797,7 @@ public partial class MainWindow
         internal void RefreshFiltersToggle()
         {
             // Appends a dot to the label whenever filters.IsDefault is false.
-            filtersToggle.Content = s["search.filters", "검색 조건", System.Array.Empty<(string, string)>()] + (filters.IsDefault ? "" : " •");
+            filtersToggle.Content = s["search.filters", "검색 조건"] + (filters.IsDefault ? "" : " •");
         }
 
         internal void OnPreviewOpenClick(object sender, RoutedEventArgs e)
