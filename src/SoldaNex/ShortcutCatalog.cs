@@ -132,8 +132,8 @@ namespace SoldaNex
         private static string? MainKey(Key key) => key switch
         {
             >= Key.A and <= Key.Z => key.ToString(),
-            >= Key.D0 and <= Key.D9 => ((int)(key - Key.D0)).ToString(),
-            >= Key.NumPad0 and <= Key.NumPad9 => ((int)(key - Key.NumPad0)).ToString(),
+            >= Key.D0 and <= Key.D9 => (key - Key.D0).ToString(),
+            >= Key.NumPad0 and <= Key.NumPad9 => (key - Key.NumPad0).ToString(),
             >= Key.F1 and <= Key.F12 => key.ToString(),
             Key.Up => "ArrowUp", Key.Down => "ArrowDown", Key.Left => "ArrowLeft", Key.Right => "ArrowRight",
             Key.Enter => "Enter", Key.Escape => "Escape", Key.Back => "Backspace", Key.Space => "Space", Key.Tab => "Tab",
