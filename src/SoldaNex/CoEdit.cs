@@ -232,7 +232,7 @@ internal static class CoEditWire
     {
         if (userJson is null || !IsJsonObject(userJson) || role is null || lineage is null || lineage.Length != 32 || state is null) return null;
         // Always builds the non-seed shape, matching what OpenField emits for a join.
-        return "{\"user\":" + userJson + ",\"role\":" + Json(role) + ",\"seed\":false,\"state\":" + Json(Convert.ToBase64String(state!)) + ",\"lineage\":" + Json(ToHex(lineage)) + "}";
+        return "{\"user\":" + userJson + ",\"role\":" + Json(role) + ",\"seed\":false,\"state\":" + Json(Convert.ToBase64String(state)) + ",\"lineage\":" + Json(ToHex(lineage)) + "}";
     }
 
     internal static (byte[] Lineage, byte[] Snapshot)? Stamp(JsonElement message)
