@@ -398,9 +398,9 @@ public partial class MainWindow
             Margin = new Thickness(0, 0, 0, 10),
         });
 
-        // The initial level of each folder row comes from SectionLevel. This uses ToDictionary
-        // without grouping, unlike GrantSummary.
-        var initialLevels = folders.Rows.ToDictionary(r => r.Id, r => SectionLevel(user, r.Id));
+        // The initial level of each folder row comes from SectionLevel. Folder rows can repeat an
+        // id, so they are grouped first, as in GrantSummary.
+        var initialLevels = folders.Rows.GroupBy(r => r.Id).ToDictionary(g => g.Key, g => SectionLevel(user, g.Key));
         var levels = new Dictionary<string, string>(initialLevels);
         var role = user.role;
         var defaultGrant = user.defaultGrant;
@@ -523,9 +523,10 @@ public partial class MainWindow
             progress.Visibility = Visibility.Visible;
             error.Visibility = Visibility.Collapsed;
             string? failure = null;
-            // The password is read on the UI thread before Task.Run, because the background lambda
-            // uses only this copy.
+            // The password and the role are read on the UI thread before Task.Run, because the
+            // background lambda uses only these copies.
             var vaultPw = pw.Password;
+            var ownerChosen = locked();
             await Task.Run(() =>
             {
                 try
@@ -538,7 +539,7 @@ public partial class MainWindow
                     // Only two roles are written: owner, or write for a participant. An owner's
                     // snapshot carries no per-folder grants. A participant's snapshot lists only
                     // the folders whose level differs from the chosen default.
-                    var chosen = locked() ? "owner" : "write";
+                    var chosen = ownerChosen ? "owner" : "write";
                     var grantList = chosen == "owner"
                         ? Array.Empty<SectionGrantFfi>()
                         : folders.Rows.ToList()
@@ -565,7 +566,7 @@ public partial class MainWindow
                 // Resets the baseline to the values just saved, so the unchanged check compares
                 // against the new state. Any exception other than the two excluded ones is only
                 // logged.
-                try { initialLevels = folders.Rows.ToDictionary(r => r.Id, r => levels[r.Id]); }
+                try { initialLevels = folders.Rows.GroupBy(r => r.Id).ToDictionary(g => g.Key, g => levels[g.Key]); }
                 catch (Exception roll) when (roll is not NullReferenceException and not OutOfMemoryException)
                 { Log("recording grant edit: " + roll.Message); }
             }
