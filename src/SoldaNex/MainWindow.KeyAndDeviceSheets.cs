@@ -181,10 +181,11 @@ public partial class MainWindow : Window
 
                 (roster, folderNames) = await Task.Run(func);
             }
-            catch
+            catch (Exception ex)
             {
                 roster = [];
                 folderNames = new Dictionary<string, string>();
+                ShowError(error, owner.ErrorText(ex));
             }
 
             list.Children.Clear();

@@ -248,7 +248,7 @@ public partial class MainWindow
 
         /// <summary>
         /// Loads the roster off the UI thread, then builds one row per roster entry. A failed load
-        /// shows an empty list instead of an error.
+        /// shows an empty list and the error.
         /// </summary>
         internal async void OnLoaded(object sender, RoutedEventArgs e)
         {
@@ -259,10 +259,11 @@ public partial class MainWindow
             {
                 (roster, folderNames) = await Task.Run(() => LoadRoster());
             }
-            catch
+            catch (Exception ex)
             {
                 roster = [];
                 folderNames = new Dictionary<string, string>();
+                ShowError(error, owner.ErrorText(ex));
             }
             list.Children.Clear();
             foreach (var row in roster)
