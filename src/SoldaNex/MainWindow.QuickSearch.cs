@@ -250,14 +250,18 @@ public partial class MainWindow
             try
             {
                 (docs, atts, indexingMsg) = await Task.Run(() => {
-                    // Notes are kept to the filters' folder scope and dates, capped at 100 hits;
-                    // attachments are capped at 60.
+                    // Notes and attachments are kept to the filters' folder scope (with its
+                    // subfolders) and dates; notes are capped at 100 hits, attachments at 60.
                     var d = SearchFiltering.Filter(app.Search(query), filterNow, folders).Take(100).ToList();
+                    var (from, to) = SearchFiltering.Window(filterNow);
+                    var dated = filterNow.DateMode != SearchDateMode.Any;
                     // Holder names are replaced by current folder names looked up by id, and any
                     // holder whose id is not a folder id keeps its reported name. Duplicate folder
                     // ids make ToDictionary throw, which the catch turns into an empty result.
                     var holdersByFolder = _folderMeta.ToDictionary(f => f.id, f => f.name);
-                    var a = app.SearchAttachments(query, 60, new AttachmentSearchScope(null, null, null))
+                    var a = app.SearchAttachments(query, 60, new AttachmentSearchScope(
+                            filterNow.FolderId is { } scope ? SearchFiltering.FolderAndDescendants(folders, scope).ToArray() : null,
+                            dated ? from : null, dated ? to : null))
                         .Select(h => h with { holders = h.holders.Select(holder =>
                                 holder with { name = holdersByFolder.GetValueOrDefault(holder.id, holder.name) }).ToArray() })
                         .ToList();
