@@ -586,13 +586,13 @@ public partial class MainWindow
                 result.Visibility = Visibility.Collapsed;
                 return;
             }
-            // When CopySourceIsCurrent is true for the chosen folder, the chooser is disabled and
-            // the blocked message replaces the import fields.
+            // When CopySourceIsCurrent is true for the chosen folder, the blocked message replaces
+            // the import fields, and the chooser stays open for another folder.
             var dup = srcPath != null && CopySourceIsCurrent(srcPath);
-            choose.IsEnabled = !dup;
+            choose.IsEnabled = true;
             sourceRow.Visibility = srcPath != null ? Visibility.Visible : Visibility.Collapsed;
             sourcePath.Text = srcPath ?? "";
-            fields.Visibility = srcPath != null ? Visibility.Visible : Visibility.Collapsed;
+            fields.Visibility = srcPath != null && !dup ? Visibility.Visible : Visibility.Collapsed;
             if (dup)
             {
                 result.Text = Strings["settings.vaultinfo_copy_source_blocked",
