@@ -59,7 +59,7 @@ public partial class MainWindow : Window
     /// lands the vault through FinishRestore on the UI thread and returns its id. A phrase the
     /// owner's device does not know throws Locked, so the dialog can try a fresher one.
     /// </summary>
-    private string JoinFinishRestore(PendingRestore pending, string path, string password, string? phrase)
+    private string JoinFinishRestore(PendingRestore pending, string path, string password, string? phrase, bool remember)
     {
         var app = _pending;
         var email = RestoreAccount(pending);
@@ -92,7 +92,7 @@ public partial class MainWindow : Window
             throw new RestoreRefused(Strings["join.status_expired", JoinStatusFallback("expired")]);
         }
         var userName = status.userName.Length > 0 ? status.userName : name;
-        return Dispatcher.Invoke(() => FinishRestore(pending, path, password, userName, email, true, false, email))
+        return Dispatcher.Invoke(() => FinishRestore(pending, path, password, userName, email, remember, false, email))
             .GetAwaiter().GetResult();
     }
 

@@ -130,11 +130,12 @@ public partial class MainWindow : Window
             bring.IsEnabled = false;
             int myToken = _tokenSeq;
             var password = pw.Password;
+            var keep = remember.IsChecked == true;
             Task.Run(() =>
             {
                 try
                 {
-                    var live = JoinFinishRestore(pending, path, password, phrase);
+                    var live = JoinFinishRestore(pending, path, password, phrase, keep);
                     Dispatch(() =>
                     {
                         busy = false;
