@@ -187,11 +187,11 @@ internal partial class QuanotroApp :
                     FfiConverterString.INSTANCE.Lower(attachmentId), ref _status)
         )));
     }
-    public void regenerateKeyPhrase() {
-        CallWithPointer(thisPtr => _UniffiHelpers.RustCall((
+    public string regenerateKeyPhrase() {
+        return CallWithPointer(thisPtr => FfiConverterString.INSTANCE.Lift(_UniffiHelpers.RustCall((
                 _UniffiHelpers.RustCallFunc<RustBuffer>)((ref UniffiRustCallStatus _status) => _UniFFILib.uniffi_quanotro_ffi_fn_method_memostapp_regenerate_key_phrase(
                     thisPtr, ref _status)
-        )));
+        ))));
     }
     /// <summary>
     /// Gives the caller the native verification data as an undecoded RustBuffer.

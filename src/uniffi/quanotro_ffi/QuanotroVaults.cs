@@ -157,18 +157,16 @@ internal partial class QuanotroVaults: IQuanotroVaults, IDisposable {
     // The process-wide active session: a clone of the open Swift/Kotlin app,
     // if any. Null when nothing is open. Also the fallback for a desktop request
     // that names no `vault_id` (one editor window = one session).
-    public QuanotroApp ActiveSession() {
+    public QuanotroApp? ActiveSession() {
         // Calls that pass FfiConverterTypeQuanotroError to RustCallWithError have a native failure
         // status lifted into that error type and thrown. Calls made with plain RustCall take no
-        // such converter. Here the returned handle is lifted into a non-nullable QuanotroApp.
+        // such converter. Here a null handle gives null, and any other is lifted into a QuanotroApp.
         return CallWithPointer(ptr =>
-    FfiConverterTypeQuanotroApp.INSTANCE.Lift(
             _UniffiHelpers.RustCallWithError(
                 FfiConverterTypeQuanotroError.INSTANCE,
     (ref UniffiRustCallStatus _status) => _UniFFILib.uniffi_quanotro_ffi_fn_method_memostvaults_active_session(
         ptr, ref _status)
-)
-)
+) is var handle && handle != IntPtr.Zero ? FfiConverterTypeQuanotroApp.INSTANCE.Lift(handle) : null
 )
 ;
     }

@@ -342,7 +342,7 @@ internal interface IQuanotroApp {
 
 #pragma warning disable 0105
 internal interface IQuanotroVaults {
-    QuanotroApp ActiveSession();
+    QuanotroApp? ActiveSession();
     string ActiveVaultId();
     void Adopt(string @vaultId, QuanotroApp @app);
     AiSpaceSettingsFfi AiSpaceSettings(string @vaultId);
